@@ -1,0 +1,71 @@
+using UnityEngine;
+using OBRANOR.Config;
+
+public class BaseFuncEnable : MonoBehaviour
+{
+    //Sprite
+    public UISprite[] SpriteList = null;
+    //Label
+    private CustomLabel[] LabelList = null;
+    //button
+    public UIWidgetContainer button;
+    public int funcID;
+    private bool FuncLocked;
+    private R2CfgFuncEnable r2CfgFuncEnable;
+
+    public void Awake()
+    {
+        SpriteList = GetComponentsInChildren<UISprite>(true);
+        LabelList = GetComponentsInChildren<CustomLabel>(true);
+        // Without a config entry for funcID, nothing is registered and the widget is never greyed.
+        r2CfgFuncEnable = R2CfgFuncEnable.dataMap.Get(funcID);
+        if (r2CfgFuncEnable != null)
+        {
+            Singleton<EventManager>.Instance.RegisterEvent(EventManager.EventType.UpdateFuncEnable, UpdateUIHandel);
+            UpdateUIHandel();
+        }
+    }
+
+    void UpdateUIHandel(params object[] par)
+    {
+        if (button != null)
+        {
+            // Greying only goes one way. Unlocking clears FuncLocked but does not re-enable the
+            // button or restore sprite and label colours.
+            if (!GameLogic.CheckFuncEnable(funcID))
+            {
+                button.enabled = false;
+                for (int i = 0; i < SpriteList.Length; i++)
+                {
+                    Assets.Scripts.R2Core.U3DUtils.ChangeSpriteGrey(SpriteList[i], true);
+                }
+                for (int i = 0; i < LabelList.Length; i++)
+                {
+                    LabelList[i].color = Color.gray;
+                }
+                FuncLocked = true;
+            }
+            else
+            {
+                FuncLocked = false;
+            }
+        }
+    }
+
+    /// <summary>
+    /// NGUI still sends OnClick while the button component is disabled, so locked clicks reach
+    /// here. The config is non-null whenever FuncLocked is set.
+    /// </summary>
+    void OnClick()
+    {
+        if (button != null && FuncLocked == true)
+        {
+            TipsManager.Instance.ShowTips(LanguageRead.TextById(r2CfgFuncEnable.disableTip), R2Color.Yellow);
+        }
+    }
+
+    void OnDestroy()
+    {
+        Singleton<EventManager>.Instance.UnRegisterEvent(EventManager.EventType.UpdateFuncEnable, UpdateUIHandel);
+    }
+}
