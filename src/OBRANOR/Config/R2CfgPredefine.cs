@@ -280,7 +280,7 @@ namespace OBRANOR.Config
 	}
 
     [ProtoContract]
-	public class R2CfgTaskDaily: R2ConfigBase<int, R2CfgTaskDaily>{
+	public partial class R2CfgTaskDaily: R2ConfigBase<int, R2CfgTaskDaily>{
 		[ProtoMember(1)]
 		public int taskId; //任务ID
 		[ProtoMember(2)]
@@ -328,7 +328,7 @@ namespace OBRANOR.Config
 	}
 
     [ProtoContract]
-	public class R2CfgTaskLiveness: R2ConfigBase<int, R2CfgTaskLiveness>{
+	public partial class R2CfgTaskLiveness: R2ConfigBase<int, R2CfgTaskLiveness>{
 		[ProtoMember(1)]
 		public int taskId; //活跃任务ID
 		[ProtoMember(2)]
