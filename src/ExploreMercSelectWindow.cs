@@ -1,3 +1,4 @@
+using OBRANOR;
 using Assets.Scripts.Death;
 using Assets.Scripts.R2Core.UMGUI;
 using Assets.Scripts.UserCenter;

@@ -1,3 +1,4 @@
+using OBRANOR;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,3 +1,4 @@
+using OBRANOR;
 using System.Collections.Generic;
 
 public class FriendData

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using LanveTo;
-using CommEnum;
+using static CommEnum;
 using OBRANOR.Config;
 
 public class GuildData

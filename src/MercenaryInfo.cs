@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using CommEnum;
+using static CommEnum;
 using OBRANOR.Config;
 using LanveTo;
 

@@ -1,4 +1,4 @@
-using CommEnum;
+using static CommEnum;
 using OBRANOR;
 using LanveTo;
 

@@ -3,7 +3,7 @@ using UnityEngine;
 using OBRANOR;
 using LanveTo;
 using OBRANOR.Config;
-using CommEnum;
+using static CommEnum;
 using R2.Util;
 
 public class MercenarySlotInfo

@@ -1,5 +1,5 @@
 using OBRANOR;
-using CommEnum;
+using static CommEnum;
 using LanveTo;
 
 public class MineInfo

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
 using Assets.Scripts.R2Core;
-using CommEnum;
+using static CommEnum;
 using GameStat;
 using OBRANOR;
 using OBRANOR.Config;

@@ -1,3 +1,4 @@
+using OBRANOR;
 using UnityEngine;
 using System.Collections;
 
