@@ -390,7 +390,7 @@ public class UIManager : Singleton<UIManager>
         return UIScaleRoot.transform.FindChild(winName) != null;
     }
 
-    public void init(bool shouldupdate)
+    public void init(bool shouldupdate = false)
     {
         windowStack = new List<WindowBase>();
 
