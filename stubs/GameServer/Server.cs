@@ -1,0 +1,126 @@
+// Stand-in for the game's server: accepts the client on 127.0.0.1 and speaks the framing that the
+// client's Network uses: int length of what follows, short proto id, the message bytes (ByteArray).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using LanveTo;
+
+namespace GameServer
+{
+    public class Session
+    {
+        private readonly NetworkStream stream;
+        public Role role;
+        public string account;
+
+        public Session(NetworkStream stream)
+        {
+            this.stream = stream;
+        }
+
+        public void Send(IMsgReader msg)
+        {
+            ByteArray body = new ByteArray();
+            Codec.Write(body, msg);
+            Send(msg.GetProtoID(), body);
+        }
+
+        public void Send(short id, ByteArray body)
+        {
+            ByteArray frame = new ByteArray();
+            frame.WriteInt(body.Length + 2);
+            frame.WriteShort(id);
+            frame.WriteBytes(body.ToArray(), 0, body.Length);
+            lock (stream)
+                stream.Write(frame.ToArray(), 0, frame.Length);
+        }
+    }
+
+    public class Server
+    {
+        public delegate void Handler(Session session, ByteArray bytes);
+
+        private readonly Dictionary<short, Handler> handlers = new Dictionary<short, Handler>();
+        private readonly TcpListener listener;
+        public readonly World world;
+
+        public Server(int port, World world)
+        {
+            this.world = world;
+            listener = new TcpListener(IPAddress.Loopback, port);
+        }
+
+        public int Port { get { return ((IPEndPoint)listener.LocalEndpoint).Port; } }
+
+        public void On(short id, Handler handler)
+        {
+            handlers[id] = handler;
+        }
+
+        public void Start()
+        {
+            listener.Start();
+            new Thread(Accept) { IsBackground = true }.Start();
+        }
+
+        public void Stop()
+        {
+            listener.Stop();
+        }
+
+        private void Accept()
+        {
+            try
+            {
+                while (true)
+                {
+                    TcpClient client = listener.AcceptTcpClient();
+                    new Thread(() => Serve(client)) { IsBackground = true }.Start();
+                }
+            }
+            catch (SocketException) { }
+            catch (ObjectDisposedException) { }
+        }
+
+        private static byte[] ReadExactly(Stream stream, int count)
+        {
+            byte[] data = new byte[count];
+            stream.ReadExactly(data, 0, count);
+            return data;
+        }
+
+        private void Serve(TcpClient client)
+        {
+            NetworkStream stream = client.GetStream();
+            Session session = new Session(stream);
+            try
+            {
+                while (true)
+                {
+                    int length = new ByteArray(ReadExactly(stream, 4)).ReadInt();
+                    ByteArray packet = new ByteArray(ReadExactly(stream, length));
+                    short id = packet.ReadShort();
+                    Handler handler;
+                    if (handlers.TryGetValue(id, out handler))
+                    {
+                        lock (world)
+                            handler(session, packet);
+                    }
+                    else
+                        Console.WriteLine("server: no handler for request " + id);
+                }
+            }
+            catch (EndOfStreamException) { }
+            catch (IOException) { }
+            finally
+            {
+                lock (world)
+                    world.Leave(session);
+                client.Close();
+            }
+        }
+    }
+}
