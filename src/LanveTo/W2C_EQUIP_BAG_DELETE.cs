@@ -1,0 +1,19 @@
+using System.Collections.Generic;
+namespace LanveTo
+{
+    public class W2C_EQUIP_BAG_DELETE : IMsgReader
+    {
+        public List<int> delArray = new List<int>();
+        public W2C_EQUIP_BAG_DELETE() {}
+        public void Read(ByteArray bytes)
+        {
+            short delArrayCount = bytes.ReadShort();
+            for (int i = 0; i < delArrayCount; i++)
+                delArray.Add(bytes.ReadInt());
+        }
+        public short GetProtoID()
+        {
+            return 4009;
+        }
+    }
+}
