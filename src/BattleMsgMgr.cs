@@ -113,7 +113,7 @@ public class BattleMsgMgr : MonoBehaviour
 
     void ChangeMapName()
     {
-        var mapConfig = OBRANOR.Config.R2ConfigBase<OBRANOR.Config.R2CfgMapContainer, int>.dataMap.Get(Singleton<GameData>.Instance.mapdata.CurMap.ContainerID);
+        var mapConfig = OBRANOR.Config.R2ConfigBase<int, OBRANOR.Config.R2CfgMapContainer>.dataMap.Get(Singleton<GameData>.Instance.mapdata.CurMap.ContainerID);
         if (mapConfig == null)
         {
             return;
@@ -121,7 +121,7 @@ public class BattleMsgMgr : MonoBehaviour
         MapName.text = LanguageRead.TextById(mapConfig.lanNameID) + " " + Singleton<GameData>.Instance.mapdata.CurMap.maprank;
 
         var funcList = new System.Collections.Generic.List<OBRANOR.Config.R2CfgFuncEnable>();
-        foreach (var item in OBRANOR.Config.R2ConfigBase<OBRANOR.Config.R2CfgFuncEnable, int>.dataMap.Values)
+        foreach (var item in OBRANOR.Config.R2ConfigBase<int, OBRANOR.Config.R2CfgFuncEnable>.dataMap.Values)
         {
             funcList.Add(item);
         }
