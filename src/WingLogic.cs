@@ -1,0 +1,76 @@
+using LanveTo;
+
+/// <summary>
+/// Wings and feathers: sends the wing, heaven and feather requests, and keeps the friends' feather
+/// request and reply lists in GameData's wingData.
+/// </summary>
+public class WingLogic : Singleton<WingLogic>
+{
+    bool registered;
+
+    public void Init()
+    {
+        if (registered)
+            return;
+        registered = true;
+        Singleton<MessageDispatcher>.Instance.RegeditMsgFunc(ProtoID.W2C_REQUEST_LIST, RecvRequestList);
+        Singleton<MessageDispatcher>.Instance.RegeditMsgFunc(ProtoID.W2C_REPLY_LIST, RecvReplyList);
+    }
+
+    public void SendWingInfo()
+    {
+        Network.Instance.GetMsgSender().Send(new C2W_WING_INFO());
+    }
+
+    public void SendUpgradeWing()
+    {
+        Network.Instance.GetMsgSender().Send(new C2W_UPGRADE_WING());
+    }
+
+    public void SendRepairFeather(int position)
+    {
+        Network.Instance.GetMsgSender().Send(new C2W_REPAIR_FEATHER { position = (byte)position });
+    }
+
+    public void SendHeavenInfo()
+    {
+        Network.Instance.GetMsgSender().Send(new C2W_HEAVEN_INFO());
+    }
+
+    public void SendHeavenFeather()
+    {
+        Network.Instance.GetMsgSender().Send(new C2W_HEAVEN_FEATHER());
+    }
+
+    public void SendRequestList()
+    {
+        Network.Instance.GetMsgSender().Send(new C2W_REQUEST_LIST());
+    }
+
+    public void SendReplyList()
+    {
+        Network.Instance.GetMsgSender().Send(new C2W_REPLY_LIST());
+    }
+
+    public void SendReplyFeather(int frdId)
+    {
+        Network.Instance.GetMsgSender().Send(new C2W_REPLY_FEATHER { frdId = frdId });
+    }
+
+    public void SendReceiveFeather(int frdId, int featherId)
+    {
+        Network.Instance.GetMsgSender().Send(new C2W_RECEIVE_FEATHER { frdId = frdId, featherId = featherId });
+    }
+
+    void RecvRequestList(ByteArray bytes)
+    {
+        WingData.Data.featherRequestSource = Network.Instance.GetMsgReciever().RecvMsg<W2C_REQUEST_LIST>(bytes);
+        Singleton<EventManager>.Instance.TriggerEvent(EventManager.EventType.UpdateWing);
+    }
+
+    void RecvReplyList(ByteArray bytes)
+    {
+        WingData.Data.featherReplySource = Network.Instance.GetMsgReciever().RecvMsg<W2C_REPLY_LIST>(bytes);
+        Singleton<EventManager>.Instance.TriggerEvent(EventManager.EventType.UpdateWing);
+    }
+}
