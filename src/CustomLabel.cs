@@ -4,7 +4,6 @@ using UnityEngine;
 using S3000;
 using OBRANOR.Config;
 using OBRANOR;
-using StageType = R2.StageType;
 public class CustomLabel : UILabel{
 
     //初始化方式1:编辑器－拉界面－挂这个脚本－设置对话ID

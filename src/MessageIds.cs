@@ -1,0 +1,98 @@
+// Sets of server reply ids, each named after its ProtoID constant, as the logic classes register them.
+using LanveTo;
+
+/// <summary>Replies PlayerLogic and the other player-state logics register (cast to ushort).</summary>
+public enum Message
+{
+    W2C_ACCOUNT_INFO = ProtoID.W2C_ACCOUNT_INFO,
+    W2C_BUFF_INFO = ProtoID.W2C_BUFF_INFO,
+    W2C_CHARGE_DISCOUNT_INFO = ProtoID.W2C_CHARGE_DISCOUNT_INFO,
+    W2C_DIAMOND_UPDATE = ProtoID.W2C_DIAMOND_UPDATE,
+    W2C_EXPGOLDRATE = ProtoID.W2C_EXPGOLDRATE,
+    W2C_EXPR_UPDATE = ProtoID.W2C_EXPR_UPDATE,
+    W2C_FIRST_PAY_GIFT = ProtoID.W2C_FIRST_PAY_GIFT,
+    W2C_GOLD_UPDATE = ProtoID.W2C_GOLD_UPDATE,
+    W2C_GUILDGOLD_UPDATE = ProtoID.W2C_GUILDGOLD_UPDATE,
+    W2C_HELL_COIN_UPDATE = ProtoID.W2C_HELL_COIN_UPDATE,
+    W2C_HONOR_UPDATE = ProtoID.W2C_HONOR_UPDATE,
+    W2C_LOADED_COMPLETED = ProtoID.W2C_LOADED_COMPLETED,
+    W2C_MELT_UPDATE = ProtoID.W2C_MELT_UPDATE,
+    W2C_PAY_ORDER = ProtoID.W2C_PAY_ORDER,
+    W2C_PAY_RESULT = ProtoID.W2C_PAY_RESULT,
+    W2C_PRESTIGE_UPDATE = ProtoID.W2C_PRESTIGE_UPDATE,
+    W2C_RANK_COMM = ProtoID.W2C_RANK_COMM,
+    W2C_RATING_STATE = ProtoID.W2C_RATING_STATE,
+    W2C_REGENERATE = ProtoID.W2C_REGENERATE,
+    W2C_REGENERATE_TASK = ProtoID.W2C_REGENERATE_TASK,
+    W2C_RENAME = ProtoID.W2C_RENAME,
+    W2C_ROLE_ATTR = ProtoID.W2C_ROLE_ATTR,
+    W2C_ROLE_ATTR_INIT = ProtoID.W2C_ROLE_ATTR_INIT,
+    W2C_ROLE_INFO_RET = ProtoID.W2C_ROLE_INFO_RET,
+    W2C_ROLE_SET_SIGN = ProtoID.W2C_ROLE_SIGN_SETTED,
+    W2C_SKILL_EXPR_UPDATE = ProtoID.W2C_SKILL_EXPR_UPDATE,
+    W2C_VIP_EXPR_UPDATE = ProtoID.W2C_VIP_EXPR_UPDATE,
+}
+
+/// <summary>Replies EquipLogic and ExploreLogic register; plain ints.</summary>
+public static class Msg
+{
+    public const int W2C_EQUIP_OPEN_HOLE = ProtoID.W2C_EQUIP_OPEN_HOLE;
+    public const int W2C_GEM_OFF = ProtoID.W2C_GEM_OFF;
+    public const int W2C_GEM_ON = ProtoID.W2C_GEM_ON;
+    public const int W2C_MER_EXPLORE_LIST = ProtoID.W2C_MER_EXPLORE_LIST;
+    public const int W2C_REFRESH_ATTR = ProtoID.W2C_REFRESH_ATTR;
+    public const int W2C_SAVE_REFRESH_ATTR = ProtoID.W2C_SAVE_REFRESH_ATTR;
+    public const int W2C_SOUL_ADVANCE = ProtoID.W2C_SOUL_ADVANCE;
+    public const int W2C_SOUL_GET = ProtoID.W2C_SOUL_GET;
+    public const int W2C_SOUL_RESET = ProtoID.W2C_SOUL_RESET;
+    public const int W2C_SOUL_UPDATE = ProtoID.W2C_SOUL_UPDATE;
+    public const int W2C_STRENGTHEN_EQUIP = ProtoID.W2C_STRENGTHEN_EQUIP;
+    public const int W2C_TAKEOFF_EQUIP = ProtoID.W2C_TAKEOFF_EQUIP;
+    public const int W2C_WEAR_EQUIP = ProtoID.W2C_WEAR_EQUIP;
+}
+
+/// <summary>Replies of the arena, chat, check-in and payment logics; plain ints.</summary>
+public static class MessageOpcode
+{
+    public const int W2C_ARENA = ProtoID.W2C_ARENA;
+    public const int W2C_CHALLENGE = ProtoID.W2C_CHALLENGE;
+    public const int W2C_CHALLENGE_CD = ProtoID.W2C_CHALLENGE_CD;
+    public const int W2C_CHALLENGE_TIMES = ProtoID.W2C_CHALLENGE_TIMES;
+    public const int W2C_CHAT = ProtoID.W2C_CHAT;
+    public const int W2C_CHAT_HISTORY = ProtoID.W2C_CHAT_HISTORY;
+    public const int W2C_CHECKIN_DO = ProtoID.W2C_CHECKIN_DO;
+    public const int W2C_CHECKIN_GET = ProtoID.W2C_CHECKIN_GET;
+    public const int W2C_PAY_APPLE_EFFECT_INFO = ProtoID.W2C_PAY_APPLE_EFFECT_INFO;
+    public const int W2C_PAY_DEAMON_DEAL_ACTIVATED = ProtoID.W2C_PAY_DEAMON_DEAL_ACTIVATED;
+    public const int W2C_PAY_RET_APPLE_INFO = ProtoID.W2C_PAY_RET_APPLE_INFO;
+    public const int W2C_SHARE_NOTICE = ProtoID.W2C_SHARE_NOTICE;
+}
+
+/// <summary>Bag, forge and item replies PackLogic registers.</summary>
+public enum CMD
+{
+    CMD_W2C_BAG_EXPAND = ProtoID.W2C_BAG_EXPAND,
+    CMD_W2C_COMPOSE = ProtoID.W2C_COMPOSE,
+    CMD_W2C_EQUIP_BAG = ProtoID.W2C_EQUIP_BAG,
+    CMD_W2C_EQUIP_BAG_DELETE = ProtoID.W2C_EQUIP_BAG_DELETE,
+    CMD_W2C_EQUIP_BAG_UPDATE = ProtoID.W2C_EQUIP_BAG_UPDATE,
+    CMD_W2C_EQUIP_LOCK = ProtoID.W2C_EQUIP_LOCK,
+    CMD_W2C_EQUIP_SELL = ProtoID.W2C_EQUIP_SELL,
+    CMD_W2C_GEM_COMPOSE = ProtoID.W2C_GEM_COMPOSE,
+    CMD_W2C_GEM_DECOMPOSE = ProtoID.W2C_GEM_DECOMPOSE,
+    CMD_W2C_ITEM_BAG = ProtoID.W2C_ITEM_BAG,
+    CMD_W2C_ITEM_BAG_DELETE = ProtoID.W2C_ITEM_BAG_DELETE,
+    CMD_W2C_ITEM_BAG_UPDATE = ProtoID.W2C_ITEM_BAG_UPDATE,
+    CMD_W2C_MAKE_NORMAL = ProtoID.W2C_MAKE_NORMAL,
+    CMD_W2C_MAKE_NORMAL_REFRESH_EQUIP = ProtoID.W2C_MAKE_NORMAL_REFRESH_EQUIP,
+    CMD_W2C_MAKE_NORMAL_REFRESH_ITEM = ProtoID.W2C_MAKE_NORMAL_REFRESH_ITEM,
+    CMD_W2C_MAKE_SOUL = ProtoID.W2C_MAKE_SOUL,
+    CMD_W2C_MAKE_SOUL_REFRESH = ProtoID.W2C_MAKE_SOUL_REFRESH,
+    CMD_W2C_MAKE_SPECIAL = ProtoID.W2C_MAKE_SPECIAL,
+    CMD_W2C_MAKE_SPECIAL_REFRESH = ProtoID.W2C_MAKE_SPECIAL_REFRESH,
+    CMD_W2C_MELT_RESULT = ProtoID.W2C_MELT_RESULT,
+    CMD_W2C_SUIT_MAX = ProtoID.W2C_SUIT_MAX,
+    CMD_W2C_UPDATE_ITEM_NUM = ProtoID.W2C_UPDATE_ITEM_NUM,
+    CMD_W2C_USE_GIFT = ProtoID.W2C_USE_GIFT,
+    CMD_W2C_USE_ITEM = ProtoID.W2C_USE_ITEM,
+}
