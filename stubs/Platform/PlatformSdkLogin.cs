@@ -1,0 +1,32 @@
+// Stand-in for the platform sign-in SDK wrapper (login, account binding, event tracking): logs each call.
+using UnityEngine;
+
+public static class PlatformSdkLogin
+{
+    public enum LoginType
+    {
+        android_auto
+    }
+
+    public enum SdkTrackEventType
+    {
+        helpshift_faq,
+        adjust_mapID
+    }
+
+    // No outside sign-in here: the game's own account panel does the login.
+    public static void Login(LoginType type)
+    {
+        Debug.Log("PlatformSdkLogin.Login " + type + ": no platform sign-in, the account panel logs in");
+    }
+
+    public static void SdkBindAccount(string accountType)
+    {
+        Debug.Log("PlatformSdkLogin.SdkBindAccount " + accountType + ": no platform account to bind");
+    }
+
+    public static void SdkTrackEvent(SdkTrackEventType type, int value = 0)
+    {
+        Debug.Log("PlatformSdkLogin.SdkTrackEvent " + type + " " + value);
+    }
+}
