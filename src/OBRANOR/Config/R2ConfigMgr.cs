@@ -5,6 +5,12 @@ namespace OBRANOR.Config
 {
     public class R2ConfigMgr : Singleton<R2ConfigMgr>
     {
+        /// <summary>The row of an int-keyed table, null when the key is missing.</summary>
+        public T Get<T>(int key) where T : R2ConfigBase<int, T>
+        {
+            return R2ConfigBase<int, T>.dataMap.Get(key);
+        }
+
 		public object FormatData<T>(string fileName)
         {
             return FormatCSVData<T>(fileName);
