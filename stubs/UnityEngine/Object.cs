@@ -1,11 +1,27 @@
 // Stand-in for the Unity engine (UnityEngine.Object): no engine here, the object model only.
+using System;
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
     public class Object
     {
-        public string name;
+        private static int nextInstanceId;
+        private int instanceId = ++nextInstanceId;
+        private string m_Name;
 
         internal bool destroyed;
+
+        public virtual string name
+        {
+            get { return m_Name; }
+            set { m_Name = value; }
+        }
+
+        public int GetInstanceID()
+        {
+            return instanceId;
+        }
 
         public static implicit operator bool(Object obj)
         {
@@ -30,9 +46,125 @@ namespace UnityEngine
             return !(a == b);
         }
 
+        public override bool Equals(object other)
+        {
+            Object o = other as Object;
+            return (other == null || o != null) && this == o;
+        }
+
+        public override int GetHashCode()
+        {
+            return instanceId;
+        }
+
         public override string ToString()
         {
-            return name;
+            return name + " (" + GetType().Name + ")";
+        }
+
+        /// <summary>A copy with a new identity; GameObject and Component override this to clone whole trees.</summary>
+        internal Object CloneAsset()
+        {
+            Object copy = (Object)MemberwiseClone();
+            copy.instanceId = ++nextInstanceId;
+            copy.destroyed = false;
+            copy.name = name + "(Clone)";
+            return copy;
+        }
+
+        public static Object Instantiate(Object original)
+        {
+            return Cloner.Instantiate(original, null, false, null, null);
+        }
+
+        public static Object Instantiate(Object original, Transform parent)
+        {
+            return Cloner.Instantiate(original, parent, false, null, null);
+        }
+
+        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
+        {
+            return Cloner.Instantiate(original, parent, instantiateInWorldSpace, null, null);
+        }
+
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+        {
+            return Cloner.Instantiate(original, null, true, position, rotation);
+        }
+
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
+        {
+            return Cloner.Instantiate(original, parent, true, position, rotation);
+        }
+
+        public static T Instantiate<T>(T original) where T : Object
+        {
+            return (T)Cloner.Instantiate(original, null, false, null, null);
+        }
+
+        public static T Instantiate<T>(T original, Transform parent) where T : Object
+        {
+            return (T)Cloner.Instantiate(original, parent, false, null, null);
+        }
+
+        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
+        {
+            return (T)Cloner.Instantiate(original, parent, worldPositionStays, null, null);
+        }
+
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+        {
+            return (T)Cloner.Instantiate(original, null, true, position, rotation);
+        }
+
+        /// <summary>Destroys at the end of the current frame, or t seconds of game time later.</summary>
+        public static void Destroy(Object obj, float t = 0f)
+        {
+            if (IsNull(obj))
+                return;
+            PlayerLoop.ScheduleDestroy(obj, t);
+        }
+
+        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets = false)
+        {
+            if (IsNull(obj))
+                return;
+            Lifecycle.DestroyNow(obj);
+        }
+
+        public static void DontDestroyOnLoad(Object target)
+        {
+            GameObject go = target as GameObject ?? (target as Component)?.gameObject;
+            if (go != null)
+                go.transform.root.gameObject.dontDestroyOnLoad = true;
+        }
+
+        public static T FindObjectOfType<T>() where T : Object
+        {
+            return (T)FindObjectOfType(typeof(T));
+        }
+
+        public static Object FindObjectOfType(Type type)
+        {
+            foreach (Object o in Lifecycle.FindObjects(type, false))
+                return o;
+            return null;
+        }
+
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            List<T> list = new List<T>();
+            foreach (Object o in Lifecycle.FindObjects(typeof(T), false))
+                list.Add((T)o);
+            return list.ToArray();
+        }
+    }
+
+    public class ScriptableObject : Object
+    {
+        public static T CreateInstance<T>() where T : ScriptableObject, new()
+        {
+            return new T();
         }
     }
 }

@@ -1,0 +1,209 @@
+// Stand-in for the Unity engine (UnityEngine.Component, Behaviour, MonoBehaviour).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Component : Object
+    {
+        [NonSerialized] internal GameObject owner;
+
+        public GameObject gameObject
+        {
+            get { return owner; }
+            internal set { owner = value; }
+        }
+
+        public Transform transform
+        {
+            get { return owner.transform; }
+        }
+
+        public override string name
+        {
+            get { return owner != null ? owner.name : base.name; }
+            set { if (owner != null) owner.name = value; else base.name = value; }
+        }
+
+        public string tag
+        {
+            get { return owner.tag; }
+            set { owner.tag = value; }
+        }
+
+        public bool CompareTag(string t) { return owner.CompareTag(t); }
+        public T GetComponent<T>() { return owner.GetComponent<T>(); }
+        public Component GetComponent(Type type) { return owner.GetComponent(type); }
+        public Component GetComponent(string type) { return owner.GetComponent(type); }
+        public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
+        public Component[] GetComponents(Type type) { return owner.GetComponents(type); }
+        public T GetComponentInChildren<T>(bool includeInactive = false) { return owner.GetComponentInChildren<T>(includeInactive); }
+        public Component GetComponentInChildren(Type type, bool includeInactive = false) { return owner.GetComponentInChildren(type, includeInactive); }
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return owner.GetComponentsInChildren<T>(includeInactive); }
+        public void GetComponentsInChildren<T>(bool includeInactive, List<T> result) { owner.GetComponentsInChildren(includeInactive, result); }
+        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return owner.GetComponentsInChildren(type, includeInactive); }
+        public T GetComponentInParent<T>() { return owner.GetComponentInParent<T>(); }
+        public Component GetComponentInParent(Type type) { return owner.GetComponentInParent(type); }
+        public T[] GetComponentsInParent<T>(bool includeInactive = false) { return owner.GetComponentsInParent<T>(includeInactive); }
+
+        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        {
+            owner.SendMessage(methodName, value, options);
+        }
+
+        public void SendMessage(string methodName, SendMessageOptions options)
+        {
+            owner.SendMessage(methodName, null, options);
+        }
+
+        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        {
+            owner.SendMessageUpwards(methodName, value, options);
+        }
+
+        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        {
+            owner.BroadcastMessage(methodName, parameter, options);
+        }
+    }
+
+    public class Behaviour : Component
+    {
+        [SerializeField] private bool m_Enabled = true;
+
+        public bool enabled
+        {
+            get { return m_Enabled; }
+            set
+            {
+                if (m_Enabled == value)
+                    return;
+                m_Enabled = value;
+                Lifecycle.EnabledChanged(this);
+            }
+        }
+
+        public bool isActiveAndEnabled
+        {
+            get { return m_Enabled && owner != null && owner.activeInHierarchy; }
+        }
+    }
+
+    /// <summary>
+    /// Scripts. Awake, OnEnable, Start, Update, FixedUpdate, LateUpdate, OnDisable, OnDestroy and the
+    /// rest are found by name (private or not) and called by the frame loop, as Unity does.
+    /// </summary>
+    public class MonoBehaviour : Behaviour
+    {
+        [NonSerialized] internal bool awoken, started, enableSent;
+        [NonSerialized] internal readonly List<Coroutine> coroutines = new List<Coroutine>();
+        [NonSerialized] internal readonly List<InvokeTimer> invokes = new List<InvokeTimer>();
+
+        public bool useGUILayout = true;
+
+        /// <summary>Runs the routine up to its first yield at once; the frame loop resumes it.</summary>
+        public Coroutine StartCoroutine(IEnumerator routine)
+        {
+            if (routine == null)
+                throw new ArgumentNullException(nameof(routine));
+            if (owner == null || !owner.activeInHierarchy)
+            {
+                Debug.LogError("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
+                return null;
+            }
+            Coroutine co = new Coroutine(this, routine);
+            coroutines.Add(co);
+            PlayerLoop.AddCoroutine(co);
+            co.Step();
+            return co;
+        }
+
+        public Coroutine StartCoroutine(string methodName, object value = null)
+        {
+            IEnumerator routine = Lifecycle.Call(this, methodName, value) as IEnumerator;
+            if (routine == null)
+                return null;
+            Coroutine co = StartCoroutine(routine);
+            if (co != null)
+                co.methodName = methodName;
+            return co;
+        }
+
+        public void StopCoroutine(Coroutine routine)
+        {
+            if (routine != null)
+                routine.Stop();
+        }
+
+        public void StopCoroutine(IEnumerator routine)
+        {
+            foreach (Coroutine co in coroutines.ToArray())
+                if (co.routine == routine)
+                    co.Stop();
+        }
+
+        public void StopCoroutine(string methodName)
+        {
+            foreach (Coroutine co in coroutines.ToArray())
+                if (co.methodName == methodName)
+                    co.Stop();
+        }
+
+        public void StopAllCoroutines()
+        {
+            foreach (Coroutine co in coroutines.ToArray())
+                co.Stop();
+        }
+
+        /// <summary>Calls the method named after time seconds of game time.</summary>
+        public void Invoke(string methodName, float time)
+        {
+            invokes.Add(new InvokeTimer(methodName, Time.time + time, -1f));
+        }
+
+        public void InvokeRepeating(string methodName, float time, float repeatRate)
+        {
+            invokes.Add(new InvokeTimer(methodName, Time.time + time, repeatRate));
+        }
+
+        public void CancelInvoke()
+        {
+            invokes.Clear();
+        }
+
+        public void CancelInvoke(string methodName)
+        {
+            invokes.RemoveAll(i => i.methodName == methodName);
+        }
+
+        public bool IsInvoking()
+        {
+            return invokes.Count > 0;
+        }
+
+        public bool IsInvoking(string methodName)
+        {
+            return invokes.Exists(i => i.methodName == methodName);
+        }
+
+        public static void print(object message)
+        {
+            Debug.Log(message);
+        }
+    }
+
+    internal sealed class InvokeTimer
+    {
+        public readonly string methodName;
+        public float due;
+        public readonly float repeat;
+
+        public InvokeTimer(string methodName, float due, float repeat)
+        {
+            this.methodName = methodName;
+            this.due = due;
+            this.repeat = repeat;
+        }
+    }
+}
