@@ -13,8 +13,16 @@ public static class GameObjectTools
         return go;
     }
 
+    /// <summary>Takes every child off parent at once and destroys it.</summary>
     public static void ClearChild(Transform parent)
     {
-        Assets.Scripts.R2Core.U3DUtils.RemoveAllChild(parent);
+        if (parent == null)
+            return;
+        for (int i = parent.childCount - 1; i >= 0; i--)
+        {
+            GameObject child = parent.GetChild(i).gameObject;
+            child.transform.SetParent(null);
+            Object.Destroy(child);
+        }
     }
 }

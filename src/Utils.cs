@@ -55,6 +55,6 @@ public static class Utils
     public static void DestoryChilds(GameObject parent)
     {
         if (parent != null)
-            Assets.Scripts.R2Core.U3DUtils.RemoveAllChild(parent.transform);
+            GameObjectTools.ClearChild(parent.transform);
     }
 }

@@ -97,14 +97,7 @@ namespace Assets.Scripts.R2Core
 
         public static void RemoveAllChild(Transform t)
         {
-            if (t == null)
-                return;
-            for (int i = t.childCount - 1; i >= 0; i--)
-            {
-                GameObject child = t.GetChild(i).gameObject;
-                child.transform.SetParent(null);
-                Object.Destroy(child);
-            }
+            GameObjectTools.ClearChild(t);
         }
     }
 }
