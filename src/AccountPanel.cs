@@ -1,4 +1,3 @@
-using com.ideal.tlbb;
 using OBRANOR;
 using System;
 using UnityEngine;

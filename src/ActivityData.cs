@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using LanveTo;
 using OBRANOR.Config;
-using GameEnum;
 
 public enum ActivityDetailType
 {

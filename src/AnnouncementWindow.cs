@@ -1,4 +1,3 @@
-using DG.Tweening;
 using LitJson;
 using OBRANOR;
 using OBRANOR.Config;

@@ -6,7 +6,6 @@ using LanveTo;
 using System.Linq;
 using System;
 using Assets.Scripts.R2Core;
-using Assets.Scripts.UI.PVP;
 using System.Text;
 
 /// <summary>

@@ -1,11 +1,6 @@
-using PriviTec.Pro2017.Client.Common.Config;
 using LitJson;
 
-using R2.Animation;
 using OBRANOR.Config;
-using R2.Engines.Resource;
-using R2.Global;
-using R2.Sound.Core;
 using Spine.Unity;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using OBRANOR;
-using R2.Util;
 using System.Collections;
 using System.Collections.Generic;
 using LanveTo;

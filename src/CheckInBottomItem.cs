@@ -1,5 +1,3 @@
-using Assets.Scripts.Common.Logic;
-using Assets.Scripts.Common.ResManager;
 using Assets.Scripts.R2Core;
 using OBRANOR;
 using OBRANOR.Config;

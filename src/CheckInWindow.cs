@@ -1,7 +1,4 @@
-using Assets.Scripts.Common.Logic;
-using Assets.Scripts.Common.ResManager;
 using Assets.Scripts.R2Core;
-using Assets.Scripts.Sound;
 using OBRANOR;
 using OBRANOR.Config;
 using LanveTo;

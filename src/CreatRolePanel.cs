@@ -1,4 +1,3 @@
-using com.ideal.tlbb;
 using Lean.Touch;
 using OBRANOR;
 using System;

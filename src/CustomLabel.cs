@@ -1,7 +1,5 @@
-using LuaInterface;
 using System.Collections.Generic;
 using UnityEngine;
-using S3000;
 using OBRANOR.Config;
 using OBRANOR;
 public class CustomLabel : UILabel{

@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Assets.Scripts.Common;
-using Assets.Scripts.Common.Configs;
-using Assets.Scripts.Common.Logic;
-using Assets.Scripts.Common.StaticData;
 using OBRANOR;
 using OBRANOR.Config;
 using UnityEngine;

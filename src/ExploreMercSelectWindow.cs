@@ -1,10 +1,6 @@
 using OBRANOR;
-using Assets.Scripts.Death;
-using Assets.Scripts.R2Core.UMGUI;
-using Assets.Scripts.UserCenter;
 using System.Collections;
 using System.Collections.Generic;
-using UMGUI;
 using UnityEngine;
 
 /// <summary>

@@ -1,9 +1,7 @@
-using Assets.Scripts.R2Core.UMGUI;
 using OBRANOR;
 using OBRANOR.Config;
 using LanveTo;
 using System.Collections.Generic;
-using UMGUI;
 using UnityEngine;
 
 /// <summary>

@@ -1,10 +1,8 @@
-using Assets.Scripts.R2Core.UMGUI;
 using OBRANOR;
 using OBRANOR.Config;
 using LanveTo;
 using System.Collections;
 using System.Collections.Generic;
-using UMGUI;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Assets.Scripts.Game.View.UI.Elements;
 using UnityEngine;
 using OBRANOR;
 using Assets.Scripts.Common;

@@ -1,6 +1,5 @@
 using Guilds;
 using UnityEngine;
-using Assets.Scripts.UILogic;
 using Assets.Scripts.R2Core;
 
 /// <summary>

@@ -4,7 +4,6 @@ using LanveTo;
 using OBRANOR;
 using Assets.Scripts.Common;
 using Guilds;
-using Assets.Scripts.UILogic;
 using Assets.Scripts.R2Core;
 using OBRANOR.Config;
 using System.Collections.Generic;

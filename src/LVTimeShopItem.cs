@@ -1,6 +1,5 @@
 using UnityEngine;
 using OBRANOR.Config;
-using Protocol;
 
 public class LVTimeShopItem : ShopItem 
 {

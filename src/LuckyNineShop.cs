@@ -5,7 +5,6 @@ using Assets.Scripts.R2Core;
 using OBRANOR.Config;
 using LanveTo;
 using Spine;
-using TestFramework;
 using UnityEngine;
 
 /// <summary>

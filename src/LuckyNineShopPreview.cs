@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Assets.Scripts.R2Core;
-using DigitalOpus.MB.Core;
 using OBRANOR.Config;
 using UnityEngine;
 

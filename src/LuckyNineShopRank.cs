@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Assets.Scripts.R2Core;
-using DigitalOpus.MB.Core;
 using OBRANOR.Config;
 using LanveTo;
 using UnityEngine;

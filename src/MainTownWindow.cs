@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using OBRANOR;
-using LanveTo.Services;
 using OBRANOR.Config;
-using Holoville.HOTween.Core;
 
 /// <summary>
 /// 主城界面

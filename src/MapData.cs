@@ -2,12 +2,9 @@ using LitJson;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using PlayerInfo;
 using LanveTo;
-using Holoville.HOTween;
 using OBRANOR;
 using OBRANOR.Config;
-using GUI.Common;
 
 public class MapData
 {

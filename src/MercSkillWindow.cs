@@ -1,6 +1,5 @@
 #region Using Directives
 
-using Assets.Scripts.Common.UI;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using GameDefine;
-using UI.Ext;
 
 /// <summary>
 /// Window for arranging squads; one node per squad slot, where node index i holds the squad whose

@@ -4,7 +4,6 @@ using OBRANOR;
 using LanveTo;
 using OBRANOR.Config;
 using static CommEnum;
-using R2.Util;
 
 public class MercenarySlotInfo
 {

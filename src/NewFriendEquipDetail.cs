@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using UnityEngine;
-using Assets.Scripts._ResourceUpdate;
 using Assets.Scripts.R2Core;
 using LanveTo;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using LanveTo;
 using Assets.Scripts.R2Core;
-using Assets.Scripts.R2Core.UI.Control;
 using UnityEngine;
 using System;
 

@@ -2,7 +2,6 @@ using Assets.Scripts.R2Core;
 using System;
 using UnityEngine;
 using UnityEngine.Events;
-using U3D_Render.Common;
 using LanveTo;
 
 /// <summary>

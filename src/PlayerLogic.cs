@@ -2,9 +2,7 @@ using System.Collections.Generic;
 using OBRANOR;
 using OBRANOR.Util;
 using LanveTo;
-using UnityDLL;
 using UnityEngine;
-using ValueType;
 
 /// <summary>
 /// Receives the server messages for the player's own account, attributes, currencies, experience,

@@ -1,6 +1,5 @@
 using OBRANOR;
 using LanveTo;
-using UnityDLL;
 
 /// <summary>
 /// Keeps the last leaderboard received for each rank type.

@@ -1,7 +1,6 @@
 using UnityEngine;
 using OBRANOR;
 using LanveTo;
-using UnityDLL;
 /// <summary>
 /// Stores the store-rating state from the server and reopens the praise window after the player has
 /// sent a rating.

@@ -1,7 +1,6 @@
 using OBRANOR;
 using OBRANOR.Util;
 using LanveTo;
-using UnityDLL;
 using UnityEngine;
 
 /// <summary>

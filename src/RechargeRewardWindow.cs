@@ -1,4 +1,3 @@
-using Assets.Scripts.Act;
 using Assets.Scripts.R2Core;
 using UnityEngine;
 using System.Collections.Generic;

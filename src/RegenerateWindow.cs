@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using OBRANOR.Config;
 using LanveTo;
-using Assets.Scripts.R2Logic;
 
 public class RegenTaskItem : MonoBehaviour
 {

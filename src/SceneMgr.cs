@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Assets.Scripts.R2Core;
 using static CommEnum;
-using GameStat;
 using OBRANOR;
 using OBRANOR.Config;
-using R2.Log;
 using LanveTo;
 
 public class SceneMgr

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Assets.Scripts.R2Core;
-using NewResourceSolution;
 using OBRANOR.Config;
 using LanveTo;
 using UnityEngine;

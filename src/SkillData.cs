@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using OBRANOR.Config;
-using R2.Util;
 
 /// <summary>
 /// Holds the hero's skill list and four skill slots for each battle mode (boss, PVP attack, PVP

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using LanveTo;
 using OBRANOR;
-using R2.Util;
 
 public class SkillLogic : Singleton<SkillLogic>
 {

@@ -5,7 +5,6 @@ using OBRANOR;
 using OBRANOR.Config;
 using LanveTo;
 using System;
-using Assets.Scripts.GameSystem;
 using Spine.Unity;
 using Spine;
 

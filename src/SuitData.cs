@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using OBRANOR.Config;
-using R2.Util;
 
 /// <summary>
 /// Shard raiding state: remaining buy and rob counts, the target list and the countdown to the next

@@ -2,7 +2,6 @@ using UnityEngine;
 using LanveTo;
 using System.Collections.Generic;
 using OBRANOR.Config;
-using R2.Plot;
 
 public class SuitGrabLogic : Singleton<SuitGrabLogic>
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Assets.Scripts.R2Core;
-using LT.FrameWork;
 using OBRANOR.Config;
 using System.Collections.Generic;
 using OBRANOR;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using LanveTo;
 using OBRANOR;
-using R2.Plot;
 using OBRANOR.Config;
 
 public class TaskLogic : Singleton<TaskLogic> {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Events;
-using U3D_Render.Common;
 using LanveTo;
 
 /// <summary>

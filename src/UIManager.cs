@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Common;
 using OBRANOR;
 using OBRANOR.Config;
 using UnityEngine;

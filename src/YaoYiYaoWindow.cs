@@ -1,5 +1,4 @@
 using Assets.Scripts.R2Core;
-using Assets.Scripts.R2Define;
 using System;
 using System.Collections.Generic;
 using LitJson;
