@@ -227,7 +227,7 @@ namespace UnityEngine
 
         internal static bool Has(MonoBehaviour mb, string name)
         {
-            return Find(mb.GetType(), name).Length > 0;
+            return Array.Exists(Find(mb.GetType(), name), m => m.GetParameters().Length == 0);
         }
 
         /// <summary>Calls the script's method of that name (no parameter, or one taking arg); an exception is logged, as Unity does.</summary>
@@ -246,11 +246,11 @@ namespace UnityEngine
         {
             result = null;
             MethodInfo[] ms = Find(mb.GetType(), name);
-            if (ms.Length == 0)
+            MethodInfo m = arg != null ? Array.Find(ms, x => x.GetParameters().Length == 1 && x.GetParameters()[0].ParameterType.IsInstanceOfType(arg)) : null;
+            m = m ?? Array.Find(ms, x => x.GetParameters().Length == 0);
+            if (m == null)
                 return false;
-            MethodInfo m = Array.Find(ms, x => x.GetParameters().Length == (arg == null ? 0 : 1)) ?? ms[0];
-            ParameterInfo[] ps = m.GetParameters();
-            object[] args = ps.Length == 0 ? null : new[] { arg ?? (ps[0].ParameterType.IsValueType ? Activator.CreateInstance(ps[0].ParameterType) : null) };
+            object[] args = m.GetParameters().Length == 0 ? null : new[] { arg };
             try
             {
                 result = m.Invoke(mb, BindingFlags.DoNotWrapExceptions, null, args, null);

@@ -87,6 +87,17 @@ namespace UnityEngine
             Application.isPlaying = false;
         }
 
+        /// <summary>
+        /// Calls the method named (with value as its one argument, if it takes one) on every awake script
+        /// of an active object, as the player sends OnApplicationPause(bool) and OnApplicationQuit.
+        /// </summary>
+        public static void Broadcast(string methodName, object value = null)
+        {
+            foreach (MonoBehaviour mb in Lifecycle.Behaviours())
+                if (mb.awoken && !mb.destroyed && mb.gameObject.activeInHierarchy)
+                    Lifecycle.CallByName(mb, methodName, value);
+        }
+
         internal static void Report(Exception e)
         {
             Exceptions.Add(e);

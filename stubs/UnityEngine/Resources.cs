@@ -78,7 +78,7 @@ namespace UnityEngine
                 GameObject placeholder = new GameObject(Path.GetFileName(path), true);
                 return placeholder.AddComponentRaw(type);
             }
-            if (typeof(Object).IsAssignableFrom(type) && !type.IsAbstract && type != typeof(Object) && type != typeof(GameObject)
+            if (typeof(Object).IsAssignableFrom(type) && !type.IsAbstract && type != typeof(Object) && type != typeof(GameObject) && type != typeof(TextAsset)
                 && type.GetConstructor(Type.EmptyTypes) != null)
             {
                 Object art = (Object)Activator.CreateInstance(type);
