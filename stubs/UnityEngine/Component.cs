@@ -100,8 +100,6 @@ namespace UnityEngine
         [NonSerialized] internal readonly List<Coroutine> coroutines = new List<Coroutine>();
         [NonSerialized] internal readonly List<InvokeTimer> invokes = new List<InvokeTimer>();
 
-        public bool useGUILayout = true;
-
         /// <summary>Runs the routine up to its first yield at once; the frame loop resumes it.</summary>
         public Coroutine StartCoroutine(IEnumerator routine)
         {

@@ -84,7 +84,10 @@ namespace UnityEngine
             Time.Reset();
             Input.Reset();
             Resources.UnloadAll();
+            Random.InitState(0);
             Application.isPlaying = false;
+            Application.quitRequested = false;
+            Application.openedURLs.Clear();
         }
 
         /// <summary>
