@@ -486,7 +486,7 @@ public class PackLogic : Singleton<PackLogic>
 		Debug.Log("zz recv consume item delete data");
 
 		//保存数据
-		List<INFO_ITEM_DEL> itemsDelete = msg.delArray;
+		List<int> itemsDelete = msg.delArray;
 		Singleton<GameData>.Instance.consumeItemBagListData.DeleteItems(itemsDelete);
 		Singleton<ActivityLogic>.Instance.CheckHasFestivalReward ();
 		InitConsumeItemBagKeyList();

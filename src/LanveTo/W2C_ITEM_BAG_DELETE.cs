@@ -4,7 +4,7 @@ namespace LanveTo
 {
 	public class W2C_ITEM_BAG_DELETE : IMsgReader
 	{
-		public List<INFO_ITEM_DEL> delArray = new List<INFO_ITEM_DEL>();
+		public List<int> delArray = new List<int>();
 
 		public W2C_ITEM_BAG_DELETE() {}
 
@@ -14,9 +14,7 @@ namespace LanveTo
 			short delArrayCount = bytes.ReadShort();
 			for (int i = 0; i < delArrayCount; i++)
 			{
-				var item = new INFO_ITEM_DEL();
-				item.Read(bytes);
-				delArray.Add(item);
+				delArray.Add(bytes.ReadInt());
 			}
 		}
 
