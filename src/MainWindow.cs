@@ -9,10 +9,10 @@ using OBRANOR;
 /// </summary>
 public class MainWindow : WindowBase
 {
-    public ButtonBase buttonAnnouncement;
-    public ButtonBase buttonGoddess;
-    public ButtonBase buttonStarSoul;
-    public ButtonBase PackBtn;
+    public UIButton buttonAnnouncement;
+    public UIButton buttonGoddess;
+    public UIButton buttonStarSoul;
+    public UIButton PackBtn;
     public UISprite m_OGetImg;
     public GameObject m_ONoticeBg;
     public UILabel m_OnoticeLabel;
