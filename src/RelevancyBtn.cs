@@ -1,4 +1,5 @@
 using System;
+using OBRANOR;
 using OBRANOR.Config;
 using UnityEngine;
 
@@ -10,9 +11,9 @@ public class RelevancyBtn : MonoBehaviour
     private R2CfgMerCompanion companion;
     private Action<bool, R2CfgMerCompanion> onPress;
 
-    public void Init(R2CfgMerCompanion cfg, Action<bool, R2CfgMerCompanion> pressCallback)
+    public void Init(int companionId, Action<bool, R2CfgMerCompanion> pressCallback)
     {
-        companion = cfg;
+        companion = R2ConfigBase<int, R2CfgMerCompanion>.dataMap.Get(companionId);
         onPress = pressCallback;
         gameObject.SetActive(true);
         UIEventListener.Get(gameObject).onPress = OnPress;
