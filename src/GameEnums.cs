@@ -128,7 +128,8 @@ public enum FriendInfoType { FRIEND_REAL, FRIEND_REQ, FRIEND_RECOMMEND, FRIEND_G
 /// <summary>Where GoodsDetailWindow was opened from.</summary>
 public enum GoodsStoregePos { Bag, Reward, GetReward, ActivityReward, WingType }
 
-public enum AttrType { AttrType_Str, AttrType_Agi, AttrType_Int, AttrType_MaxHP, AttrType_Atk, AttrType_MgAtt }
+/// <summary>Attribute ids of the figures in the hero summary.</summary>
+public enum AttrType { AttrType_Str = 1, AttrType_Agi = 2, AttrType_Int = 3, AttrType_Atk = 9, AttrType_MaxHP = 12, AttrType_MgAtt = 18 }
 
 public enum ENUM_MERCENARY_FIGHT { MERCENARY_FIGHT_STATE_INFIGHT = 1, MERCENARY_FIGHT_STATE_INREST = 2 }
 
@@ -147,7 +148,8 @@ public enum ExploreQuestLV { BLUE_LV = 1, PURPLE_LV = 2, ORANGE_LV = 3 }
 
 public enum PackType { PackType_equip, PackType_consumeItem, PackType_timeItem }
 
-public enum FirstRechargeState { NotCharge, HasReward, Available, Rewarded }
+/// <summary>First-recharge gift state as the server sends it.</summary>
+public enum FirstRechargeState { NotCharge = 0, HasReward = 1, Rewarded = 2, Available = 3 }
 
 /// <summary>Where EquipDetailWindow shows an equipment from.</summary>
 public enum EquipDetailType { equipSelf, equipFriend, equipChat, equipReward, equipPreview }
