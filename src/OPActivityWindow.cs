@@ -1,3 +1,4 @@
+using LanveTo;
 using UnityEngine;
 using Assets.Scripts.R2Core;
 using System.Collections.Generic;

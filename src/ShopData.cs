@@ -1,3 +1,4 @@
+using Assets.Scripts.Common;
 using LanveTo;
 using System;
 using System.Collections.Generic;

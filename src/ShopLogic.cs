@@ -1,3 +1,4 @@
+using Assets.Scripts.Common;
 using UnityEngine;
 using LanveTo;
 using OBRANOR.Config;
