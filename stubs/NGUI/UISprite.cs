@@ -1,0 +1,7 @@
+// Stand-in for NGUI's UISprite: keeps the atlas, sprite name and fill amount.
+public class UISprite : UIWidget
+{
+    public UIAtlas atlas;
+    public string spriteName;
+    public float fillAmount = 1f;
+}

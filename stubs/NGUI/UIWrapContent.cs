@@ -1,0 +1,116 @@
+// Stand-in for NGUI's UIWrapContent: a few rows stand for a long list; rows that leave the view wrap to the
+// other end and onInitializeItem fills each with its real index (0, 1, 2... horizontally; 0, -1, -2... vertically).
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UIWrapContent : MonoBehaviour
+{
+    public delegate void OnInitializeItem(GameObject go, int wrapIndex, int realIndex);
+
+    public int itemSize = 100;
+    /// <summary>Range of real indices; equal values mean no limit.</summary>
+    public int minIndex;
+    public int maxIndex;
+    public OnInitializeItem onInitializeItem;
+
+    private readonly List<Transform> mChildren = new List<Transform>();
+    private UIScrollView mScroll;
+    private UIPanel mPanel;
+    private bool mHorizontal;
+
+    void Start()
+    {
+        SortBasedOnScrollMovement();
+        if (mPanel != null)
+            mPanel.onClipMove += OnMove;
+    }
+
+    private void OnMove(UIPanel panel) { WrapContent(); }
+
+    private bool CacheScrollView()
+    {
+        mPanel = NGUITools.FindInParents<UIPanel>(gameObject);
+        mScroll = NGUITools.FindInParents<UIScrollView>(gameObject);
+        if (mScroll == null)
+            return false;
+        mHorizontal = mScroll.movement == UIScrollView.Movement.Horizontal;
+        return true;
+    }
+
+    /// <summary>Orders the rows by their position along the scroll axis, then lays them out again.</summary>
+    public void SortBasedOnScrollMovement()
+    {
+        if (!CacheScrollView())
+            return;
+        CollectChildren();
+        if (mHorizontal)
+            mChildren.Sort((a, b) => a.localPosition.x.CompareTo(b.localPosition.x));
+        else
+            mChildren.Sort((a, b) => b.localPosition.y.CompareTo(a.localPosition.y));
+        ResetChildPositions();
+    }
+
+    /// <summary>Orders the rows by name, then lays them out again.</summary>
+    public void SortAlphabetically()
+    {
+        if (!CacheScrollView())
+            return;
+        CollectChildren();
+        mChildren.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
+        ResetChildPositions();
+    }
+
+    private void CollectChildren()
+    {
+        mChildren.Clear();
+        for (int i = 0; i < transform.childCount; i++)
+            mChildren.Add(transform.GetChild(i));
+    }
+
+    private void ResetChildPositions()
+    {
+        for (int i = 0; i < mChildren.Count; i++)
+        {
+            Transform t = mChildren[i];
+            t.localPosition = mHorizontal ? new Vector3(i * itemSize, 0f, 0f) : new Vector3(0f, -i * itemSize, 0f);
+        }
+        WrapContent();
+    }
+
+    private int RealIndex(Transform t)
+    {
+        return mHorizontal ? Mathf.RoundToInt(t.localPosition.x / itemSize) : Mathf.RoundToInt(t.localPosition.y / itemSize);
+    }
+
+    private bool InRange(int realIndex)
+    {
+        return minIndex == maxIndex || (minIndex <= realIndex && realIndex <= maxIndex);
+    }
+
+    /// <summary>Moves rows more than half the strip away from the view's centre to the other end (within
+    /// the index range) and refills every row.</summary>
+    public void WrapContent()
+    {
+        if (mPanel == null || mChildren.Count == 0)
+            return;
+        float extents = itemSize * mChildren.Count * 0.5f;
+        Vector4 r = mPanel.finalClipRegion;
+        Vector3 center = transform.InverseTransformPoint(mPanel.transform.TransformPoint(new Vector3(r.x, r.y, 0f)));
+        for (int i = 0; i < mChildren.Count; i++)
+        {
+            Transform t = mChildren[i];
+            float distance = mHorizontal ? t.localPosition.x - center.x : t.localPosition.y - center.y;
+            float shift = distance < -extents ? extents * 2f : distance > extents ? -extents * 2f : 0f;
+            if (shift != 0f)
+            {
+                Vector3 p = t.localPosition;
+                Vector3 moved = mHorizontal ? new Vector3(p.x + shift, p.y, p.z) : new Vector3(p.x, p.y + shift, p.z);
+                int realIndex = mHorizontal ? Mathf.RoundToInt(moved.x / itemSize) : Mathf.RoundToInt(moved.y / itemSize);
+                if (InRange(realIndex))
+                    t.localPosition = moved;
+            }
+            if (onInitializeItem != null)
+                onInitializeItem(t.gameObject, i, RealIndex(t));
+        }
+    }
+}
