@@ -25,7 +25,7 @@ public class UIWrapContent : MonoBehaviour
             mPanel.onClipMove += OnMove;
     }
 
-    private void OnMove(UIPanel panel) { WrapContent(); }
+    private void OnMove(UIPanel panel) { WrapContent(false); }
 
     private bool CacheScrollView()
     {
@@ -74,7 +74,7 @@ public class UIWrapContent : MonoBehaviour
             Transform t = mChildren[i];
             t.localPosition = mHorizontal ? new Vector3(i * itemSize, 0f, 0f) : new Vector3(0f, -i * itemSize, 0f);
         }
-        WrapContent();
+        WrapContent(true);
     }
 
     private int RealIndex(Transform t)
@@ -88,8 +88,8 @@ public class UIWrapContent : MonoBehaviour
     }
 
     /// <summary>Moves rows more than half the strip away from the view's centre to the other end (within
-    /// the index range) and refills every row.</summary>
-    public void WrapContent()
+    /// the index range); fills the rows that moved, or all of them.</summary>
+    private void WrapContent(bool fillAll)
     {
         if (mPanel == null || mChildren.Count == 0)
             return;
@@ -101,15 +101,16 @@ public class UIWrapContent : MonoBehaviour
             Transform t = mChildren[i];
             float distance = mHorizontal ? t.localPosition.x - center.x : t.localPosition.y - center.y;
             float shift = distance < -extents ? extents * 2f : distance > extents ? -extents * 2f : 0f;
+            bool moved = false;
             if (shift != 0f)
             {
                 Vector3 p = t.localPosition;
-                Vector3 moved = mHorizontal ? new Vector3(p.x + shift, p.y, p.z) : new Vector3(p.x, p.y + shift, p.z);
-                int realIndex = mHorizontal ? Mathf.RoundToInt(moved.x / itemSize) : Mathf.RoundToInt(moved.y / itemSize);
-                if (InRange(realIndex))
-                    t.localPosition = moved;
+                Vector3 to = mHorizontal ? new Vector3(p.x + shift, p.y, p.z) : new Vector3(p.x, p.y + shift, p.z);
+                moved = InRange(mHorizontal ? Mathf.RoundToInt(to.x / itemSize) : Mathf.RoundToInt(to.y / itemSize));
+                if (moved)
+                    t.localPosition = to;
             }
-            if (onInitializeItem != null)
+            if ((fillAll || moved) && onInitializeItem != null)
                 onInitializeItem(t.gameObject, i, RealIndex(t));
         }
     }

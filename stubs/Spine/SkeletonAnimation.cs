@@ -1,0 +1,55 @@
+// Stand-in for spine-unity's SkeletonAnimation: plays AnimationName on track 0 of its AnimationState over
+// frames. The state lives as long as the component, so handlers added before or after Reset both stay.
+using Spine;
+using Spine.Unity;
+using UnityEngine;
+
+public class SkeletonAnimation : SkeletonRenderer
+{
+    public AnimationState state;
+    public bool loop;
+    public float timeScale = 1f;
+    public bool pause;
+    /// <summary>The game's flag to play at normal speed whatever the battle speed; kept here.</summary>
+    public bool IgnoreBattleSpeed;
+
+    [SerializeField] private string _animationName;
+
+    /// <summary>Setting a new name starts it on track 0 (empty clears the track); the same name does not restart.</summary>
+    public string AnimationName
+    {
+        get { return state != null ? state.GetCurrentName(0) ?? _animationName : _animationName; }
+        set
+        {
+            if (value == _animationName && state != null && state.GetCurrentName(0) == value)
+                return;
+            _animationName = value;
+            if (state == null)
+                return;
+            if (string.IsNullOrEmpty(value))
+                state.ClearTrack(0);
+            else
+                state.SetAnimation(0, value, loop);
+        }
+    }
+
+    /// <summary>Sets the skeleton up again and starts AnimationName from the beginning. Without a data
+    /// asset the animations still run by name on a blank skeleton.</summary>
+    public override void Reset()
+    {
+        base.Reset();
+        SkeletonData data = valid ? skeletonDataAsset.GetSkeletonData(false) : new SkeletonData();
+        if (state == null)
+            state = new AnimationState(data);
+        state.Data = data;
+        state.ClearTracks();
+        if (!string.IsNullOrEmpty(_animationName))
+            state.SetAnimation(0, _animationName, loop);
+    }
+
+    void Update()
+    {
+        if (!pause && state != null)
+            state.Update(Time.deltaTime * timeScale);
+    }
+}
