@@ -33,6 +33,7 @@ public class MercenaryData
     List<MercenaryQueueMember> queueList = new List<MercenaryQueueMember>();
 
     public int CurQueueId = 1;
+    /// <summary>Queues the player has opened: every queue comes in the slot list.</summary>
     public int maxQueueCount = 1;
     public short newMercnaryID;
     public int MedalRushTimes;
@@ -103,7 +104,6 @@ public class MercenaryData
     public void CreatMercSlotInfo(W2C_MERCENARY_SLOT_LIST msg)
     {
         CurQueueId = msg.curQueIdx;
-        maxQueueCount = msg.maxQueCount;
         foreach (INFO_MERCENARY_SLOT s in msg.slots)
         {
             MercenaryQueueMember que = FindMercenaryQueueMember(s.queIdx);
@@ -133,12 +133,13 @@ public class MercenaryData
             slot.skillSeq.AddRange(skills);
         }
         queueList.Sort((a, b) => a.queID.CompareTo(b.queID));
+        maxQueueCount = System.Math.Max(1, queueList.Count);
     }
 
     /// <summary>Stores the three career boosts.</summary>
     public void CreatBoost(W2C_MERCENARY_ROLE_BOOST msg)
     {
-        foreach (INFO_ROLE_BOOST b in msg.boosts)
+        foreach (INFO_MERCENARY_ROLE_BOOST b in msg.boosts)
         {
             Boost boost = b.career == (byte)ENUM_CAREER.Warrior ? WarriorBoost : b.career == (byte)ENUM_CAREER.Master ? MasterBoost : HuntsmanBoost;
             boost.attrId = b.attrId;

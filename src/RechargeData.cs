@@ -39,9 +39,9 @@ public class RechargeData
 
     public void SetDiscountInfo(W2C_CHARGE_DISCOUNT_INFO msg)
     {
-        mProducId = msg.productID;
+        mProducId = msg.productId;
         mIsCharged = msg.charged == 1;
-        mNeedToPopup = msg.popup == 1 && !mIsCharged;
+        mNeedToPopup = mProducId != -1 && !mIsCharged;
     }
 
     /// <summary>Starts the platform payment of the order the server issued.</summary>
