@@ -1,15 +1,29 @@
+using System.Collections.Generic;
+
 namespace LanveTo
 {
     /// <summary>
-    /// The player's active buffs. The client only keeps the message (PlayerData.buffInfo) and reads
-    /// none of its contents, so no payload is decoded; the packet length frames it, so unread bytes
-    /// do not disturb the next message.
+    /// The player's running buffs (PlayerData.IsPlayerBuffTackEffect): the experience and coin
+    /// boosts (above 0 while running) and the attribute buffs.
     /// </summary>
     public class W2C_BUFF_INFO : IMsgReader
     {
+        public int expBuff;
+        public int coinBuff;
+        public List<INFO_BUFF_ATTR> attrBuffs = new List<INFO_BUFF_ATTR>();
         public W2C_BUFF_INFO() {}
         public void Read(ByteArray bytes)
         {
+            expBuff = bytes.ReadInt();
+            coinBuff = bytes.ReadInt();
+            attrBuffs.Clear();
+            short attrBuffsCount = bytes.ReadShort();
+            for (int i = 0; i < attrBuffsCount; i++)
+            {
+                var item = new INFO_BUFF_ATTR();
+                item.Read(bytes);
+                attrBuffs.Add(item);
+            }
         }
         public short GetProtoID()
         {
