@@ -1,0 +1,122 @@
+using UnityEngine;
+
+/// <summary>
+/// Base of every window and panel that UIManager opens. Unity's messages come in here and go on to
+/// the virtual steps the windows override (OnAwake, OnStart, DoUpdate, DoEnable, DoDisable,
+/// doDestroy). Every UIButton in the window sends its tap to buttonEventBase, which windows switch
+/// on by the button's name. isDialogWindow and isNeedAnimation are set on the window's prefab.
+/// </summary>
+public class WindowBase : MonoBase
+{
+    public bool isDialogWindow;
+    public bool isNeedAnimation;
+
+    private bool buttonsWired;
+
+    public bool IsDestoryed { get; private set; }
+
+    void Awake()
+    {
+        WireButtons();
+        OnAwake();
+    }
+
+    void Start()
+    {
+        OnStart();
+    }
+
+    void Update()
+    {
+        DoUpdate();
+    }
+
+    void OnEnable()
+    {
+        DoEnable();
+    }
+
+    void OnDisable()
+    {
+        DoDisable();
+    }
+
+    void OnDestroy()
+    {
+        OnBeginCloseWindow();
+        doDestroy();
+        IsDestoryed = true;
+    }
+
+    public virtual void OnAwake()
+    {
+    }
+
+    public virtual void OnStart()
+    {
+    }
+
+    /// <summary>UIManager calls this when it has opened the window.</summary>
+    public virtual void OnWindowOpened()
+    {
+        // A window with its own Awake did not pass through WindowBase's.
+        WireButtons();
+    }
+
+    public virtual void DoUpdate()
+    {
+    }
+
+    protected virtual void DoEnable()
+    {
+    }
+
+    public virtual void DoDisable()
+    {
+    }
+
+    public virtual void OnBeginCloseWindow()
+    {
+    }
+
+    public virtual void doDestroy()
+    {
+    }
+
+    /// <summary>Shows the window again when the back key returns to it.</summary>
+    public virtual void restoreWindow()
+    {
+        gameObject.SetActive(true);
+    }
+
+    /// <summary>A button in the window was tapped: the click sound plays.</summary>
+    public virtual void buttonEventBase(GameObject go)
+    {
+        AudioManager.Instance.PlayAudio(1);
+    }
+
+    private void WireButtons()
+    {
+        if (buttonsWired)
+            return;
+        buttonsWired = true;
+        UIButton[] buttons = GetComponentsInChildren<UIButton>(true);
+        for (int i = 0; i < buttons.Length; i++)
+        {
+            if (OwnerOf(buttons[i].transform) == this)
+                UIEventListener.Get(buttons[i].gameObject).onClick += buttonEventBase;
+        }
+    }
+
+    /// <summary>The nearest window above a button: a panel inside a window takes its own buttons.</summary>
+    private static WindowBase OwnerOf(Transform t)
+    {
+        for (; t != null; t = t.parent)
+        {
+            WindowBase win = t.GetComponent<WindowBase>();
+            if (win != null)
+                return win;
+        }
+        return null;
+    }
+}
