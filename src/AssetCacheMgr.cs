@@ -24,10 +24,13 @@ public class AssetCacheMgr : Singleton<AssetCacheMgr>
         return asset as T;
     }
 
+    private ResourceAssetLoader loader;
+
     /// <summary>Before GameManager has added its loader (tables read early) Resources is read directly.</summary>
-    private static T Load<T>(string path) where T : Object
+    private T Load<T>(string path) where T : Object
     {
-        ResourceAssetLoader loader = GameManager.Instance != null ? GameManager.Instance.GetComponent<ResourceAssetLoader>() : null;
+        if (loader == null)
+            loader = Object.FindObjectOfType<ResourceAssetLoader>();
         return loader != null ? loader.Load<T>(path) : Resources.Load<T>(ResourcePath(path));
     }
 
