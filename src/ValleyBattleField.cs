@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using NetWork;
 using Assets.Scripts.R2Core;
 using LanveTo;
 
