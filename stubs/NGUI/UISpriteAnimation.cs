@@ -7,5 +7,6 @@ public class UISpriteAnimation : MonoBehaviour
     public string namePrefix = "";
     public bool isPlaying = true;
 
+    public void Play() { isPlaying = true; }
     public void Pause() { isPlaying = false; }
 }

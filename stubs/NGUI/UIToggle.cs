@@ -47,8 +47,14 @@ public class UIToggle : UIWidgetContainer
             value = !value;
     }
 
-    private void Set(bool state)
+    /// <summary>Sets the state now (after Start): others in the group go off, onChange runs if it changed.</summary>
+    public void Set(bool state)
     {
+        if (!mStarted)
+        {
+            startsActive = state;
+            return;
+        }
         if (mIsActive == state)
             return;
         if (group != 0 && state)

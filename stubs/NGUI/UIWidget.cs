@@ -11,6 +11,9 @@ public class UIWidget : UIRect
     [SerializeField] protected int mHeight = 100;
     [SerializeField] protected int mDepth;
 
+    /// <summary>The texture drawn (kept only; nothing is drawn).</summary>
+    public Texture mainTexture;
+
     /// <summary>The panel that holds this widget, found when the widget is enabled.</summary>
     public UIPanel panel;
 

@@ -12,6 +12,8 @@ public class SkeletonAnimation : SkeletonRenderer
     public bool pause;
     /// <summary>The game's flag to play at normal speed whatever the battle speed; kept here.</summary>
     public bool IgnoreBattleSpeed;
+    /// <summary>The game's tint for the whole skeleton; kept here.</summary>
+    public Color mColor = Color.white;
 
     [SerializeField] private string _animationName;
 
