@@ -2,6 +2,7 @@ using OBRANOR;
 using OBRANOR.Config;
 using LanveTo;
 using Spine;
+using AnimationState = Spine.AnimationState;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

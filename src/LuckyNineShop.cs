@@ -5,6 +5,7 @@ using Assets.Scripts.R2Core;
 using OBRANOR.Config;
 using LanveTo;
 using Spine;
+using AnimationState = Spine.AnimationState;
 using TestFramework;
 using UnityEngine;
 
