@@ -5,15 +5,12 @@ public class EventDelegate
 {
     public delegate void Callback();
 
-    private Callback mCallback;
-    public bool oneShot;
+    private readonly Callback mCallback;
 
     public EventDelegate(Callback call)
     {
         mCallback = call;
     }
-
-    public bool isValid { get { return mCallback != null; } }
 
     public void Execute()
     {
@@ -21,45 +18,24 @@ public class EventDelegate
             mCallback();
     }
 
+    /// <summary>Runs each delegate in the list; the list may change while it runs.</summary>
     public static void Execute(List<EventDelegate> list)
     {
         if (list == null)
             return;
         foreach (EventDelegate del in list.ToArray())
-        {
-            if (!list.Contains(del))
-                continue;
-            if (del.oneShot)
-                list.Remove(del);
             del.Execute();
-        }
     }
 
+    /// <summary>Adds callback unless the list already holds it.</summary>
     public static EventDelegate Add(List<EventDelegate> list, Callback callback)
-    {
-        return Add(list, callback, false);
-    }
-
-    public static EventDelegate Add(List<EventDelegate> list, Callback callback, bool oneShot)
     {
         foreach (EventDelegate del in list)
             if (del.mCallback == callback)
                 return del;
-        EventDelegate d = new EventDelegate(callback) { oneShot = oneShot };
+        EventDelegate d = new EventDelegate(callback);
         list.Add(d);
         return d;
-    }
-
-    public static void Add(List<EventDelegate> list, EventDelegate ev)
-    {
-        if (!list.Contains(ev))
-            list.Add(ev);
-    }
-
-    public static EventDelegate Set(List<EventDelegate> list, Callback callback)
-    {
-        list.Clear();
-        return Add(list, callback);
     }
 
     public static bool Remove(List<EventDelegate> list, Callback callback)

@@ -6,12 +6,10 @@ namespace Spine
 {
     public class Skeleton
     {
-        public readonly SkeletonData data;
         public readonly List<Bone> bones = new List<Bone>();
 
         public Skeleton(SkeletonData data)
         {
-            this.data = data;
             bones.Add(new Bone("root", null));
         }
 
