@@ -8,7 +8,7 @@ using Object = UnityEngine.Object;
 /// GameManager adds, and keeps them for later calls. Loading finishes at once, so callbacks run
 /// before the call returns.
 /// </summary>
-public class AssetCacheMgr : Singleton<AssetCacheMgr>
+public partial class AssetCacheMgr : Singleton<AssetCacheMgr>
 {
     private readonly System.Collections.Generic.Dictionary<string, Object> cache = new System.Collections.Generic.Dictionary<string, Object>();
 
@@ -83,25 +83,9 @@ public class AssetCacheMgr : Singleton<AssetCacheMgr>
             onLoaded(obj);
     }
 
-    public void LoadTexture(string path, UITexture target)
-    {
-        target.mainTexture = LoadAsset<Texture2D>(path, false);
-    }
-
-    public void LoadTextureMaterial(string path, UITexture target)
-    {
-        target.material = LoadAsset<Material>(path, false);
-    }
-
     /// <summary>Forgets every cached asset (on logout); later calls load again.</summary>
     public void ClearLoad()
     {
         cache.Clear();
-    }
-
-    /// <summary>After preloading: assets that nothing holds any more are freed; the cached ones stay.</summary>
-    public void ClearABs()
-    {
-        Resources.UnloadUnusedAssets();
     }
 }
