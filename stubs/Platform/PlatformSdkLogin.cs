@@ -1,4 +1,4 @@
-// Stand-in for the platform sign-in SDK wrapper (login, account binding, event tracking): logs each call.
+// Stand-in for the platform sign-in SDK wrapper (login, account binding, event tracking, payment): logs each call.
 using UnityEngine;
 
 public static class PlatformSdkLogin
@@ -28,5 +28,11 @@ public static class PlatformSdkLogin
     public static void SdkTrackEvent(SdkTrackEventType type, int value = 0)
     {
         Debug.Log("PlatformSdkLogin.SdkTrackEvent " + type + " " + value);
+    }
+
+    // No store here: the order stays unpaid and no purchase completes.
+    public static void SdkPay(int productID, string orderID)
+    {
+        Debug.Log("PlatformSdkLogin.SdkPay " + productID + " order " + orderID + ": no store, unpaid");
     }
 }
