@@ -60,6 +60,7 @@ public abstract class UITweener : MonoBehaviour
         enabled = true;
     }
 
+    public void Play() { Play(true); }
     public void PlayForward() { Play(true); }
     public void PlayReverse() { Play(false); }
 
