@@ -171,3 +171,11 @@ public enum MineWarfareType { Gold = 1, Diamond = 2 }
 
 /// <summary>Kind of a message line, as the server sends it (CommEnum.ENUM_MSG).</summary>
 public enum MsgInfoType { Sys = 1, Mgr = 2, Player = 3, Login = 4 }
+
+/// <summary>Which of CommonPopWindow's Type1, Type2 or Type3 children shows.</summary>
+public enum commonPopType
+{
+    commonPopType_type1 = 1,
+    commonPopType_type2,
+    commonPopType_type3
+}
