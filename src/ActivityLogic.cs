@@ -48,7 +48,7 @@ public class ActivityLogic : Singleton<ActivityLogic>
 		Network.Instance.GetMsgSender ().Send (send);
 	}
 	//运营活动奖励
-	public void SendLimitReward (short id, short subId)
+	public void SendLimitReward (short id, short subId = 0)
 	{
 		C2W_LIMIT_ACTIVITY_REWARD send = new C2W_LIMIT_ACTIVITY_REWARD ();
 		send.id = id;

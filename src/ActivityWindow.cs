@@ -1,3 +1,5 @@
+using Assets.Scripts.Common;
+using LanveTo;
 using UnityEngine;
 using System.Collections;
 using System;

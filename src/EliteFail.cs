@@ -1,3 +1,4 @@
+using Assets.Scripts.R2Core;
 using System;
 using System.Collections.Generic;
 using Assets.Scripts.Common;

@@ -32,7 +32,7 @@ public class ExploreLogic : Singleton<ExploreLogic>
     /// 请求探险数据
     /// </summary>
     /// <param name="refresh">刷新标识，0请求探险信息，1请求探险信息并刷新，2请求探险信息</param>
-    public static void ReqMerExploreInfo(byte refresh)
+    public static void ReqMerExploreInfo(byte refresh = 0)
     {
         // Only refresh 1 while the server refresh time is still ahead costs diamonds. In every
         // other case the request is sent straight away.

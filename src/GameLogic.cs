@@ -53,12 +53,12 @@ public class GameLogic : Singleton<GameLogic> {
 	/// <summary>
 	/// Returns true when the function is locked, the inverse of CheckFuncEnable.
 	/// </summary>
-	public static bool ShowFuncEnableTip(int id, bool noTips)
+	public static bool ShowFuncEnableTip(int id, bool noTips = false)
 	{
 		return !CheckFuncEnable(id, noTips);
 	}
 
-    public static bool CheckFuncEnable(int id, bool noTips)
+    public static bool CheckFuncEnable(int id, bool noTips = false)
     {
         // Ids with no config entry are always enabled.
         R2CfgFuncEnable cfg = DictionaryExtend.Get(R2ConfigBase<int, R2CfgFuncEnable>.dataMap, id);

@@ -1,3 +1,4 @@
+using Assets.Scripts.Common;
 using System;
 using System.Collections;
 using System.Collections.Generic;

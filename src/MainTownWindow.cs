@@ -1,3 +1,5 @@
+using Assets.Scripts.Common;
+using LanveTo;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

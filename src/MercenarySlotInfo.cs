@@ -1,3 +1,4 @@
+using OBRANOR.Util;
 using System.Collections.Generic;
 using UnityEngine;
 using OBRANOR;

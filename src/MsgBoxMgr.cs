@@ -155,7 +155,7 @@ public class MsgBoxMgr : Singleton<MsgBoxMgr>
         this.CheckConfirmBoxMessage();
     }
 
-    public void ShowIconBox(string title, string content, Action<bool> closehandler, string icon, string tips,bool bSelect, BoxStyle style = BoxStyle.Normal, UIAtlas matlas = null, bool showTips = false, string tipsLanId = null)
+    public void ShowIconBox(string title, string content, Action<bool> closehandler, string icon, string tips,bool bSelect = false, BoxStyle style = BoxStyle.Normal, UIAtlas matlas = null, bool showTips = false, string tipsLanId = null)
     {
         this.m_msgQueue.Enqueue(new ConfirmBoxMessage
         {
@@ -184,7 +184,7 @@ public class MsgBoxMgr : Singleton<MsgBoxMgr>
         this.CheckConfirmBoxMessage();
     }
 
-	public void ShowIconBoxVip(string title, string content, Action<bool> closehandler, string icon, string tips,string vipNumTip,bool bSelect, BoxStyle style = BoxStyle.Normal, UIAtlas matlas = null, bool showTips = false, string tipsLanId = null)
+	public void ShowIconBoxVip(string title, string content, Action<bool> closehandler, string icon, string tips,string vipNumTip,bool bSelect = false, BoxStyle style = BoxStyle.Normal, UIAtlas matlas = null, bool showTips = false, string tipsLanId = null)
 	{
 		this.m_msgQueue.Enqueue(new ConfirmBoxMessage
 		{
@@ -247,7 +247,7 @@ public class MsgBoxMgr : Singleton<MsgBoxMgr>
     }
 
 
-    public void ShowIconBox(string title, string content, Action<bool> closehandler, int itemID, string tips, bool bSelect, BoxStyle style = BoxStyle.Normal)
+    public void ShowIconBox(string title, string content, Action<bool> closehandler, int itemID, string tips, bool bSelect = false, BoxStyle style = BoxStyle.Normal)
     {
         this.m_msgQueue.Enqueue(new ConfirmBoxMessage
         {

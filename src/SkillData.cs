@@ -1,3 +1,4 @@
+using OBRANOR.Util;
 using System;
 using System.Collections.Generic;
 using OBRANOR.Config;

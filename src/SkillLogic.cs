@@ -1,3 +1,4 @@
+using OBRANOR.Util;
 using UnityEngine;
 using System.Collections.Generic;
 using LanveTo;

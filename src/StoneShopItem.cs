@@ -1,3 +1,4 @@
+using Assets.Scripts.R2Core;
 using UnityEngine;
 using OBRANOR;
 using OBRANOR.Config;

@@ -211,7 +211,7 @@ public class TaskLogic : Singleton<TaskLogic> {
     /// <summary>
     /// 请求王者任务，0：登录进来请求，1：玩家手动刷新
     /// </summary>
-    public static void ReqKingTask(byte refresh)
+    public static void ReqKingTask(byte refresh = 0)
     {
         var msg = new C2W_KING_TASK();
         msg.refresh = refresh;

@@ -1,3 +1,4 @@
+using Assets.Scripts.Common;
 using Assets.Scripts.R2Core;
 using LanveTo;
 using System.Collections.Generic;

@@ -214,7 +214,7 @@ public class XActor : MonoBehaviour
 		m_buffDic.Clear();
 	}
 
-	public void DieWithFlying(bool showEffect)
+	public void DieWithFlying(bool showEffect = true)
 	{
 		if(HpMpBar != null)
 		{

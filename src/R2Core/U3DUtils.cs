@@ -55,7 +55,7 @@ namespace Assets.Scripts.R2Core
             ChangeSprite(GetTransform(root, path), spriteName);
         }
 
-        public static void ChangeSprite(Transform t, string spriteName)
+        public static void ChangeSprite(this Transform t, string spriteName)
         {
             UISprite sprite = t == null ? null : t.GetComponent<UISprite>();
             if (sprite != null)

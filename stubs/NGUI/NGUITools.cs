@@ -28,6 +28,16 @@ public static class NGUITools
         return go;
     }
 
+    /// <summary>A copy of prefab under parent, in its layer, keeping the prefab's local position and scale.</summary>
+    public static GameObject AddChild(GameObject parent, GameObject prefab)
+    {
+        GameObject go = Object.Instantiate(prefab);
+        go.name = prefab.name;
+        go.layer = parent.layer;
+        go.transform.SetParent(parent.transform, false);
+        return go;
+    }
+
     /// <summary>A new child carrying a sprite from atlas, drawn above the widgets already under parent.</summary>
     public static UISprite AddSprite(GameObject parent, UIAtlas atlas, string spriteName)
     {
