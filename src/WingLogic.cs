@@ -57,6 +57,11 @@ public class WingLogic : Singleton<WingLogic>
         Network.Instance.GetMsgSender().Send(new C2W_REPLY_FEATHER { frdId = frdId });
     }
 
+    public void SendRequestFeather(int frdId, int featherId)
+    {
+        Network.Instance.GetMsgSender().Send(new C2W_REQUEST_FEATHER { frdId = frdId, featherId = featherId });
+    }
+
     public void SendReceiveFeather(int frdId, int featherId)
     {
         Network.Instance.GetMsgSender().Send(new C2W_RECEIVE_FEATHER { frdId = frdId, featherId = featherId });
