@@ -20,6 +20,9 @@ public class ActivityLogic : Singleton<ActivityLogic>
 	/// </summary>
 	public bool bAutoTab=false;
 
+	/// <summary>The rewards of the last shake (W2C_SHAKE_RET).</summary>
+	public List<INFO_AWARD> shakeRewardList = new List<INFO_AWARD>();
+
 
 	public ActivityLogic ()
 	{
@@ -27,6 +30,7 @@ public class ActivityLogic : Singleton<ActivityLogic>
 		Singleton<MessageDispatcher>.Instance.RegeditMsgFunc ((int)EcmdType.CMD_W2C_LIMIT_ACTIVITY_RSP, RecvLimitActivity);
 		Singleton<MessageDispatcher>.Instance.RegeditMsgFunc ((int)EcmdType.CMD_W2C_LIMIT_ACTIVITY_REWARD_RSP, RecvLimitActivityReward);
 		Singleton<MessageDispatcher>.Instance.RegeditMsgFunc((int)LanveTo.EcmdType.CMD_W2C_DIAMOND_POOL_LOG_RSP,RecvDiamondPoolLog);
+		Singleton<MessageDispatcher>.Instance.RegeditMsgFunc(new W2C_SHAKE_RET().GetProtoID(), RecvShake);
 	}
 
 	public void Init ()
@@ -54,6 +58,26 @@ public class ActivityLogic : Singleton<ActivityLogic>
 		send.id = id;
 		send.subTaskId = subId;
 		Network.Instance.GetMsgSender ().Send (send);
+	}
+
+	//摇一摇
+	public void SendShake ()
+	{
+		Network.Instance.GetMsgSender ().Send (new C2W_SHAKE ());
+	}
+
+	//摇一摇次数与宝箱状态
+	public void SendShakeGet ()
+	{
+		Network.Instance.GetMsgSender ().Send (new C2W_SHAKE_GET ());
+	}
+
+	//摇一摇奖励回调
+	public void RecvShake (ByteArray bytes)
+	{
+		W2C_SHAKE_RET recv = Network.Instance.GetMsgReciever ().RecvMsg<W2C_SHAKE_RET> (bytes);
+		shakeRewardList = recv.award;
+		Singleton<EventManager>.Instance.TriggerEvent (EventManager.EventType.ShakeResult);
 	}
 
 	//运营活动基础数据回调

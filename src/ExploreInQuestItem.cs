@@ -144,7 +144,7 @@ public class ExploreInQuestItem : MonoBehaviour
                 // Each reward string is read as "type,id,..."; only the first two fields are used.
                 int rewardItemType = int.Parse(_reward.Split(',')[0]);
                 int rewardItemId = int.Parse(_reward.Split(',')[1]);
-                rewardItems[i].UpdateInfo(rewardItemType, rewardItemId, needFormat: false, showLabel: true, showTips: false);
+                rewardItems[i].UpdateInfo(rewardItemType, rewardItemId, false, true, false);
                 rewardItems[i].gameObject.SetActive(true);
             }
             else

@@ -3,7 +3,7 @@ using UnityEngine;
 public static class GameObjectTools
 {
     /// <summary>A copy of prefab under parent, at the parent's origin with unit scale.</summary>
-    public static GameObject InstantiateToPoint(GameObject prefab, Transform parent)
+    public static GameObject InstantiateToPoint(this GameObject prefab, Transform parent)
     {
         GameObject go = Object.Instantiate(prefab) as GameObject;
         go.transform.SetParent(parent);
@@ -14,7 +14,7 @@ public static class GameObjectTools
     }
 
     /// <summary>Takes every child off parent at once and destroys it.</summary>
-    public static void ClearChild(Transform parent)
+    public static void ClearChild(this Transform parent)
     {
         if (parent == null)
             return;

@@ -30,6 +30,13 @@ public class GuideManager : Singleton<GuideManager>
         return steps;
     }
 
+    /// <summary>Whether a guide starts on reaching this level, for the player's regeneration level (EffectRegenLv).</summary>
+    public static bool HasLevelTriggerGuide(int level, int regenerateLv)
+    {
+        return R2ConfigBase<int, R2CfgGuideSteps>.dataList.Exists(s => s.TriggerType == (int)TriggerType.LeveUp
+            && s.Trigger_Conditon == level && s.EffectRegenLv == regenerateLv);
+    }
+
     public void Init()
     {
         m_steps.Clear();

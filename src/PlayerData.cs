@@ -42,6 +42,10 @@ public class PlayerData
     public int SkillExp;
     public int iChargedDiamond;
     public int iHellCoin;
+    public string strSign = string.Empty;
+
+    /// <summary>The signature as shown: the default text (as for friends) while none is set.</summary>
+    public string StrSign { get { return string.IsNullOrEmpty(strSign) ? LanguageRead.TextById("personal11") : strSign; } }
 
     public void DataParse(W2C_ACCOUNT_INFO msg)
     {
@@ -68,6 +72,7 @@ public class PlayerData
         SkillExp = msg.skillExpr;
         iChargedDiamond = msg.totalPay;
         iHellCoin = msg.hellCoin;
+        strSign = msg.sign ?? string.Empty;
     }
 
     /// <summary>Portrait sprite: careers 1..3, sex 0 the first three, sex 1 the last three.</summary>

@@ -15,6 +15,8 @@ public class RewardItem : MonoBehaviour
     private LanveTo.INFO_ACTIVITY_ITEM rewardSource;
 
     public Action RewardClickCallback = null;
+    /// <summary>Where the goods detail window opened on tap takes the item from.</summary>
+    public GoodsStoregePos toGoodsDetailWindowType = GoodsStoregePos.ActivityReward;
     protected Transform _Root
     {
         get
@@ -276,7 +278,7 @@ public class RewardItem : MonoBehaviour
             {
                 Singleton<UIManager>.Instance.openDialogWindow<GoodsDetailWindow>((ui) =>
                     {
-                        ui.Init(GoodsStoregePos.ActivityReward, this._id, this._iNum);
+                        ui.Init(toGoodsDetailWindowType, this._id, this._iNum);
                     });
             }
         }

@@ -22,8 +22,8 @@ public class ServerListPanel : MonoBehaviour
 
     public static string ServerName(string serverId)
     {
-        foreach (ServerGroup group in ServerListManager.Instance.groups)
-            foreach (ServerInfo server in group.servers)
+        foreach (ServerGroup group in ServerListManager.Instance.Groups)
+            foreach (ServerGroup.Server server in group.servers)
                 if (server.id.ToString() == serverId)
                     return server.name;
         return serverId;
@@ -36,7 +36,7 @@ public class ServerListPanel : MonoBehaviour
             Destroy(row);
         rows.Clear();
         GroupItem first = null;
-        foreach (ServerGroup group in ServerListManager.Instance.groups)
+        foreach (ServerGroup group in ServerListManager.Instance.Groups)
         {
             GroupItem item = NGUITools.AddChild(groupGrid.gameObject, groupPrefab.gameObject).GetComponent<GroupItem>();
             item.gameObject.SetActive(true);
@@ -71,7 +71,7 @@ public class ServerListPanel : MonoBehaviour
             if (child != serverPrefab)
                 Destroy(child);
         }
-        foreach (ServerInfo server in group.servers)
+        foreach (ServerGroup.Server server in group.servers)
         {
             GameObject go = NGUITools.AddChild(serverGrid.gameObject, serverPrefab);
             go.SetActive(true);

@@ -45,4 +45,15 @@ public class TimeManager : Singleton<TimeManager>
             return span.Days + "d " + span.Hours.ToString("d2") + ":" + clock;
         return ((int)span.TotalHours).ToString("d2") + ":" + clock;
     }
+
+    /// <summary>
+    /// "1h 2m 5s" (3725 seconds), with "Nd " in front from one day on; a negative span shows as 0.
+    /// </summary>
+    public string FormatTimeSpan3(TimeSpan span)
+    {
+        if (span < TimeSpan.Zero)
+            span = TimeSpan.Zero;
+        string hms = span.Hours + "h " + span.Minutes + "m " + span.Seconds + "s";
+        return span.Days > 0 ? span.Days + "d " + hms : hms;
+    }
 }

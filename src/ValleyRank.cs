@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using LanveTo;
 
 /// <summary>
 /// Ranking window showing at most the first ten entries, using pooled rows.

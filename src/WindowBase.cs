@@ -11,6 +11,9 @@ public class WindowBase : MonoBase
     public bool isDialogWindow;
     public bool isNeedAnimation;
 
+    /// <summary>Whether the window was woken from hidden rather than newly opened (ConfirmBox keeps it).</summary>
+    protected bool isAwakeformHide;
+
     private bool buttonsWired;
 
     public bool IsDestoryed { get; private set; }
@@ -87,6 +90,12 @@ public class WindowBase : MonoBase
     public virtual void restoreWindow()
     {
         gameObject.SetActive(true);
+    }
+
+    /// <summary>Closes and destroys this window through UIManager.</summary>
+    public void destoryWindow()
+    {
+        Singleton<UIManager>.Instance.removeWindow(this);
     }
 
     /// <summary>A button in the window was tapped: the click sound plays.</summary>

@@ -14,6 +14,9 @@ public class UIWidget : UIRect
     /// <summary>The texture drawn (kept only; nothing is drawn).</summary>
     public Texture mainTexture;
 
+    /// <summary>The material drawn with (kept only).</summary>
+    public Material material;
+
     /// <summary>The panel that holds this widget, found when the widget is enabled.</summary>
     public UIPanel panel;
 

@@ -2,6 +2,7 @@
 // frames. The state lives as long as the component, so handlers added before or after Reset both stay.
 using Spine;
 using Spine.Unity;
+using AnimationState = Spine.AnimationState;
 using UnityEngine;
 
 public class SkeletonAnimation : SkeletonRenderer

@@ -13,6 +13,15 @@ namespace UnityEngine
 
         public static int targetFrameRate = -1;
 
+        /// <summary>The device's language; the host may set it.</summary>
+        public static SystemLanguage systemLanguage = SystemLanguage.English;
+
+        /// <summary>The StreamingAssets folder, beside the Resources folder.</summary>
+        public static string streamingAssetsPath
+        {
+            get { return System.IO.Path.Combine(System.IO.Path.GetDirectoryName(System.IO.Path.GetFullPath(Resources.Root)), "StreamingAssets"); }
+        }
+
         /// <summary>Set by Quit; the host stops its loop when it sees it.</summary>
         public static bool quitRequested;
 

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's built-in components (Renderer, MeshRenderer, Camera, Collider,
-// BoxCollider, AudioSource, Animation): no drawing, sound or physics; they keep their state.
+// BoxCollider, AudioSource, Animation and its AnimationState): no drawing, sound or physics; they keep their state.
+using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -130,8 +131,40 @@ namespace UnityEngine
     /// Legacy animation: clips by name; Play starts one and it ends after its length in game time. Art
     /// is not here, so a clip name not known yet gets a blank clip (length 0).
     /// </summary>
-    public class Animation : Behaviour
+    /// <summary>Play settings of one clip of an Animation: speed (negative plays backwards) and time, kept as set.</summary>
+    public class AnimationState
     {
+        public readonly AnimationClip clip;
+        public float speed = 1f;
+        public float time;
+
+        public AnimationState(AnimationClip clip)
+        {
+            this.clip = clip;
+        }
+
+        public string name { get { return clip.name; } }
+        public float length { get { return clip.length; } }
+    }
+
+    public class Animation : Behaviour, IEnumerable
+    {
+        private readonly List<AnimationState> states = new List<AnimationState>();
+
+        /// <summary>The state of each clip, in clip order.</summary>
+        public IEnumerator GetEnumerator()
+        {
+            foreach (AnimationClip c in m_Animations.ToArray())
+            {
+                if (c == null)
+                    continue;
+                AnimationState state = states.Find(s => s.clip == c);
+                if (state == null)
+                    states.Add(state = new AnimationState(c));
+                yield return state;
+            }
+        }
+
         public AnimationClip clip;
         public WrapMode wrapMode;
         public bool playAutomatically = true;

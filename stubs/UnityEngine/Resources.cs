@@ -88,6 +88,14 @@ namespace UnityEngine
             return null;
         }
 
+        /// <summary>Forgets the loaded assets that have been destroyed; the others stay cached.</summary>
+        public static void UnloadUnusedAssets()
+        {
+            foreach (string key in new List<string>(loaded.Keys))
+                if (loaded[key] == null)
+                    loaded.Remove(key);
+        }
+
         internal static void UnloadAll()
         {
             loaded.Clear();
