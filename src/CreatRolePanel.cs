@@ -76,7 +76,7 @@ public class CreatRolePanel :MonoBehaviour
 
     void LoadResource(ENUM_CAREER career, int sex)
     {
-        string modelKey = OBRANOR.Config.R2ConfigBase<int, OBRANOR.Config.R2CfgHero>.dataMap.Get((int)career).
+        int modelKey = OBRANOR.Config.R2ConfigBase<int, OBRANOR.Config.R2CfgHero>.dataMap.Get((int)career).
             modelID[sex];
 
         string model = OBRANOR.Config.R2ConfigBase<int, OBRANOR.Config.R2CfgModel>.dataMap.Get(modelKey).model;

@@ -168,7 +168,7 @@ public class EXShopItem : MonoBehaviour {
                 }
                 break;
         }
-        nameLabel.text = LanguageRead.TextById((int)itemCfg.lanNameID);
+        nameLabel.text = LanguageRead.TextById(itemCfg.lanNameID);
         // off is the percentage paid, e.g. off 80 shows a 20 discount; off 100 or more hides the
         // mark.
         offMark.SetActive(100 - shopInfo.off > 0);

@@ -119,7 +119,7 @@ public class EXShopItemDetailWindow : WindowBase {
         OBRANOR.Config.R2CfgItem itemCfg = OBRANOR.Config.R2ConfigBase<int, OBRANOR.Config.R2CfgItem>.dataMap.Get((int)shopInfo.itemId);
         if (itemCfg == null)
             return;
-        nameLabel.text = LanguageRead.TextById((int)itemCfg.lanNameID);
+        nameLabel.text = LanguageRead.TextById(itemCfg.lanNameID);
         priceIcon.spriteName = Singleton<ShopLogic>.Instance.GetSpriteByMoneyType((ShopLogic.MoneyType)shopInfo.moneyType);
         ShopLogic.MoneyType moneyType = (ShopLogic.MoneyType)shopInfo.moneyType;
         if (moneyType == ShopLogic.MoneyType.PRICE)
@@ -178,7 +178,7 @@ public class EXShopItemDetailWindow : WindowBase {
         OBRANOR.Config.R2CfgItem itemCfg = OBRANOR.Config.R2ConfigBase<int, OBRANOR.Config.R2CfgItem>.dataMap.Get((int)shopInfo.itemId);
         if (itemCfg == null)
             return;
-        desLabel2.text = LanguageRead.TextById((int)itemCfg.lanDescID);
+        desLabel2.text = LanguageRead.TextById(itemCfg.lanDescID);
     }
 
     private void UpdatePackShopItem()
@@ -186,7 +186,7 @@ public class EXShopItemDetailWindow : WindowBase {
         OBRANOR.Config.R2CfgItem itemCfg = OBRANOR.Config.R2ConfigBase<int, OBRANOR.Config.R2CfgItem>.dataMap.Get((int)shopInfo.itemId);
         if (itemCfg == null)
             return;
-        desLabel1.text = LanguageRead.TextById((int)itemCfg.lanDescID);
+        desLabel1.text = LanguageRead.TextById(itemCfg.lanDescID);
 
         OBRANOR.Config.R2CfgGift giftCfg = OBRANOR.Config.R2ConfigBase<int, OBRANOR.Config.R2CfgGift>.dataMap.Get((int)shopInfo.itemId);
         UpdateContent(giftCfg);
@@ -217,7 +217,7 @@ public class EXShopItemDetailWindow : WindowBase {
         OBRANOR.Config.R2CfgItem itemCfg = OBRANOR.Config.R2ConfigBase<int, OBRANOR.Config.R2CfgItem>.dataMap.Get((int)shopInfo.itemId);
         if (itemCfg == null)
             return;
-        desLabel1.text = LanguageRead.TextById((int)itemCfg.lanDescID);
+        desLabel1.text = LanguageRead.TextById(itemCfg.lanDescID);
         UpdateSpContent();
     }
 
@@ -257,7 +257,7 @@ public class EXShopItemDetailWindow : WindowBase {
         OBRANOR.Config.R2CfgItem itemCfg = OBRANOR.Config.R2ConfigBase<int, OBRANOR.Config.R2CfgItem>.dataMap.Get((int)shopInfo.itemId);
         if (itemCfg == null)
             return;
-        desLabel1.text = LanguageRead.TextById((int)itemCfg.lanDescID);
+        desLabel1.text = LanguageRead.TextById(itemCfg.lanDescID);
         desLabel3.text = LanguageRead.TextById("ItemDesc_10136");
         OBRANOR.Config.R2CfgGift giftCfg = OBRANOR.Config.R2ConfigBase<int, OBRANOR.Config.R2CfgGift>.dataMap.Get((int)shopInfo.itemId);
         UpdateMonthCardCotent(giftCfg);

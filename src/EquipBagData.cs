@@ -137,7 +137,7 @@ public class EquipBagData : PackData, IComparable
 			OBRANOR.Config.R2CfgSealFix sealData = OBRANOR.Config.R2ConfigBase<Int32, OBRANOR.Config.R2CfgSealFix>.dataMap[iSealId];
 			tempEquip.isseal = 1;
 			tempEquip.sealAttrs = new List<LanveTo.INFO_ATTR>();
-            for (int is_address = 0; is_address < sealData.attrs.Length; is_address++)
+            for (int is_address = 0; is_address < sealData.attrs.Count; is_address++)
             {
                 var item = sealData.attrs [is_address];
 				string[] cellValue = item.Split(',');

@@ -235,8 +235,8 @@ public class FriendEquipWindow : WindowBase
         string strHeroModel = string.Empty;
         // career selects the hero config and sex indexes its modelID array, so sex must be a valid
         // index there.
-        R2CfgHero roleData = R2ConfigBase<R2CfgHero>.dataMap.Get((int)msg.career);
-        strHeroModel = R2ConfigBase<R2CfgModel>.dataMap.Get(roleData.modelID[msg.sex]).model;
+        R2CfgHero roleData = R2ConfigBase<int, R2CfgHero>.dataMap.Get((int)msg.career);
+        strHeroModel = R2ConfigBase<int, R2CfgModel>.dataMap.Get(roleData.modelID[msg.sex]).model;
         ShowHeroAnimation(strHeroModel, msg.wingLv, msg.suitMax, msg.career, msg.sex);
 
         // Each label reads a fixed attribute id: 1 to 4 for the base stats, then 12, 15, 18, 17
@@ -379,8 +379,8 @@ public class FriendEquipWindow : WindowBase
             if (playWingLv > 0)
             {
                 wingAnimation.gameObject.SetActive(true);
-                var roleData = R2ConfigBase<R2CfgHero>.dataMap.Get(career);
-                var wingModels = R2ConfigBase<R2CfgModel>.dataMap.Get(roleData.modelID[sex]).wingModel;
+                var roleData = R2ConfigBase<int, R2CfgHero>.dataMap.Get(career);
+                var wingModels = R2ConfigBase<int, R2CfgModel>.dataMap.Get(roleData.modelID[sex]).wingModel;
                 // Wing tier is level / 10, capped at 2. For example, level 5 gives 0, 15 gives 1
                 // and 37 gives 2, so wingModels needs at least three entries.
                 var index = playWingLv / 10;

@@ -88,7 +88,7 @@ public class FriendSuitFragment : MonoBehaviour
     {
         for (int i = 0; i < list.Count; i++)
         {
-            OBRANOR.Config.R2CfgItem suitFData = OBRANOR.Config.R2ConfigBase<OBRANOR.Config.R2CfgItem>.dataMap.Get((int)list[i]);
+            OBRANOR.Config.R2CfgItem suitFData = OBRANOR.Config.R2ConfigBase<int, OBRANOR.Config.R2CfgItem>.dataMap.Get((int)list[i]);
             if (suitFData != null)
             {
                 // jobType 1 is warrior, 2 is master and 3 is hunter. Any other job, or an id

@@ -53,8 +53,8 @@ public class HeroChoose : MonoBehaviour
 
                     string strHeroModel = string.Empty;
 
-                    R2CfgHero roleData = R2ConfigBase<R2CfgHero>.dataMap.Get((int)Singleton<GameData>.Instance.playerData.iCareer);
-                    strHeroModel = R2ConfigBase<R2CfgModel>.dataMap.Get(roleData.modelID[Singleton<GameData>.Instance.playerData.iSex]).model;
+                    R2CfgHero roleData = R2ConfigBase<int, R2CfgHero>.dataMap.Get((int)Singleton<GameData>.Instance.playerData.iCareer);
+                    strHeroModel = R2ConfigBase<int, R2CfgModel>.dataMap.Get(roleData.modelID[Singleton<GameData>.Instance.playerData.iSex]).model;
 
                     //设置选中的角色数据  
                     if (uiEquip != null)
@@ -124,7 +124,7 @@ public class HeroChoose : MonoBehaviour
         // An empty slot passes an empty model name with hasMerc false.
         if (mercSlotInfo.Ownmercnary != null)
         {
-            strHeroModel = R2ConfigBase<R2CfgModel>.dataMap.Get(mercSlotInfo.Ownmercnary.MercInfo.mercBase.modelID).model;
+            strHeroModel = R2ConfigBase<int, R2CfgModel>.dataMap.Get(mercSlotInfo.Ownmercnary.MercInfo.mercBase.modelID).model;
         }
         else
         {

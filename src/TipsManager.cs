@@ -40,6 +40,14 @@ public class TipsManager : Singleton<TipsManager>
         Show(data, TipSeconds, ItemIcon(currencyItemId));
     }
 
+    /// <summary>An attribute change, e.g. "Strength +5" or "Strength -3", named from AttrData.AttNameDic.</summary>
+    public void ShowTips(AttrEnum attr, int delta)
+    {
+        string key;
+        string name = AttrData.AttNameDic.TryGetValue(attr, out key) ? LanguageRead.TextById(key) : attr.ToString();
+        ShowTips(name + (delta > 0 ? " +" : " ") + delta);
+    }
+
     /// <summary>The item's icon, starting at from, shown for seconds on its way to the bag.</summary>
     public void ShowItemMoveToPack(int itemId, Transform from, float seconds)
     {
