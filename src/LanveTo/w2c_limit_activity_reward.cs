@@ -3,8 +3,9 @@ using System.Collections.Generic;
 namespace LanveTo
 {
 	public class W2C_LIMIT_ACTIVITY_REWARD : IMsgReader{
-		public int param = 0;
 		public List<INFO_ACTIVITY_ITEM> awardItem = new List<INFO_ACTIVITY_ITEM>();
+		// Declared in wire order: param follows the list.
+		public int param = 0;
 
 
 		public W2C_LIMIT_ACTIVITY_REWARD() {
