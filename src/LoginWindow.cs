@@ -49,6 +49,8 @@ public class LoginWindow : WindowBase
         InvokeRepeating("ShowTime", 0, 1);
         UILabel ver = login.transform.FindChild("Version").GetComponent<UILabel>();
         ver.text = "ver:" + GameManager.Instance.localVersion;
+        StartCoroutine(LoadMode());
+        StartCoroutine(DownLoadAnnouncement());
     }
 
     IEnumerator LoadMode()
