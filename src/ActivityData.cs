@@ -6,7 +6,9 @@ public enum ActivityDetailType
 {
     ADT_IMAGE,
     ADT_TEXT,
-    ADT_MAX
+    ADT_MAX,
+    // R2CfgActivity.detailTypeId; 0 has no detail (ActivityLogic), the rest in the order of their coo_1_8.. texts.
+    Rebate = 1, CostValue, CostNum, Week, RechargeSign, Mercenary, LVRank, PVPRank,
 }
 
 /// <summary>

@@ -30,7 +30,7 @@ public sealed class BSFightTarget : BattleStateConcurrentContainer
         for (int i = 0; i < info_target.effects.Count; i++)
         {
             INFO_EFFECT effect = info_target.effects[i];
-            if ((int) CommEnum.ENUM_BATTLE_EFFECT.EFFECT_ATTR_ADD_NEW_COMBAT == effect.etype)
+            if ((int) BSFightEffect.BattleEffect.EFFECT_Merc_Replace == effect.etype)
             {
                 // The replace effect's value is kept, and a positive value swaps the unit at this
                 // position once all other effects finish.

@@ -467,6 +467,9 @@ public class BattleLogic : MonoBehaviour
 	}
 
 	// 请求扫荡.
+	/// <summary>C2W_IDLE_RUSH.rtype: a stored free rush or one bought with diamonds.</summary>
+	public static class RushType { public const byte RT_Free = 0, RT_Paid = 1; }
+
 	public void ReqRush(byte type)
 	{
 		Debug.Log("请求rush.");

@@ -748,6 +748,9 @@ public class CommEnum
 		ATY_PAY_RETURN = 1,
 	}
 
+    /// <summary>INFO_ACTION.sReason of an action with no skills; 0 is an action not skipped.</summary>
+    public enum SKIP_RESON { SKIP_RESON_DEAD = 1, SKIP_RESON_STUN = 2, SKIP_RESON_TURN = 3 }
+
 	public enum ENUM_APPLE
 	{
 		APPLE_TYPE_GOLDEN=1,

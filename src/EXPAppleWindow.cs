@@ -37,7 +37,7 @@ public class EXPAppleWindow : WindowBase
 		
         Singleton<UIManager>.Instance.openDialogWindow<RankingListPanel>(c =>
         {
-            c.Show((uint) TheMarketRankListType.goldenapple);
+            c.Show((int) TheMarketRankListType.goldenapple);
             // The ranking's own-rank label is replaced with the world average level text.
             c.SetMyRankLabelCallback = () =>
 			{

@@ -88,6 +88,12 @@ public enum ConsumeType { ID_GOLD = 1, ID_DIAMOND = 2, ID_HONOR = 3 }
 /// <summary>Item ids of the currencies (gold is item 1).</summary>
 public enum CoinEnum { Coin = 1, Diamond = 2, Honor = 3, Yellow = 4, Prestige = 5, Coupon = 6, Exp = 7, VIPExp = 8, SkillExp = 9 }
 
+/// <summary>Currency item ids PackLogic shows gains of (CoinEnum.Coin and CoinEnum.Yellow, the melt value).</summary>
+public enum Currency { GOLD = 1, MELT = 4 }
+
+/// <summary>Rank lists of the market windows; the golden apple shows the level ranking (gated by FUNC_ID_RANK_LV).</summary>
+public enum TheMarketRankListType { goldenapple = 6 } // CommEnum.ENUM_RANK.RANK_ID_LV
+
 /// <summary>Ids of R2CfgFuncEnable rows that guard buttons of the equip windows.</summary>
 public enum FuncOpenEnumDefine
 {

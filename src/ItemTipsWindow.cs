@@ -6,8 +6,10 @@ using OBRANOR.Config;
 
 public enum ItemType
 {
-    ItemType_equip,  //装备，是提供一些文本Label 就好了
-    ItemType_goods,  //物品
+    ItemType_equip = 1,  //装备，是提供一些文本Label 就好了
+    ItemType_goods = 2,  //物品
+    // As R2CfgItem.typeID numbers them (AtlasManager.getItemAtlas): 0 currencies, 1 equipment, 2 goods.
+    ItemType_resource = 0, ItemType_gold = 0, ItemType_Currency = 0, ItemType_Equip = 1, ITEM_TYPE_EQUIP = 1,
 }
 
 /// <summary>

@@ -12,6 +12,8 @@ using OBRANOR.Config;
 /// </summary>
 public class MainTownWindow : WindowBase
 {
+    /// <summary>R2CfgFuncEnable ids (CommEnum.ENUM_FUNC) that gate the town's buttons.</summary>
+    enum p_FundId { PVP = 1010, Friend = 1020, PVE = 1050, Guild = 1070, Task = 1080, Mail = 1090, Rank = 1100, TavernSearch = 6001 }
 
     public UILabel nameLabel;
     public UILabel lvNumLabel;

@@ -71,12 +71,12 @@ public class ShopIconItem : MonoBehaviour
             U3DUtils.SetActive(_Root, "IconFrame/quality", false);
 
         }
-        else if (_itemInfo.typeID == (int)ItemType.ItemType_goods)
+        else if (_itemInfo.typeID == (int)ItemType.ItemType_Currency)
         {
             U3DUtils.ChangeSpriteAtls(_Root, "IconFrame/Icon", AtlasManager.Instance.common1, _itemInfo.icon);
             U3DUtils.ChangeLabelTex(_Root, "NumValue", ("x" + shopItem.num.ToString()));
         }
-        else if (_itemInfo.typeID == (int)ItemType.ItemType_Currency && _itemInfo.subType == 10)
+        else if (_itemInfo.typeID == (int)ItemType.ItemType_goods && _itemInfo.subType == 10)
         {
             //角色
             U3DUtils.ChangeSpriteAtls(_Root, "IconFrame/Icon", AtlasManager.Instance.Roles, _itemInfo.icon);
@@ -153,14 +153,14 @@ public class ShopIconItem : MonoBehaviour
                     c.showEquipDetailByType(EquipDetailType.equipPreview, 0, null, this._shopItem.itemId);
                 });
             }
-            else if (_itemInfo.typeID == (int)ItemType.ItemType_Currency)
+            else if (_itemInfo.typeID == (int)ItemType.ItemType_goods)
             {//产出
                 Singleton<UIManager>.Instance.openDialogWindow<GoodsDetailWindow>((c) =>
                 {
                     c.Init(GoodsStoregePos.ActivityReward, this._shopItem.itemId, this._shopItem.num);
                 });
             }
-            else if (_itemInfo.typeID == (int)ItemType.ItemType_goods && this._shopItem.itemId < 1000)
+            else if (_itemInfo.typeID == (int)ItemType.ItemType_Currency && this._shopItem.itemId < 1000)
             {//道具
                 Singleton<UIManager>.Instance.openDialogWindow<ItemTipsWindow>((c) =>
                 {

@@ -22,6 +22,7 @@ public class ShopLogic : Singleton<ShopLogic>
         ID_EXPR=7,
 		ID_VIP_EXPR=8,			//VIP经验
 		ID_SKILL_EXPR=9,		//技能经验
+        ID_RMB = ID_CASH, PRICE = ID_CASH, // real money: the price is the R2CfgPay row whose gift is the item
 	}
 
 	private bool bInit=false;

@@ -79,7 +79,8 @@ public class UIManager : Singleton<UIManager>
         MercExpore,
         RegenerateWin,
 
-        MercstrengthenWindow
+        MercstrengthenWindow,
+        NONE = AnyWindow, // a task row with no window to go to
     }
 
     private const float m_animSpeed = 1f;

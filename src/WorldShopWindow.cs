@@ -222,7 +222,7 @@ public class WorldShopWindow : WindowBase
         {
 
             // The tooltip appears at the mouse position for goods id 1.
-            c.ShowUI( OBRANOR.ItemType.ItemType_goods, 1, UnityEngine.Input.mousePosition );
+            c.ShowUI( ItemType.ItemType_goods, 1, UnityEngine.Input.mousePosition );
         } );
     }
     void Goods2GOClick( GameObject go )
@@ -230,7 +230,7 @@ public class WorldShopWindow : WindowBase
         Singleton<UIManager>.Instance.openDialogWindow<ItemTipsWindow>( ( c ) =>
         {
 
-            c.ShowUI( OBRANOR.ItemType.ItemType_goods, 2, UnityEngine.Input.mousePosition );
+            c.ShowUI( ItemType.ItemType_goods, 2, UnityEngine.Input.mousePosition );
         } );
     }
 }

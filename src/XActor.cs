@@ -10,6 +10,7 @@ public enum ActorType
 	Player,
 	Mercenary,
 	Monster,
+	Hero = Player, HERO = Player,
 }
 
 public class XActor : MonoBehaviour
