@@ -52,9 +52,10 @@ namespace GameServer
             s.Send(new W2C_ACCOUNT_INFO
             {
                 tmServer = World.Now(), accId = r.id, roleName = r.name, career = r.career, sex = r.sex,
-                curMapId = r.curMapId, maxMapId = r.maxMapId, lv = r.lv, expr = r.expr, gold = r.gold,
+                viplv = r.viplv, curMapId = r.curMapId, maxMapId = r.maxMapId, lv = r.lv, expr = r.expr, gold = r.gold,
                 diamond = r.diamond, guildName = "", sign = r.sign, serverid = world.serverId, online = 1
             });
+            RoleHandlers.Enter(s, world);
             s.Send(new W2C_LOADED_COMPLETED());
         }
     }

@@ -12,6 +12,10 @@ namespace GameServer
         {
             Server server = new Server(port, new World(1));
             Login.Register(server);
+            RoleHandlers.Register(server);
+            Bag.Register(server);
+            Social.Register(server);
+            Play.Register(server);
             server.Start();
             Http http = new Http(httpPort, www, server.Port);
             http.Start();

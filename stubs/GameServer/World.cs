@@ -1,6 +1,10 @@
-// Stand-in for the game's server: the one in-memory world, accounts and their roles.
+// Stand-in for the game's server: the one in-memory world, accounts and their roles, built from the
+// client's own tables (Resources/Data through R2ConfigBase) where a table gives the starting state.
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using LanveTo;
+using OBRANOR.Config;
 
 namespace GameServer
 {
@@ -11,20 +15,58 @@ namespace GameServer
         public string name;
         public byte career;
         public byte sex;
+        public byte viplv;
         public short lv = 1;
         public long expr;
         public long gold;
         public int diamond;
-        public short curMapId = 1;
-        public short maxMapId = 1;
+        public short curMapId;
+        public short maxMapId;
         public string sign = "";
+        public short bagCapacity = 50;
+        public List<INFO_EQUIP> equips = new List<INFO_EQUIP>();
+        public List<INFO_ITEM> items = new List<INFO_ITEM>();
+        public List<INFO_SKILL_ITEM> skills = new List<INFO_SKILL_ITEM>();
+        public List<short> skillSeq = new List<short>();
+        public List<INFO_ATTR> attrs = new List<INFO_ATTR>();
+        public List<INFO_MERCENARY> mercenaries = new List<INFO_MERCENARY>();
+        public List<INFO_MERCENARY_SLOT> slots = new List<INFO_MERCENARY_SLOT>();
+        public List<int> friends = new List<int>();
+        public List<int> friendRequests = new List<int>();
+        public List<INFO_MAIL_SYSTEM> systemMail = new List<INFO_MAIL_SYSTEM>();
+        public List<INFO_MAIL_PERSONAL> personalMail = new List<INFO_MAIL_PERSONAL>();
+        public Dictionary<short, short> dailyDone = new Dictionary<short, short>();
+        public Dictionary<short, short> newbieDone = new Dictionary<short, short>();
+        public short guideId = -1, guideStep = -1;
+        public byte lotteryFree = 1, lotteryFirst = 1;
+        public short lotteryLuck;
+        public int lastLotteryFree;
+        public byte featherRequests, featherGets, featherReplies;
+        public List<INFO_MER_EXPLORE_ING> exploreWait = new List<INFO_MER_EXPLORE_ING>();
+        public List<INFO_MER_EXPLORE_ING> exploreDo = new List<INFO_MER_EXPLORE_ING>();
+        public long exploreRefreshTs;
+        public int lastLogout;
+        public byte freeGoldLeft = 2, paidGoldLeft = 10;
+        public byte hellLeft = 3, hellLost, hellBuys;
+        public short hellFloor;
+        public byte dayCheckIn, monthCheckIn, hadCheckInDay, hadCheckInMonth;
+
+        public int BtScore { get { return attrs.Sum(a => a.attrVal); } }
     }
 
     public class World
     {
         public readonly int serverId;
+        /// <summary>Most feathers a role asks for, gives and answers a day.</summary>
+        public const byte FeatherMax = 5;
+        public const byte ExploreDoMax = 3;
         private readonly Dictionary<string, Role> roles = new Dictionary<string, Role>();
         private int nextRoleId = 10001;
+        private int nextGuid = 1;
+
+        /// <summary>Valley battle: the world's one state (1: waiting for sign-ups).</summary>
+        public byte valleyState = 1;
+        public List<INFO_VALLEY_ROUND_INFO> valleyRounds = new List<INFO_VALLEY_ROUND_INFO>();
 
         public World(int serverId)
         {
@@ -37,15 +79,84 @@ namespace GameServer
             return account != null && roles.TryGetValue(account, out role) ? role : null;
         }
 
+        public Role FindById(int id)
+        {
+            return roles.Values.FirstOrDefault(r => r.id == id);
+        }
+
+        public Role FindByName(string name)
+        {
+            return roles.Values.FirstOrDefault(r => r.name == name);
+        }
+
+        public int NewGuid()
+        {
+            return nextGuid++;
+        }
+
+        /// <summary>A new role: the first map of the map table, its career's skills from the hero table,
+        /// its base attributes, and one team whose own career slot holds the hero.</summary>
         public Role Create(string account, string name, byte career, byte sex)
         {
             Role role = new Role { id = nextRoleId++, account = account, name = name, career = career, sex = sex };
+            R2CfgMap first = R2ConfigBase<int, R2CfgMap>.dataMap.Values
+                .Where(m => m.preId == null || m.preId.Count == 0).OrderBy(m => m.mapId).FirstOrDefault();
+            role.curMapId = role.maxMapId = (short)(first != null ? first.mapId : 1);
+            R2CfgHero hero;
+            if (R2ConfigBase<int, R2CfgHero>.dataMap.TryGetValue(career, out hero) && hero.skillList != null)
+            {
+                foreach (int id in hero.skillList)
+                {
+                    R2CfgSkill skill;
+                    if (!R2ConfigBase<int, R2CfgSkill>.dataMap.TryGetValue(id, out skill) || skill.openLv > role.lv)
+                        continue;
+                    role.skills.Add(new INFO_SKILL_ITEM { skillId = (short)id, skillLv = 1 });
+                    role.skillSeq.Add((short)id);
+                }
+            }
+            UpdateAttrs(role);
+            role.slots.Add(new INFO_MERCENARY_SLOT
+            {
+                queIdx = 0, career = career, mercenaryId = 0, seq = 1, status = 1,
+                attrs = role.attrs, skillSeq = role.skillSeq, btScore = role.BtScore
+            });
+            role.exploreWait = ExploreTasks(role);
+            role.exploreRefreshTs = Now();
             roles[account] = role;
             return role;
         }
 
+        /// <summary>The base attributes of a career at a level: the main stat of the career grows faster.</summary>
+        public static void UpdateAttrs(Role role)
+        {
+            int lv = role.lv;
+            role.attrs = new List<INFO_ATTR>
+            {
+                new INFO_ATTR { attrId = (byte)AttrEnum.ATTR_STR, attrVal = (role.career == 1 ? 10 : 5) + lv * (role.career == 1 ? 3 : 1) },
+                new INFO_ATTR { attrId = (byte)AttrEnum.ATTR_AGI, attrVal = (role.career == 2 ? 10 : 5) + lv * (role.career == 2 ? 3 : 1) },
+                new INFO_ATTR { attrId = (byte)AttrEnum.ATTR_INT, attrVal = (role.career == 3 ? 10 : 5) + lv * (role.career == 3 ? 3 : 1) },
+                new INFO_ATTR { attrId = (byte)AttrEnum.ATTR_MAXHP, attrVal = 100 + lv * 20 },
+                new INFO_ATTR { attrId = (byte)AttrEnum.ATTR_ATT_MIN, attrVal = 8 + lv * 2 },
+                new INFO_ATTR { attrId = (byte)AttrEnum.ATTR_ATT_MAX, attrVal = 12 + lv * 3 },
+            };
+        }
+
+        /// <summary>The explore tasks of the table open at the role's level, waiting to be taken.</summary>
+        public List<INFO_MER_EXPLORE_ING> ExploreTasks(Role role)
+        {
+            return R2ConfigBase<int, R2CfgMerExplore>.dataMap.Values.Where(t => t.lv <= role.lv).OrderBy(t => t.taskId)
+                .Select(t => new INFO_MER_EXPLORE_ING { taskId = (short)t.taskId, avgLv = (byte)Math.Min(255, (int)role.lv) }).ToList();
+        }
+
+        public double AverageLevel()
+        {
+            return roles.Count == 0 ? 1 : roles.Values.Average(r => r.lv);
+        }
+
         public void Leave(Session session)
         {
+            if (session.role != null)
+                session.role.lastLogout = Now();
             session.role = null;
         }
 

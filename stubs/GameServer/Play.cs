@@ -1,0 +1,165 @@
+// Stand-in for the game's server: skills, team, shop, activities, lottery, mine, valley, EXP apple,
+// mercenary explore and tasks, each from the role's state and the client's tables.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using LanveTo;
+using Assets.Scripts.Common;
+using OBRANOR.Config;
+
+namespace GameServer
+{
+    public static class Play
+    {
+        private const byte Gold = 1, Diamond = 2;
+        private const short GoldItem = 1;
+        private const int GoldPrice = 10;
+        private const int AppleLevelGap = 10;
+
+        public static void Register(Server server)
+        {
+            World world = server.world;
+            server.On(ProtoID.C2W_SKILL_INFO, (s, bytes) =>
+            {
+                Role r = s.role;
+                s.Send(new W2C_SKILL_INFO { skills = r.skills, pve = r.skillSeq, pvpAtt = r.skillSeq, pvpDef = r.skillSeq, gBattle = r.skillSeq });
+            });
+            server.On(ProtoID.C2W_MERCENARY_REQ_LIST, (s, bytes) => s.Send(new W2C_MERCENARY_LIST { mercenaries = s.role.mercenaries }));
+            server.On(ProtoID.C2W_MERCENARY_REQ_SLOT_LIST, (s, bytes) => s.Send(new W2C_MERCENARY_SLOT_LIST { slots = s.role.slots }));
+            server.On(ProtoID.C2W_SHOP_GET, (s, bytes) =>
+            {
+                SendShop(s, Codec.Read<C2W_SHOP_GET>(bytes).ShopType);
+            });
+            server.On(ProtoID.C2W_SHOP_BUY, (s, bytes) =>
+            {
+                C2W_SHOP_BUY msg = Codec.Read<C2W_SHOP_BUY>(bytes);
+                Role r = s.role;
+                if (msg.ShopType == (byte)ShopType.Common)
+                {
+                    INFO_SHOP_ITEM offer = GoldOffer(r);
+                    if (offer.buyTimes > 0 && r.diamond >= offer.money)
+                    {
+                        if (r.freeGoldLeft > 0) r.freeGoldLeft--; else r.paidGoldLeft--;
+                        r.diamond -= offer.money;
+                        r.gold += offer.num;
+                        if (offer.money > 0)
+                            s.Send(new W2C_DIAMOND_UPDATE { op = msg.ShopType, val = -offer.money, balance = r.diamond });
+                        s.Send(new W2C_GOLD_UPDATE { val = offer.num, balance = r.gold, op = msg.ShopType });
+                        s.Send(new W2C_SHOP_BUY { itemId = offer.itemId, num = offer.num });
+                    }
+                }
+                SendShop(s, msg.ShopType);
+            });
+            server.On(ProtoID.C2W_HELL_INFO, (s, bytes) =>
+            {
+                Role r = s.role;
+                if (r.hellFloor == 0)
+                    r.hellFloor = (short)R2ConfigBase<int, R2CfgHell>.dataMap.Keys.DefaultIfEmpty(1).Min();
+                s.Send(new W2C_HELL_INFO { floorId = r.hellFloor, leftCnt = r.hellLeft, lostCnt = r.hellLost, buyCnt = r.hellBuys, skills = r.skills });
+            });
+            server.On(ProtoID.C2W_ACTIVITY, (s, bytes) =>
+            {
+                int now = World.Now();
+                s.Send(new W2C_ACTIVITY
+                {
+                    activies = R2ConfigBase<int, R2CfgActivity>.dataMap.Values.OrderBy(a => a.activityId).Select(a => new INFO_ACTIVITY
+                    {
+                        activityId = (byte)a.activityId, activityType = (byte)a.typeId, beginTime = now - 86400, endTime = now + 7 * 86400
+                    }).ToList()
+                });
+            });
+            server.On(ProtoID.C2W_LOTTERY_REQ_INFO, (s, bytes) => s.Send(new W2C_LOTTERY_RET_INFO
+            {
+                freeTimes = s.role.lotteryFree, luckPoint = s.role.lotteryLuck, lastFreeAddedTime = s.role.lastLotteryFree, isFirstTime = s.role.lotteryFirst
+            }));
+            server.On(ProtoID.C2W_MINE_REQ_MINE_INFO, (s, bytes) => s.Send(new W2C_MINE_RET_MINE_INFO()));
+            server.On(ProtoID.C2W_VALLEY_INFO, (s, bytes) => s.Send(new W2C_VALLEY_INFO
+            {
+                state = world.valleyState, time = (int)new DateTimeOffset(DateTime.UtcNow.Date.AddDays(1)).ToUnixTimeSeconds(), roundInfo = world.valleyRounds
+            }));
+            server.On(ProtoID.C2W_PAY_REQ_APPLE_INFO, (s, bytes) =>
+            {
+                int avg = (int)Math.Round(world.AverageLevel());
+                s.Send(new W2C_PAY_RET_APPLE_INFO { ableToBuy = (byte)(avg - s.role.lv > AppleLevelGap ? 1 : 2), avgLv = (short)avg });
+            });
+            server.On(ProtoID.C2W_PAY, (s, bytes) =>
+                s.Send(new W2C_PAY_ORDER { productID = Codec.Read<C2W_PAY>(bytes).productID, orderID = "" }));
+            server.On(ProtoID.C2W_MER_EXPLORE_GET, (s, bytes) =>
+            {
+                Role r = s.role;
+                if (Codec.Read<C2W_MER_EXPLORE_GET>(bytes).refresh == 1)
+                {
+                    r.exploreWait = world.ExploreTasks(r);
+                    r.exploreRefreshTs = World.Now();
+                }
+                s.Send(new W2C_MER_EXPLORE_LIST { taskDoMax = World.ExploreDoMax, refreshTs = r.exploreRefreshTs, taskWait = r.exploreWait, taskDo = r.exploreDo });
+            });
+            server.On(ProtoID.C2W_DAILY_TASK, (s, bytes) =>
+            {
+                Role r = s.role;
+                List<INFO_DAILY_TASK> daily = R2ConfigBase<int, R2CfgTaskDaily>.dataMap.Values.OrderBy(t => t.taskId)
+                    .Select(t => new INFO_DAILY_TASK { taskId = (short)t.taskId, doCount = Done(r.dailyDone, t.taskId) }).ToList();
+                short liveness = (short)R2ConfigBase<int, R2CfgTaskDaily>.dataMap.Values
+                    .Where(t => Done(r.dailyDone, t.taskId) >= t.maxCount).Sum(t => t.liveness);
+                s.Send(new W2C_DAILY_TASK
+                {
+                    taskDaily = daily, liveness = liveness,
+                    taskLiveness = R2ConfigBase<int, R2CfgTaskLiveness>.dataMap.Values.OrderBy(t => t.taskId).Select(t => new INFO_LIVENESS_TASK
+                    {
+                        taskId = (short)t.taskId, done = (short)(liveness >= t.taskVal ? 1 : 0)
+                    }).ToList()
+                });
+            });
+            server.On(ProtoID.C2W_GROWTH_TASK, (s, bytes) => s.Send(new W2C_GROWTH_TASK
+            {
+                // Rows are keyed task * 100 + step: each task shows its first step.
+                taskGrowth = R2ConfigBase<int, R2CfgTaskGrowth>.dataMap.Keys.GroupBy(k => k / 100).OrderBy(g => g.Key)
+                    .Select(g => new INFO_GROWTH_TASK { taskId = (short)g.Key, curSubTaskId = (byte)(g.Min() % 100) }).ToList()
+            }));
+            server.On(ProtoID.C2W_NEWBIE_TASK, (s, bytes) => SendNewbieTasks(s));
+        }
+
+        private static short Done(Dictionary<short, short> done, int taskId)
+        {
+            short n;
+            return done.TryGetValue((short)taskId, out n) ? n : (short)0;
+        }
+
+        private static void SendShop(Session s, byte type)
+        {
+            s.Send(new W2C_SHOP_REFRESH { ShopType = type, moneyType = Diamond, items = ShopItems(s.role, type) });
+        }
+
+        /// <summary>The common shop sells gold for diamonds: free buys first (their count shown as
+        /// 100 + left), then paid ones; the gold grows with the role's level. Other shops sell the
+        /// item table's goods up to the role's level, at their price.</summary>
+        private static List<INFO_SHOP_ITEM> ShopItems(Role role, byte type)
+        {
+            if (type == (byte)ShopType.Common)
+                return new List<INFO_SHOP_ITEM> { GoldOffer(role) };
+            return R2ConfigBase<int, R2CfgItem>.dataMap.Values.Where(i => i.price > 0 && i.lv <= role.lv).OrderBy(i => i.itemID)
+                .Select(i => new INFO_SHOP_ITEM { itemId = (short)i.itemID, num = 1, moneyType = Gold, money = i.price, off = 10 }).ToList();
+        }
+
+        private static INFO_SHOP_ITEM GoldOffer(Role r)
+        {
+            bool free = r.freeGoldLeft > 0;
+            return new INFO_SHOP_ITEM
+            {
+                itemId = GoldItem, num = 1000 + r.lv * 100, moneyType = Diamond, money = free ? 0 : GoldPrice * (11 - r.paidGoldLeft),
+                off = 10, buyTimes = (byte)(free ? 100 + r.freeGoldLeft : r.paidGoldLeft)
+            };
+        }
+
+        /// <summary>The newbie tasks of the role's career (0: every career) with what is done of each.</summary>
+        public static void SendNewbieTasks(Session s)
+        {
+            Role r = s.role;
+            s.Send(new W2C_NEWBIE_TASK
+            {
+                taskNewbie = R2ConfigBase<int, R2CfgTaskNewbie>.dataMap.Values.Where(t => t.careerGet == 0 || t.careerGet == r.career)
+                    .OrderBy(t => t.taskId).Select(t => new INFO_NEWBIE_TASK { taskId = (short)t.taskId, doCount = Done(r.newbieDone, t.taskId) }).ToList()
+            });
+        }
+    }
+}

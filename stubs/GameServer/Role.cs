@@ -1,0 +1,84 @@
+// Stand-in for the game's server: the role's own state (attributes, sign, name, guide progress,
+// check-in, buffs) and what is pushed to the client when it enters the game.
+using System;
+using LanveTo;
+
+namespace GameServer
+{
+    public static class RoleHandlers
+    {
+        public static void Register(Server server)
+        {
+            World world = server.world;
+            server.On(ProtoID.C2W_ROLE_SET_SIGN, (s, bytes) =>
+            {
+                s.role.sign = Codec.Read<C2W_ROLE_SET_SIGN>(bytes).sign ?? "";
+                s.Send(ProtoID.W2C_ROLE_SIGN_SETTED, new ByteArray());
+            });
+            server.On(ProtoID.C2W_RENAME, (s, bytes) =>
+            {
+                C2W_RENAME msg = Codec.Read<C2W_RENAME>(bytes);
+                INFO_ITEM card = msg.itemId == 0 ? null : s.role.items.Find(i => i.itemId == msg.itemId && i.stack > 0);
+                bool ok = !string.IsNullOrEmpty(msg.name) && world.FindByName(msg.name) == null && (msg.itemId == 0 || card != null);
+                if (ok)
+                {
+                    s.role.name = msg.name;
+                    if (card != null)
+                        Bag.Take(s, card, 1);
+                }
+                s.Send(new W2C_RENAME { success = (byte)(ok ? 1 : 0), name = s.role.name });
+            });
+            server.On(ProtoID.C2W_ROLE_INFO_REQ, (s, bytes) =>
+            {
+                Role r = world.FindById(Codec.Read<C2W_ROLE_INFO_REQ>(bytes).pid) ?? s.role;
+                s.Send(new W2C_ROLE_INFO_RET
+                {
+                    accId = r.id, name = r.name, career = r.career, hero = r.career, sex = r.sex, lv = r.lv, viplv = r.viplv,
+                    guildName = "", btScore = r.BtScore, sign = r.sign, attrs = r.attrs, equips = r.equips.FindAll(e => e.roleId != 0)
+                });
+            });
+            server.On(ProtoID.C2W_GUIDE_REQ_PROGRESS, (s, bytes) =>
+                s.Send(new W2C_GUIDE_RET_PROGRESS { guideId = s.role.guideId, stepId = s.role.guideStep }));
+            server.On(ProtoID.C2W_GUIDE_UPDATE_PROGRESS, (s, bytes) =>
+            {
+                C2W_GUIDE_UPDATE_PROGRESS msg = Codec.Read<C2W_GUIDE_UPDATE_PROGRESS>(bytes);
+                s.role.guideId = msg.guideId;
+                s.role.guideStep = msg.stepId;
+            });
+            server.On(ProtoID.C2W_CHECKIN_GET, (s, bytes) => s.Send(new W2C_CHECKIN_GET { checkInInfo = CheckIn(s.role) }));
+            server.On(ProtoID.C2W_CHECKIN_DO, (s, bytes) =>
+            {
+                Role r = s.role;
+                byte op = Codec.Read<C2W_CHECKIN_DO>(bytes).opType;
+                if (op == 1 && r.hadCheckInDay == 0) { r.hadCheckInDay = 1; r.dayCheckIn++; }
+                if (op == 2 && r.hadCheckInMonth == 0) { r.hadCheckInMonth = 1; r.monthCheckIn++; }
+                s.Send(new W2C_CHECKIN_DO { checkInInfo = CheckIn(r) });
+            });
+        }
+
+        private static INFO_CHECK_IN CheckIn(Role r)
+        {
+            DateTime today = DateTime.UtcNow;
+            return new INFO_CHECK_IN
+            {
+                dayCheckIn = r.dayCheckIn, month = (byte)today.Month, maxDaysMon = (byte)DateTime.DaysInMonth(today.Year, today.Month),
+                monthCheckIn = r.monthCheckIn, hadCheckInDay = r.hadCheckInDay, hadCheckInMonth = r.hadCheckInMonth
+            };
+        }
+
+        /// <summary>What the server sends unasked when the role enters: attributes, team, mail, buffs,
+        /// newbie tasks and check-in, after the account and before the end of the first data.</summary>
+        public static void Enter(Session s, World world)
+        {
+            Role r = s.role;
+            s.Send(new W2C_ROLE_ATTR_INIT { btScore = r.BtScore, attrs = r.attrs });
+            s.Send(new W2C_MERCENARY_LIST { mercenaries = r.mercenaries });
+            s.Send(new W2C_MERCENARY_SLOT_LIST { curQueIdx = 0, slots = r.slots });
+            s.Send(new W2C_BUFF_INFO());
+            s.Send(new W2C_MAIL_SYSTEM_LIST { isNew = (byte)(r.systemMail.Exists(m => m.status == 0) ? 1 : 0), mailList = r.systemMail });
+            s.Send(new W2C_MAIL_PERSONAL_LIST { isNew = (byte)(r.personalMail.Exists(m => m.status == 0) ? 1 : 0), mailList = r.personalMail });
+            s.Send(new W2C_CHECKIN_GET { checkInInfo = CheckIn(r) });
+            Play.SendNewbieTasks(s);
+        }
+    }
+}
