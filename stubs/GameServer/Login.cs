@@ -16,6 +16,12 @@ namespace GameServer
             {
                 C2G_PLAYER_LOGIN msg = Codec.Read<C2G_PLAYER_LOGIN>(bytes);
                 s.account = msg.account;
+                Session replaced = world.Join(msg.account, s);
+                if (replaced != null)
+                {
+                    replaced.role = null;
+                    replaced.Send(ProtoID.G2C_REPLACE_NOTICE, new ByteArray());
+                }
                 s.role = world.Find(msg.account);
                 Reply(s, ProtoID.G2C_LOGIN_RESP, s.role == null ? NoRole : Ok);
                 if (s.role != null)

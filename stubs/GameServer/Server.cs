@@ -106,8 +106,15 @@ namespace GameServer
                     Handler handler;
                     if (handlers.TryGetValue(id, out handler))
                     {
-                        lock (world)
-                            handler(session, packet);
+                        try
+                        {
+                            lock (world)
+                                handler(session, packet);
+                        }
+                        catch (Exception e) when (!(e is IOException))
+                        {
+                            Console.WriteLine("server: request " + id + " failed: " + e.Message);
+                        }
                     }
                     else
                         Console.WriteLine("server: no handler for request " + id);

@@ -153,8 +153,22 @@ namespace GameServer
             return roles.Count == 0 ? 1 : roles.Values.Average(r => r.lv);
         }
 
+        /// <summary>The session each account is logged in with; a new login replaces the old one.</summary>
+        private readonly Dictionary<string, Session> online = new Dictionary<string, Session>();
+
+        /// <summary>Marks account online in session and returns the session it replaces, or null.</summary>
+        public Session Join(string account, Session session)
+        {
+            Session old;
+            online.TryGetValue(account, out old);
+            online[account] = session;
+            return old == session ? null : old;
+        }
+
         public void Leave(Session session)
         {
+            if (session.account != null && online.TryGetValue(session.account, out Session current) && current == session)
+                online.Remove(session.account);
             if (session.role != null)
                 session.role.lastLogout = Now();
             session.role = null;

@@ -16,6 +16,9 @@ namespace Player
         /// <summary>The first scene: GameManager with its inspector values (assets from Resources).</summary>
         public const string FirstScene = "GameManager: GameManager(resourceLoadType=ResourceLoad)";
 
+        /// <summary>The scene's other objects that scripts look up by name (CountdownBoardManager's board template).</summary>
+        public static readonly string[] SceneObjects = { "GameRoot", "  Timers/CountdownBoard: CountdownBoard" };
+
         /// <summary>Where the windows live (see UIManager.init); paths given to the host start below it.</summary>
         public const string UIRootPath = "UIRoot/Camera/UIScaleRoot";
 
@@ -41,6 +44,7 @@ namespace Player
             PlayerLoop.Reset();
             Application.isPlaying = true;
             Assembly.Load("Game");
+            Object.Instantiate(PrefabLayout.Parse(SceneObjects, "first scene")).name = "GameRoot";
             GameObject scene = PrefabLayout.Parse(new[] { FirstScene }, "first scene");
             GameManagerObject = (GameObject)Object.Instantiate(scene);
             GameManagerObject.name = "GameManager";
@@ -73,22 +77,36 @@ namespace Player
         }
 
         /// <summary>
-        /// The active object at path below the UI root, or null. A path is names joined by '/'; "name[n]"
-        /// picks the n-th (from 0) active child of that name, as Screen numbers them.
+        /// The active object at path below the UI root (or below a widget tree that the game left at the
+        /// top of the scene, as a message box instantiated without a parent), or null. A path is names
+        /// joined by '/'; "name[n]" picks the n-th (from 0) active child of that name, as Screen numbers them.
         /// </summary>
         public GameObject Find(string path)
         {
-            GameObject root = GameObject.Find(UIRootPath);
-            if (root == null || !root.activeInHierarchy)
-                return null;
-            Transform t = root.transform;
-            foreach (string part in path.Trim('/').Split('/'))
-            {
-                t = Child(t, part);
-                if (t == null)
-                    return null;
-            }
-            return t.gameObject;
+            string[] parts = path.Trim('/').Split('/');
+            GameObject ui = GameObject.Find(UIRootPath);
+            Transform t = ui != null && ui.activeInHierarchy ? Descend(ui.transform, parts, 0) : null;
+            foreach (GameObject top in TopWidgets())
+                if (t == null && top.name == parts[0])
+                    t = Descend(top.transform, parts, 1);
+            return t == null ? null : t.gameObject;
+        }
+
+        private static Transform Descend(Transform t, string[] parts, int from)
+        {
+            for (int i = from; i < parts.Length && t != null; i++)
+                t = Child(t, parts[i]);
+            return t;
+        }
+
+        /// <summary>Widget trees that the game left at the top of the scene, as a message box instantiated without a parent.</summary>
+        private static List<GameObject> TopWidgets()
+        {
+            List<GameObject> tops = new List<GameObject>();
+            foreach (GameObject go in UnityEngine.SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects())
+                if (go.activeInHierarchy && go.name != "UIRoot" && go.GetComponentInChildren<UIWidget>() != null)
+                    tops.Add(go);
+            return tops;
         }
 
         private static Transform Child(Transform parent, string part)
@@ -157,12 +175,15 @@ namespace Player
             StringBuilder sb = new StringBuilder();
             for (int i = 0; i < root.transform.childCount; i++)
                 Print(root.transform, i, 0, sb);
+            foreach (GameObject top in TopWidgets())
+                Print(top.transform, -1, 0, sb);
             return sb.ToString();
         }
 
+        /// <summary>Prints parent's child at childIndex (or parent itself for -1) and what shows below it.</summary>
         private static bool Print(Transform parent, int childIndex, int depth, StringBuilder sb)
         {
-            Transform t = parent.GetChild(childIndex);
+            Transform t = childIndex < 0 ? parent : parent.GetChild(childIndex);
             if (!t.gameObject.activeInHierarchy)
                 return false;
             int n = 0;

@@ -5,6 +5,12 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name;
+
+        /// <summary>The objects at the top of the scene, in creation order.</summary>
+        public GameObject[] GetRootGameObjects()
+        {
+            return Lifecycle.Roots().ToArray();
+        }
     }
 
     public static class SceneManager

@@ -49,6 +49,33 @@ public sealed class Game : IDisposable
             && host.Tap("LoginWindow/AccountPanel/StartBtn");
     }
 
+    /// <summary>Quits the client and starts it again against the same server, as a player reopening the game.</summary>
+    public void Restart()
+    {
+        host.Quit();
+        host.Start();
+        Assert.True(host.WaitFor("LoginWindow"), host.Screen());
+    }
+
+    /// <summary>Logs account in from another device: a bare connection that sends the login request.</summary>
+    public TcpClient LogInElsewhere(string account)
+    {
+        TcpClient other = new TcpClient("127.0.0.1", server.Port);
+        var body = new LanveTo.ByteArray();
+        new LanveTo.C2G_PLAYER_LOGIN { account = account }.Write(body);
+        var frame = new LanveTo.ByteArray();
+        frame.WriteInt(body.Length + 2);
+        frame.WriteShort(LanveTo.ProtoID.C2G_PLAYER_LOGIN);
+        frame.WriteBytes(body.ToArray(), 0, body.Length);
+        other.GetStream().Write(frame.ToArray(), 0, frame.Length);
+        return other;
+    }
+
+    public string Label(string path)
+    {
+        return host.Find(path).GetComponent<UILabel>().text;
+    }
+
     public void Dispose()
     {
         host.Quit();

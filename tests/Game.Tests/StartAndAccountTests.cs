@@ -43,3 +43,50 @@ public class StartAndAccountTests
         }
     }
 }
+
+public class RoleAndTownTests
+{
+    [Fact]
+    public void A_created_role_enters_the_main_town_and_the_next_login_goes_straight_there()
+    {
+        using (var game = new Game())
+        {
+            Assert.True(game.LogIn("hero1"));
+            Assert.True(game.host.WaitFor("LoginWindow/CreatRolePanel/NameInput"), game.host.Screen());
+            Assert.True(game.host.Type("LoginWindow/CreatRolePanel/NameInput", "Bobby"));
+            Assert.True(game.host.Tap("LoginWindow/CreatRolePanel/CreateBtn"));
+            Assert.True(game.host.WaitFor("MainTownWindow/Head/Name"), game.host.Screen());
+            Assert.Equal("Bobby", game.Label("MainTownWindow/Head/Name"));
+            Assert.Equal("1", game.Label("MainTownWindow/Head/Lv/Num"));
+            Assert.Equal("0", game.Label("MainTownWindow/Money/GoldBg/Num"));
+            Assert.Equal("0", game.Label("MainTownWindow/Money/DiamondBg/Num"));
+            Assert.NotNull(game.host.Find("MainWindow/Common/BattleBtn"));
+
+            game.Restart();
+            Assert.True(game.LogIn("hero1"));
+            Assert.True(game.host.WaitFor("MainTownWindow/Head/Name"), game.host.Screen());
+            Assert.Equal("Bobby", game.Label("MainTownWindow/Head/Name"));
+            Assert.Empty(game.host.Exceptions);
+        }
+    }
+
+    [Fact]
+    public void Logging_in_elsewhere_sends_the_first_client_back_to_the_login_window()
+    {
+        using (var game = new Game())
+        {
+            Assert.True(game.LogIn("hero2"));
+            Assert.True(game.host.WaitFor("LoginWindow/CreatRolePanel/CreateBtn"), game.host.Screen());
+            Assert.True(game.host.Tap("LoginWindow/CreatRolePanel/CreateBtn"));
+            Assert.True(game.host.WaitFor("MainTownWindow/Head/Name"), game.host.Screen());
+            using (game.LogInElsewhere("hero2"))
+            {
+                Assert.True(game.host.WaitFor("ConfirmBox/Type_OK/Confirm"), game.host.Screen());
+                Assert.Equal("Your account has logged in elsewhere.", game.Label("ConfirmBox/Content"));
+                Assert.True(game.host.Tap("ConfirmBox/Type_OK/Confirm"));
+                Assert.True(game.host.WaitFor("LoginWindow/login/Version"), game.host.Screen() + string.Join("\n", game.host.Exceptions));
+                Assert.Null(game.host.Find("MainTownWindow"));
+            }
+        }
+    }
+}
