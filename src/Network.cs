@@ -177,11 +177,6 @@ public class Network : Singleton<Network>
             packet.WriteBytes(body.ToArray(), 0, body.Length);
             connector.Send(packet.ToArray());
         }
-
-        public void Send(IMsgWriter msg)
-        {
-            Send<IMsgWriter>(msg);
-        }
     }
 
     public class MsgReciever
@@ -228,8 +223,6 @@ public class Network : Singleton<Network>
     public MsgSender GetMsgSender() { return sender; }
 
     public MsgReciever GetMsgReciever() { return reciever; }
-
-    public bool IsConnected { get { return connector.IsConnected; } }
 
     /// <summary>Connects in the background; onConnected(true/false) runs in a later Update.</summary>
     public void Connect(string host, int port, Action<bool> onConnected)

@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// A colour of the game's text palette. A plain number picks the palette entry of that index, as
 /// (R2Color)15 does; the named members are the palette entries the views name.
@@ -31,15 +29,6 @@ public struct R2Color
         {
             int i = (int)type;
             return i >= 0 && i < hexes.Length ? hexes[i] : hexes[0];
-        }
-    }
-
-    public Color color
-    {
-        get
-        {
-            int v = System.Convert.ToInt32(Hex, 16);
-            return new Color(((v >> 16) & 255) / 255f, ((v >> 8) & 255) / 255f, (v & 255) / 255f, 1f);
         }
     }
 

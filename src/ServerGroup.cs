@@ -14,7 +14,7 @@ public class ServerGroup
         public string name;
         public string ip;
         public int port;
-        /// <summary>Shown beside the name (e.g. new, busy, maintenance) as the list gives it.</summary>
+        /// <summary>The server's state as the list gives it (e.g. new, busy, maintenance).</summary>
         public int state;
     }
 

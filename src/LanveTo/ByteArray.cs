@@ -98,15 +98,6 @@ namespace LanveTo
             WriteBytes(data, 0, data.Length);
         }
 
-        public byte[] ReadBytes(int count)
-        {
-            Take(count);
-            byte[] data = new byte[count];
-            Buffer.BlockCopy(buffer, position, data, 0, count);
-            position += count;
-            return data;
-        }
-
         public byte ReadByte()
         {
             Take(1);
