@@ -80,25 +80,19 @@ public class MineWarfareWindow : WindowBase
         mineType.ChangeSprite((int)mine.mineType);
         mineNumLabel.text = Utils.NumConvert(mine.mineNum, 0);
         percentLabel.text = mine.percent + "%";
-        timeLabel.text = mine.isMining ? TimeText(mine.restATime) : string.Empty;
+        timeLabel.text = mine.isMining ? TimeKit.TimeTransformHHMMSS(mine.restATime) : string.Empty;
         harvestBtn.SetActive(mine.isMining && mine.restATime == 0);
     }
 
     void OnMineTimer(params object[] par)
     {
-        timeLabel.text = TimeText((float)par[0]);
+        timeLabel.text = TimeKit.TimeTransformHHMMSS(Mathf.CeilToInt((float)par[0]));
     }
 
     void OnMineComplete(params object[] par)
     {
-        timeLabel.text = TimeText(0);
+        timeLabel.text = TimeKit.TimeTransformHHMMSS(0);
         harvestBtn.SetActive(true);
-    }
-
-    static string TimeText(float seconds)
-    {
-        int s = Mathf.Max(0, Mathf.CeilToInt(seconds));
-        return (s / 3600).ToString("d2") + ":" + (s / 60 % 60).ToString("d2") + ":" + (s % 60).ToString("d2");
     }
 
     void OnUpdateRobbery(params object[] par)

@@ -38,12 +38,9 @@ public class TimeManager : Singleton<TimeManager>
     /// </summary>
     public string FormatTimeSpan(TimeSpan span, bool withDays = true)
     {
-        if (span < TimeSpan.Zero)
-            span = TimeSpan.Zero;
-        string clock = span.Minutes.ToString("d2") + ":" + span.Seconds.ToString("d2");
         if (withDays && span.Days > 0)
-            return span.Days + "d " + span.Hours.ToString("d2") + ":" + clock;
-        return ((int)span.TotalHours).ToString("d2") + ":" + clock;
+            return span.Days + "d " + TimeKit.TimeTransformHHMMSS((int)span.TotalSeconds - span.Days * 86400);
+        return TimeKit.TimeTransformHHMMSS((int)span.TotalSeconds);
     }
 
     /// <summary>

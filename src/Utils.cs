@@ -32,9 +32,7 @@ public static class Utils
     /// <summary>A span of seconds as "hh:mm:ss"; negative spans show as zero.</summary>
     public static string SecondToTime(long seconds)
     {
-        if (seconds < 0)
-            seconds = 0;
-        return string.Format("{0:00}:{1:00}:{2:00}", seconds / 3600, seconds / 60 % 60, seconds % 60);
+        return TimeKit.TimeTransformHHMMSS((int)seconds);
     }
 
     /// <summary>The whole numbers of "1,2,3" split at separator (boxed ints); parts that are no number are left out.</summary>
