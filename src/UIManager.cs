@@ -427,6 +427,8 @@ public class UIManager : Singleton<UIManager>
 
     public void ShowLoginWindow()
     {
+        // The dim layer that message boxes sit on is needed from the login window on.
+        Init();
         openWindow<LoginWindow>();
         AtlasManager.Instance.InitScenes();
         Singleton<AssetCacheMgr>.Instance.LoadAsset<UIAtlas>("Textures/Fighting/Fighting.prefab", false);

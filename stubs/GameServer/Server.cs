@@ -66,9 +66,15 @@ namespace GameServer
             new Thread(Accept) { IsBackground = true }.Start();
         }
 
+        private readonly List<TcpClient> clients = new List<TcpClient>();
+
+        /// <summary>Stops listening and drops every connection, as a server going down.</summary>
         public void Stop()
         {
             listener.Stop();
+            lock (clients)
+                foreach (TcpClient c in clients)
+                    c.Close();
         }
 
         private void Accept()
@@ -78,6 +84,8 @@ namespace GameServer
                 while (true)
                 {
                     TcpClient client = listener.AcceptTcpClient();
+                    lock (clients)
+                        clients.Add(client);
                     new Thread(() => Serve(client)) { IsBackground = true }.Start();
                 }
             }

@@ -43,12 +43,28 @@ namespace Player
         {
             PlayerLoop.Reset();
             Application.isPlaying = true;
-            Assembly.Load("Game");
+            DropSingletons(Assembly.Load("Game"));
             Object.Instantiate(PrefabLayout.Parse(SceneObjects, "first scene")).name = "GameRoot";
             GameObject scene = PrefabLayout.Parse(new[] { FirstScene }, "first scene");
             GameManagerObject = (GameObject)Object.Instantiate(scene);
             GameManagerObject.name = "GameManager";
             Frames(1);
+        }
+
+        /// <summary>
+        /// Each start is a new run of the player, as a new process would be: the game's Singleton&lt;T&gt;
+        /// instances left by an earlier start in this process are dropped.
+        /// </summary>
+        private static void DropSingletons(Assembly game)
+        {
+            System.Type singleton = game.GetType("Singleton`1");
+            foreach (System.Type t in game.GetTypes())
+            {
+                if (!t.IsClass || t.IsAbstract || t.ContainsGenericParameters || t.GetConstructor(System.Type.EmptyTypes) == null)
+                    continue;
+                FieldInfo field = singleton.MakeGenericType(t).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static);
+                field.SetValue(null, null);
+            }
         }
 
         public void Frames(int n)

@@ -76,6 +76,12 @@ public sealed class Game : IDisposable
         return host.Find(path).GetComponent<UILabel>().text;
     }
 
+    /// <summary>The server goes down: it stops listening and drops every connection.</summary>
+    public void StopServer()
+    {
+        server.Stop();
+    }
+
     public void Dispose()
     {
         host.Quit();

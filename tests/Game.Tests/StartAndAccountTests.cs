@@ -84,9 +84,25 @@ public class RoleAndTownTests
                 Assert.True(game.host.WaitFor("ConfirmBox/Type_OK/Confirm"), game.host.Screen());
                 Assert.Equal("Your account has logged in elsewhere.", game.Label("ConfirmBox/Content"));
                 Assert.True(game.host.Tap("ConfirmBox/Type_OK/Confirm"));
-                Assert.True(game.host.WaitFor("LoginWindow/login/Version"), game.host.Screen() + string.Join("\n", game.host.Exceptions));
+                Assert.True(game.host.WaitFor("LoginWindow/login/Version"), game.host.Screen());
                 Assert.Null(game.host.Find("MainTownWindow"));
             }
+        }
+    }
+
+    [Fact]
+    public void A_lost_connection_is_reported_and_leads_back_to_the_login_window()
+    {
+        using (var game = new Game())
+        {
+            Assert.True(game.LogIn("hero3"));
+            Assert.True(game.host.WaitFor("LoginWindow/CreatRolePanel/CreateBtn"), game.host.Screen());
+            game.StopServer();
+            Assert.True(game.host.WaitFor("ConfirmBox/Type_OK/Confirm"), game.host.Screen());
+            Assert.Equal("Cannot reach the server.", game.Label("ConfirmBox/Content"));
+            Assert.True(game.host.Tap("ConfirmBox/Type_OK/Confirm"));
+            Assert.True(game.host.WaitFor("LoginWindow/login/Version"), game.host.Screen());
+            Assert.Null(game.host.Find("LoginWindow/CreatRolePanel"));
         }
     }
 }
