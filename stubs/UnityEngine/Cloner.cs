@@ -13,7 +13,7 @@ namespace UnityEngine
     {
         private const int MaxDepth = 7;
 
-        internal static Object Instantiate(Object original, Transform parent, bool worldSpace, Vector3? position, Quaternion? rotation)
+        internal static Object Instantiate(Object original, Vector3? position, Quaternion? rotation)
         {
             if (original == null)
                 throw new ArgumentException("The Object you want to instantiate is null.");
@@ -29,21 +29,8 @@ namespace UnityEngine
 
             root.name = source.name + "(Clone)";
             Transform t = root.transform, st = source.transform;
-            if (parent != null)
-            {
-                t.parentT = parent;
-                parent.children.Add(t);
-            }
-            if (position.HasValue)
-            {
-                t.position = position.Value;
-                t.rotation = rotation.Value;
-            }
-            else if (parent == null || worldSpace)
-            {
-                t.position = st.position;
-                t.rotation = st.rotation;
-            }
+            t.position = position ?? st.position;
+            t.rotation = rotation ?? st.rotation;
             Lifecycle.HierarchyActiveChanged(root, false);
             return map[original];
         }

@@ -7,9 +7,7 @@ namespace UnityEngine
 {
     public class Renderer : Component
     {
-        public bool enabled = true;
         public int sortingOrder;
-        public string sortingLayerName = "Default";
         [SerializeField] private Material m_Material;
 
         /// <summary>This renderer's own material (made on first use, as Unity makes an instance).</summary>
@@ -18,44 +16,15 @@ namespace UnityEngine
             get { return m_Material ?? (m_Material = new Material { name = name }); }
             set { m_Material = value; }
         }
-
-        public Material sharedMaterial
-        {
-            get { return m_Material; }
-            set { m_Material = value; }
-        }
     }
 
     public class MeshRenderer : Renderer { }
 
     public class Camera : Behaviour
     {
-        public bool orthographic = true;
         public float orthographicSize = 1f;
-        public float fieldOfView = 60f;
-        public float depth;
-        public int cullingMask = -1;
-        public float nearClipPlane = 0.3f, farClipPlane = 1000f;
-        public Color backgroundColor = Color.black;
         /// <summary>Viewport rectangle, 0..1 of the screen.</summary>
         public Rect rect = new Rect(0, 0, 1, 1);
-
-        public float aspect
-        {
-            get { return rect.height == 0 ? 1f : Screen.width * rect.width / (Screen.height * rect.height); }
-        }
-
-        /// <summary>The first enabled, active camera tagged MainCamera.</summary>
-        public static Camera main
-        {
-            get
-            {
-                foreach (Object o in Lifecycle.FindObjects(typeof(Camera), false))
-                    if (((Camera)o).enabled && ((Camera)o).CompareTag("MainCamera"))
-                        return (Camera)o;
-                return null;
-            }
-        }
 
         /// <summary>Orthographic mapping: the screen's height spans 2 * orthographicSize world units.</summary>
         public Vector3 ScreenToWorldPoint(Vector3 p)
@@ -65,20 +34,11 @@ namespace UnityEngine
             Vector3 local = new Vector3((p.x - Screen.width * rect.x - w / 2f) * unit, (p.y - Screen.height * rect.y - h / 2f) * unit, p.z);
             return transform.TransformPoint(new Vector3(local.x / transform.lossyScale.x, local.y / transform.lossyScale.y, local.z));
         }
-
-        public Vector3 WorldToScreenPoint(Vector3 world)
-        {
-            Vector3 local = Vector3.Scale(transform.InverseTransformPoint(world), transform.lossyScale);
-            float h = Screen.height * rect.height, w = Screen.width * rect.width;
-            float unit = h / (2f * orthographicSize);
-            return new Vector3(local.x * unit + Screen.width * rect.x + w / 2f, local.y * unit + Screen.height * rect.y + h / 2f, local.z);
-        }
     }
 
     public class Collider : Component
     {
         public bool enabled = true;
-        public bool isTrigger;
     }
 
     public class BoxCollider : Collider
@@ -93,7 +53,6 @@ namespace UnityEngine
         public bool playOnAwake = true;
         public bool loop;
         public bool mute;
-        public float volume = 1f;
 
         /// <summary>Clips played, in order (nothing is heard here).</summary>
         public readonly List<AudioClip> played = new List<AudioClip>();
@@ -112,14 +71,9 @@ namespace UnityEngine
             if (c != null)
                 played.Add(c);
         }
-
-        public void Stop()
-        {
-            isPlaying = false;
-        }
     }
 
-    public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+    public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
 
     public class AnimationClip : Object
     {
@@ -167,7 +121,6 @@ namespace UnityEngine
 
         public AnimationClip clip;
         public WrapMode wrapMode;
-        public bool playAutomatically = true;
         [SerializeField] private List<AnimationClip> m_Animations = new List<AnimationClip>();
         private AnimationClip playing;
         private float playStart;
@@ -178,12 +131,6 @@ namespace UnityEngine
             if (found == null)
                 m_Animations.Add(found = new AnimationClip { name = clipName });
             return found;
-        }
-
-        public void AddClip(AnimationClip c, string newName)
-        {
-            c.name = newName;
-            m_Animations.Add(c);
         }
 
         public bool isPlaying
@@ -223,11 +170,6 @@ namespace UnityEngine
         public void Stop()
         {
             playing = null;
-        }
-
-        public void Rewind()
-        {
-            playStart = Time.time;
         }
     }
 }

@@ -6,7 +6,7 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     /// <summary>
-    /// One RunFrame is one Unity frame: game time advances by FrameStep (times Time.timeScale), then
+    /// One RunFrame is one Unity frame: game time advances by FrameStep, then
     /// Start for scripts that have not started, FixedUpdate (as many fixed steps as fit), Update,
     /// Invoke timers, coroutines, LateUpdate, end-of-frame coroutines, then the objects that Destroy named.
     /// </summary>
@@ -25,9 +25,8 @@ namespace UnityEngine
         {
             Application.isPlaying = true;
             Time.frameCount++;
-            Time.unscaledDeltaTime = FrameStep;
             Time.unscaledTime += FrameStep;
-            Time.deltaTime = FrameStep * Time.timeScale;
+            Time.deltaTime = FrameStep;
             Time.time += Time.deltaTime;
 
             List<MonoBehaviour> all = Lifecycle.Behaviours();
@@ -52,24 +51,6 @@ namespace UnityEngine
             Send(all, "LateUpdate");
             Resume(LoopPhase.EndOfFrame);
             DestroyPending();
-        }
-
-        public static void RunFrames(int n)
-        {
-            for (int i = 0; i < n; i++)
-                RunFrame();
-        }
-
-        /// <summary>Runs frames until condition is true (checked before each frame); false if maxFrames ran out.</summary>
-        public static bool RunUntil(Func<bool> condition, int maxFrames)
-        {
-            for (int i = 0; i < maxFrames; i++)
-            {
-                if (condition())
-                    return true;
-                RunFrame();
-            }
-            return condition();
         }
 
         /// <summary>Destroys every object and clears time, timers, input and settings, so the next run starts clean.</summary>

@@ -1,27 +1,5 @@
-// Stand-in for the Unity engine (UnityEngine.SceneManagement): one scene; loading another drops
-// every root object not kept by DontDestroyOnLoad.
+// Stand-in for the Unity engine (UnityEngine.SceneManagement): the game only names the namespace.
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name;
-    }
-
-    public static class SceneManager
-    {
-        private static Scene active = new Scene { name = "Main" };
-
-        public static Scene GetActiveScene()
-        {
-            return active;
-        }
-
-        public static void LoadScene(string sceneName)
-        {
-            foreach (GameObject root in Lifecycle.Roots())
-                if (!root.dontDestroyOnLoad)
-                    Object.Destroy(root);
-            active = new Scene { name = sceneName };
-        }
-    }
+    public struct Scene { }
 }

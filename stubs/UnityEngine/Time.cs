@@ -4,12 +4,9 @@ namespace UnityEngine
 {
     public static class Time
     {
-        private static float m_TimeScale = 1f;
-
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
         public static float unscaledTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
         public static float fixedTime { get; internal set; }
         public static float fixedDeltaTime = 0.02f;
         public static int frameCount { get; internal set; }
@@ -20,22 +17,10 @@ namespace UnityEngine
             get { return unscaledTime; }
         }
 
-        public static float timeSinceLevelLoad
-        {
-            get { return time; }
-        }
-
-        public static float timeScale
-        {
-            get { return m_TimeScale; }
-            set { m_TimeScale = value < 0f ? 0f : value; }
-        }
-
         internal static void Reset()
         {
-            time = deltaTime = unscaledTime = unscaledDeltaTime = fixedTime = 0f;
+            time = deltaTime = unscaledTime = fixedTime = 0f;
             frameCount = 0;
-            m_TimeScale = 1f;
             fixedDeltaTime = 0.02f;
         }
     }

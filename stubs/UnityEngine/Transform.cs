@@ -1,13 +1,12 @@
 // Stand-in for the Unity engine (UnityEngine.Transform): position, rotation, scale and the tree.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public enum Space { World, Self }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentT;
         internal readonly List<Transform> children = new List<Transform>();
@@ -50,9 +49,6 @@ namespace UnityEngine
             get { return parentT == null ? m_LocalScale : Vector3.Scale(parentT.lossyScale, m_LocalScale); }
         }
 
-        public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 up { get { return rotation * Vector3.up; } }
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
 
         public Matrix4x4 localToWorldMatrix
         {
@@ -91,28 +87,9 @@ namespace UnityEngine
             return new Vector3(r.x * Inv(m_LocalScale.x), r.y * Inv(m_LocalScale.y), r.z * Inv(m_LocalScale.z));
         }
 
-        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-        public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
-
-        public void Translate(Vector3 t, Space relativeTo = Space.Self)
-        {
-            position += relativeTo == Space.World ? t : TransformDirection(t);
-        }
-
         public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
         {
             Quaternion q = Quaternion.Euler(eulers);
-            if (relativeTo == Space.Self)
-                m_LocalRotation = m_LocalRotation * q;
-            else
-                rotation = q * rotation;
-        }
-
-        public void Rotate(float x, float y, float z, Space relativeTo = Space.Self) { Rotate(new Vector3(x, y, z), relativeTo); }
-
-        public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self)
-        {
-            Quaternion q = Quaternion.AngleAxis(angle, axis);
             if (relativeTo == Space.Self)
                 m_LocalRotation = m_LocalRotation * q;
             else
@@ -170,31 +147,6 @@ namespace UnityEngine
             return parentT == null ? Lifecycle.RootIndex(gameObject) : parentT.children.IndexOf(this);
         }
 
-        public void SetSiblingIndex(int index)
-        {
-            if (parentT == null)
-                return;
-            parentT.children.Remove(this);
-            parentT.children.Insert(Math.Max(0, Math.Min(index, parentT.children.Count)), this);
-        }
-
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-
-        public void DetachChildren()
-        {
-            foreach (Transform c in children.ToArray())
-                c.SetParent(null, true);
-        }
-
-        public bool IsChildOf(Transform p)
-        {
-            for (Transform t = this; t != null; t = t.parentT)
-                if (t == p)
-                    return true;
-            return false;
-        }
-
         /// <summary>The descendant at path "a/b/c" (names, inactive objects included), or null.</summary>
         public Transform Find(string path)
         {
@@ -222,11 +174,6 @@ namespace UnityEngine
         public Transform FindChild(string path)
         {
             return Find(path);
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return children.ToArray().GetEnumerator();
         }
     }
 }

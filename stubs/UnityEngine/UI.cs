@@ -2,16 +2,10 @@
 // the game draws with NGUI and only names these namespaces.
 namespace UnityEngine.UI
 {
-    public class Text : Behaviour
-    {
-        public string text;
-    }
+    public class Text : Behaviour { }
 }
 
 namespace UnityEngine.EventSystems
 {
-    public class EventSystem : Behaviour
-    {
-        public static EventSystem current;
-    }
+    public class EventSystem : Behaviour { }
 }

@@ -13,11 +13,8 @@ namespace UnityEngine
         private readonly Task<byte[]> task;
         private string m_Error;
 
-        public readonly string url;
-
         public WWW(string url)
         {
-            this.url = url;
             task = Fetch(url);
         }
 
@@ -37,11 +34,6 @@ namespace UnityEngine
         {
             try { return Task.FromResult(File.ReadAllBytes(path)); }
             catch (Exception e) { return Task.FromException<byte[]>(e); }
-        }
-
-        public bool isDone
-        {
-            get { return task.IsCompleted; }
         }
 
         /// <summary>A coroutine waiting on this resumes on the next frame: the loop waits here for the reply (10 s at most).</summary>
