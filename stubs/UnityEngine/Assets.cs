@@ -2,18 +2,13 @@
 // blank placeholders that keep the values set on them.
 namespace UnityEngine
 {
-    public class Texture : Object
-    {
-        public virtual int width { get; set; } = 2;
-        public virtual int height { get; set; } = 2;
-    }
+    public class Texture : Object { }
 
     public class Texture2D : Texture { }
 
     public class Material : Object
     {
         public Color color = Color.white;
-        public Texture mainTexture;
         public int renderQueue = 3000;
     }
 

@@ -40,7 +40,6 @@ namespace UnityEngine
             GameObject c = new GameObject(s.name, false);
             c.activeSelfFlag = s.activeSelfFlag;
             c.layer = s.layer;
-            c.tag = s.tag;
             map[s] = c;
             map[s.transform] = c.transform;
             c.transform.localPosition = s.transform.localPosition;

@@ -26,7 +26,6 @@ namespace UnityEngine
             set { if (owner != null) owner.name = value; else base.name = value; }
         }
 
-        public bool CompareTag(string t) { return owner.CompareTag(t); }
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
         public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return owner.GetComponentInChildren<T>(includeInactive); }
@@ -81,14 +80,6 @@ namespace UnityEngine
             PlayerLoop.AddCoroutine(co);
             co.Step();
             return co;
-        }
-
-        public Coroutine StartCoroutine(string methodName, object value = null)
-        {
-            IEnumerator routine = Lifecycle.Call(this, methodName, value) as IEnumerator;
-            if (routine == null)
-                return null;
-            return StartCoroutine(routine);
         }
 
         public void StopAllCoroutines()

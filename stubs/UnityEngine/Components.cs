@@ -14,7 +14,6 @@ namespace UnityEngine
         public Material material
         {
             get { return m_Material ?? (m_Material = new Material { name = name }); }
-            set { m_Material = value; }
         }
     }
 

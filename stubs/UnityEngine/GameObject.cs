@@ -15,7 +15,6 @@ namespace UnityEngine
         internal bool isAsset;
 
         public int layer;
-        public string tag = "Untagged";
 
         public GameObject() : this("New Game Object") { }
 
@@ -67,11 +66,6 @@ namespace UnityEngine
             Lifecycle.HierarchyActiveChanged(this, before);
         }
 
-        public bool CompareTag(string t)
-        {
-            return tag == t;
-        }
-
         public T AddComponent<T>() where T : Component
         {
             return (T)AddComponent(typeof(T));
@@ -89,9 +83,8 @@ namespace UnityEngine
         internal Component AddComponentRaw(Type type)
         {
             foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type req in new[] { rc.m_Type0, rc.m_Type1 })
-                    if (req != null && GetComponent(req) == null)
-                        AddComponent(req);
+                if (GetComponent(rc.m_Type0) == null)
+                    AddComponent(rc.m_Type0);
             Component c = (Component)Activator.CreateInstance(type, true);
             c.gameObject = this;
             components.Add(c);
@@ -111,25 +104,10 @@ namespace UnityEngine
             return null;
         }
 
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in components)
-                if (!c.destroyed && c.GetType().Name == type)
-                    return c;
-            return null;
-        }
-
         public T[] GetComponents<T>()
         {
             List<T> list = new List<T>();
             Collect(this, typeof(T), false, true, list);
-            return list.ToArray();
-        }
-
-        public Component[] GetComponents(Type type)
-        {
-            List<Component> list = new List<Component>();
-            Collect(this, type, false, true, list);
             return list.ToArray();
         }
 
@@ -149,19 +127,6 @@ namespace UnityEngine
         {
             List<T> list = new List<T>();
             Collect(this, typeof(T), true, includeInactive, list);
-            return list.ToArray();
-        }
-
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> result)
-        {
-            result.Clear();
-            Collect(this, typeof(T), true, includeInactive, result);
-        }
-
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
-        {
-            List<Component> list = new List<Component>();
-            Collect(this, type, true, includeInactive, list);
             return list.ToArray();
         }
 
