@@ -1,5 +1,4 @@
-// Stand-in for NGUI's ActiveAnimation: plays a clip on a legacy Animation and, when it has ended,
-// runs onFinished and disables the object if told to.
+// Stand-in for NGUI's ActiveAnimation: plays a clip on a legacy Animation and runs onFinished when it has ended.
 using System.Collections.Generic;
 using AnimationOrTween;
 using UnityEngine;
@@ -10,8 +9,6 @@ public class ActiveAnimation : MonoBehaviour
 
     private Animation mAnim;
     private string mClip;
-    private Direction mDirection;
-    private DisableCondition mDisable;
 
     void Update()
     {
@@ -20,8 +17,6 @@ public class ActiveAnimation : MonoBehaviour
         mAnim = null;
         enabled = false;
         EventDelegate.Execute(onFinished);
-        if ((int)mDisable != 0 && (int)mDisable == (int)mDirection)
-            gameObject.SetActive(false);
     }
 
     public static ActiveAnimation Play(Animation anim, string clipName, Direction playDirection,
@@ -39,8 +34,6 @@ public class ActiveAnimation : MonoBehaviour
             aa = go.AddComponent<ActiveAnimation>();
         aa.mAnim = anim;
         aa.mClip = clipName;
-        aa.mDirection = playDirection;
-        aa.mDisable = disableCondition;
         aa.onFinished.Clear();
         aa.enabled = true;
         anim.Play(clipName);

@@ -7,7 +7,7 @@ using UnityEngine;
 public class UILabel : UIWidget
 {
     public enum Effect { None, Shadow, Outline, Outline8 }
-    public enum Overflow { ShrinkContent, ClampContent, ResizeFreely, ResizeHeight }
+    public enum Overflow { ShrinkContent, ResizeFreely, ResizeHeight }
 
     [SerializeField] protected string mText = "";
     public int fontSize = 16;

@@ -62,7 +62,6 @@ public abstract class UITweener : MonoBehaviour
 
     public void Play() { Play(true); }
     public void PlayForward() { Play(true); }
-    public void PlayReverse() { Play(false); }
 
     /// <summary>Back to the start of the current direction, delay included.</summary>
     public void ResetToBeginning()

@@ -22,7 +22,6 @@ public class UIWidget : UIRect
 
     public Color color { get { return mColor; } set { mColor = value; } }
     public override float alpha { get { return mColor.a; } set { mColor.a = value; } }
-    public Pivot pivot { get { return mPivot; } set { mPivot = value; } }
     public int depth { get { return mDepth; } set { mDepth = value; } }
     public virtual int width { get { return mWidth; } set { mWidth = Mathf.Max(2, value); } }
     public virtual int height { get { return mHeight; } set { mHeight = Mathf.Max(2, value); } }

@@ -33,7 +33,7 @@ namespace Spine
             this.parent = parent;
         }
 
-        public float X { get { return x; } set { x = value; } }
-        public float Y { get { return y; } set { y = value; } }
+        public float X { get { return x; } }
+        public float Y { get { return y; } }
     }
 }
