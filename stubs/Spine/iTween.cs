@@ -6,7 +6,7 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-    public enum EaseType { linear, easeInSine, easeOutSine, easeInOutSine }
+    public enum EaseType { linear, easeInSine }
 
     private Hashtable args;
     private float from, to, time, elapsed;
@@ -32,13 +32,7 @@ public class iTween : MonoBehaviour
 
     private static float Ease(EaseType type, float t)
     {
-        switch (type)
-        {
-            case EaseType.easeInSine: return 1f - Mathf.Cos(t * Mathf.PI * 0.5f);
-            case EaseType.easeOutSine: return Mathf.Sin(t * Mathf.PI * 0.5f);
-            case EaseType.easeInOutSine: return 0.5f * (1f - Mathf.Cos(t * Mathf.PI));
-            default: return t;
-        }
+        return type == EaseType.easeInSine ? 1f - Mathf.Cos(t * Mathf.PI * 0.5f) : t;
     }
 
     private void Send(string messageKey, string targetKey, object value)

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum Space { World, Self }
-
     public class Transform : Component
     {
         internal Transform parentT;
@@ -87,13 +85,10 @@ namespace UnityEngine
             return new Vector3(r.x * Inv(m_LocalScale.x), r.y * Inv(m_LocalScale.y), r.z * Inv(m_LocalScale.z));
         }
 
-        public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
+        /// <summary>Turns by eulers degrees about the object's own axes.</summary>
+        public void Rotate(Vector3 eulers)
         {
-            Quaternion q = Quaternion.Euler(eulers);
-            if (relativeTo == Space.Self)
-                m_LocalRotation = m_LocalRotation * q;
-            else
-                rotation = q * rotation;
+            m_LocalRotation = m_LocalRotation * Quaternion.Euler(eulers);
         }
 
         public Transform parent
