@@ -80,10 +80,6 @@ namespace UnityEngine
         public WrapMode wrapMode;
     }
 
-    /// <summary>
-    /// Legacy animation: clips by name; Play starts one and it ends after its length in game time. Art
-    /// is not here, so a clip name not known yet gets a blank clip (length 0).
-    /// </summary>
     /// <summary>Play settings of one clip of an Animation: speed (negative plays backwards) and time, kept as set.</summary>
     public class AnimationState
     {
@@ -100,6 +96,10 @@ namespace UnityEngine
         public float length { get { return clip.length; } }
     }
 
+    /// <summary>
+    /// Legacy animation: clips by name; Play starts one and it ends after its length in game time. Art
+    /// is not here, so a clip name not known yet gets a blank clip (length 0).
+    /// </summary>
     public class Animation : Behaviour, IEnumerable
     {
         private readonly List<AnimationState> states = new List<AnimationState>();
