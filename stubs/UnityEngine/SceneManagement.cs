@@ -1,11 +1,8 @@
-// Stand-in for the Unity engine (UnityEngine.SceneManagement): one scene; loading another drops
-// every root object not kept by DontDestroyOnLoad.
+// Stand-in for the Unity engine (UnityEngine.SceneManagement): the one scene, whose top objects the host reads.
 namespace UnityEngine.SceneManagement
 {
     public struct Scene
     {
-        public string name;
-
         /// <summary>The objects at the top of the scene, in creation order.</summary>
         public GameObject[] GetRootGameObjects()
         {
@@ -15,19 +12,9 @@ namespace UnityEngine.SceneManagement
 
     public static class SceneManager
     {
-        private static Scene active = new Scene { name = "Main" };
-
         public static Scene GetActiveScene()
         {
-            return active;
-        }
-
-        public static void LoadScene(string sceneName)
-        {
-            foreach (GameObject root in Lifecycle.Roots())
-                if (!root.dontDestroyOnLoad)
-                    Object.Destroy(root);
-            active = new Scene { name = sceneName };
+            return new Scene();
         }
     }
 }
