@@ -31,6 +31,21 @@ public class StartAndAccountTests
     }
 
     [Fact]
+    public void The_server_list_from_the_resource_server_shows_and_a_server_is_chosen()
+    {
+        using (var game = new Game())
+        {
+            Assert.True(game.host.WaitFor("LoginWindow/Announcement", 120));
+            Assert.True(game.host.Tap("LoginWindow/Announcement/Announcement_Confirm"));
+            Assert.True(game.host.Tap("LoginWindow/SdkLoginPanel/ServerBtn"));
+            Assert.Equal("S1-10", game.Label("LoginWindow/ServerListPanel/GroupGrid/GroupItem/Name"));
+            Assert.Equal("S1", game.Label("LoginWindow/ServerListPanel/ServerGrid/ServerItem/Name"));
+            Assert.True(game.host.Tap("LoginWindow/ServerListPanel/ServerGrid/ServerItem"));
+            Assert.Equal("S1", game.Label("LoginWindow/SdkLoginPanel/ServerBtn/ServerName"));
+        }
+    }
+
+    [Fact]
     public void An_empty_account_is_refused_before_anything_is_sent()
     {
         using (var game = new Game())
@@ -53,11 +68,14 @@ public class RoleAndTownTests
         {
             Assert.True(game.LogIn("hero1"));
             Assert.True(game.host.WaitFor("LoginWindow/CreatRolePanel/NameInput"), game.host.Screen());
+            Assert.True(game.host.Tap("LoginWindow/CreatRolePanel/Roles/Master/Click"));
+            Assert.True(game.host.Tap("LoginWindow/CreatRolePanel/Sex/Woman"));
             Assert.True(game.host.Type("LoginWindow/CreatRolePanel/NameInput", "Bobby"));
             Assert.True(game.host.Tap("LoginWindow/CreatRolePanel/CreateBtn"));
             Assert.True(game.host.WaitFor("MainTownWindow/Head/Name"), game.host.Screen());
             Assert.Equal("Bobby", game.Label("MainTownWindow/Head/Name"));
             Assert.Equal("1", game.Label("MainTownWindow/Head/Lv/Num"));
+            Assert.Equal("Career_Master", game.host.Find("MainTownWindow/Head/Job").GetComponent<UISprite>().spriteName);
             Assert.Equal("0", game.Label("MainTownWindow/Money/GoldBg/Num"));
             Assert.Equal("0", game.Label("MainTownWindow/Money/DiamondBg/Num"));
             Assert.NotNull(game.host.Find("MainWindow/Common/BattleBtn"));
