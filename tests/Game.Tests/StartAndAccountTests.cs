@@ -81,7 +81,11 @@ public class RoleAndTownTests
             Assert.NotNull(game.host.Find("MainWindow/Common/BattleBtn"));
 
             game.Restart();
-            Assert.True(game.LogIn("hero1"));
+            Assert.True(game.host.WaitFor("LoginWindow/Announcement", 120));
+            Assert.True(game.host.Tap("LoginWindow/Announcement/Announcement_Confirm"));
+            Assert.True(game.host.Tap("LoginWindow/SdkLoginPanel/LoginBtn"));
+            Assert.Equal("hero1", game.host.Find("LoginWindow/AccountPanel/Input").GetComponent<UIInput>().value);
+            Assert.True(game.host.Tap("LoginWindow/AccountPanel/StartBtn"));
             Assert.True(game.host.WaitFor("MainTownWindow/Head/Name"), game.host.Screen());
             Assert.Equal("Bobby", game.Label("MainTownWindow/Head/Name"));
             Assert.Empty(game.host.Exceptions);
