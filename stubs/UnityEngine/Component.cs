@@ -61,7 +61,7 @@ namespace UnityEngine
     /// </summary>
     public class MonoBehaviour : Behaviour
     {
-        [NonSerialized] internal bool awoken, started, enableSent;
+        [NonSerialized] internal bool awoken, started, enableSent, ended;
         [NonSerialized] internal readonly List<Coroutine> coroutines = new List<Coroutine>();
         [NonSerialized] internal readonly List<InvokeTimer> invokes = new List<InvokeTimer>();
 

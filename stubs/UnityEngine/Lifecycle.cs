@@ -181,29 +181,47 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>As in Unity, every script of the tree gets OnDestroy while the tree is still whole; then all of it is gone.</summary>
         private static void DestroyTree(GameObject go)
         {
+            CallOnDestroy(go);
+            MarkDestroyed(go);
+        }
+
+        private static void CallOnDestroy(GameObject go)
+        {
             foreach (Component c in go.components.ToArray())
-            {
                 if (c is MonoBehaviour mb)
-                    DestroyScript(mb);
+                    EndScript(mb);
+            foreach (Transform child in go.transform.children.ToArray())
+                CallOnDestroy(child.gameObject);
+        }
+
+        private static void MarkDestroyed(GameObject go)
+        {
+            foreach (Component c in go.components)
                 c.destroyed = true;
-            }
             go.destroyed = true;
             foreach (Transform child in go.transform.children.ToArray())
-                DestroyTree(child.gameObject);
+                MarkDestroyed(child.gameObject);
         }
 
         private static void DestroyScript(MonoBehaviour mb)
         {
-            if (mb.destroyed)
+            EndScript(mb);
+            mb.destroyed = true;
+        }
+
+        private static void EndScript(MonoBehaviour mb)
+        {
+            if (mb.destroyed || mb.ended)
                 return;
+            mb.ended = true;
             SendDisable(mb);
             mb.StopAllCoroutines();
             mb.CancelInvoke();
             if (mb.awoken)
                 Call(mb, "OnDestroy");
-            mb.destroyed = true;
         }
 
         private static MethodInfo[] Find(Type type, string name)
