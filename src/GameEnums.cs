@@ -57,7 +57,7 @@ public enum MainActivityIcon
     StoneShop, DiamondPool, KingTask, RechargeReward, LimiteShop, YaoYiYao,
 }
 
-public enum SkillGridType { pve = 0, pvpAtt = 1, pvpDef = 2, gBattle = 3, Boss = 4, PVP_Att = 5, PVP_Def = 6, TameFight = 7 }
+public enum SkillGridType : byte { pve = 1, pvpAtt = 2, pvpDef = 3, gBattle = 4, Boss = 1, PVP_Att = 2, PVP_Def = 3, TameFight = 4 }
 
 public enum TaskType { DailyTask, GrowTask, GuideTask }
 
