@@ -49,6 +49,13 @@ public sealed class Game : IDisposable
             && host.Tap("LoginWindow/AccountPanel/StartBtn");
     }
 
+    /// <summary>Logs in with a new account and creates its role; true when the main town shows.</summary>
+    public bool EnterTown(string account)
+    {
+        return LogIn(account) && host.WaitFor("LoginWindow/CreatRolePanel/CreateBtn")
+            && host.Tap("LoginWindow/CreatRolePanel/CreateBtn") && host.WaitFor("MainTownWindow/Head/Name");
+    }
+
     /// <summary>Quits the client and starts it again against the same server, as a player reopening the game.</summary>
     public void Restart()
     {

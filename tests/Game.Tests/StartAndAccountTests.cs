@@ -127,4 +127,26 @@ public class RoleAndTownTests
             Assert.Null(game.host.Find("LoginWindow/CreatRolePanel"));
         }
     }
+
+    [Fact]
+    public void The_bottom_bar_switches_between_the_town_and_the_hero_screens()
+    {
+        using (var game = new Game())
+        {
+            Assert.True(game.EnterTown("hero4"), game.host.Screen());
+            var screens = new[] { ("EquipBtn", "EquipWindow"), ("PackBtn", "PackWindow"), ("SkillBtn", "SkillWindow"), ("MercBtn", "MercWindow") };
+            foreach (var (button, window) in screens)
+            {
+                Assert.True(game.host.Tap("MainWindow/Common/" + button));
+                Assert.True(game.host.WaitFor(window), button + "\n" + game.host.Screen());
+                Assert.Null(game.host.Find("MainTownWindow"));
+                if (window == "PackWindow")
+                    Assert.Equal("0/50", game.Label("PackWindow/EquipContain/EquipWidget/BagBg/Num"));
+            }
+            Assert.True(game.host.Tap("MainWindow/Common/MainTownBtn"));
+            Assert.True(game.host.WaitFor("MainTownWindow/Head/Name"), game.host.Screen());
+            Assert.Null(game.host.Find("MercWindow"));
+            Assert.Empty(game.host.Exceptions);
+        }
+    }
 }
