@@ -16,6 +16,7 @@ namespace GameServer
             Bag.Register(server);
             Social.Register(server);
             Play.Register(server);
+            Battle.Register(server);
             server.Start();
             Http http = new Http(httpPort, www, server.Port);
             http.Start();
