@@ -129,12 +129,12 @@ public class RoleAndTownTests
     }
 
     [Fact]
-    public void The_bottom_bar_switches_between_the_town_and_the_hero_screens()
+    public void The_bottom_bar_switches_between_the_town_and_its_screens()
     {
         using (var game = new Game())
         {
             Assert.True(game.EnterTown("hero4"), game.host.Screen());
-            var screens = new[] { ("EquipBtn", "EquipWindow"), ("PackBtn", "PackWindow"), ("SkillBtn", "SkillWindow"), ("MercBtn", "MercWindow") };
+            var screens = new[] { ("BattleBtn", "BattleWindow"), ("EquipBtn", "EquipWindow"), ("PackBtn", "PackWindow"), ("SkillBtn", "SkillWindow"), ("MercBtn", "MercWindow") };
             foreach (var (button, window) in screens)
             {
                 Assert.True(game.host.Tap("MainWindow/Common/" + button));
