@@ -79,6 +79,9 @@ public class RoleAndTownTests
             Assert.Equal("0", game.Label("MainTownWindow/Money/GoldBg/Num"));
             Assert.Equal("0", game.Label("MainTownWindow/Money/DiamondBg/Num"));
             Assert.NotNull(game.host.Find("MainWindow/Common/BattleBtn"));
+            Assert.True(game.host.WaitFor("MainTownWindow/Activitys/btn_3/Label"), game.host.Screen());
+            Assert.Equal("First recharge", game.Label("MainTownWindow/Activitys/btn_0/Label"));
+            Assert.Equal("Turnplate", game.Label("MainTownWindow/Activitys/btn_3/Label"));
 
             game.Restart();
             Assert.True(game.host.WaitFor("LoginWindow/Announcement", 120));
