@@ -15,7 +15,8 @@ using Xunit;
 /// </summary>
 public sealed class Game : IDisposable
 {
-    public readonly Host host = new Host();
+    /// <summary>Frames take at least 10 ms of real time, so that a loaded machine still gets the server's replies within a wait.</summary>
+    public readonly Host host = new Host { FrameMs = 10 };
     private readonly GameServer.Server server;
     private readonly GameServer.Http http;
 
