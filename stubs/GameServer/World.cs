@@ -165,6 +165,13 @@ namespace GameServer
             return old == session ? null : old;
         }
 
+        /// <summary>The session account is logged in with, or null.</summary>
+        public Session Online(string account)
+        {
+            Session session;
+            return account != null && online.TryGetValue(account, out session) ? session : null;
+        }
+
         public void Leave(Session session)
         {
             if (session.account != null && online.TryGetValue(session.account, out Session current) && current == session)

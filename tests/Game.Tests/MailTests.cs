@@ -1,0 +1,79 @@
+using Xunit;
+
+public class MailTests
+{
+    private static bool CreateRole(Game game, string account, string name)
+    {
+        return game.LogIn(account) && game.host.WaitFor("LoginWindow/CreatRolePanel/CreateBtn")
+            && game.host.Type("LoginWindow/CreatRolePanel/NameInput", name)
+            && game.host.Tap("LoginWindow/CreatRolePanel/CreateBtn") && game.host.WaitFor("MainTownWindow/Head/Name");
+    }
+
+    private static void OpenMail(Game game, string account)
+    {
+        Assert.True(game.LogIn(account));
+        Assert.True(game.host.WaitFor("MainTownWindow/Head/Name"), game.host.Screen());
+        Assert.True(game.host.Tap("MainTownWindow/Buttons/Bulletln"));
+        Assert.True(game.host.WaitFor("MailWindow/PersonalPanel/Count"), game.host.Screen());
+    }
+
+    /// <summary>Writes as a friend's mail button does (FriendItemReal: the write panel addressed to that name), then sends.</summary>
+    private static void Send(Game game, string to, string text)
+    {
+        Singleton<UIManager>.Instance.getWindow<MailWindow>().ShowMailWindow(to, 1);
+        Assert.True(game.host.WaitFor("MailWindow/WritePanel/SendBtn"));
+        Assert.Equal(to, game.Label("MailWindow/WritePanel/Recipient"));
+        Assert.True(game.host.Type("MailWindow/WritePanel/Input", text));
+        Assert.True(game.host.Tap("MailWindow/WritePanel/SendBtn"));
+        Assert.Null(game.host.Find("MailWindow/WritePanel"));
+    }
+
+    private static bool WaitForText(Game game, string text)
+    {
+        for (int i = 0; i < 300; i++, game.host.Frames(1))
+            if (game.host.Screen().Contains(text))
+                return true;
+        return false;
+    }
+
+    [Fact]
+    public void A_mail_written_to_a_role_reaches_it_and_is_read_there()
+    {
+        using (var game = new Game())
+        {
+            Assert.True(CreateRole(game, "mailann", "Ann"), game.host.Screen());
+            game.Restart();
+            Assert.True(CreateRole(game, "mailbob", "Bob"), game.host.Screen());
+            Assert.True(game.host.Tap("MainTownWindow/Buttons/Bulletln"));
+            Assert.True(game.host.WaitFor("MailWindow/PersonalPanel/None"), game.host.Screen());
+            Assert.Equal("0/50", game.Label("MailWindow/PersonalPanel/Count"));
+            Assert.True(game.host.Tap("MailWindow/Tabs/SystemTab"));
+            Assert.True(game.host.WaitFor("MailWindow/SystemPanel/None"), game.host.Screen());
+            Assert.True(game.host.Tap("MailWindow/Tabs/PersonalTab"));
+
+            Send(game, "Nobody", "Anyone there?");
+            Assert.True(WaitForText(game, "No role has that name!"), game.host.Screen());
+            Send(game, "Ann", "Meet me at the arena.");
+            Assert.True(WaitForText(game, "Mail sent"), game.host.Screen());
+
+            game.Restart();
+            OpenMail(game, "mailann");
+            Assert.Equal("1/50", game.Label("MailWindow/PersonalPanel/Count"));
+            Assert.Equal("Bob", game.Label("MailWindow/PersonalPanel/ScrollView/Wrap/Item/Name"));
+            Assert.Equal("Meet me at the arena.", game.Label("MailWindow/PersonalPanel/ScrollView/Wrap/Item/Content"));
+            Assert.NotNull(game.host.Find("MailWindow/PersonalPanel/ScrollView/Wrap/Item/Normal"));
+            Assert.True(game.host.Tap("MailWindow/PersonalPanel/ScrollView/Wrap/Item"));
+            Assert.True(game.host.WaitFor("MailWindow/PersonalDetail/Content"), game.host.Screen());
+            Assert.Equal("Bob", game.Label("MailWindow/PersonalDetail/RoleName"));
+            Assert.Equal("Meet me at the arena.", game.Label("MailWindow/PersonalDetail/Content"));
+            Assert.True(game.host.Tap("MailWindow/PersonalDetail/ReBtn"));
+            Assert.Equal("Bob", game.Label("MailWindow/WritePanel/Recipient"));
+
+            game.Restart();
+            OpenMail(game, "mailann");
+            Assert.NotNull(game.host.Find("MailWindow/PersonalPanel/ScrollView/Wrap/Item/Read"));
+            Assert.Null(game.host.Find("MailWindow/PersonalPanel/ScrollView/Wrap/Item/Normal"));
+            Assert.Empty(game.host.Exceptions);
+        }
+    }
+}
