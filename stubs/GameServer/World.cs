@@ -37,6 +37,8 @@ namespace GameServer
         public List<INFO_MAIL_PERSONAL> personalMail = new List<INFO_MAIL_PERSONAL>();
         public Dictionary<short, short> dailyDone = new Dictionary<short, short>();
         public Dictionary<short, short> newbieDone = new Dictionary<short, short>();
+        /// <summary>Growth task steps whose reward was taken, by their row key (task * 100 + step).</summary>
+        public HashSet<int> growthClaimed = new HashSet<int>();
         public short guideId = -1, guideStep = -1;
         public byte lotteryFree = 1, lotteryFirst = 1;
         public short lotteryLuck;
