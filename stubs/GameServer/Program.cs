@@ -18,6 +18,7 @@ namespace GameServer
             Play.Register(server);
             Battle.Register(server);
             Mail.Register(server);
+            Tasks.Register(server);
             server.Start();
             Http http = new Http(httpPort, www, server.Port);
             http.Start();
