@@ -60,6 +60,14 @@ namespace GameServer
             handlers[id] = handler;
         }
 
+        /// <summary>The handler registered for id, or null: an area that answers part of a request hands it the rest.</summary>
+        public Handler Registered(short id)
+        {
+            Handler handler;
+            handlers.TryGetValue(id, out handler);
+            return handler;
+        }
+
         public void Start()
         {
             listener.Start();

@@ -50,6 +50,8 @@ namespace GameServer
         public byte hellLeft = 3, hellLost, hellBuys;
         public short hellFloor;
         public byte dayCheckIn, monthCheckIn, hadCheckInDay, hadCheckInMonth;
+        /// <summary>Buys of each world shop row (R2CfgShopNewWorld key).</summary>
+        public Dictionary<int, byte> worldShopBought = new Dictionary<int, byte>();
 
         public int BtScore { get { return attrs.Sum(a => a.attrVal); } }
     }
