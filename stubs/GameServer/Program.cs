@@ -19,6 +19,7 @@ namespace GameServer
             Battle.Register(server);
             Mail.Register(server);
             Tasks.Register(server);
+            Shop.Register(server);
             server.Start();
             Http http = new Http(httpPort, www, server.Port);
             http.Start();
