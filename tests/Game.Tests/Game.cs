@@ -18,6 +18,9 @@ public sealed class Game : IDisposable
     /// <summary>Frames take at least 10 ms of real time, so that a loaded machine still gets the server's replies within a wait.</summary>
     public readonly Host host = new Host { FrameMs = 10 };
     private readonly GameServer.Server server;
+
+    /// <summary>The server's world, for a test that must give a role what the game has no way to hand out yet.</summary>
+    public GameServer.World World { get { return server.world; } }
     private readonly GameServer.Http http;
 
     public Game()

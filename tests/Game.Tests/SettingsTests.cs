@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -38,8 +37,8 @@ public class SettingsTests
             Assert.Equal(name, game.Label("MainTownWindow/Head/Name"));
 
             // The role gets a rename card on the server; logged in again, the sign is kept and the card renames.
-            var server = (GameServer.Server)typeof(Game).GetField("server", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(game);
-            server.world.Find("signer").items.Add(new LanveTo.INFO_ITEM { itemGuid = server.world.NewGuid(), itemId = 10093, stack = 1 });
+            var world = game.World;
+            world.Find("signer").items.Add(new LanveTo.INFO_ITEM { itemGuid = world.NewGuid(), itemId = 10093, stack = 1 });
             game.Restart();
             Assert.True(game.LogIn("signer"));
             Assert.True(game.host.WaitFor("MainTownWindow/Head/Name"), game.host.Screen());
@@ -51,8 +50,8 @@ public class SettingsTests
             Assert.True(game.host.Tap("RoleInfoWindow/ModifyNameContain/NameConfirmBtn"));
             Assert.True(Shows(game, "MainTownWindow/Head/Name", "Renamed"), game.host.Screen());
             Assert.Equal("Renamed", game.Label("RoleInfoWindow/Name"));
-            Assert.Equal("Renamed", server.world.Find("signer").name);
-            Assert.DoesNotContain(server.world.Find("signer").items, i => i.itemId == 10093);
+            Assert.Equal("Renamed", world.Find("signer").name);
+            Assert.DoesNotContain(world.Find("signer").items, i => i.itemId == 10093);
             Assert.Empty(game.host.Exceptions);
         }
     }
