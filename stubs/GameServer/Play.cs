@@ -110,12 +110,6 @@ namespace GameServer
                     }).ToList()
                 });
             });
-            server.On(ProtoID.C2W_GROWTH_TASK, (s, bytes) => s.Send(new W2C_GROWTH_TASK
-            {
-                // Rows are keyed task * 100 + step: each task shows its first step.
-                taskGrowth = R2ConfigBase<int, R2CfgTaskGrowth>.dataMap.Keys.GroupBy(k => k / 100).OrderBy(g => g.Key)
-                    .Select(g => new INFO_GROWTH_TASK { taskId = (short)g.Key, curSubTaskId = (byte)(g.Min() % 100) }).ToList()
-            }));
             server.On(ProtoID.C2W_NEWBIE_TASK, (s, bytes) => SendNewbieTasks(s));
         }
 
