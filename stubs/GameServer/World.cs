@@ -84,6 +84,8 @@ namespace GameServer
             return roles.Values.FirstOrDefault(r => r.id == id);
         }
 
+        public IEnumerable<Role> Roles { get { return roles.Values; } }
+
         public Role FindByName(string name)
         {
             return roles.Values.FirstOrDefault(r => r.name == name);
@@ -162,7 +164,17 @@ namespace GameServer
             Session old;
             online.TryGetValue(account, out old);
             online[account] = session;
+            Role role = Find(account);
+            if (role != null)
+                role.lastLogout = 0;
             return old == session ? null : old;
+        }
+
+        /// <summary>The session role is online with, or null.</summary>
+        public Session SessionOf(Role role)
+        {
+            Session session;
+            return online.TryGetValue(role.account, out session) && session.role == role ? session : null;
         }
 
         public void Leave(Session session)

@@ -1,0 +1,89 @@
+using System.IO;
+using System.Linq;
+using System.Net.Sockets;
+using Xunit;
+
+public class FriendTests
+{
+    const string Req = "FriendWindows/Request/", Row = "FriendWindows/Request/Scroll/Wrap/fitem0/";
+
+    /// <summary>Creates the other role over a bare login and waits for the server's answer.</summary>
+    static void CreateRoleElsewhere(Game game, string account, string name)
+    {
+        using (TcpClient other = game.LogInElsewhere(account))
+        {
+            var body = new LanveTo.ByteArray();
+            new LanveTo.C2G_CREATE_ROLE { name = name, career = 1, sex = 0 }.Write(body);
+            var frame = new LanveTo.ByteArray();
+            frame.WriteInt(body.Length + 2);
+            frame.WriteShort(LanveTo.ProtoID.C2G_CREATE_ROLE);
+            frame.WriteBytes(body.ToArray(), 0, body.Length);
+            Stream stream = other.GetStream();
+            stream.Write(frame.ToArray(), 0, frame.Length);
+            byte[] head = new byte[6];
+            do
+            {
+                stream.ReadExactly(head, 0, 6);
+                stream.ReadExactly(new byte[new LanveTo.ByteArray(head).ReadInt() - 2]);
+            } while (new LanveTo.ByteArray(head[4..]).ReadShort() != LanveTo.ProtoID.G2C_CREATE_RESP);
+        }
+    }
+
+    /// <summary>Opens the friends window from the town on its first tab, the friend list.</summary>
+    static void OpenFriends(Game game)
+    {
+        Assert.True(game.host.Tap("MainTownWindow/Buttons/Mehr"));
+        Assert.True(game.host.WaitFor("FriendWindows/Real/Num"), game.host.Screen());
+    }
+
+    static void AddById(Game game, int id, string tip)
+    {
+        Assert.True(game.host.Type(Req + "Search/Input", id.ToString()));
+        Assert.True(game.host.Tap(Req + "Search/SearchBtn"));
+        for (int i = 0; i < 100 && !TipsManager.Instance.shown.Any(t => t.msg.Contains(tip)); i++)
+            game.host.Frames(1);
+        Assert.Contains(TipsManager.Instance.shown, t => t.msg.Contains(tip));
+    }
+
+    [Fact]
+    public void A_request_to_a_recommended_role_is_accepted_and_both_list_each_other()
+    {
+        using (var game = new Game())
+        {
+            CreateRoleElsewhere(game, "friendsB", "Bertram");
+            Assert.True(game.EnterTown("friendsA"));
+            string nameA = game.Label("MainTownWindow/Head/Name");
+            int idA = Singleton<GameData>.Instance.playerData.iAccId;
+            OpenFriends(game);
+            Assert.True(game.host.Tap("FriendWindows/Tabs/Request"));
+            Assert.Equal("Friends", game.Label("FriendWindows/Tabs/Real/Label"));
+            Assert.True(game.host.WaitFor(Row + "AddBtn"), game.host.Screen());
+            Assert.Equal("Bertram", game.Label(Row + "Name"));
+            AddById(game, idA, "You cannot add yourself.");
+            AddById(game, 99999, "No role has that id");
+            Assert.True(game.host.Tap(Row + "AddBtn"));
+
+            game.Restart();
+            Assert.True(game.LogIn("friendsB") && game.host.WaitFor("MainTownWindow/Head/Name"), game.host.Screen());
+            OpenFriends(game);
+            Assert.True(game.host.Tap("FriendWindows/Tabs/Request"));
+            Assert.True(game.host.WaitFor(Row + "AcceptBtn"), game.host.Screen());
+            Assert.Equal(nameA, game.Label(Row + "Name"));
+            Assert.True(game.host.Tap(Row + "AcceptBtn"));
+            Assert.True(game.host.Tap("FriendWindows/Tabs/Real"));
+            Assert.True(game.host.WaitFor("FriendWindows/Real/Scroll/Wrap/fitem0/Name"), game.host.Screen());
+            Assert.Equal(nameA, game.Label("FriendWindows/Real/Scroll/Wrap/fitem0/Name"));
+            Assert.Equal("Friends: 1/50", game.Label("FriendWindows/Real/Num"));
+            Assert.True(game.host.Tap("FriendWindows/Tabs/Request"));
+            AddById(game, idA, "Already your friend.");
+
+            game.Restart();
+            Assert.True(game.LogIn("friendsA") && game.host.WaitFor("MainTownWindow/Head/Name"), game.host.Screen());
+            OpenFriends(game);
+            Assert.True(game.host.WaitFor("FriendWindows/Real/Scroll/Wrap/fitem0/Name"), game.host.Screen());
+            Assert.Equal("Bertram", game.Label("FriendWindows/Real/Scroll/Wrap/fitem0/Name"));
+            Assert.Equal("Friends: 1/50", game.Label("FriendWindows/Real/Num"));
+            Assert.Empty(game.host.Exceptions);
+        }
+    }
+}
