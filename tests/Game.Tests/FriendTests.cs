@@ -34,6 +34,15 @@ public class FriendTests
     {
         Assert.True(game.host.Tap("MainTownWindow/Buttons/Mehr"));
         Assert.True(game.host.WaitFor("FriendWindows/Real/Num"), game.host.Screen());
+        game.host.Frames(2);
+    }
+
+    /// <summary>Waits until the label at path shows text (a row is filled a frame after it appears).</summary>
+    static void WaitLabel(Game game, string path, string text)
+    {
+        for (int i = 0; i < 100 && (game.host.Find(path) == null || game.Label(path) != text); i++)
+            game.host.Frames(1);
+        Assert.True(game.host.Find(path) != null && game.Label(path) == text, game.host.Screen());
     }
 
     static void AddById(Game game, int id, string tip)
@@ -71,8 +80,7 @@ public class FriendTests
             Assert.Equal(nameA, game.Label(Row + "Name"));
             Assert.True(game.host.Tap(Row + "AcceptBtn"));
             Assert.True(game.host.Tap("FriendWindows/Tabs/Real"));
-            Assert.True(game.host.WaitFor("FriendWindows/Real/Scroll/Wrap/fitem0/Name"), game.host.Screen());
-            Assert.Equal(nameA, game.Label("FriendWindows/Real/Scroll/Wrap/fitem0/Name"));
+            WaitLabel(game, "FriendWindows/Real/Scroll/Wrap/fitem0/Name", nameA);
             Assert.Equal("Friends: 1/50", game.Label("FriendWindows/Real/Num"));
             Assert.True(game.host.Tap("FriendWindows/Tabs/Request"));
             AddById(game, idA, "Already your friend.");
@@ -80,9 +88,13 @@ public class FriendTests
             game.Restart();
             Assert.True(game.LogIn("friendsA") && game.host.WaitFor("MainTownWindow/Head/Name"), game.host.Screen());
             OpenFriends(game);
-            Assert.True(game.host.WaitFor("FriendWindows/Real/Scroll/Wrap/fitem0/Name"), game.host.Screen());
-            Assert.Equal("Bertram", game.Label("FriendWindows/Real/Scroll/Wrap/fitem0/Name"));
+            WaitLabel(game, "FriendWindows/Real/Scroll/Wrap/fitem0/Name", "Bertram");
             Assert.Equal("Friends: 1/50", game.Label("FriendWindows/Real/Num"));
+            Assert.True(game.host.Tap("FriendWindows/Real/Scroll/Wrap/fitem0/Icon"));
+            const string profile = "FriendEquipWindow/Windos/Equip/MiddleWidget/EquipIconContainer/";
+            WaitLabel(game, profile + "Name", "Bertram");
+            Assert.NotNull(game.host.Find(profile + "SendMailBtn"));
+            Assert.Equal("Lv.1", game.Label(profile + "Lv"));
             Assert.Empty(game.host.Exceptions);
         }
     }
