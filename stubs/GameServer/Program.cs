@@ -20,6 +20,7 @@ namespace GameServer
             Mail.Register(server);
             Tasks.Register(server);
             Shop.Register(server);
+            Friends.Register(server);
             server.Start();
             Http http = new Http(httpPort, www, server.Port);
             http.Start();

@@ -88,6 +88,8 @@ namespace GameServer
             return roles.Values.FirstOrDefault(r => r.id == id);
         }
 
+        public IEnumerable<Role> Roles { get { return roles.Values; } }
+
         public Role FindByName(string name)
         {
             return roles.Values.FirstOrDefault(r => r.name == name);
@@ -166,6 +168,9 @@ namespace GameServer
             Session old;
             online.TryGetValue(account, out old);
             online[account] = session;
+            Role role = Find(account);
+            if (role != null)
+                role.lastLogout = 0;
             return old == session ? null : old;
         }
 
@@ -174,6 +179,13 @@ namespace GameServer
         {
             Session session;
             return account != null && online.TryGetValue(account, out session) ? session : null;
+        }
+
+        /// <summary>The session role is online with, or null.</summary>
+        public Session SessionOf(Role role)
+        {
+            Session session = Online(role.account);
+            return session != null && session.role == role ? session : null;
         }
 
         public void Leave(Session session)
