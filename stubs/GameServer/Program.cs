@@ -17,6 +17,7 @@ namespace GameServer
             Social.Register(server);
             Play.Register(server);
             Battle.Register(server);
+            Ranking.Register(server);
             server.Start();
             Http http = new Http(httpPort, www, server.Port);
             http.Start();

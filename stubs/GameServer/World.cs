@@ -50,6 +50,8 @@ namespace GameServer
         public byte hellLeft = 3, hellLost, hellBuys;
         public short hellFloor;
         public byte dayCheckIn, monthCheckIn, hadCheckInDay, hadCheckInMonth;
+        /// <summary>King task points (W2C_KING_TASK.integral), which rank list 10 orders by.</summary>
+        public int kingIntegral;
 
         public int BtScore { get { return attrs.Sum(a => a.attrVal); } }
     }
@@ -78,6 +80,8 @@ namespace GameServer
             Role role;
             return account != null && roles.TryGetValue(account, out role) ? role : null;
         }
+
+        public IEnumerable<Role> Roles { get { return roles.Values; } }
 
         public Role FindById(int id)
         {
