@@ -21,6 +21,7 @@ namespace GameServer
             Tasks.Register(server);
             Shop.Register(server);
             Friends.Register(server);
+            Ranking.Register(server);
             server.Start();
             Http http = new Http(httpPort, www, server.Port);
             http.Start();

@@ -54,6 +54,8 @@ namespace GameServer
         public byte dayCheckIn, monthCheckIn, hadCheckInDay, hadCheckInMonth;
         /// <summary>Buys of each world shop row (R2CfgShopNewWorld key).</summary>
         public Dictionary<int, byte> worldShopBought = new Dictionary<int, byte>();
+        /// <summary>King task points (W2C_KING_TASK.integral), which rank list 10 orders by.</summary>
+        public int kingIntegral;
 
         public int BtScore { get { return attrs.Sum(a => a.attrVal); } }
     }
@@ -83,12 +85,12 @@ namespace GameServer
             return account != null && roles.TryGetValue(account, out role) ? role : null;
         }
 
+        public IEnumerable<Role> Roles { get { return roles.Values; } }
+
         public Role FindById(int id)
         {
             return roles.Values.FirstOrDefault(r => r.id == id);
         }
-
-        public IEnumerable<Role> Roles { get { return roles.Values; } }
 
         public Role FindByName(string name)
         {
