@@ -164,7 +164,7 @@ public class ArenaWindow : WindowBase
     {
         ArenaInfoData arenaInfo = Singleton<GameData>.Instance.arenaInfoData;
         // With no opponents yet, the whole refresh is skipped and the labels keep their old
-        // values. UpdateEnemy below would fail on a list shorter than three.
+        // values.
         if(arenaInfo.enemys.Count==0)
             return;
 
@@ -245,8 +245,8 @@ public class ArenaWindow : WindowBase
     }
 
     /// <summary>
-    /// The list is read at indices 0 to 2, so enemys and awards each need at least three entries in
-    /// matching order. Slot i is the child named "ChanllengerInfoItem" + i.
+    /// The list is read at indices 0 to 2, enemys and awards in matching order; a slot with no
+    /// opponent is hidden. Slot i is the child named "ChanllengerInfoItem" + i.
     /// </summary>
     public void UpdateEnemy(List<INFO_ENEMY> enemys, List<ArenaInfoAward> awards)
     {
@@ -257,6 +257,10 @@ public class ArenaWindow : WindowBase
             nameContent.Append(i);
             Transform player = _EnmyRoot.Find(nameContent.ToString());
             GameObject go = player.gameObject;
+            // A young world has fewer than three opponents: their slots are hidden.
+            go.SetActive(i < enemys.Count);
+            if (i >= enemys.Count)
+                continue;
             INFO_ENEMY info = enemys[i];
             var item = go.GetComponent<ChanllengInfoItem>();
             if (item == null)

@@ -56,6 +56,9 @@ namespace GameServer
         public Dictionary<int, byte> worldShopBought = new Dictionary<int, byte>();
         /// <summary>King task points (W2C_KING_TASK.integral), which rank list 10 orders by.</summary>
         public int kingIntegral;
+        /// <summary>Arena challenges left, challenges bought, and the squad that defends its place.</summary>
+        public short arenaTimes = 5, arenaBuys;
+        public byte arenaQue;
 
         public int BtScore { get { return attrs.Sum(a => a.attrVal); } }
     }
@@ -73,6 +76,8 @@ namespace GameServer
         /// <summary>Valley battle: the world's one state (1: waiting for sign-ups).</summary>
         public byte valleyState = 1;
         public List<INFO_VALLEY_ROUND_INFO> valleyRounds = new List<INFO_VALLEY_ROUND_INFO>();
+        /// <summary>The arena ranking, first place first: roles join at the end when they first open the arena.</summary>
+        public List<Role> arena = new List<Role>();
 
         public World(int serverId)
         {

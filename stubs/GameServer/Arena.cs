@@ -1,0 +1,88 @@
+// Stand-in for the game's server: the arena (C2W_ARENA, C2W_CHALLENGE, C2W_ARENA_SWAP_QUEUE). Roles are ranked
+// in the order they first open the arena; a challenge is won by the higher battle score (ties to the
+// challenger), and a win over a better-ranked role swaps their places.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using LanveTo;
+
+namespace GameServer
+{
+    public static class Arena
+    {
+        /// <summary>Error codes (W2C_SERVER_ERROR, the client shows the text "err" + code).</summary>
+        private const int RankChanged = 2501, NoTimes = 2502;
+        private const int Enemies = 3;
+
+        public static void Register(Server server)
+        {
+            World world = server.world;
+            server.On(ProtoID.C2W_ARENA, (s, bytes) =>
+            {
+                if (s.role != null)
+                    s.Send(new W2C_ARENA { arena = Info(world, s.role) });
+            });
+            server.On(ProtoID.C2W_ARENA_SWAP_QUEUE, (s, bytes) =>
+            {
+                if (s.role != null)
+                    s.role.arenaQue = Codec.Read<C2W_ARENA_SWAP_QUEUE>(bytes).queId;
+            });
+            server.On(ProtoID.C2W_CHALLENGE, (s, bytes) =>
+            {
+                C2W_CHALLENGE msg = Codec.Read<C2W_CHALLENGE>(bytes);
+                Role me = s.role;
+                if (me == null)
+                    return;
+                Join(world, me);
+                Role enemy = world.FindById(msg.accId);
+                if (me.arenaTimes <= 0 || enemy == null || enemy == me || world.arena.IndexOf(enemy) + 1 != msg.rank)
+                {
+                    s.Send(new W2C_SERVER_ERROR { etype = 2, errcode = me.arenaTimes <= 0 ? NoTimes : RankChanged });
+                    s.Send(new W2C_ARENA { arena = Info(world, me) });
+                    return;
+                }
+                int before = world.arena.IndexOf(me);
+                bool win = me.BtScore >= enemy.BtScore;
+                me.arenaTimes--;
+                if (win && msg.rank - 1 < before)
+                {
+                    world.arena[before] = enemy;
+                    world.arena[msg.rank - 1] = me;
+                }
+                INFO_ARENA info = Info(world, me);
+                // The result goes without the battle dialogs (show 0); the new places follow as arena info.
+                s.Send(new W2C_CHALLENGE { result = (byte)(win ? 1 : 0), show = 0, arena = info });
+                s.Send(new W2C_ARENA { arena = info });
+                if (info.rank - 1 < before)
+                    s.Send(new W2C_SHARE_NOTICE { ntype = 1, param1 = info.rank });
+            });
+        }
+
+        private static void Join(World world, Role role)
+        {
+            if (!world.arena.Contains(role))
+                world.arena.Add(role);
+        }
+
+        /// <summary>The role's place, challenges and squad, and the nearest roles above it (below it when too few are above).</summary>
+        private static INFO_ARENA Info(World world, Role role)
+        {
+            Join(world, role);
+            int at = world.arena.IndexOf(role);
+            List<int> places = Enumerable.Range(Math.Max(0, at - Enemies), Math.Min(at, Enemies)).ToList();
+            for (int i = at + 1; places.Count < Enemies && i < world.arena.Count; i++)
+                places.Add(i);
+            DateTime now = DateTime.UtcNow;
+            return new INFO_ARENA
+            {
+                rank = (short)(at + 1), times = role.arenaTimes, buyTimes = role.arenaBuys, cd = 0, queId = role.arenaQue,
+                deadline = (int)(now.Date.AddDays(1) - now).TotalSeconds,
+                enemys = places.Select(i => world.arena[i]).Select(r => new INFO_ENEMY
+                {
+                    accId = r.id, rank = (short)(world.arena.IndexOf(r) + 1), career = r.career, sex = r.sex, lv = r.lv,
+                    roleName = r.name, guildName = "", btScore = r.BtScore
+                }).ToList()
+            };
+        }
+    }
+}

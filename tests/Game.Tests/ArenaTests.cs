@@ -1,0 +1,77 @@
+using System.Linq;
+using System.Net.Sockets;
+using LanveTo;
+using Xunit;
+
+public class ArenaTests
+{
+    const string Me = "ArenaWindow/RoleInfoWidget/RoleInfoItem/Mercenary/RankIcon/", Foe = "ArenaWindow/ChallengerWidget/ChanllengerInfoItem0/";
+
+    [Fact]
+    public void A_won_challenge_swaps_the_places_and_with_no_challenges_left_the_arena_refuses()
+    {
+        using (var game = new Game())
+        {
+            using (TcpClient other = game.LogInElsewhere("arenarival"))
+            {
+                Request(other, new C2G_CREATE_ROLE { name = "Rival", career = 1 }, ProtoID.G2C_CREATE_RESP);
+                Request(other, new C2W_ARENA(), ProtoID.W2C_ARENA);
+            }
+            Assert.True(game.EnterTown("arenaplayer"));
+            Assert.True(game.host.Tap("MainTownWindow/Buildings/DieArena") && game.host.Tap("PVPEntrance/Arena"));
+            WaitLabel(game, Foe + "NameLab", "Rival");
+            Assert.Equal("SilverCup", Sprite(game, Me + "RankSprite"));
+            Assert.Equal("GoldCup", Sprite(game, Foe + "RankSprite"));
+            Assert.Equal("Challenges left: 5", game.Label("ArenaWindow/ChallengTimes"));
+
+            Assert.True(game.host.Tap(Foe + "ChallengBtn"));
+            Assert.True(game.host.WaitFor("ArenaSuccess/Text"), game.host.Screen());
+            Assert.Equal("You rose to place 1 in the arena", game.Label("ArenaSuccess/Text"));
+            Assert.True(game.host.Tap("ArenaSuccess/ConfirmBtn"));
+            WaitLabel(game, Foe + "NameLab", "Rival");
+            Assert.Equal("GoldCup", Sprite(game, Me + "RankSprite"));
+            Assert.Equal("SilverCup", Sprite(game, Foe + "RankSprite"));
+            Assert.Equal("Challenges left: 4", game.Label("ArenaWindow/ChallengTimes"));
+
+            game.World.arena[0].arenaTimes = 0;
+            Assert.True(game.host.Tap("ArenaWindow/RefreshBtn"));
+            WaitLabel(game, "ArenaWindow/ChallengTimes", "Challenges left: 0");
+            Assert.True(game.host.Tap(Foe + "ChallengBtn"));
+            Assert.Contains(TipsManager.Instance.shown, t => t.msg.Contains("No challenges left today"));
+            Assert.Equal("Rival", game.World.arena[1].name);
+            Assert.Empty(game.host.Exceptions);
+        }
+    }
+
+    static string Sprite(Game game, string path)
+    {
+        return game.host.Find(path).GetComponent<UISprite>().spriteName;
+    }
+
+    static void WaitLabel(Game game, string path, string text)
+    {
+        for (int i = 0; i < 200 && (game.host.Find(path) == null || game.Label(path) != text); i++)
+            game.host.Frames(1);
+        Assert.True(game.host.Find(path) != null && game.Label(path) == text, game.host.Screen());
+    }
+
+    /// <summary>Sends msg over the bare connection and reads until the answer with id comes.</summary>
+    static void Request(TcpClient other, IMsgWriter msg, short id)
+    {
+        var body = new ByteArray();
+        msg.Write(body);
+        var frame = new ByteArray();
+        frame.WriteInt(body.Length + 2);
+        frame.WriteShort(msg.GetProtoID());
+        frame.WriteBytes(body.ToArray(), 0, body.Length);
+        NetworkStream stream = other.GetStream();
+        stream.ReadTimeout = 10000;
+        stream.Write(frame.ToArray(), 0, frame.Length);
+        byte[] head = new byte[6];
+        do
+        {
+            stream.ReadExactly(head, 0, 6);
+            stream.ReadExactly(new byte[new ByteArray(head).ReadInt() - 2]);
+        } while (new ByteArray(head[4..]).ReadShort() != id);
+    }
+}
