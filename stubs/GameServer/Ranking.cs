@@ -32,7 +32,10 @@ namespace GameServer
             switch ((CommEnum.ENUM_RANK)k)
             {
                 case CommEnum.ENUM_RANK.RANK_ID_BTSCORE:
+                    value = r => r.BtScore;
+                    break;
                 case CommEnum.ENUM_RANK.RANK_ID_ARENA:
+                    roles = world.arena;
                     value = r => r.BtScore;
                     break;
                 case CommEnum.ENUM_RANK.RANK_ID_WARRIOR:
@@ -52,7 +55,7 @@ namespace GameServer
                     // Guilds and the lucky nine shop keep no state in this world: nobody ranks there.
                     return new List<INFO_RANK_ITEM>();
             }
-            // The arena's places follow the order the roles joined in, as no one has fought yet.
+            // The arena list keeps the arena's own places.
             if (k != (int)CommEnum.ENUM_RANK.RANK_ID_ARENA && k != (int)CommEnum.ENUM_RANK.RANK_ID_LV)
                 roles = roles.OrderByDescending(value);
             return roles.Take(Len).Select(r => new INFO_RANK_ITEM
