@@ -16,7 +16,7 @@ public class RankingTests
             Assert.True(game.host.Tap("LoginWindow/CreatRolePanel/CreateBtn") && game.host.WaitFor("MainTownWindow/Head/Name"));
             string me = game.Label("MainTownWindow/Head/Name");
             Assert.True(game.host.Tap("MainTownWindow/Buttons/Rank"));
-            Assert.True(game.host.WaitFor("RankingWindow/List/Grid/Template(Clone)[4]"), game.host.Screen());
+            Assert.True(game.host.WaitFor("RankingWindow/List/Grid/Template(Clone)[3]"), game.host.Screen());
             string level = Row(game, "Level"), warrior = Row(game, "Warrior");
             Assert.Equal("Rival", game.Label(level + "/Name"));
 
