@@ -56,6 +56,8 @@ namespace GameServer
         public Dictionary<int, byte> worldShopBought = new Dictionary<int, byte>();
         /// <summary>King task points (W2C_KING_TASK.integral), which rank list 10 orders by.</summary>
         public int kingIntegral;
+        /// <summary>Pay orders issued and not paid: order id to R2CfgPay product.</summary>
+        public Dictionary<string, int> openOrders = new Dictionary<string, int>();
 
         public int BtScore { get { return attrs.Sum(a => a.attrVal); } }
     }
