@@ -23,6 +23,7 @@ namespace GameServer
             Friends.Register(server);
             Ranking.Register(server);
             Arena.Register(server);
+            Recharge.Register(server);
             server.Start();
             Http http = new Http(httpPort, www, server.Port);
             http.Start();

@@ -59,6 +59,8 @@ namespace GameServer
         /// <summary>Arena challenges left, challenges bought, and the squad that defends its place.</summary>
         public short arenaTimes = 5, arenaBuys;
         public byte arenaQue;
+        /// <summary>Pay orders issued and not paid: order id to R2CfgPay product.</summary>
+        public Dictionary<string, int> openOrders = new Dictionary<string, int>();
 
         public int BtScore { get { return attrs.Sum(a => a.attrVal); } }
     }
