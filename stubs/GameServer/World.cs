@@ -102,14 +102,14 @@ namespace GameServer
             return nextGuid++;
         }
 
-        /// <summary>A new role: the first map of the map table, its career's skills from the hero table,
+        /// <summary>A new role: on the first map of the map table with none passed (maxMapId 0), its career's skills from the hero table,
         /// its base attributes, and one team whose own career slot holds the hero.</summary>
         public Role Create(string account, string name, byte career, byte sex)
         {
             Role role = new Role { id = nextRoleId++, account = account, name = name, career = career, sex = sex };
             R2CfgMap first = R2ConfigBase<int, R2CfgMap>.dataMap.Values
                 .Where(m => m.preId == null || m.preId.Count == 0).OrderBy(m => m.mapId).FirstOrDefault();
-            role.curMapId = role.maxMapId = (short)(first != null ? first.mapId : 1);
+            role.curMapId = (short)(first != null ? first.mapId : 1);
             R2CfgHero hero;
             if (R2ConfigBase<int, R2CfgHero>.dataMap.TryGetValue(career, out hero) && hero.skillList != null)
             {
