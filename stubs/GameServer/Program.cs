@@ -24,6 +24,7 @@ namespace GameServer
             Ranking.Register(server);
             Arena.Register(server);
             Recharge.Register(server);
+            IdleBattle.Register(server);
             server.Start();
             Http http = new Http(httpPort, www, server.Port);
             http.Start();
