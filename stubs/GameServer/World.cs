@@ -73,6 +73,8 @@ namespace GameServer
         /// <summary>Valley battle: the world's one state (1: waiting for sign-ups).</summary>
         public byte valleyState = 1;
         public List<INFO_VALLEY_ROUND_INFO> valleyRounds = new List<INFO_VALLEY_ROUND_INFO>();
+        /// <summary>The guilds, in the order they were founded (Guild.cs).</summary>
+        public readonly List<Guild> guilds = new List<Guild>();
 
         public World(int serverId)
         {
