@@ -1,6 +1,6 @@
 // Stand-in for the game's server: the world's guilds. A role founds one for the R2cfgCommon
-// "GUILD_CREATE_COST" diamonds, joins one that has room (accepted at once), signs in once a day, leaves
-// it; the guild list, the summary and the member list are read from the world's guilds.
+// "GUILD_CREATE_COST" diamonds, joins one that has room (accepted at once), signs in and donates
+// (R2CfgGuildDonateType) once a day, leaves it; the guild list, the summary and the member list are read from the world's guilds.
 using System.Collections.Generic;
 using System.Linq;
 using LanveTo;
@@ -22,6 +22,8 @@ namespace GameServer
         public Dictionary<int, byte> members = new Dictionary<int, byte>();
         /// <summary>Each member's guild gold, and the day (days since 1970) each member last signed in.</summary>
         public Dictionary<int, int> gold = new Dictionary<int, int>(), signedDay = new Dictionary<int, int>();
+        /// <summary>The day each member last donated (once a day).</summary>
+        public Dictionary<int, int> donatedDay = new Dictionary<int, int>();
 
         public int Limit { get { R2CfgGuildLv row; return R2ConfigBase<int, R2CfgGuildLv>.dataMap.TryGetValue(lv, out row) ? row.baseMemCnt : 0; } }
     }
@@ -30,7 +32,7 @@ namespace GameServer
     {
         /// <summary>What a sign-in adds to the guild's funds and experience and the member's guild gold (the client's tip says 100 each).</summary>
         private const int SignIn = 100;
-        private const int NotEnoughDiamond = 1004, InGuild = 2401, NameTaken = 2402, Full = 2403;
+        private const int NotEnoughGold = 1003, NotEnoughDiamond = 1004, InGuild = 2401, NameTaken = 2402, Full = 2403;
 
         public static void Register(Server server)
         {
@@ -88,12 +90,13 @@ namespace GameServer
                     return;
                 g.signedDay[s.role.id] = day;
                 g.fund += SignIn;
-                g.expr += SignIn;
+                AddExpr(g, SignIn);
                 g.gold[s.role.id] = Gold(g, s.role.id) + SignIn;
                 s.Send(new W2C_GUILDGOLD_UPDATE { balance = Gold(g, s.role.id) });
                 SendInfo(world, s);
                 s.Send(new W2C_GUILD_OP_RESULT { rs = (byte)ENUM_GUILD.GUILD_SIGN_IN_SUCCESS });
             });
+            server.On(ProtoID.C2W_GUILD_DONATE, (s, bytes) => Donate(world, s, Codec.Read<C2W_GUILD_DONATE>(bytes).id));
             server.On(ProtoID.C2W_GUILD_REQ_INFO, (s, bytes) => { if (s.role != null) SendInfo(world, s); });
             server.On(ProtoID.C2W_GUILD_REQ_MEMBER_LIST, (s, bytes) =>
             {
@@ -119,6 +122,51 @@ namespace GameServer
             world.guilds.Add(guild);
             SendInfo(world, s);
             s.Send(new W2C_GUILD_OP_RESULT { rs = (byte)ENUM_GUILD.GUILD_CREATE_SUCCESS });
+        }
+
+        /// <summary>A donation of R2CfgGuildDonateType row id, once a day: its price in gold or diamonds
+        /// buys its funds, guild experience and the member's guild gold.</summary>
+        private static void Donate(World world, Session s, int id)
+        {
+            Role r = s.role;
+            Guild g = r == null ? null : Of(world, r);
+            R2CfgGuildDonateType row;
+            int day = World.Now() / 86400, last;
+            if (g == null || !R2ConfigBase<int, R2CfgGuildDonateType>.dataMap.TryGetValue(id, out row) || r.viplv < row.viplv
+                || g.donatedDay.TryGetValue(r.id, out last) && last == day)
+                return;
+            if (Error(s, row.diamond > 0 ? (r.diamond < row.diamond ? NotEnoughDiamond : 0) : r.gold < row.gold ? NotEnoughGold : 0))
+                return;
+            if (row.diamond > 0)
+            {
+                r.diamond -= row.diamond;
+                s.Send(new W2C_DIAMOND_UPDATE { op = ProtoID.C2W_GUILD_DONATE, val = -row.diamond, balance = r.diamond });
+            }
+            else
+            {
+                r.gold -= row.gold;
+                s.Send(new W2C_GOLD_UPDATE { op = ProtoID.C2W_GUILD_DONATE, val = -row.gold, balance = r.gold });
+            }
+            g.donatedDay[r.id] = day;
+            g.fund += row.fund;
+            AddExpr(g, row.gExpr);
+            g.gold[r.id] = Gold(g, r.id) + row.guildGold;
+            s.Send(new W2C_GUILDGOLD_UPDATE { balance = Gold(g, r.id) });
+            SendInfo(world, s);
+            s.Send(new W2C_GUILD_OP_RESULT { rs = (byte)ENUM_GUILD.GUILD_DONATE_SUCCESS });
+        }
+
+        /// <summary>Experience raises the level while the R2CfgGuildLv row of the level asks no more and a next row exists.</summary>
+        private static void AddExpr(Guild g, int expr)
+        {
+            g.expr += expr;
+            R2CfgGuildLv row;
+            while (R2ConfigBase<int, R2CfgGuildLv>.dataMap.TryGetValue(g.lv, out row) && g.expr >= row.expr
+                && R2ConfigBase<int, R2CfgGuildLv>.dataMap.ContainsKey(g.lv + 1))
+            {
+                g.expr -= row.expr;
+                g.lv++;
+            }
         }
 
         private static int Gold(Guild g, int id)
@@ -152,7 +200,8 @@ namespace GameServer
             {
                 gid = g.id, lv = g.lv, duty = g.members[s.role.id], name = g.name, mCnt = g.members.Count, mLimit = g.Limit,
                 curExpr = g.expr, bulletin = g.bulletin, flag = g.flag, fund = g.fund,
-                isSignIn = (byte)(g.signedDay.TryGetValue(s.role.id, out int day) && day == World.Now() / 86400 ? 1 : 0)
+                isSignIn = (byte)(g.signedDay.TryGetValue(s.role.id, out int day) && day == World.Now() / 86400 ? 1 : 0),
+                isDonated = (byte)(g.donatedDay.TryGetValue(s.role.id, out int given) && given == World.Now() / 86400 ? 1 : 0)
             });
         }
 

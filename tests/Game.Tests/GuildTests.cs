@@ -12,7 +12,7 @@ public class GuildTests
     }
 
     /// <summary>Founding costs 100 diamonds (a new role has none: the diamond box); the guild shows in the
-    /// next role's list, which joins it and sees both members, then signs in for the guild's funds.</summary>
+    /// next role's list, which joins it and sees both members, then signs in and donates gold (a new role has none: the gold box) to the guild's funds.</summary>
     [Fact]
     public void A_role_founds_a_guild_for_diamonds_and_another_joins_it()
     {
@@ -51,6 +51,20 @@ public class GuildTests
             Assert.True(game.host.Tap(Main + "SignInBtn"));
             WaitLabel(game, Main + "Info/Fund", "100");
             Assert.False(game.host.Find(Main + "SignInBtn").GetComponent<UIButton>().isEnabled);
+
+            const string gift = "GuildDonateWindow/Items/Item1/";
+            Assert.True(game.host.Tap(Main + "DonateBtn"));
+            Assert.True(game.host.WaitFor(gift + "DonateBtn"), game.host.Screen());
+            Assert.Equal("1000", game.Label(gift + "MoneyCnt"));
+            Assert.True(game.host.Tap(gift + "DonateBtn"));
+            Assert.True(game.host.WaitFor("ConfirmBox/Type_OK_Cancel/Cancel"), game.host.Screen());
+            Assert.Equal("You need more gold. Buy gold now?", game.Label("ConfirmBox/Content"));
+            Assert.True(game.host.Tap("ConfirmBox/Type_OK_Cancel/Cancel"));
+            game.World.Find("guildJoiner").gold = 1000;
+            Assert.True(game.host.Tap(gift + "DonateBtn"));
+            WaitLabel(game, Main + "Info/Fund", "200");
+            Assert.Equal(0L, Singleton<GameData>.Instance.playerData.iGold);
+            Assert.Equal(110, Singleton<GameData>.Instance.playerData.iGuideGold);
             Assert.Empty(game.host.Exceptions);
         }
     }
