@@ -25,6 +25,7 @@ namespace GameServer
             Arena.Register(server);
             Recharge.Register(server);
             IdleBattle.Register(server);
+            Guilds.Register(server);
             server.Start();
             Http http = new Http(httpPort, www, server.Port);
             http.Start();

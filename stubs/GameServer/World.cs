@@ -80,6 +80,8 @@ namespace GameServer
         public List<INFO_VALLEY_ROUND_INFO> valleyRounds = new List<INFO_VALLEY_ROUND_INFO>();
         /// <summary>The arena ranking, first place first: roles join at the end when they first open the arena.</summary>
         public List<Role> arena = new List<Role>();
+        /// <summary>The guilds, in the order they were founded (Guild.cs).</summary>
+        public readonly List<Guild> guilds = new List<Guild>();
 
         public World(int serverId)
         {
