@@ -73,6 +73,8 @@ namespace GameServer
         /// <summary>Valley battle: the world's one state (1: waiting for sign-ups).</summary>
         public byte valleyState = 1;
         public List<INFO_VALLEY_ROUND_INFO> valleyRounds = new List<INFO_VALLEY_ROUND_INFO>();
+        /// <summary>The latest world chat messages, oldest first (Chat.cs).</summary>
+        public readonly List<W2C_CHAT> chatHistory = new List<W2C_CHAT>();
 
         public World(int serverId)
         {
