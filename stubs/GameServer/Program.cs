@@ -22,6 +22,7 @@ namespace GameServer
             Shop.Register(server);
             Friends.Register(server);
             Ranking.Register(server);
+            Chat.Register(server);
             Arena.Register(server);
             Recharge.Register(server);
             IdleBattle.Register(server);

@@ -78,6 +78,8 @@ namespace GameServer
         /// <summary>Valley battle: the world's one state (1: waiting for sign-ups).</summary>
         public byte valleyState = 1;
         public List<INFO_VALLEY_ROUND_INFO> valleyRounds = new List<INFO_VALLEY_ROUND_INFO>();
+        /// <summary>The latest world chat messages, oldest first (Chat.cs).</summary>
+        public readonly List<W2C_CHAT> chatHistory = new List<W2C_CHAT>();
         /// <summary>The arena ranking, first place first: roles join at the end when they first open the arena.</summary>
         public List<Role> arena = new List<Role>();
         /// <summary>The guilds, in the order they were founded (Guild.cs).</summary>
