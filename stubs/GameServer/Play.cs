@@ -50,13 +50,6 @@ namespace GameServer
                 }
                 SendShop(s, msg.ShopType);
             });
-            server.On(ProtoID.C2W_HELL_INFO, (s, bytes) =>
-            {
-                Role r = s.role;
-                if (r.hellFloor == 0)
-                    r.hellFloor = (short)R2ConfigBase<int, R2CfgHell>.dataMap.Keys.DefaultIfEmpty(1).Min();
-                s.Send(new W2C_HELL_INFO { floorId = r.hellFloor, leftCnt = r.hellLeft, lostCnt = r.hellLost, buyCnt = r.hellBuys, skills = r.skills });
-            });
             server.On(ProtoID.C2W_ACTIVITY, (s, bytes) =>
             {
                 int now = World.Now();
