@@ -17,6 +17,10 @@ public class HellTests
             };
             Assert.True(game.EnterTown("hellclimber"), game.host.Screen());
             GameServer.Role role = game.World.Find("hellclimber");
+            // The town's activity list asks for the hell info; HellLogic keeps only the latest
+            // request's callback, so the entrance is tapped once that reply is in.
+            for (int i = 0; i < 300 && Singleton<GameData>.Instance.hellData.curHellInfo == null; i++)
+                game.host.Frames(1);
             Assert.True(game.host.Tap("MainTownWindow/Buildings/PVEEntrance"));
             Assert.True(shows("PVEEntrance/HellButton/Progress", "Floor 1"), game.host.Screen());
             Assert.True(game.host.Tap("PVEEntrance/HellButton"));
