@@ -27,6 +27,7 @@ namespace GameServer
             Recharge.Register(server);
             IdleBattle.Register(server);
             Guilds.Register(server);
+            Hell.Register(server);
             server.Start();
             Http http = new Http(httpPort, www, server.Port);
             http.Start();
