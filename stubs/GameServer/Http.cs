@@ -45,12 +45,16 @@ namespace GameServer
                         body = Encoding.UTF8.GetBytes(File.ReadAllText(file).Replace("{port}", gamePort.ToString()));
                     else
                         context.Response.StatusCode = 404;
-                    context.Response.OutputStream.Write(body, 0, body.Length);
-                    context.Response.Close();
+                    try
+                    {
+                        context.Response.OutputStream.Write(body, 0, body.Length);
+                        context.Response.Close();
+                    }
+                    // The client went away before the answer: serve the next one.
+                    catch (Exception e) when (e is HttpListenerException || e is IOException) { }
                 }
             }
-            catch (HttpListenerException) { }
-            catch (ObjectDisposedException) { }
+            catch (Exception e) when (e is HttpListenerException || e is ObjectDisposedException || e is InvalidOperationException) { }
         }
     }
 }

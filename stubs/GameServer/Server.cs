@@ -34,8 +34,13 @@ namespace GameServer
             frame.WriteInt(body.Length + 2);
             frame.WriteShort(id);
             frame.WriteBytes(body.ToArray(), 0, body.Length);
-            lock (stream)
-                stream.Write(frame.ToArray(), 0, frame.Length);
+            try
+            {
+                lock (stream)
+                    stream.Write(frame.ToArray(), 0, frame.Length);
+            }
+            // A dropped connection: its own reader ends the session.
+            catch (Exception e) when (e is IOException || e is ObjectDisposedException) { }
         }
     }
 
@@ -97,8 +102,7 @@ namespace GameServer
                     new Thread(() => Serve(client)) { IsBackground = true }.Start();
                 }
             }
-            catch (SocketException) { }
-            catch (ObjectDisposedException) { }
+            catch (Exception e) when (e is SocketException || e is ObjectDisposedException || e is InvalidOperationException) { }
         }
 
         private static byte[] ReadExactly(Stream stream, int count)
@@ -127,7 +131,7 @@ namespace GameServer
                             lock (world)
                                 handler(session, packet);
                         }
-                        catch (Exception e) when (!(e is IOException))
+                        catch (Exception e)
                         {
                             Console.WriteLine("server: request " + id + " failed: " + e.Message);
                         }
@@ -136,8 +140,8 @@ namespace GameServer
                         Console.WriteLine("server: no handler for request " + id);
                 }
             }
-            catch (EndOfStreamException) { }
-            catch (IOException) { }
+            // The connection ended: closed by the client, or dropped when the server stops.
+            catch (Exception e) when (e is IOException || e is ObjectDisposedException || e is SocketException) { }
             finally
             {
                 lock (world)
