@@ -22,6 +22,7 @@ namespace GameServer
             Shop.Register(server);
             Friends.Register(server);
             Ranking.Register(server);
+            Search.Register(server);
             server.Start();
             Http http = new Http(httpPort, www, server.Port);
             http.Start();
