@@ -28,6 +28,7 @@ namespace GameServer
             IdleBattle.Register(server);
             Guilds.Register(server);
             Hell.Register(server);
+            Search.Register(server);
             server.Start();
             Http http = new Http(httpPort, www, server.Port);
             http.Start();
