@@ -1,0 +1,91 @@
+// Stand-in for the game's server: bag expansion for diamonds, and using items and gifts by their R2CfgGift rows.
+using LanveTo;
+using OBRANOR.Config;
+
+namespace GameServer
+{
+    public static class Pack
+    {
+        private const short Expand = 10, MaxCapacity = 200, GoldItem = 1, DiamondItem = 2, ExpItem = 7;
+        private const int NotEnoughDiamond = 1004, NoItem = 1005;
+
+        /// <summary>Expansion at the client's price (GameData.bagExpDiamond); use item and use gift.</summary>
+        public static void Register(Server server)
+        {
+            server.On(ProtoID.C2W_BAG_EXPAND, (s, bytes) =>
+            {
+                Role r = s.role;
+                if (r.bagCapacity + Expand > MaxCapacity) return;
+                if (r.diamond < GameData.bagExpDiamond) { s.Send(new W2C_SERVER_ERROR { errcode = NotEnoughDiamond }); return; }
+                r.diamond -= GameData.bagExpDiamond;
+                s.Send(new W2C_DIAMOND_UPDATE { op = ProtoID.C2W_BAG_EXPAND, val = -GameData.bagExpDiamond, balance = r.diamond });
+                r.bagCapacity += Expand;
+                s.Send(new W2C_BAG_EXPAND { capcity = r.bagCapacity });
+            });
+            server.On(ProtoID.C2W_USE_ITEM, (s, bytes) =>
+            {
+                C2W_USE_ITEM msg = Codec.Read<C2W_USE_ITEM>(bytes);
+                W2C_USE_ITEM reply = new W2C_USE_ITEM();
+                if (Use(server.world, s, msg.itemId, msg.num, reply)) s.Send(reply);
+            });
+            server.On(ProtoID.C2W_USE_GIFT, (s, bytes) =>
+            {
+                C2W_USE_GIFT msg = Codec.Read<C2W_USE_GIFT>(bytes);
+                if (Use(server.world, s, msg.itemId, msg.num, new W2C_USE_ITEM())) s.Send(ProtoID.W2C_USE_GIFT, new ByteArray());
+            });
+        }
+
+        /// <summary>Takes num of the item from the bag and gives num times its R2CfgGift row (gold, diamonds, experience or bag items).</summary>
+        private static bool Use(World world, Session s, short itemId, short num, W2C_USE_ITEM got)
+        {
+            Role r = s.role;
+            INFO_ITEM stack = r.items.Find(i => i.itemId == itemId);
+            R2CfgGift gift = R2ConfigBase<int, R2CfgGift>.dataMap.Get(itemId);
+            if (num <= 0 || stack == null || stack.stack < num || gift == null)
+            {
+                s.Send(new W2C_SERVER_ERROR { errcode = NoItem });
+                return false;
+            }
+            Bag.Take(s, stack, num);
+            for (int k = 0; k < gift.giftID.Count; k++)
+            {
+                int id = gift.giftID[k], count = gift.num[k] * num;
+                got.items.Add(new INFO_ITEM { itemId = (short)id, stack = count });
+                if (id == GoldItem)
+                {
+                    r.gold += count;
+                    s.Send(new W2C_GOLD_UPDATE { op = ProtoID.C2W_USE_ITEM, val = count, balance = r.gold });
+                }
+                else if (id == DiamondItem)
+                {
+                    r.diamond += count;
+                    s.Send(new W2C_DIAMOND_UPDATE { op = ProtoID.C2W_USE_ITEM, val = count, balance = r.diamond });
+                }
+                else if (id == ExpItem)
+                    AddExp(r, s, count);
+                else
+                {
+                    INFO_ITEM to = r.items.Find(i => i.itemId == id);
+                    if (to == null) r.items.Add(to = new INFO_ITEM { itemGuid = world.NewGuid(), itemId = (short)id });
+                    to.stack += count;
+                    s.Send(new W2C_ITEM_BAG_UPDATE { upArray = { to } });
+                }
+            }
+            return true;
+        }
+
+        private static void AddExp(Role r, Session s, int count)
+        {
+            r.expr += count;
+            R2CfgRoleExp next;
+            while (R2ConfigBase<int, R2CfgRoleExp>.dataMap.TryGetValue(r.lv, out next) && r.expr >= next.lvexp
+                && R2ConfigBase<int, R2CfgRoleExp>.dataMap.ContainsKey(r.lv + 1))
+            {
+                r.expr -= next.lvexp;
+                r.lv++;
+                World.UpdateAttrs(r);
+            }
+            s.Send(new W2C_EXPR_UPDATE { val = count, lv = r.lv, expr = r.expr });
+        }
+    }
+}
