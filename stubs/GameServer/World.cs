@@ -158,6 +158,25 @@ namespace GameServer
                 new INFO_ATTR { attrId = (byte)AttrEnum.ATTR_ATT_MIN, attrVal = 8 + lv * 2 },
                 new INFO_ATTR { attrId = (byte)AttrEnum.ATTR_ATT_MAX, attrVal = 12 + lv * 3 },
             };
+            foreach (INFO_EQUIP e in role.equips.Where(e => e.roleId == role.id))
+            {
+                R2CfgItem item = R2ConfigBase<int, R2CfgItem>.dataMap[e.itemId];
+                AddAttr(role, item.mainAttrID1, item.mainAttrVal1);
+                AddAttr(role, item.mainAttrID2, item.mainAttrVal2);
+                foreach (INFO_ATTR a in e.rdmAttrs)
+                    AddAttr(role, a.attrId, a.attrVal);
+            }
+        }
+
+        /// <summary>Adds a worn piece's attribute value to the role's.</summary>
+        private static void AddAttr(Role role, int id, int val)
+        {
+            if (id == 0 || val == 0)
+                return;
+            INFO_ATTR attr = role.attrs.FirstOrDefault(a => a.attrId == id);
+            if (attr == null)
+                role.attrs.Add(attr = new INFO_ATTR { attrId = (byte)id });
+            attr.attrVal += val;
         }
 
         /// <summary>The explore tasks of the table open at the role's level, waiting to be taken.</summary>
