@@ -30,6 +30,7 @@ namespace GameServer
             Hell.Register(server);
             Search.Register(server);
             Pack.Register(server);
+            Equip.Register(server);
             server.Start();
             Http http = new Http(httpPort, www, server.Port);
             http.Start();
