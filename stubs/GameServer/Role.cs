@@ -45,25 +45,6 @@ namespace GameServer
                 s.role.guideId = msg.guideId;
                 s.role.guideStep = msg.stepId;
             });
-            server.On(ProtoID.C2W_CHECKIN_GET, (s, bytes) => s.Send(new W2C_CHECKIN_GET { checkInInfo = CheckIn(s.role) }));
-            server.On(ProtoID.C2W_CHECKIN_DO, (s, bytes) =>
-            {
-                Role r = s.role;
-                byte op = Codec.Read<C2W_CHECKIN_DO>(bytes).opType;
-                if (op == 1 && r.hadCheckInDay == 0) { r.hadCheckInDay = 1; r.dayCheckIn++; }
-                if (op == 2 && r.hadCheckInMonth == 0) { r.hadCheckInMonth = 1; r.monthCheckIn++; }
-                s.Send(new W2C_CHECKIN_DO { checkInInfo = CheckIn(r) });
-            });
-        }
-
-        private static INFO_CHECK_IN CheckIn(Role r)
-        {
-            DateTime today = DateTime.UtcNow;
-            return new INFO_CHECK_IN
-            {
-                dayCheckIn = r.dayCheckIn, month = (byte)today.Month, maxDaysMon = (byte)DateTime.DaysInMonth(today.Year, today.Month),
-                monthCheckIn = r.monthCheckIn, hadCheckInDay = r.hadCheckInDay, hadCheckInMonth = r.hadCheckInMonth
-            };
         }
 
         /// <summary>What the server sends unasked when the role enters: attributes, team, mail, buffs,
@@ -78,7 +59,7 @@ namespace GameServer
             s.Send(new W2C_MAIL_SYSTEM_LIST { isNew = (byte)(r.systemMail.Exists(m => m.status == 0) ? 1 : 0), mailList = r.systemMail });
             s.Send(new W2C_MAIL_PERSONAL_MAIL_SUM { sum = (short)r.personalMail.Count });
             s.Send(new W2C_MAIL_PERSONAL_LIST { isNew = (byte)(r.personalMail.Exists(m => m.status == 0) ? 1 : 0), mailList = r.personalMail });
-            s.Send(new W2C_CHECKIN_GET { checkInInfo = CheckIn(r) });
+            s.Send(new W2C_CHECKIN_GET { checkInInfo = CheckIn.Info(r) });
             Play.SendNewbieTasks(s);
         }
     }

@@ -52,6 +52,8 @@ namespace GameServer
         public byte hellLeft = 3, hellLost, hellBuys;
         public short hellFloor;
         public byte dayCheckIn, monthCheckIn, hadCheckInDay, hadCheckInMonth;
+        /// <summary>The UTC day the check-in flags above belong to (CheckIn.cs).</summary>
+        public DateTime checkInDate;
         /// <summary>Buys of each world shop row (R2CfgShopNewWorld key).</summary>
         public Dictionary<int, byte> worldShopBought = new Dictionary<int, byte>();
         /// <summary>King task points (W2C_KING_TASK.integral), which rank list 10 orders by.</summary>
