@@ -31,6 +31,7 @@ namespace GameServer
             Search.Register(server);
             Pack.Register(server);
             Equip.Register(server);
+            CheckIn.Register(server);
             server.Start();
             Http http = new Http(httpPort, www, server.Port);
             http.Start();
