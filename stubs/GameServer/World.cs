@@ -28,6 +28,9 @@ namespace GameServer
         public List<INFO_ITEM> items = new List<INFO_ITEM>();
         public List<INFO_SKILL_ITEM> skills = new List<INFO_SKILL_ITEM>();
         public List<short> skillSeq = new List<short>();
+        /// <summary>Skill experience, spent on skill levels; the cast order of each battle mode but the boss's (skillSeq), by SkillGridType (Skills.cs).</summary>
+        public int skillExp;
+        public Dictionary<byte, List<short>> skillOrders = new Dictionary<byte, List<short>>();
         public List<INFO_ATTR> attrs = new List<INFO_ATTR>();
         public List<INFO_MERCENARY> mercenaries = new List<INFO_MERCENARY>();
         public List<INFO_MERCENARY_SLOT> slots = new List<INFO_MERCENARY_SLOT>();
