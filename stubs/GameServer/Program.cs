@@ -32,6 +32,7 @@ namespace GameServer
             Pack.Register(server);
             Equip.Register(server);
             CheckIn.Register(server);
+            Skills.Register(server);
             server.Start();
             Http http = new Http(httpPort, www, server.Port);
             http.Start();
