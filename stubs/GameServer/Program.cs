@@ -29,6 +29,7 @@ namespace GameServer
             Guilds.Register(server);
             Hell.Register(server);
             Search.Register(server);
+            Explore.Register(server);
             server.Start();
             Http http = new Http(httpPort, www, server.Port);
             http.Start();

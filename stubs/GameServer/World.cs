@@ -160,11 +160,19 @@ namespace GameServer
             };
         }
 
-        /// <summary>The explore tasks of the table open at the role's level, waiting to be taken.</summary>
+        /// <summary>The explore tasks of the table open at the role's level, waiting to be taken; the n-th task of a
+        /// level asks what the n-th requirement row of that level asks (R2CfgMerExploreRequire taskLv), in turn.</summary>
         public List<INFO_MER_EXPLORE_ING> ExploreTasks(Role role)
         {
-            return R2ConfigBase<int, R2CfgMerExplore>.dataMap.Values.Where(t => t.lv <= role.lv).OrderBy(t => t.taskId)
-                .Select(t => new INFO_MER_EXPLORE_ING { taskId = (short)t.taskId, avgLv = (byte)Math.Min(255, (int)role.lv) }).ToList();
+            return R2ConfigBase<int, R2CfgMerExplore>.dataMap.Values.Where(t => t.lv <= role.lv).OrderBy(t => t.taskId).GroupBy(t => t.lv)
+                .SelectMany(level =>
+                {
+                    List<int> reqs = R2ConfigBase<int, R2CfgMerExploreRequire>.dataMap.Values.Where(q => q.taskLv == level.Key).Select(q => q.reqId).OrderBy(q => q).ToList();
+                    return level.Select((t, n) => new INFO_MER_EXPLORE_ING
+                    {
+                        taskId = (short)t.taskId, reqId = (short)(reqs.Count == 0 ? 0 : reqs[n % reqs.Count]), avgStar = 1, avgLv = (byte)Math.Min(255, (int)role.lv)
+                    });
+                }).ToList();
         }
 
         public double AverageLevel()

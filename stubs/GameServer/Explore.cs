@@ -1,0 +1,129 @@
+// Stand-in for the game's server: mercenary explore (ExploreWindow). A waiting task goes out with free mercenaries of
+// the role for its R2CfgMerExploreRequire hours; done, or skipped for diamonds, it pays the rewards its team's percent reaches.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using LanveTo;
+using OBRANOR.Config;
+
+namespace GameServer
+{
+    public static class Explore
+    {
+        private const short GoldItem = 1, DiamondItem = 2, Op = 1204;
+        private const int NotEnoughDiamond = 1004, BadTeam = 3201;
+
+        public static void Register(Server server)
+        {
+            server.On(ProtoID.C2W_MER_EXPLORE_DO, (s, bytes) => Do(s, Codec.Read<C2W_MER_EXPLORE_DO>(bytes)));
+            server.On(ProtoID.C2W_MER_EXPLORE_COMPLETE, (s, bytes) => Complete(server.world, s, Codec.Read<C2W_MER_EXPLORE_COMPLETE>(bytes).taskId));
+        }
+
+        private static void SendList(Session s)
+        {
+            Role r = s.role;
+            s.Send(new W2C_MER_EXPLORE_LIST { taskDoMax = World.ExploreDoMax, refreshTs = r.exploreRefreshTs, taskWait = r.exploreWait, taskDo = r.exploreDo });
+        }
+
+        /// <summary>Sends the team when the task waits, a team may still go out, and the ids are 1 to mercNum distinct
+        /// mercenaries of the role that are not out already.</summary>
+        private static void Do(Session s, C2W_MER_EXPLORE_DO msg)
+        {
+            Role r = s.role;
+            INFO_MER_EXPLORE_ING task = r.exploreWait.Find(t => t.taskId == msg.taskId);
+            R2CfgMerExploreRequire req = task == null ? null : R2ConfigBase<int, R2CfgMerExploreRequire>.dataMap.Get(task.reqId);
+            List<short> ids = msg.merId;
+            if (req == null || r.exploreDo.Count >= World.ExploreDoMax || ids.Count == 0 || ids.Count > req.mercNum || ids.Distinct().Count() != ids.Count
+                || ids.Any(id => !r.mercenaries.Exists(m => m.mercenaryId == id) || r.exploreDo.Exists(t => t.merIdList.Contains(id))))
+            {
+                s.Send(new W2C_SERVER_ERROR { errcode = BadTeam });
+                SendList(s);
+                return;
+            }
+            r.exploreWait.Remove(task);
+            task.merIdList = new List<short>(ids);
+            task.percent = Percent(r, task, req);
+            task.deadline = World.Now() + req.hour * 3600;
+            r.exploreDo.Add(task);
+            SendList(s);
+        }
+
+        /// <summary>Each place of the team scores 100: 40 less off the careers asked (each career asked counts once),
+        /// 10 a star and 10 a strengthen level off the task's, up to 30 each; the percent of mercNum * 100, 0 to 100.</summary>
+        private static byte Percent(Role r, INFO_MER_EXPLORE_ING task, R2CfgMerExploreRequire req)
+        {
+            List<int> jobs = req.mercJobs.Select(int.Parse).ToList();
+            int score = 0;
+            foreach (short id in task.merIdList)
+            {
+                INFO_MERCENARY own = r.mercenaries.Find(m => m.mercenaryId == id);
+                R2CfgMercenary cfg = R2ConfigBase<int, R2CfgMercenary>.dataMap.Get(id);
+                if (cfg == null)
+                    continue;
+                int one = 100;
+                if (!jobs.Remove(cfg.career))
+                    one -= 40;
+                one -= Math.Clamp((task.avgStar - own.curStar) * 10, -30, 30);
+                one -= Math.Clamp((task.avgLv - own.strenLv) * 10, -30, 30);
+                score += one;
+            }
+            return (byte)Math.Clamp((int)Math.Ceiling(score * 100.0 / (req.mercNum * 100)), 0, 100);
+        }
+
+        /// <summary>Brings a running task's team back: free from its deadline on, else 10 diamonds a started 10 minutes left.
+        /// Pays the first reward from 40%, the first two from 70%, all three at 100%.</summary>
+        private static void Complete(World world, Session s, short taskId)
+        {
+            Role r = s.role;
+            INFO_MER_EXPLORE_ING task = r.exploreDo.Find(t => t.taskId == taskId);
+            if (task == null)
+            {
+                SendList(s);
+                return;
+            }
+            int left = task.deadline - World.Now();
+            if (left > 0)
+            {
+                int price = (int)Math.Ceiling(left / 600f) * 10;
+                if (r.diamond < price)
+                {
+                    s.Send(new W2C_SERVER_ERROR { errcode = NotEnoughDiamond });
+                    return;
+                }
+                r.diamond -= price;
+                s.Send(new W2C_DIAMOND_UPDATE { op = Op, val = -price, balance = r.diamond });
+            }
+            r.exploreDo.Remove(task);
+            List<string> rewards = R2ConfigBase<int, R2CfgMerExploreRequire>.dataMap.Get(task.reqId).reward;
+            int tiers = task.percent >= 100 ? 3 : task.percent >= 70 ? 2 : task.percent >= 40 ? 1 : 0;
+            List<INFO_ITEM> stacks = new List<INFO_ITEM>();
+            foreach (string reward in rewards.Take(tiers))
+            {
+                string[] parts = reward.Split(',');
+                short itemId = short.Parse(parts[0]);
+                int count = int.Parse(parts[1]);
+                if (itemId == GoldItem)
+                {
+                    r.gold += count;
+                    s.Send(new W2C_GOLD_UPDATE { op = Op, val = count, balance = r.gold });
+                }
+                else if (itemId == DiamondItem)
+                {
+                    r.diamond += count;
+                    s.Send(new W2C_DIAMOND_UPDATE { op = Op, val = count, balance = r.diamond });
+                }
+                else if (R2ConfigBase<int, R2CfgItem>.dataMap.ContainsKey(itemId))
+                {
+                    INFO_ITEM stack = r.items.Find(i => i.itemId == itemId);
+                    if (stack == null)
+                        r.items.Add(stack = new INFO_ITEM { itemGuid = world.NewGuid(), itemId = itemId });
+                    stack.stack += count;
+                    stacks.Add(stack);
+                }
+            }
+            if (stacks.Count > 0)
+                s.Send(new W2C_ITEM_BAG_UPDATE { op = Op, upArray = stacks });
+            SendList(s);
+        }
+    }
+}
