@@ -33,6 +33,7 @@ namespace GameServer
             Equip.Register(server);
             CheckIn.Register(server);
             Skills.Register(server);
+            Explore.Register(server);
             server.Start();
             Http http = new Http(httpPort, www, server.Port);
             http.Start();
