@@ -11,7 +11,7 @@ namespace GameServer
     public static class Explore
     {
         private const short GoldItem = 1, DiamondItem = 2, Op = 1204;
-        private const int NotEnoughDiamond = 1004, BadTeam = 3201;
+        private const int NotEnoughDiamond = 1004, BadTeam = 3211;
 
         public static void Register(Server server)
         {

@@ -24,8 +24,7 @@ public class BagTests
             game.Restart();
             Assert.True(game.LogIn("bagger") && game.host.WaitFor("MainTownWindow/Head/Name"), game.host.Screen());
             Assert.True(game.host.Tap("MainWindow/Common/PackBtn"));
-            Assert.True(game.host.WaitFor(Pack + "EquipContain/EquipWidget/BagBg/Num"), game.host.Screen());
-            Assert.Equal("0/50", game.Label(Pack + "EquipContain/EquipWidget/BagBg/Num"));
+            Assert.True(game.WaitForText(Pack + "EquipContain/EquipWidget/BagBg/Num", "0/50"), game.host.Screen());
 
             Assert.True(game.host.Tap(Pack + "Tabs/ItemTab"));
             Assert.True(game.host.WaitFor(Cell), game.host.Screen());

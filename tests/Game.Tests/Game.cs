@@ -83,6 +83,18 @@ public sealed class Game : IDisposable
         return other;
     }
 
+    /// <summary>Runs frames until the label at path reads text (a reply may still be on its way); true if it does.</summary>
+    public bool WaitForText(string path, string text, int maxFrames = 300)
+    {
+        for (int i = 0; i < maxFrames; i++)
+        {
+            if (host.Find(path) != null && Label(path) == text)
+                return true;
+            host.Frames(1);
+        }
+        return false;
+    }
+
     public string Label(string path)
     {
         return host.Find(path).GetComponent<UILabel>().text;
