@@ -23,7 +23,8 @@ public class MapItem : MonoBehaviour
     {
         mMap = map;
         mElite = elite;
-        mLocked = !elite && map.mapId > Singleton<GameData>.Instance.mapdata.LatestMapID;
+        MapData data = Singleton<GameData>.Instance.mapdata;
+        mLocked = !elite && map.mapId > (data.LatestMap == null ? data.CurMapID : data.LatestMap.nextId);
         NameLable.text = LanguageRead.TextById(map.lanNameID);
         lockedGo.SetActive(mLocked);
     }

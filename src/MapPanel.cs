@@ -29,6 +29,18 @@ public class MapPanel : MonoBehaviour
 
     void OnEnable()
     {
+        Singleton<EventManager>.Instance.RegisterEvent(EventManager.EventType.ChangeMap, Refresh);
+        Refresh();
+    }
+
+    void OnDisable()
+    {
+        Singleton<EventManager>.Instance.UnRegisterEvent(EventManager.EventType.ChangeMap, Refresh);
+    }
+
+    /// <summary>Lists the chapters and the current chapter's maps again, e.g. after a passed map opens the next.</summary>
+    private void Refresh(params object[] par)
+    {
         foreach (ChapterListItem item in chapters)
             Destroy(item.gameObject);
         chapters.Clear();

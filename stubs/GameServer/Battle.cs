@@ -18,7 +18,7 @@ namespace GameServer
             server.On(ProtoID.C2W_CHANGE_MAP, (s, bytes) =>
             {
                 short id = Codec.Read<C2W_CHANGE_MAP>(bytes).mapId;
-                if (id <= s.role.maxMapId && R2ConfigBase<int, R2CfgMap>.dataMap.ContainsKey(id))
+                if ((id <= s.role.maxMapId || id == IdleBattle.Frontier(s.role)) && R2ConfigBase<int, R2CfgMap>.dataMap.ContainsKey(id))
                     s.role.curMapId = id;
                 s.Send(new W2C_MAP_CHANGE { curMapId = s.role.curMapId, maxMapId = s.role.maxMapId });
             });

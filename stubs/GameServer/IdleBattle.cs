@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the map fight (C2W_BOSS_FIGHT), played out here hit by hit from the role's and the map's monsters' attributes and sent as W2C_BATTLE_HEAD, W2C_BATTLE_ROUND each round and W2C_BATTLE_TAIL; a win pays the map's experience and gold.
+// Stand-in for the game's server: the map fight (C2W_BOSS_FIGHT), played out here hit by hit from the role's and the map's monsters' attributes and sent as W2C_BATTLE_HEAD, W2C_BATTLE_ROUND each round, W2C_BATTLE_TAIL and W2C_COMMON_BOSS_WIN; a win pays the map's experience and gold and passes the map (the next one opens and becomes current).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -24,13 +24,22 @@ namespace GameServer
             {
                 short mapId = Codec.Read<C2W_BOSS_FIGHT>(bytes).mapId;
                 R2CfgMap map;
-                if (mapId != s.role.curMapId || !R2ConfigBase<int, R2CfgMap>.dataMap.TryGetValue(mapId, out map) || map.monsters == null || map.monsters.Count == 0)
+                if (mapId != s.role.curMapId || mapId != Frontier(s.role) || !R2ConfigBase<int, R2CfgMap>.dataMap.TryGetValue(mapId, out map) || map.monsters == null || map.monsters.Count == 0)
                 {
                     s.Send(new W2C_SERVER_ERROR { etype = 1, errcode = 2001 });
                     return;
                 }
                 Fight(s, map);
             });
+        }
+
+        /// <summary>The map whose boss the role fights next: the first map while none is passed, else the one after the furthest passed.</summary>
+        public static short Frontier(Role r)
+        {
+            R2CfgMap passed;
+            if (r.maxMapId == 0 || !R2ConfigBase<int, R2CfgMap>.dataMap.TryGetValue(r.maxMapId, out passed))
+                return World.FirstMap();
+            return (short)passed.nextId;
         }
 
         private static int Attr(List<INFO_ATTR> attrs, AttrEnum id)
@@ -93,8 +102,15 @@ namespace GameServer
                 tail.awards.Add(new INFO_RESOURCE { resId = ResExp, count = map.expr });
             }
             s.Send(tail);
+            s.Send(new W2C_COMMON_BOSS_WIN { result = tail.isWin, mapId = (short)map.mapId, awards = tail.awards });
             if (!win)
                 return;
+            if (R2ConfigBase<int, R2CfgMap>.dataMap.ContainsKey(map.nextId))
+            {
+                r.maxMapId = (short)map.mapId;
+                r.curMapId = (short)map.nextId;
+                s.Send(new W2C_MAP_CHANGE { curMapId = r.curMapId, maxMapId = r.maxMapId });
+            }
             r.gold += map.gold;
             s.Send(new W2C_GOLD_UPDATE { val = map.gold, balance = r.gold });
             r.expr += map.expr;

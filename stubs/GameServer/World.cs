@@ -118,9 +118,7 @@ namespace GameServer
         public Role Create(string account, string name, byte career, byte sex)
         {
             Role role = new Role { id = nextRoleId++, account = account, name = name, career = career, sex = sex };
-            R2CfgMap first = R2ConfigBase<int, R2CfgMap>.dataMap.Values
-                .Where(m => m.preId == null || m.preId.Count == 0).OrderBy(m => m.mapId).FirstOrDefault();
-            role.curMapId = (short)(first != null ? first.mapId : 1);
+            role.curMapId = FirstMap();
             R2CfgHero hero;
             if (R2ConfigBase<int, R2CfgHero>.dataMap.TryGetValue(career, out hero) && hero.skillList != null)
             {
@@ -143,6 +141,14 @@ namespace GameServer
             role.exploreRefreshTs = Now();
             roles[account] = role;
             return role;
+        }
+
+        /// <summary>The first map of the map table (the one with no map before it).</summary>
+        public static short FirstMap()
+        {
+            R2CfgMap first = R2ConfigBase<int, R2CfgMap>.dataMap.Values
+                .Where(m => m.preId == null || m.preId.Count == 0).OrderBy(m => m.mapId).FirstOrDefault();
+            return (short)(first != null ? first.mapId : 1);
         }
 
         /// <summary>The base attributes of a career at a level: the main stat of the career grows faster.</summary>
