@@ -6,19 +6,12 @@ namespace GameServer
     public static class Bag
     {
         /// <summary>Bag slots one expansion adds, and the most a bag holds.</summary>
-        private const short Expand = 10, MaxCapacity = 200;
 
         public static void Register(Server server)
         {
             server.On(ProtoID.C2W_EQUIP_BAG, (s, bytes) =>
                 s.Send(new W2C_EQUIP_BAG { capcity = s.role.bagCapacity, equips = s.role.equips }));
             server.On(ProtoID.C2W_ITEM_BAG, (s, bytes) => s.Send(new W2C_ITEM_BAG { items = s.role.items }));
-            server.On(ProtoID.C2W_BAG_EXPAND, (s, bytes) =>
-            {
-                if (s.role.bagCapacity + Expand <= MaxCapacity)
-                    s.role.bagCapacity += Expand;
-                s.Send(new W2C_BAG_EXPAND { capcity = s.role.bagCapacity });
-            });
         }
 
         /// <summary>Takes count of an item stack: the client gets the new stack, or its removal.</summary>

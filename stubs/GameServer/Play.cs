@@ -19,11 +19,6 @@ namespace GameServer
         public static void Register(Server server)
         {
             World world = server.world;
-            server.On(ProtoID.C2W_SKILL_INFO, (s, bytes) =>
-            {
-                Role r = s.role;
-                s.Send(new W2C_SKILL_INFO { skills = r.skills, pve = r.skillSeq, pvpAtt = r.skillSeq, pvpDef = r.skillSeq, gBattle = r.skillSeq });
-            });
             server.On(ProtoID.C2W_MERCENARY_REQ_LIST, (s, bytes) => s.Send(new W2C_MERCENARY_LIST { mercenaries = s.role.mercenaries }));
             server.On(ProtoID.C2W_MERCENARY_REQ_SLOT_LIST, (s, bytes) => s.Send(new W2C_MERCENARY_SLOT_LIST { slots = s.role.slots }));
             server.On(ProtoID.C2W_SHOP_GET, (s, bytes) =>
@@ -75,8 +70,6 @@ namespace GameServer
                 int avg = (int)Math.Round(world.AverageLevel());
                 s.Send(new W2C_PAY_RET_APPLE_INFO { ableToBuy = (byte)(avg - s.role.lv > AppleLevelGap ? 1 : 2), avgLv = (short)avg });
             });
-            server.On(ProtoID.C2W_PAY, (s, bytes) =>
-                s.Send(new W2C_PAY_ORDER { productID = Codec.Read<C2W_PAY>(bytes).productID, orderID = "" }));
             server.On(ProtoID.C2W_MER_EXPLORE_GET, (s, bytes) =>
             {
                 Role r = s.role;

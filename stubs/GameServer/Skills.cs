@@ -14,7 +14,7 @@ namespace GameServer
         private const int NotEnoughExp = 1701, RoleLvLow = 1702, MaxLv = 1703, NoSuchSkill = 1704;
         private const byte Boss = 1;
 
-        /// <summary>Registered after Play: the skill info carries each mode's own order, after the skill experience.</summary>
+        /// <summary>The skill info carries each mode's own order, after the skill experience.</summary>
         public static void Register(Server server)
         {
             server.On(ProtoID.C2W_SKILL_INFO, (s, bytes) =>

@@ -11,7 +11,7 @@ namespace GameServer
         private const byte Done = 1, Doing = 2, Rewarded = 3;
         private const int GoldItem = 1, DiamondItem = 2;
 
-        /// <summary>Registered after Play: its growth list (first steps, no state) gives way to this one.</summary>
+        /// <summary>The growth task list and its rewards, from the role's progress.</summary>
         public static void Register(Server server)
         {
             server.On(ProtoID.C2W_GROWTH_TASK, (s, bytes) => s.Send(new W2C_GROWTH_TASK { taskGrowth = Growth(s.role) }));
