@@ -8,12 +8,7 @@ public class BuyGoldTests
     {
         using (var game = new Game())
         {
-            Func<string, string, bool> shows = (path, text) =>
-            {
-                for (int i = 0; i < 300 && (game.host.Find(path) == null || game.Label(path) != text); i++)
-                    game.host.Frames(1);
-                return game.host.Find(path) != null && game.Label(path) == text;
-            };
+            Func<string, string, bool> shows = (path, text) => game.WaitForText(path, text);
             Assert.True(game.EnterTown("goldbuyer"), game.host.Screen());
             Assert.True(game.host.Tap("MainTownWindow/Money/GoldBg"));
             Assert.True(shows("BuyGoldWindow/Tips", "Free buys left today: 2"), game.host.Screen());
@@ -36,6 +31,7 @@ public class BuyGoldTests
             game.host.Frames(30);
             Assert.Equal("2200", game.Label("MainTownWindow/Money/GoldBg/Num"));
             Assert.Equal("0", game.Label("MainTownWindow/Money/DiamondBg/Num"));
+
             Assert.Empty(game.host.Exceptions);
         }
     }
