@@ -113,16 +113,7 @@ namespace GameServer
             }
             r.gold += map.gold;
             s.Send(new W2C_GOLD_UPDATE { val = map.gold, balance = r.gold });
-            r.expr += map.expr;
-            R2CfgRoleExp next;
-            while (R2ConfigBase<int, R2CfgRoleExp>.dataMap.TryGetValue(r.lv, out next) && r.expr >= next.lvexp
-                && R2ConfigBase<int, R2CfgRoleExp>.dataMap.ContainsKey(r.lv + 1))
-            {
-                r.expr -= next.lvexp;
-                r.lv++;
-                World.UpdateAttrs(r);
-            }
-            s.Send(new W2C_EXPR_UPDATE { val = map.expr, lv = r.lv, expr = r.expr });
+            Pack.AddExp(r, s, map.expr);
         }
     }
 }

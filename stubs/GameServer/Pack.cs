@@ -74,7 +74,8 @@ namespace GameServer
             return true;
         }
 
-        private static void AddExp(Role r, Session s, int count)
+        /// <summary>Adds experience; the level rises while the R2CfgRoleExp row of the level asks no more and a next row exists.</summary>
+        public static void AddExp(Role r, Session s, int count)
         {
             r.expr += count;
             R2CfgRoleExp next;
