@@ -53,6 +53,8 @@ namespace GameServer
         {
             Role r = s.role;
             s.Send(new W2C_ROLE_ATTR_INIT { btScore = r.BtScore, attrs = r.attrs });
+            s.Send(new W2C_EQUIP_BAG { capcity = r.bagCapacity, equips = r.equips });
+            s.Send(new W2C_ITEM_BAG { items = r.items });
             s.Send(new W2C_MERCENARY_LIST { mercenaries = r.mercenaries });
             s.Send(new W2C_MERCENARY_SLOT_LIST { curQueIdx = 0, slots = r.slots });
             s.Send(new W2C_BUFF_INFO());

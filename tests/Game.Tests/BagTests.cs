@@ -23,6 +23,7 @@ public class BagTests
             role.diamond = 100;
             game.Restart();
             Assert.True(game.LogIn("bagger") && game.host.WaitFor("MainTownWindow/Head/Name"), game.host.Screen());
+            Assert.True(Until(game, () => Singleton<GameData>.Instance.capcity == 50), "the bag's reply did not come");
             Assert.True(game.host.Tap("MainWindow/Common/PackBtn"));
             Assert.True(game.WaitForText(Pack + "EquipContain/EquipWidget/BagBg/Num", "0/50"), game.host.Screen());
 
