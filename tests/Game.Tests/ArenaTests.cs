@@ -14,8 +14,8 @@ public class ArenaTests
         {
             using (TcpClient other = game.LogInElsewhere("arenarival"))
             {
-                Request(other, new C2G_CREATE_ROLE { name = "Rival", career = 1 }, ProtoID.G2C_CREATE_RESP);
-                Request(other, new C2W_ARENA(), ProtoID.W2C_ARENA);
+                Game.Request(other, new C2G_CREATE_ROLE { name = "Rival", career = 1 }, ProtoID.G2C_CREATE_RESP);
+                Game.Request(other, new C2W_ARENA(), ProtoID.W2C_ARENA);
             }
             Assert.True(game.EnterTown("arenaplayer"));
             Assert.True(game.host.Tap("MainTownWindow/Buildings/DieArena") && game.host.Tap("PVPEntrance/Arena"));
@@ -50,28 +50,7 @@ public class ArenaTests
 
     static void WaitLabel(Game game, string path, string text)
     {
-        for (int i = 0; i < 200 && (game.host.Find(path) == null || game.Label(path) != text); i++)
-            game.host.Frames(1);
-        Assert.True(game.host.Find(path) != null && game.Label(path) == text, game.host.Screen());
+        Assert.True(game.WaitForText(path, text), game.host.Screen());
     }
 
-    /// <summary>Sends msg over the bare connection and reads until the answer with id comes.</summary>
-    static void Request(TcpClient other, IMsgWriter msg, short id)
-    {
-        var body = new ByteArray();
-        msg.Write(body);
-        var frame = new ByteArray();
-        frame.WriteInt(body.Length + 2);
-        frame.WriteShort(msg.GetProtoID());
-        frame.WriteBytes(body.ToArray(), 0, body.Length);
-        NetworkStream stream = other.GetStream();
-        stream.ReadTimeout = 10000;
-        stream.Write(frame.ToArray(), 0, frame.Length);
-        byte[] head = new byte[6];
-        do
-        {
-            stream.ReadExactly(head, 0, 6);
-            stream.ReadExactly(new byte[new ByteArray(head).ReadInt() - 2]);
-        } while (new ByteArray(head[4..]).ReadShort() != id);
-    }
 }

@@ -6,18 +6,6 @@ public class ChatTests
 {
     const string Panel = "BattleWindow/Tabs/ChatTab/ChatPanel/";
 
-    /// <summary>Sends one request over the other role's bare connection.</summary>
-    static void Send(TcpClient other, LanveTo.IMsgWriter msg)
-    {
-        var body = new LanveTo.ByteArray();
-        msg.Write(body);
-        var frame = new LanveTo.ByteArray();
-        frame.WriteInt(body.Length + 2);
-        frame.WriteShort(msg.GetProtoID());
-        frame.WriteBytes(body.ToArray(), 0, body.Length);
-        other.GetStream().Write(frame.ToArray(), 0, frame.Length);
-    }
-
     /// <summary>Waits until a row of the chat list shows text in the given bubble (Other or My); returns its sender's name.</summary>
     static string WaitRow(Game game, string style, string text)
     {
@@ -46,11 +34,11 @@ public class ChatTests
         using (var game = new Game())
         using (TcpClient other = game.LogInElsewhere("chatbob"))
         {
-            Send(other, new LanveTo.C2G_CREATE_ROLE { name = "Bob", career = 1, sex = 0 });
+            Game.Send(other, new LanveTo.C2G_CREATE_ROLE { name = "Bob", career = 1, sex = 0 });
             Assert.True(game.EnterTown("chatann"));
             string me = game.Label("MainTownWindow/Head/Name");
             OpenChat(game);
-            Send(other, new LanveTo.C2W_CHAT { ctype = 1, msg = "Anyone up for the boss?" });
+            Game.Send(other, new LanveTo.C2W_CHAT { ctype = 1, msg = "Anyone up for the boss?" });
             Assert.Equal("Bob", WaitRow(game, "Other", "Anyone up for the boss?"));
             Assert.True(game.host.Tap(Panel + "DragPanel"));
             Assert.Equal("Bob", game.Label(Panel + "PlayerAndEq/Players/Player/Name"));

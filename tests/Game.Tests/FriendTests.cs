@@ -11,22 +11,7 @@ public class FriendTests
     static void CreateRoleElsewhere(Game game, string account, string name)
     {
         using (TcpClient other = game.LogInElsewhere(account))
-        {
-            var body = new LanveTo.ByteArray();
-            new LanveTo.C2G_CREATE_ROLE { name = name, career = 1, sex = 0 }.Write(body);
-            var frame = new LanveTo.ByteArray();
-            frame.WriteInt(body.Length + 2);
-            frame.WriteShort(LanveTo.ProtoID.C2G_CREATE_ROLE);
-            frame.WriteBytes(body.ToArray(), 0, body.Length);
-            Stream stream = other.GetStream();
-            stream.Write(frame.ToArray(), 0, frame.Length);
-            byte[] head = new byte[6];
-            do
-            {
-                stream.ReadExactly(head, 0, 6);
-                stream.ReadExactly(new byte[new LanveTo.ByteArray(head).ReadInt() - 2]);
-            } while (new LanveTo.ByteArray(head[4..]).ReadShort() != LanveTo.ProtoID.G2C_CREATE_RESP);
-        }
+            Game.Request(other, new LanveTo.C2G_CREATE_ROLE { name = name, career = 1, sex = 0 }, LanveTo.ProtoID.G2C_CREATE_RESP);
     }
 
     /// <summary>Opens the friends window from the town on its first tab, the friend list.</summary>
@@ -40,9 +25,7 @@ public class FriendTests
     /// <summary>Waits until the label at path shows text (a row is filled a frame after it appears).</summary>
     static void WaitLabel(Game game, string path, string text)
     {
-        for (int i = 0; i < 100 && (game.host.Find(path) == null || game.Label(path) != text); i++)
-            game.host.Frames(1);
-        Assert.True(game.host.Find(path) != null && game.Label(path) == text, game.host.Screen());
+        Assert.True(game.WaitForText(path, text), game.host.Screen());
     }
 
     static void AddById(Game game, int id, string tip)

@@ -73,14 +73,34 @@ public sealed class Game : IDisposable
     public TcpClient LogInElsewhere(string account)
     {
         TcpClient other = new TcpClient("127.0.0.1", server.Port);
+        Send(other, new LanveTo.C2G_PLAYER_LOGIN { account = account });
+        return other;
+    }
+
+    /// <summary>Sends one request over a bare connection, framed as the client's Network does.</summary>
+    public static void Send(TcpClient other, LanveTo.IMsgWriter msg)
+    {
         var body = new LanveTo.ByteArray();
-        new LanveTo.C2G_PLAYER_LOGIN { account = account }.Write(body);
+        msg.Write(body);
         var frame = new LanveTo.ByteArray();
         frame.WriteInt(body.Length + 2);
-        frame.WriteShort(LanveTo.ProtoID.C2G_PLAYER_LOGIN);
+        frame.WriteShort(msg.GetProtoID());
         frame.WriteBytes(body.ToArray(), 0, body.Length);
         other.GetStream().Write(frame.ToArray(), 0, frame.Length);
-        return other;
+    }
+
+    /// <summary>Sends msg over a bare connection and reads until the answer with id comes.</summary>
+    public static void Request(TcpClient other, LanveTo.IMsgWriter msg, short id)
+    {
+        NetworkStream stream = other.GetStream();
+        stream.ReadTimeout = 10000;
+        Send(other, msg);
+        byte[] head = new byte[6];
+        do
+        {
+            stream.ReadExactly(head, 0, 6);
+            stream.ReadExactly(new byte[new LanveTo.ByteArray(head).ReadInt() - 2]);
+        } while (new LanveTo.ByteArray(head[4..]).ReadShort() != id);
     }
 
     /// <summary>Runs frames until the label at path reads text (a reply may still be on its way); true if it does.</summary>

@@ -6,9 +6,7 @@ public class GuildTests
 
     static void WaitLabel(Game game, string path, string text)
     {
-        for (int i = 0; i < 100 && (game.host.Find(path) == null || game.Label(path) != text); i++)
-            game.host.Frames(1);
-        Assert.True(game.host.Find(path) != null && game.Label(path) == text, game.host.Screen());
+        Assert.True(game.WaitForText(path, text), game.host.Screen());
     }
 
     /// <summary>Founding costs 100 diamonds (a new role has none: the diamond box); the guild shows in the

@@ -49,23 +49,6 @@ public class RankingTests
     /// <summary>Creates the role of the bare connection and waits for the server's answer.</summary>
     private static void CreateRole(TcpClient other, string name, byte career)
     {
-        var body = new ByteArray();
-        new C2G_CREATE_ROLE { name = name, career = career }.Write(body);
-        var frame = new ByteArray();
-        frame.WriteInt(body.Length + 2);
-        frame.WriteShort(ProtoID.C2G_CREATE_ROLE);
-        frame.WriteBytes(body.ToArray(), 0, body.Length);
-        NetworkStream stream = other.GetStream();
-        stream.ReadTimeout = 10000;
-        stream.Write(frame.ToArray(), 0, frame.Length);
-        short id;
-        do
-        {
-            byte[] head = new byte[4];
-            stream.ReadExactly(head, 0, 4);
-            byte[] packet = new byte[new ByteArray(head).ReadInt()];
-            stream.ReadExactly(packet, 0, packet.Length);
-            id = new ByteArray(packet).ReadShort();
-        } while (id != ProtoID.G2C_CREATE_RESP);
+        Game.Request(other, new C2G_CREATE_ROLE { name = name, career = career }, ProtoID.G2C_CREATE_RESP);
     }
 }
