@@ -70,6 +70,11 @@ public class DiamondPoolWindow : WindowBase
         HideRewards();
     }
 
+    protected override bool HandlesOwnClose
+    {
+        get { return true; }
+    }
+
     public override void buttonEventBase(GameObject go)
     {
         base.buttonEventBase(go);

@@ -171,6 +171,11 @@ public class TransformWindow : WindowBase
 		}
 	}
 
+	protected override bool HandlesOwnClose
+	{
+		get { return true; }
+	}
+
 	public override void buttonEventBase(GameObject go)
 	{
 		base.buttonEventBase(go);

@@ -208,6 +208,11 @@ public class TurnplateWindow : WindowBase
         }
     }
 
+    protected override bool HandlesOwnClose
+    {
+        get { return true; }
+    }
+
     public override void buttonEventBase(GameObject go)
     {
         base.buttonEventBase(go);

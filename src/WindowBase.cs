@@ -98,10 +98,28 @@ public class WindowBase : MonoBase
         Singleton<UIManager>.Instance.removeWindow(this);
     }
 
-    /// <summary>A button in the window was tapped: the click sound plays.</summary>
+    /// <summary>A button in the window was tapped: the click sound plays. The window's shared "CloseBtn" closes it once
+    /// the window's own handler has run, unless that handler decides on closing itself (HandlesOwnClose) or the button
+    /// is a panel's, with a handler of its own.</summary>
     public virtual void buttonEventBase(GameObject go)
     {
         AudioManager.Instance.PlayAudio(1);
+        if (go.name == "CloseBtn" && !HandlesOwnClose && !HasOwnHandler(go))
+            Invoke("destoryWindow", 0f);
+    }
+
+    private static bool HasOwnHandler(GameObject go)
+    {
+        UIButton button = go.GetComponent<UIButton>();
+        UIEventListener listener = go.GetComponent<UIEventListener>();
+        return (button != null && button.onClick.Count > 0)
+            || (listener != null && listener.onClick != null && listener.onClick.GetInvocationList().Length > 1);
+    }
+
+    /// <summary>True for a window that closes on its CloseBtn only in some states (a spin running, a result not saved).</summary>
+    protected virtual bool HandlesOwnClose
+    {
+        get { return false; }
     }
 
     private void WireButtons()

@@ -17,6 +17,7 @@ namespace GameServer
         public static void Register(Server server)
         {
             World world = server.world;
+            world.newDay.Add(r => { r.arenaTimes = 5; r.arenaBuys = 0; });
             server.On(ProtoID.C2W_ARENA, (s, bytes) =>
             {
                 if (s.role != null)

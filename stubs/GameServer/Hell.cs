@@ -14,6 +14,7 @@ namespace GameServer
 
         public static void Register(Server server)
         {
+            server.world.newDay.Add(r => { r.hellLeft = 3; r.hellBuys = 0; });
             server.On(ProtoID.C2W_HELL_INFO, (s, bytes) => SendInfo(s));
             server.On(ProtoID.C2W_HELL_FIGHT, (s, bytes) => Fight(s));
             server.On(ProtoID.C2W_HELL_BUY, (s, bytes) =>

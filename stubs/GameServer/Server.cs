@@ -129,7 +129,11 @@ namespace GameServer
                         try
                         {
                             lock (world)
+                            {
+                                if (session.role != null)
+                                    world.Today(session.role);
                                 handler(session, packet);
+                            }
                         }
                         catch (Exception e)
                         {

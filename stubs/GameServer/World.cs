@@ -8,7 +8,7 @@ using OBRANOR.Config;
 
 namespace GameServer
 {
-    public class Role
+    public partial class Role
     {
         public int id;
         public string account;
@@ -66,11 +66,13 @@ namespace GameServer
         public byte arenaQue;
         /// <summary>Pay orders issued and not paid: order id to R2CfgPay product.</summary>
         public Dictionary<string, int> openOrders = new Dictionary<string, int>();
+        /// <summary>The UTC day that the daily counts belong to (World.Today).</summary>
+        public DateTime day = DateTime.UtcNow.Date;
 
         public int BtScore { get { return attrs.Sum(a => a.attrVal); } }
     }
 
-    public class World
+    public partial class World
     {
         public readonly int serverId;
         /// <summary>Most feathers a role asks for, gives and answers a day.</summary>
@@ -89,6 +91,19 @@ namespace GameServer
         public List<Role> arena = new List<Role>();
         /// <summary>The guilds, in the order they were founded (Guild.cs).</summary>
         public readonly List<Guild> guilds = new List<Guild>();
+
+        /// <summary>What each area starts again on a role's new UTC day: gold buys, arena challenges, hell tries, daily tasks.</summary>
+        public readonly List<Action<Role>> newDay = new List<Action<Role>>();
+
+        /// <summary>Starts the role's daily counts again once its day is over; the server calls it before each request.</summary>
+        public void Today(Role role)
+        {
+            if (role.day == DateTime.UtcNow.Date)
+                return;
+            role.day = DateTime.UtcNow.Date;
+            foreach (Action<Role> reset in newDay)
+                reset(role);
+        }
 
         public World(int serverId)
         {
