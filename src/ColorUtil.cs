@@ -49,12 +49,13 @@ public static class ColorUtil
         return text.Replace("</color>", "[-]");
     }
 
-    /// <summary>A light-to-quality gradient on the item's name label.</summary>
+    /// <summary>The item's name on its name label, in a light-to-quality gradient.</summary>
     public static void SetItemGradientColor(UILabel label, int itemId)
     {
         R2CfgItem item = R2ConfigBase<int, R2CfgItem>.dataMap.Get(itemId);
         if (label == null || item == null)
             return;
+        label.text = LanguageRead.TextById(item.lanNameID);
         label.applyGradient = true;
         label.gradientTop = Color.white;
         label.gradientBottom = NGUIText.ParseColor(QualityHex(qualityHex, item.quality));

@@ -44,7 +44,6 @@ public class EventManager : Singleton<EventManager>
         OnLvChange,
         OnMercCountChange,
         OnMercGainClose,
-        ParseBattleData,
         ReSearchMerc,
         RegenerateTaskUpdate,
         RunOutOfSearchFreeTimes,
@@ -113,6 +112,8 @@ public class EventManager : Singleton<EventManager>
         UpdateValleySignUp,
         UpdateWing,
         updateSuitRobTimer,
+        /// <summary>BattleLogic's name for the battle state change that BattleWindow waits for.</summary>
+        ParseBattleData = ChangeBattleState,
     }
 
     /// <summary>

@@ -1,12 +1,38 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Keeps the tip marks sent with the ShowFuncTips event (funcEnum, bool) and plays the level-up
-/// effect on the main window.
+/// Keeps the tip marks sent with the ShowFuncTips event (funcEnum, bool) and shows them on the town's
+/// and the bottom bar's buttons, and plays the level-up effect on the main window.
 /// </summary>
 public class FuncTipsManger : Singleton<FuncTipsManger>
 {
     public FuncTipsList cache = new FuncTipsList();
+
+    /// <summary>Each mark below the UI root ("Tips" on a button) and the functions whose tip shows it.</summary>
+    private static readonly Dictionary<string, funcEnum[]> marks = new Dictionary<string, funcEnum[]>
+    {
+        { "MainTownWindow/Buttons/Bulletln/Tips", new[] { funcEnum.Mail } },
+        { "MainTownWindow/Buttons/Mehr/Tips", new[] { funcEnum.Friend } },
+        { "MainTownWindow/Buttons/Aufgabe/Tips", new[] { funcEnum.TaskGrowth, funcEnum.TaskDaily } },
+        { "MainWindow/Common/PackBtn/Tips", new[] { funcEnum.Pack } },
+        { "MainWindow/Common/MercBtn/Tips", new[] { funcEnum.Mercenary } },
+        { "MainWindow/Common/SkillBtn/Tips", new[] { funcEnum.Skill_Boss, funcEnum.Skill_PVP_A, funcEnum.Skill_PVP_D, funcEnum.Skill_GVG } },
+    };
+
+    /// <summary>Shows each mark of an open window while one of its functions has its tip on; windows call it when they open.</summary>
+    public void ShowMarks()
+    {
+        GameObject root = Singleton<UIManager>.Instance.UIScaleRoot;
+        if (root == null)
+            return;
+        foreach (KeyValuePair<string, funcEnum[]> mark in marks)
+        {
+            Transform t = root.transform.Find(mark.Key);
+            if (t != null)
+                t.gameObject.SetActive(cache.TipsList.Exists(tips => tips.show && System.Array.IndexOf(mark.Value, tips.func) >= 0));
+        }
+    }
 
     public FuncTipsManger()
     {
@@ -25,6 +51,7 @@ public class FuncTipsManger : Singleton<FuncTipsManger>
             cache.TipsList.Add(tips);
         }
         tips.show = (bool)par[1];
+        ShowMarks();
     }
 
     public void ClearCatch()

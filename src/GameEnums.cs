@@ -135,7 +135,9 @@ public enum FriendInfoType { FRIEND_REAL, FRIEND_REQ, FRIEND_RECOMMEND, FRIEND_G
 public enum GoodsStoregePos { Bag, Reward, GetReward, ActivityReward, WingType }
 
 /// <summary>Attribute ids of the figures in the hero summary.</summary>
-public enum AttrType { AttrType_Str = 1, AttrType_Agi = 2, AttrType_Int = 3, AttrType_Atk = 9, AttrType_MaxHP = 12, AttrType_MgAtt = 18 }
+/// <summary>The hero screen's attributes by their AttrEnum ids: attack is the max attack that the main stat raises most, magic the
+/// magic resistance that intelligence gives (AttrData.AttConvert).</summary>
+public enum AttrType { AttrType_Str = 1, AttrType_Agi = 2, AttrType_Int = 3, AttrType_Atk = 18, AttrType_MaxHP = 12, AttrType_MgAtt = 20 }
 
 public enum ENUM_MERCENARY_FIGHT { MERCENARY_FIGHT_STATE_INFIGHT = 1, MERCENARY_FIGHT_STATE_INREST = 2 }
 

@@ -47,7 +47,7 @@ public struct R2Color
     public static R2Color EquipComStrenFail { get { return new R2Color(Type.RED); } }
     public static R2Color Tip_Round_Red { get { return new R2Color(Type.TIPRED); } }
     public static R2Color C15 { get { return new R2Color(Type.TIPRED); } }
-    public static R2Color R2Color1 { get { return new R2Color(Type.TIPRED); } }
+    public static R2Color R2Color1 { get { return new R2Color(Type.TIPGREEN); } }
     public static R2Color RED1 { get { return new R2Color(Type.LIGHTRED); } }
     public static R2Color RED3 { get { return new R2Color(Type.PINKRED); } }
     public static R2Color DarkRed { get { return new R2Color(Type.DARKRED); } }
@@ -58,7 +58,7 @@ public struct R2Color
     public static R2Color R2Color_Green { get { return new R2Color(Type.GREEN); } }
     public static R2Color COLOR_POSTIVE { get { return new R2Color(Type.GREEN); } }
     public static R2Color C16 { get { return new R2Color(Type.TIPGREEN); } }
-    public static R2Color R2Color2 { get { return new R2Color(Type.TIPGREEN); } }
+    public static R2Color R2Color2 { get { return new R2Color(Type.TIPRED); } }
     public static R2Color yellow { get { return new R2Color(Type.YELLOW); } }
     public static R2Color Yellow { get { return new R2Color(Type.YELLOW); } }
     public static R2Color Level_5 { get { return new R2Color(Type.YELLOW); } }

@@ -76,15 +76,17 @@ public class ServerListPanel : MonoBehaviour
             GameObject go = NGUITools.AddChild(serverGrid.gameObject, serverPrefab);
             go.SetActive(true);
             go.transform.Find("Name").GetComponent<UILabel>().text = server.name;
-            string id = server.id.ToString();
-            UIEventListener.Get(go).onClick = g => OnServerClick(id);
+            ServerGroup.Server chosen = server;
+            UIEventListener.Get(go).onClick = g => OnServerClick(chosen);
         }
         serverGrid.Reposition();
     }
 
-    private void OnServerClick(string serverId)
+    /// <summary>The chosen server is the one SysLogin connects to.</summary>
+    private void OnServerClick(ServerGroup.Server server)
     {
-        Singleton<GameData>.Instance.curSeverID = serverId;
+        ServerListManager.Instance.CurServer = server;
+        Singleton<GameData>.Instance.curSeverID = server.id.ToString();
         Singleton<UIManager>.Instance.getWindow<LoginWindow>().ShowSdkLoginPanel();
     }
 }

@@ -33,10 +33,10 @@ public class TipsManager : Singleton<TipsManager>
         Show(data, TipSeconds, null);
     }
 
-    /// <summary>A currency gain, e.g. "+100" beside the currency's icon.</summary>
+    /// <summary>A currency gain or cost, e.g. "+100" or "-500" beside the currency's icon.</summary>
     public void ShowTips(int currencyItemId, int amount)
     {
-        TipsData data = new TipsData { type = TipsType.Currency, id = currencyItemId, msg = "+" + amount };
+        TipsData data = new TipsData { type = TipsType.Currency, id = currencyItemId, msg = (amount > 0 ? "+" : "") + amount };
         Show(data, TipSeconds, ItemIcon(currencyItemId));
     }
 

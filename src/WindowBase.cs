@@ -64,6 +64,7 @@ public class WindowBase : MonoBase
     {
         // A window with its own Awake did not pass through WindowBase's.
         WireButtons();
+        FuncTipsManger.Instance.ShowMarks();
     }
 
     public virtual void DoUpdate()

@@ -51,10 +51,12 @@ namespace GameServer
                     world.arena[msg.rank - 1] = me;
                 }
                 INFO_ARENA info = Info(world, me);
-                // The result goes without the battle dialogs (show 0); the new places follow as arena info.
-                s.Send(new W2C_CHALLENGE { result = (byte)(win ? 1 : 0), show = 0, arena = info });
+                // A rise is told by the share notice (ArenaSuccess), so its result goes without the battle dialogs (show 0);
+                // any other result shows EliteSuccess or EliteFail. The new places follow as arena info.
+                bool rose = info.rank - 1 < before;
+                s.Send(new W2C_CHALLENGE { result = (byte)(win ? 1 : 0), show = (byte)(rose ? 0 : 1), arena = info });
                 s.Send(new W2C_ARENA { arena = info });
-                if (info.rank - 1 < before)
+                if (rose)
                     s.Send(new W2C_SHARE_NOTICE { ntype = 1, param1 = info.rank });
             });
         }

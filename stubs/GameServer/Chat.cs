@@ -1,5 +1,5 @@
 // Stand-in for the game's server: chat. A world message goes to every online role and into a short
-// history that a role gets when it enters; a guild message needs a guild, and no role of this world has one.
+// history that a role gets when it enters; a guild message goes to the online members of the sender's guild.
 using System.Linq;
 using LanveTo;
 
@@ -7,7 +7,7 @@ namespace GameServer
 {
     public static class Chat
     {
-        public const byte WorldChannel = 1;
+        public const byte WorldChannel = 1, GuildChannel = 2;
         /// <summary>World messages the history keeps; the code a message to a channel the role is not in gets (text "err10501").</summary>
         public const int HistoryMax = 20;
         public const short NoGuild = 10501;
@@ -18,7 +18,8 @@ namespace GameServer
             server.On(ProtoID.C2W_CHAT, (s, bytes) =>
             {
                 C2W_CHAT msg = Codec.Read<C2W_CHAT>(bytes);
-                if (msg.ctype != WorldChannel)
+                Guild guild = msg.ctype == GuildChannel ? Guilds.Of(world, s.role) : null;
+                if (msg.ctype != WorldChannel && guild == null)
                 {
                     s.Send(new W2C_SERVER_ERROR { etype = 2, errcode = NoGuild });
                     return;
@@ -28,9 +29,15 @@ namespace GameServer
                 Role r = s.role;
                 W2C_CHAT chat = new W2C_CHAT
                 {
-                    ctype = WorldChannel, accId = r.id, roleName = r.name, heroId = r.career, sex = r.sex, viplv = r.viplv,
+                    ctype = msg.ctype, accId = r.id, roleName = r.name, heroId = r.career, sex = r.sex, viplv = r.viplv,
                     lv = r.lv, tm = World.Now(), msg = msg.msg, equips = msg.equips.Take(1).ToList(), language = msg.language
                 };
+                if (guild != null)
+                {
+                    foreach (int member in guild.members.Keys)
+                        world.SessionOf(world.FindById(member))?.Send(chat);
+                    return;
+                }
                 world.chatHistory.Add(chat);
                 if (world.chatHistory.Count > HistoryMax)
                     world.chatHistory.RemoveAt(0);

@@ -30,7 +30,7 @@ namespace GameServer
             server.On(ProtoID.C2G_CREATE_ROLE, (s, bytes) =>
             {
                 C2G_CREATE_ROLE msg = Codec.Read<C2G_CREATE_ROLE>(bytes);
-                if (world.Find(s.account) != null || string.IsNullOrEmpty(msg.name))
+                if (world.Find(s.account) != null || string.IsNullOrEmpty(msg.name) || world.FindByName(msg.name) != null)
                 {
                     Reply(s, ProtoID.G2C_CREATE_RESP, NameTaken);
                     return;

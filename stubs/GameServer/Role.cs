@@ -7,6 +7,9 @@ namespace GameServer
 {
     public static class RoleHandlers
     {
+        private const short Diamond = 2;
+        private const int RenamePrice = 100;
+
         public static void Register(Server server)
         {
             World world = server.world;
@@ -17,14 +20,22 @@ namespace GameServer
             });
             server.On(ProtoID.C2W_RENAME, (s, bytes) =>
             {
+                // itemId names the rename card to use, or the diamonds (item 2) that RoleInfoWindow pays RenamePrice of.
                 C2W_RENAME msg = Codec.Read<C2W_RENAME>(bytes);
-                INFO_ITEM card = msg.itemId == 0 ? null : s.role.items.Find(i => i.itemId == msg.itemId && i.stack > 0);
-                bool ok = !string.IsNullOrEmpty(msg.name) && world.FindByName(msg.name) == null && (msg.itemId == 0 || card != null);
+                bool diamonds = msg.itemId == Diamond;
+                INFO_ITEM card = msg.itemId == 0 || diamonds ? null : s.role.items.Find(i => i.itemId == msg.itemId && i.stack > 0);
+                bool ok = !string.IsNullOrEmpty(msg.name) && world.FindByName(msg.name) == null
+                    && (msg.itemId == 0 || card != null || (diamonds && s.role.diamond >= RenamePrice));
                 if (ok)
                 {
                     s.role.name = msg.name;
                     if (card != null)
                         Bag.Take(s, card, 1);
+                    if (diamonds)
+                    {
+                        s.role.diamond -= RenamePrice;
+                        s.Send(new W2C_DIAMOND_UPDATE { op = ProtoID.C2W_RENAME, val = -RenamePrice, balance = s.role.diamond });
+                    }
                 }
                 s.Send(new W2C_RENAME { success = (byte)(ok ? 1 : 0), name = s.role.name });
             });

@@ -184,6 +184,8 @@ namespace GameServer
                 new INFO_ATTR { attrId = (byte)AttrEnum.ATTR_ATT_MIN, attrVal = 8 + lv * 2 },
                 new INFO_ATTR { attrId = (byte)AttrEnum.ATTR_ATT_MAX, attrVal = 12 + lv * 3 },
             };
+            // Intelligence gives as much magic resistance (AttrData.AttConvert).
+            role.attrs.Add(new INFO_ATTR { attrId = (byte)AttrEnum.ATTR_MR, attrVal = role.attrs[2].attrVal });
             foreach (INFO_EQUIP e in role.equips.Where(e => e.roleId == role.id))
             {
                 R2CfgItem item = R2ConfigBase<int, R2CfgItem>.dataMap[e.itemId];

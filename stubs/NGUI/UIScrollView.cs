@@ -95,9 +95,9 @@ public class UIScrollView : MonoBehaviour
         Vector4 e = ClipEdges();
         Vector3 offset = Vector3.zero;
         if (horizontal)
-            offset.x = Constrain(b.min.x, b.max.x, e.x, e.y, true);
+            offset.x = Constrain(b.min.x, b.max.x, e.x, e.y);
         if (vertical)
-            offset.y = Constrain(b.min.y, b.max.y, e.z, e.w, false);
+            offset.y = Constrain(b.min.y, b.max.y, e.z, e.w);
         if (offset.sqrMagnitude < 0.01f)
             return false;
         if (instant)
@@ -107,15 +107,17 @@ public class UIScrollView : MonoBehaviour
         return true;
     }
 
-    /// <summary>Offset that keeps content [min,max] over the view [lo,hi]: content smaller than the view
-    /// sits at its start (left, or top), larger content may not leave a gap at either edge.</summary>
-    private static float Constrain(float min, float max, float lo, float hi, bool fromLow)
+    /// <summary>Offset that keeps content [min,max] over the view [lo,hi]: content larger than the view may not
+    /// leave a gap at either edge; smaller content is only pushed back where it went past an edge.</summary>
+    private static float Constrain(float min, float max, float lo, float hi)
     {
-        if (max - min <= hi - lo)
-            return fromLow ? lo - min : hi - max;
-        if (min > lo) return lo - min;
-        if (max < hi) return hi - max;
-        return 0f;
+        float over = (max - min) - (hi - lo);
+        if (over > 0f)
+        {
+            lo -= over;
+            hi += over;
+        }
+        return min < lo ? lo - min : max > hi ? hi - max : 0f;
     }
 
     /// <summary>Press and release from UIDragScrollView; a release after a drag ends it.</summary>

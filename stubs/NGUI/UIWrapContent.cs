@@ -17,6 +17,9 @@ public class UIWrapContent : MonoBehaviour
     private UIScrollView mScroll;
     private UIPanel mPanel;
     private bool mHorizontal;
+    /// <summary>From the panel's centre to the middle of the rows as first laid out: a prefab places the view over the
+    /// list's start, so no row of the first layout lies beyond the strip's half and row 0 stays the first.</summary>
+    private Vector3 mCenterOffset;
 
     void Start()
     {
@@ -74,7 +77,18 @@ public class UIWrapContent : MonoBehaviour
             Transform t = mChildren[i];
             t.localPosition = mHorizontal ? new Vector3(i * itemSize, 0f, 0f) : new Vector3(0f, -i * itemSize, 0f);
         }
+        float middle = (mChildren.Count - 1) * itemSize * 0.5f;
+        mCenterOffset = (mHorizontal ? new Vector3(middle, 0f, 0f) : new Vector3(0f, -middle, 0f)) - PanelCenter();
         WrapContent(true);
+    }
+
+    /// <summary>The centre of the panel's clip region in this object's space.</summary>
+    private Vector3 PanelCenter()
+    {
+        if (mPanel == null)
+            return Vector3.zero;
+        Vector4 r = mPanel.finalClipRegion;
+        return transform.InverseTransformPoint(mPanel.transform.TransformPoint(new Vector3(r.x, r.y, 0f)));
     }
 
     private int RealIndex(Transform t)
@@ -94,8 +108,7 @@ public class UIWrapContent : MonoBehaviour
         if (mPanel == null || mChildren.Count == 0)
             return;
         float extents = itemSize * mChildren.Count * 0.5f;
-        Vector4 r = mPanel.finalClipRegion;
-        Vector3 center = transform.InverseTransformPoint(mPanel.transform.TransformPoint(new Vector3(r.x, r.y, 0f)));
+        Vector3 center = PanelCenter() + mCenterOffset;
         for (int i = 0; i < mChildren.Count; i++)
         {
             Transform t = mChildren[i];

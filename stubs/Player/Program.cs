@@ -7,7 +7,7 @@ namespace Player
     public static class Program
     {
         const string Usage = "usage: Player [--resources DIR] [--prefs FILE] [--frame-ms N]\n"
-            + "commands: tap <path> | type <path> <text> | swipe <left|right|up|down> | wait <frames> | waitfor <path> [frames] | print | quit";
+            + "commands (a path with spaces in double quotes): tap <path> | type <path> <text> | swipe <left|right|up|down> | wait <frames> | waitfor <path> [frames] | print | quit";
 
         public static int Main(string[] args)
         {
@@ -45,6 +45,10 @@ namespace Player
             if (line.Length == 0 || line.StartsWith("#"))
                 return true;
             string[] parts = line.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+            // A path in double quotes is taken whole, spaces and all ("Scroll View/...").
+            int open = line.IndexOf(' ') + 1, close = line.IndexOf('"', open + 1);
+            if (open > 0 && line[open] == '"' && close > open)
+                parts = new[] { parts[0], line.Substring(open + 1, close - open - 1), line.Substring(close + 1).Trim() };
             string arg = parts.Length > 1 ? parts[1] : null;
             int frames;
             switch (parts[0])

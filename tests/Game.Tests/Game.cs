@@ -53,11 +53,12 @@ public sealed class Game : IDisposable
             && host.Tap("LoginWindow/AccountPanel/StartBtn");
     }
 
-    /// <summary>Logs in with a new account and creates its role, a warrior (the panel's first career is random); true when the main town shows.</summary>
+    /// <summary>Logs in with a new account and creates its role, a warrior (the panel's first career is random) named as the account
+    /// (a random name may be taken already); true when the main town shows.</summary>
     public bool EnterTown(string account)
     {
         return LogIn(account) && host.WaitFor("LoginWindow/CreatRolePanel/CreateBtn")
-            && host.Tap("LoginWindow/CreatRolePanel/Roles/Warrior/Click")
+            && host.Tap("LoginWindow/CreatRolePanel/Roles/Warrior/Click") && host.Type("LoginWindow/CreatRolePanel/NameInput", account)
             && host.Tap("LoginWindow/CreatRolePanel/CreateBtn") && host.WaitFor("MainTownWindow/Head/Name");
     }
 
