@@ -9,7 +9,7 @@ using static CommEnum;
 
 namespace GameServer
 {
-    public class Guild
+    public partial class Guild
     {
         public int id;
         public string name;
@@ -25,10 +25,19 @@ namespace GameServer
         /// <summary>The day each member last donated (once a day).</summary>
         public Dictionary<int, int> donatedDay = new Dictionary<int, int>();
 
-        public int Limit { get { R2CfgGuildLv row; return R2ConfigBase<int, R2CfgGuildLv>.dataMap.TryGetValue(lv, out row) ? row.baseMemCnt : 0; } }
+        /// <summary>The level's R2CfgGuildLv places, and the apartment's (building series 1) extra places.</summary>
+        public int Limit
+        {
+            get
+            {
+                R2CfgGuildLv row;
+                return (R2ConfigBase<int, R2CfgGuildLv>.dataMap.TryGetValue(lv, out row) ? row.baseMemCnt : 0)
+                    + buildings.Select(b => R2ConfigBase<int, R2CfgGuildBuildingLv>.dataMap[b]).Where(b => b.cid == (int)ENUM_GUILDBUILDING.GUILDBUILDING_APARTMENT).Sum(b => b.effect);
+            }
+        }
     }
 
-    public static class Guilds
+    public static partial class Guilds
     {
         /// <summary>What a sign-in adds to the guild's funds and experience and the member's guild gold (the client's tip says 100 each).</summary>
         private const int SignIn = 100;
@@ -42,7 +51,10 @@ namespace GameServer
             {
                 login(s, bytes);
                 if (s.role != null && Of(world, s.role) != null)
+                {
                     SendInfo(world, s);
+                    s.Send(new W2C_GUILDGOLD_UPDATE { balance = Gold(Of(world, s.role), s.role.id) });
+                }
             });
             server.On(ProtoID.C2W_GUILD_REQ_LIST, (s, bytes) =>
             {

@@ -27,6 +27,7 @@ namespace GameServer
             Recharge.Register(server);
             IdleBattle.Register(server);
             Guilds.Register(server);
+            Guilds.RegisterFuncs(server);
             Hell.Register(server);
             Search.Register(server);
             Pack.Register(server);

@@ -1,0 +1,103 @@
+using System.Linq;
+using Xunit;
+
+/// <summary>Inside a guild: its buildings and skills, its stage, its records.</summary>
+public class GuildHallTests
+{
+    const string Main = "GuildMainWindow/", Rows = "GuildFuncInfoWindow/Scroll/Grid/FuncItem", Up = "GuildFuncUpGradeWindow/";
+
+    static void WaitLabel(Game game, string path, string text)
+    {
+        Assert.True(game.WaitForText(path, text), game.host.Screen());
+    }
+
+    static void WaitTip(Game game, string tip)
+    {
+        for (int i = 0; i < 300 && !TipsManager.Instance.shown.Any(t => t.msg.Contains(tip)); i++)
+            game.host.Frames(1);
+        Assert.True(TipsManager.Instance.shown.Any(t => t.msg.Contains(tip)), game.host.Screen());
+    }
+
+    /// <summary>A new role founds the guild name for the diamonds that the world gives it, and signs in: the guild's funds and the role's guild gold are 100.</summary>
+    static void FoundAndSignIn(Game game, string account, string name)
+    {
+        Assert.True(game.EnterTown(account), game.host.Screen());
+        game.World.Find(account).diamond = 100;
+        Assert.True(game.host.Tap("MainTownWindow/Buildings/Association"));
+        Assert.True(game.host.WaitFor("GuildApplyWindow/CreateBtn"), game.host.Screen());
+        Assert.True(game.host.Tap("GuildApplyWindow/CreateBtn"));
+        Assert.True(game.host.Type("GuildApplyWindow/CreatePanel/NameInput", name));
+        Assert.True(game.host.Tap("GuildApplyWindow/CreatePanel/CreateConfirmBtn"));
+        Assert.True(game.host.WaitFor(Main + "SignInBtn"), game.host.Screen());
+        Assert.True(game.host.Tap(Main + "SignInBtn"));
+        WaitLabel(game, Main + "Info/Fund", "100");
+    }
+
+    /// <summary>After a restart, a new role joins the first guild of the list.</summary>
+    static void Join(Game game, string account)
+    {
+        game.Restart();
+        Assert.True(game.EnterTown(account), game.host.Screen());
+        Assert.True(game.host.Tap("MainTownWindow/Buildings/Association"));
+        Assert.True(game.host.WaitFor("GuildApplyWindow/List/Grid/ApplyGuildItem(Clone)/ApplyBtn"), game.host.Screen());
+        Assert.True(game.host.Tap("GuildApplyWindow/List/Grid/ApplyGuildItem(Clone)/ApplyBtn"));
+        Assert.True(game.host.WaitFor(Main + "FuncBtn"), game.host.Screen());
+    }
+
+    /// <summary>The master upgrades the mage tower (500 funds): refused with the 100 that signing in gave, done once the
+    /// guild has 600. A skill costs the member's own guild gold: 50 of the master's 100. A plain member, with no guild
+    /// gold yet, is refused a skill and may not upgrade the apartment.</summary>
+    [Fact]
+    public void Buildings_are_upgraded_from_the_funds_by_the_master_and_skills_learned_for_guild_gold()
+    {
+        using (var game = new Game())
+        {
+            FoundAndSignIn(game, "funcMaster", "Builders");
+            GameServer.Guild guild = game.World.guilds.Single();
+            Assert.True(game.host.Tap(Main + "FuncBtn"));
+            WaitLabel(game, Rows + "[3]/Name", "Mage Tower");
+            Assert.Equal("Diligence", game.Label(Rows + "/Name"));
+            Assert.Equal("Lv.1", game.Label(Rows + "[3]/Lv"));
+
+            Assert.True(game.host.Tap(Rows + "[3]/UpBtn"));
+            Assert.True(game.host.WaitFor(Up + "UpGradeBtn"), game.host.Screen());
+            Assert.Equal("500", game.Label(Up + "CostValueLab"));
+            Assert.Equal("100", game.Label(Up + "HaveValueLab"));
+            Assert.True(game.host.Tap(Up + "UpGradeBtn"));
+            WaitTip(game, "Not enough guild funds");
+            guild.fund = 600;
+            Assert.True(game.host.Tap(Up + "UpGradeBtn"));
+            WaitLabel(game, Up + "GuildFuncItem/Lv", "Lv.2");
+            Assert.Equal("100", game.Label(Up + "HaveValueLab"));
+            Assert.Equal("Guild skills up to level 3", game.Label(Up + "GuildFuncItemNext/Detail"));
+            WaitLabel(game, Rows + "[3]/Lv", "Lv.2");
+            Assert.Equal(100, guild.fund);
+
+            Assert.True(game.host.Tap(Up + "CloseBtn"));
+            Assert.True(game.host.Tap(Rows + "/UpBtn"));
+            WaitLabel(game, Up + "CostValueLab", "50");
+            Assert.True(game.host.Tap(Up + "UpGradeBtn"));
+            WaitLabel(game, Up + "GuildFuncItem/Lv", "Lv.1");
+            Assert.Equal("50", game.Label(Up + "HaveValueLab"));
+            Assert.Equal("Idle battle experience +2%", game.Label(Up + "GuildFuncItem/Detail"));
+            Assert.Equal(50, Singleton<GameData>.Instance.playerData.iGuideGold);
+
+            Join(game, "funcMember");
+            Assert.True(game.host.Tap(Main + "FuncBtn"));
+            WaitLabel(game, Rows + "[3]/Lv", "Lv.2");
+            Assert.True(game.host.Tap(Rows + "/UpBtn"));
+            Assert.True(game.host.WaitFor(Up + "UpGradeBtn"), game.host.Screen());
+            Assert.Equal("Lv.0", game.Label(Up + "GuildFuncItem/Lv"));
+            Assert.True(game.host.Tap(Up + "UpGradeBtn"));
+            WaitTip(game, "Not enough guild gold");
+            Assert.True(game.host.Tap(Up + "CloseBtn"));
+            Assert.True(game.host.Tap(Rows + "[2]/UpBtn"));
+            WaitLabel(game, Up + "CostValueLab", "1000");
+            guild.fund = 1000;
+            Assert.True(game.host.Tap(Up + "UpGradeBtn"));
+            WaitTip(game, "Only the guild master and officers can do that");
+            Assert.Equal(1001, guild.buildings[0]);
+            Assert.Empty(game.host.Exceptions);
+        }
+    }
+}
