@@ -28,6 +28,7 @@ namespace GameServer
             IdleBattle.Register(server);
             Guilds.Register(server);
             Guilds.RegisterFuncs(server);
+            Guilds.RegisterStage(server);
             Hell.Register(server);
             Search.Register(server);
             Pack.Register(server);

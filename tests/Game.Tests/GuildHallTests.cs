@@ -100,4 +100,57 @@ public class GuildHallTests
             Assert.Empty(game.host.Exceptions);
         }
     }
+
+    /// <summary>Stage 1's two monsters have 150 hp each; a new role deals its battle score (170) a challenge: the first
+    /// fells one for 10 guild gold, the second passes the stage for three times that and opens stage 2. The role's two
+    /// challenges are used up then; one more costs 20 diamonds, refused without them.</summary>
+    [Fact]
+    public void Guild_stage_challenges_fell_the_monsters_and_pass_the_stage_for_the_guild()
+    {
+        using (var game = new Game())
+        {
+            const string Stage = "GuildStageMainWindow/Stage/", Won = "EliteSuccess/Panel/";
+            FoundAndSignIn(game, "stageMaster", "Raiders");
+            string name = game.World.Find("stageMaster").name;
+            Assert.True(game.host.Tap(Main + "CloseBtn"));
+            Assert.True(game.host.Tap("MainWindow/Common/MainTownBtn"));
+            Assert.True(game.host.WaitFor("MainTownWindow/Buildings/PVEEntrance"), game.host.Screen());
+            Assert.True(game.host.Tap("MainTownWindow/Buildings/PVEEntrance"));
+            Assert.True(game.host.WaitFor("PVEEntrance/EnterStageBtn"), game.host.Screen());
+            Assert.True(game.host.Tap("PVEEntrance/EnterStageBtn"));
+            WaitLabel(game, Stage + "FreeTimes", "2");
+            Assert.Equal("Stage 1", game.Label(Stage + "Name"));
+            Assert.Equal("2/2", game.Label(Stage + "Monsters"));
+            Assert.Equal("", game.Label(Stage + "First"));
+
+            Assert.True(game.host.Tap(Stage + "ChallengeBtn"));
+            WaitLabel(game, Won + "Center/GuildStage/NumLabel", "10");
+            Assert.True(game.host.Tap(Won + "CloseBtn"));
+            WaitLabel(game, Stage + "Monsters", "1/2");
+            Assert.Equal("1", game.Label(Stage + "FreeTimes"));
+            Assert.True(game.host.Tap(Stage + "ChallengeBtn"));
+            WaitLabel(game, Won + "Center/GuildStage/NumLabel", "30");
+            Assert.True(game.host.Tap(Won + "CloseBtn"));
+            WaitLabel(game, Stage + "First", name);
+            Assert.Equal("0/2", game.Label(Stage + "Monsters"));
+            Assert.Equal(140, Singleton<GameData>.Instance.playerData.iGuideGold);
+            Assert.Equal(400L, game.World.Find("stageMaster").gold);
+
+            Assert.True(game.host.Tap(Stage + "StageListBtn"));
+            WaitLabel(game, "GuildStageMainWindow/List/Scroll/Grid/StageItem(Clone)[1]/Name", "Stage 2");
+            Assert.True(game.host.Tap("GuildStageMainWindow/List/Scroll/Grid/StageItem(Clone)[1]"));
+            WaitLabel(game, Stage + "Name", "Stage 2");
+            WaitLabel(game, Stage + "Monsters", "1/1");
+            Assert.True(game.host.Tap(Stage + "ChallengeBtn"));
+            WaitTip(game, "No guild stage challenges left today");
+            Assert.True(game.host.Tap(Stage + "BuyBtn"));
+            WaitLabel(game, "ConfirmBox/Content", "You need more diamonds. Recharge now?");
+            Assert.True(game.host.Tap("ConfirmBox/Type_OK_Cancel/Cancel"));
+            game.World.Find("stageMaster").diamond = 20;
+            Assert.True(game.host.Tap(Stage + "BuyBtn"));
+            WaitLabel(game, Stage + "FreeTimes", "1");
+            Assert.Equal(0, Singleton<GameData>.Instance.playerData.iDiamond);
+            Assert.Empty(game.host.Exceptions);
+        }
+    }
 }
