@@ -1,6 +1,7 @@
 // Stand-in for the game's server: the world's guilds. A role founds one for the R2cfgCommon
 // "GUILD_CREATE_COST" diamonds, joins one that has room (accepted at once), signs in and donates
 // (R2CfgGuildDonateType) once a day, leaves it; the guild list, the summary and the member list are read from the world's guilds.
+// The guild keeps a record of these events (the newest R2cfgCommon "GUILD_MAX_REC_CNT"), sent from a given time on.
 using System.Collections.Generic;
 using System.Linq;
 using LanveTo;
@@ -24,6 +25,8 @@ namespace GameServer
         public Dictionary<int, int> gold = new Dictionary<int, int>(), signedDay = new Dictionary<int, int>();
         /// <summary>The day each member last donated (once a day).</summary>
         public Dictionary<int, int> donatedDay = new Dictionary<int, int>();
+        /// <summary>The guild's events, oldest first.</summary>
+        public List<INFO_GUILD_GREC> records = new List<INFO_GUILD_GREC>();
 
         /// <summary>The level's R2CfgGuildLv places, and the apartment's (building series 1) extra places.</summary>
         public int Limit
@@ -76,6 +79,7 @@ namespace GameServer
                 if (Error(s, Of(world, s.role) != null ? InGuild : g.members.Count >= g.Limit ? Full : 0))
                     return;
                 g.members[s.role.id] = (byte)ENUM_GUILDDUTY.GUILDDUTY_MEMBER;
+                Record(g, s.role, ENUM_GUILDREC.GUILDREC_JOIN, 0);
                 Tell(world, g, s.role, 0);
                 SendInfo(world, s);
                 s.Send(new W2C_GUILD_OP_RESULT { rs = (byte)ENUM_GUILD.GUILD_JOIN_SUCCESS });
@@ -86,6 +90,7 @@ namespace GameServer
                 if (g == null)
                     return;
                 bool master = g.members[s.role.id] == (byte)ENUM_GUILDDUTY.GUILDDUTY_MASTER;
+                Record(g, s.role, ENUM_GUILDREC.GUILDREC_LEAVE, 0);
                 g.members.Remove(s.role.id);
                 if (g.members.Count == 0)
                     world.guilds.Remove(g);
@@ -101,6 +106,7 @@ namespace GameServer
                 if (g == null || g.signedDay.TryGetValue(s.role.id, out last) && last == day)
                     return;
                 g.signedDay[s.role.id] = day;
+                Record(g, s.role, ENUM_GUILDREC.GUILDREC_SIGN, 0);
                 g.fund += SignIn;
                 AddExpr(g, SignIn);
                 g.gold[s.role.id] = Gold(g, s.role.id) + SignIn;
@@ -110,6 +116,13 @@ namespace GameServer
             });
             server.On(ProtoID.C2W_GUILD_DONATE, (s, bytes) => Donate(world, s, Codec.Read<C2W_GUILD_DONATE>(bytes).id));
             server.On(ProtoID.C2W_GUILD_REQ_INFO, (s, bytes) => { if (s.role != null) SendInfo(world, s); });
+            server.On(ProtoID.C2W_GUILD_REQ_GREC, (s, bytes) =>
+            {
+                Guild g = s.role == null ? null : Of(world, s.role);
+                int since = Codec.Read<C2W_GUILD_REQ_GREC>(bytes).timestamp;
+                if (g != null)
+                    s.Send(new W2C_GUILD_RET_GREC { recs = g.records.Where(rec => rec.timestamp > since).ToList() });
+            });
             server.On(ProtoID.C2W_GUILD_REQ_MEMBER_LIST, (s, bytes) =>
             {
                 Guild g = s.role == null ? null : Of(world, s.role);
@@ -160,6 +173,10 @@ namespace GameServer
                 s.Send(new W2C_GOLD_UPDATE { op = ProtoID.C2W_GUILD_DONATE, val = -row.gold, balance = r.gold });
             }
             g.donatedDay[r.id] = day;
+            if (row.diamond > 0)
+                Record(g, r, ENUM_GUILDREC.GUILDREC_DONATE_DIAMOND, row.diamond);
+            else
+                Record(g, r, ENUM_GUILDREC.GUILDREC_DONATE_GOLD, row.gold);
             g.fund += row.fund;
             AddExpr(g, row.gExpr);
             g.gold[r.id] = Gold(g, r.id) + row.guildGold;
@@ -179,6 +196,17 @@ namespace GameServer
                 g.expr -= row.expr;
                 g.lv++;
             }
+        }
+
+        /// <summary>Keeps an event of who (with the duty held) in the guild's record, dropping the oldest past the table's count.</summary>
+        private static void Record(Guild g, Role who, ENUM_GUILDREC op, int param)
+        {
+            byte duty;
+            g.members.TryGetValue(who.id, out duty);
+            g.records.Add(new INFO_GUILD_GREC { timestamp = World.Now(), op = (byte)op, name = who.name, duty = duty, param = param });
+            int max = int.Parse(R2ConfigBase<string, R2cfgCommon>.dataMap["GUILD_MAX_REC_CNT"].value);
+            if (g.records.Count > max)
+                g.records.RemoveRange(0, g.records.Count - max);
         }
 
         private static int Gold(Guild g, int id)

@@ -77,6 +77,7 @@ namespace GameServer
                 return;
             g.fund -= next.fund;
             g.buildings[g.buildings.IndexOf(id)] = (short)(id + 1);
+            Record(g, r, ENUM_GUILDREC.GUILDREC_BUILDING_UPGRADE, next.cid * 100 + next.lv);
             SendInfo(world, s);
             SendBuildings(s, g);
             s.Send(new W2C_GUILD_OP_RESULT { rs = (byte)ENUM_GUILD.GUILD_BUILDING_UPGRADE_SUCCESS });

@@ -150,6 +150,43 @@ public class GuildHallTests
             Assert.True(game.host.Tap(Stage + "BuyBtn"));
             WaitLabel(game, Stage + "FreeTimes", "1");
             Assert.Equal(0, Singleton<GameData>.Instance.playerData.iDiamond);
+            Assert.True(game.host.Tap(Stage + "RankBtn"));
+            WaitLabel(game, "GuildRecordWindow/Best", "Best guild stage: 1, passed by " + name);
+            Assert.Empty(game.host.Exceptions);
+        }
+    }
+
+    /// <summary>The guild's records show its events as they happened: the master's sign-in, then a member's joining,
+    /// sign-in and donation of 1000 gold; the guild has passed no stage yet.</summary>
+    [Fact]
+    public void Guild_records_show_the_members_events()
+    {
+        using (var game = new Game())
+        {
+            FoundAndSignIn(game, "recMaster", "Chroniclers");
+            Join(game, "recMember");
+            string member = game.World.Find("recMember").name;
+            Assert.True(game.host.Tap(Main + "SignInBtn"));
+            WaitLabel(game, Main + "Info/Fund", "200");
+            game.World.Find("recMember").gold = 1000;
+            Assert.True(game.host.Tap(Main + "DonateBtn"));
+            Assert.True(game.host.WaitFor("GuildDonateWindow/Items/Item1/DonateBtn"), game.host.Screen());
+            Assert.True(game.host.Tap("GuildDonateWindow/Items/Item1/DonateBtn"));
+            WaitLabel(game, Main + "Info/Fund", "300");
+            game.host.Frames(2);
+            Assert.True(game.host.Tap(Main + "RecordBtn"));
+            WaitLabel(game, "GuildRecordWindow/Best", "The guild has passed no stage yet");
+            string[] rows = null;
+            for (int i = 0; i < 300 && (rows == null || rows.Length < 4); i++)
+            {
+                game.host.Frames(1);
+                rows = game.host.Find("GuildRecordWindow/Scroll/Wrap").GetComponentsInChildren<GuildRecordItem>()
+                    .Select(r => r.infoLabel.text).ToArray();
+            }
+            Assert.Equal(4, rows.Length);
+            Assert.Equal(2, rows.Count(r => r.EndsWith("signed in.")));
+            Assert.Single(rows, r => r.Contains(member) && r.EndsWith("joined Chroniclers."));
+            Assert.Single(rows, r => r.Contains(member) && r.EndsWith("donated 1000 gold."));
             Assert.Empty(game.host.Exceptions);
         }
     }
