@@ -27,6 +27,8 @@ namespace GameServer
             Recharge.Register(server);
             IdleBattle.Register(server);
             Guilds.Register(server);
+            Guilds.RegisterFuncs(server);
+            Guilds.RegisterStage(server);
             Hell.Register(server);
             Search.Register(server);
             Pack.Register(server);
