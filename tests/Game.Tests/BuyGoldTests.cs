@@ -32,6 +32,11 @@ public class BuyGoldTests
             Assert.Equal("2200", game.Label("MainTownWindow/Money/GoldBg/Num"));
             Assert.Equal("0", game.Label("MainTownWindow/Money/DiamondBg/Num"));
 
+            // The next day the free buys are back.
+            Assert.True(game.host.Tap("ConfirmBox/Type_OK_Cancel/Cancel") && game.host.Tap("BuyGoldWindow/Close"));
+            game.World.Find("goldbuyer").day = DateTime.UtcNow.Date.AddDays(-1);
+            Assert.True(game.host.Tap("MainTownWindow/Money/GoldBg"));
+            Assert.True(shows("BuyGoldWindow/Tips", "Free buys left today: 2"), game.host.Screen());
             Assert.Empty(game.host.Exceptions);
         }
     }

@@ -52,6 +52,24 @@ public class SettingsTests
             Assert.Equal("Renamed", game.Label("RoleInfoWindow/Name"));
             Assert.Equal("Renamed", world.Find("signer").name);
             Assert.DoesNotContain(world.Find("signer").items, i => i.itemId == 10093);
+            Assert.True(game.host.Tap("RoleInfoWindow/CloseBtn"));
+            game.host.Frames(2);
+            Assert.Null(game.host.Find("RoleInfoWindow"));
+
+            // Without a card, 100 diamonds pay for the name.
+            world.Find("signer").diamond = 150;
+            game.Restart();
+            Assert.True(game.LogIn("signer"));
+            Assert.True(game.host.WaitFor("MainTownWindow/Head/Name"), game.host.Screen());
+            Assert.True(game.host.Tap("MainTownWindow/Head/Di3"));
+            Assert.True(game.host.WaitFor("RoleInfoWindow/ModifyNameBtn"), game.host.Screen());
+            Assert.True(game.host.Tap("RoleInfoWindow/ModifyNameBtn"));
+            Assert.True(game.host.Type("RoleInfoWindow/ModifyNameContain/Input", "Paid"));
+            Assert.True(game.host.Tap("RoleInfoWindow/ModifyNameContain/NameConfirmBtn"));
+            Assert.True(Shows(game, "MainTownWindow/Head/Name", "Paid"), game.host.Screen());
+            Assert.Equal(50, world.Find("signer").diamond);
+            Assert.True(Shows(game, "MainTownWindow/Money/DiamondBg/Num", "50"), game.host.Screen());
+            Assert.Contains(TipsManager.Instance.shown, t => t.msg == "-100");
             Assert.Empty(game.host.Exceptions);
         }
     }

@@ -1,3 +1,6 @@
+using System;
+using System.IO;
+using OBRANOR.Config;
 using UnityEngine;
 using Xunit;
 
@@ -42,6 +45,25 @@ public class StartAndAccountTests
             Assert.Equal("S1", game.Label("LoginWindow/ServerListPanel/ServerGrid/ServerItem/Name"));
             Assert.True(game.host.Tap("LoginWindow/ServerListPanel/ServerGrid/ServerItem"));
             Assert.Equal("S1", game.Label("LoginWindow/SdkLoginPanel/ServerBtn/ServerName"));
+
+            // With a second server in the list (where nothing listens), choosing it is what the login connects to.
+            File.WriteAllText(Path.Combine(AppContext.BaseDirectory, "www", "TwoServers.json"), "{\"groups\":[{\"groupName\":\"S1-10\",\"servers\":["
+                + "{\"id\":1,\"name\":\"S1\",\"ip\":\"127.0.0.1\",\"port\":{port},\"state\":0},{\"id\":2,\"name\":\"S2\",\"ip\":\"127.0.0.1\",\"port\":1,\"state\":0}]}]}");
+            R2CfgPredefine row = R2ConfigBase<string, R2CfgPredefine>.dataMap["RAC"];
+            row.serverListPath = row.serverListPath.Replace("ServerList.json", "TwoServers.json");
+            game.Restart();
+            Assert.True(game.host.WaitFor("LoginWindow/Announcement", 120));
+            Assert.True(game.host.Tap("LoginWindow/Announcement/Announcement_Confirm"));
+            Assert.True(game.host.Tap("LoginWindow/SdkLoginPanel/ServerBtn"));
+            Assert.Equal("S2", game.Label("LoginWindow/ServerListPanel/ServerGrid/ServerItem[1]/Name"));
+            Assert.True(game.host.Tap("LoginWindow/ServerListPanel/ServerGrid/ServerItem[1]"));
+            Assert.Equal("S2", game.Label("LoginWindow/SdkLoginPanel/ServerBtn/ServerName"));
+            Assert.True(game.host.Tap("LoginWindow/SdkLoginPanel/LoginBtn") && game.host.Type("LoginWindow/AccountPanel/Input", "lost")
+                && game.host.Tap("LoginWindow/AccountPanel/StartBtn"));
+            for (int i = 0; i < 300 && !TipsManager.Instance.shown.Exists(t => t.msg.Contains("Cannot reach the server.")); i++)
+                game.host.Frames(1);
+            Assert.Contains(TipsManager.Instance.shown, t => t.msg.Contains("Cannot reach the server."));
+            Assert.Empty(game.host.Exceptions);
         }
     }
 
@@ -91,6 +113,17 @@ public class RoleAndTownTests
             Assert.True(game.host.Tap("LoginWindow/AccountPanel/StartBtn"));
             Assert.True(game.host.WaitFor("MainTownWindow/Head/Name"), game.host.Screen());
             Assert.Equal("Bobby", game.Label("MainTownWindow/Head/Name"));
+
+            // Another account asking for the same name is refused, and the name stays with the first role.
+            game.Restart();
+            Assert.True(game.LogIn("hero1b"));
+            Assert.True(game.host.WaitFor("LoginWindow/CreatRolePanel/CreateBtn"), game.host.Screen());
+            Assert.True(game.host.Type("LoginWindow/CreatRolePanel/NameInput", "Bobby"));
+            Assert.True(game.host.Tap("LoginWindow/CreatRolePanel/CreateBtn"));
+            for (int i = 0; i < 300 && !TipsManager.Instance.shown.Exists(t => t.msg.Contains("That name is already taken.")); i++)
+                game.host.Frames(1);
+            Assert.Contains(TipsManager.Instance.shown, t => t.msg.Contains("That name is already taken."));
+            Assert.Null(game.World.Find("hero1b"));
             Assert.Empty(game.host.Exceptions);
         }
     }
