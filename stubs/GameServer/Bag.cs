@@ -26,5 +26,15 @@ namespace GameServer
             s.role.items.Remove(item);
             s.Send(new W2C_ITEM_BAG_DELETE { delArray = { item.itemGuid } });
         }
+
+        /// <summary>Adds count of an item to the bag (a new stack when the role has none): the client gets the stack.</summary>
+        public static void Give(World world, Session s, short itemId, int count)
+        {
+            INFO_ITEM stack = s.role.items.Find(i => i.itemId == itemId);
+            if (stack == null)
+                s.role.items.Add(stack = new INFO_ITEM { itemGuid = world.NewGuid(), itemId = itemId });
+            stack.stack += count;
+            s.Send(new W2C_ITEM_BAG_UPDATE { upArray = { stack } });
+        }
     }
 }
