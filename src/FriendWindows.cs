@@ -20,6 +20,7 @@ public class FriendWindows : WindowBase
         Singleton<EventManager>.Instance.RegisterEvent(EventManager.EventType.UpdateFriendList, OnFriendList);
         Singleton<EventManager>.Instance.RegisterEvent(EventManager.EventType.UpdateFriendRequest, OnRequestList);
         Singleton<EventManager>.Instance.RegisterEvent(EventManager.EventType.UpdateRecommendFriend, OnRequestList);
+        Singleton<EventManager>.Instance.RegisterEvent(EventManager.EventType.UpdateWing, OnFeathers);
         EventDelegate.Add(realTab.onChange, OnTabChange);
         EventDelegate.Add(requestTab.onChange, OnTabChange);
         EventDelegate.Add(giftTab.onChange, OnTabChange);
@@ -54,6 +55,13 @@ public class FriendWindows : WindowBase
         requestWindow.UpdateWindow();
     }
 
+    /// <summary>The feather asks or their counts changed (WingLogic): the gift tab shows them again.</summary>
+    private void OnFeathers(params object[] par)
+    {
+        if (giftTab.value)
+            giftWindow.UpdateWindow();
+    }
+
     public override void buttonEventBase(GameObject go)
     {
         base.buttonEventBase(go);
@@ -66,6 +74,7 @@ public class FriendWindows : WindowBase
         Singleton<EventManager>.Instance.UnRegisterEvent(EventManager.EventType.UpdateFriendList, OnFriendList);
         Singleton<EventManager>.Instance.UnRegisterEvent(EventManager.EventType.UpdateFriendRequest, OnRequestList);
         Singleton<EventManager>.Instance.UnRegisterEvent(EventManager.EventType.UpdateRecommendFriend, OnRequestList);
+        Singleton<EventManager>.Instance.UnRegisterEvent(EventManager.EventType.UpdateWing, OnFeathers);
         base.doDestroy();
     }
 }

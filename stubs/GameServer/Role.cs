@@ -48,7 +48,7 @@ namespace GameServer
         }
 
         /// <summary>What the server sends unasked when the role enters: attributes, team, mail, buffs,
-        /// newbie tasks, check-in and souls, after the account and before the end of the first data.</summary>
+        /// newbie tasks, check-in, souls, the wing and feather asks, after the account and before the end of the first data.</summary>
         public static void Enter(Session s, World world)
         {
             Role r = s.role;
@@ -63,6 +63,7 @@ namespace GameServer
             s.Send(new W2C_MAIL_PERSONAL_LIST { isNew = (byte)(r.personalMail.Exists(m => m.status == 0) ? 1 : 0), mailList = r.personalMail });
             s.Send(new W2C_CHECKIN_GET { checkInInfo = CheckIn.Info(r) });
             s.Send(Soul.List(r));
+            Wings.Enter(s);
             Play.SendNewbieTasks(s);
         }
     }

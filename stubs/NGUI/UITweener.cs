@@ -11,6 +11,9 @@ public abstract class UITweener : MonoBehaviour
     public float duration = 1f;
     public float delay;
     public List<EventDelegate> onFinished = new List<EventDelegate>();
+    /// <summary>NGUI's older finish notice, set on the prefab: callWhenFinished is sent to eventReceiver with the tween.</summary>
+    public GameObject eventReceiver;
+    public string callWhenFinished;
 
     private float mFactor;
     private float mDirection = 1f;
@@ -51,6 +54,8 @@ public abstract class UITweener : MonoBehaviour
         {
             enabled = false;
             EventDelegate.Execute(onFinished);
+            if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished))
+                eventReceiver.SendMessage(callWhenFinished, this, SendMessageOptions.DontRequireReceiver);
         }
     }
 
