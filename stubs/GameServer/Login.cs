@@ -54,15 +54,21 @@ namespace GameServer
         /// <summary>What the client needs to enter: the account, then the end of the first data.</summary>
         private static void Enter(Session s, World world)
         {
-            Role r = s.role;
-            s.Send(new W2C_ACCOUNT_INFO
+            s.Send(Account(s.role, world));
+            RoleHandlers.Enter(s, world);
+            s.Send(new W2C_LOADED_COMPLETED());
+        }
+
+        /// <summary>The account as the client reads it on entering (and again after a rebirth, which it carries).</summary>
+        public static W2C_ACCOUNT_INFO Account(Role r, World world)
+        {
+            return new W2C_ACCOUNT_INFO
             {
                 tmServer = World.Now(), accId = r.id, roleName = r.name, career = r.career, sex = r.sex,
                 viplv = r.viplv, curMapId = r.curMapId, maxMapId = r.maxMapId, lv = r.lv, expr = r.expr, gold = r.gold,
-                diamond = r.diamond, prestige = r.prestige, guildName = "", sign = r.sign, serverid = world.serverId, online = 1
-            });
-            RoleHandlers.Enter(s, world);
-            s.Send(new W2C_LOADED_COMPLETED());
+                diamond = r.diamond, prestige = r.prestige, guildName = "", sign = r.sign, serverid = world.serverId, online = 1,
+                regenerateLv = r.regenerateLv
+            };
         }
     }
 }

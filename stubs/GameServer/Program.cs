@@ -36,6 +36,7 @@ namespace GameServer
             Explore.Register(server);
             Soul.Register(server);
             Wings.Register(server);
+            Regenerate.Register(server);
             server.Start();
             Http http = new Http(httpPort, www, server.Port);
             http.Start();
