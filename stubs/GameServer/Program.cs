@@ -36,6 +36,9 @@ namespace GameServer
             CheckIn.Register(server);
             Skills.Register(server);
             Explore.Register(server);
+            Soul.Register(server);
+            Wings.Register(server);
+            Regenerate.Register(server);
             server.Start();
             Http http = new Http(httpPort, www, server.Port);
             http.Start();
