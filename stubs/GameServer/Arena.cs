@@ -45,6 +45,7 @@ namespace GameServer
                 int before = world.arena.IndexOf(me);
                 bool win = me.BtScore >= enemy.BtScore;
                 me.arenaTimes--;
+                Tasks.Count(s, UIManager.WindowID.ArenaWindow);
                 if (win && msg.rank - 1 < before)
                 {
                     world.arena[before] = enemy;

@@ -45,6 +45,7 @@ namespace GameServer
             task.percent = Percent(r, task, req);
             task.deadline = World.Now() + req.hour * 3600;
             r.exploreDo.Add(task);
+            Tasks.Count(s, UIManager.WindowID.MercExpore);
             SendList(s);
         }
 

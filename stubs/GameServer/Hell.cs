@@ -71,6 +71,7 @@ namespace GameServer
                 return;
             }
             r.hellLeft--;
+            Tasks.Count(s, UIManager.WindowID.HellWindow);
             W2C_HELL_FIGHT_RESULT result = new W2C_HELL_FIGHT_RESULT();
             if (r.BtScore >= Need(boss))
             {

@@ -42,6 +42,7 @@ namespace GameServer
                             s.Send(new W2C_DIAMOND_UPDATE { op = msg.ShopType, val = -offer.money, balance = r.diamond });
                         s.Send(new W2C_GOLD_UPDATE { val = offer.num, balance = r.gold, op = msg.ShopType });
                         s.Send(new W2C_SHOP_BUY { itemId = offer.itemId, num = offer.num });
+                        Tasks.Count(s, UIManager.WindowID.WorldShopWindow);
                     }
                 }
                 SendShop(s, msg.ShopType);
@@ -80,22 +81,6 @@ namespace GameServer
                     r.exploreRefreshTs = World.Now();
                 }
                 s.Send(new W2C_MER_EXPLORE_LIST { taskDoMax = World.ExploreDoMax, refreshTs = r.exploreRefreshTs, taskWait = r.exploreWait, taskDo = r.exploreDo });
-            });
-            server.On(ProtoID.C2W_DAILY_TASK, (s, bytes) =>
-            {
-                Role r = s.role;
-                List<INFO_DAILY_TASK> daily = R2ConfigBase<int, R2CfgTaskDaily>.dataMap.Values.OrderBy(t => t.taskId)
-                    .Select(t => new INFO_DAILY_TASK { taskId = (short)t.taskId, doCount = Done(r.dailyDone, t.taskId) }).ToList();
-                short liveness = (short)R2ConfigBase<int, R2CfgTaskDaily>.dataMap.Values
-                    .Where(t => Done(r.dailyDone, t.taskId) >= t.maxCount).Sum(t => t.liveness);
-                s.Send(new W2C_DAILY_TASK
-                {
-                    taskDaily = daily, liveness = liveness,
-                    taskLiveness = R2ConfigBase<int, R2CfgTaskLiveness>.dataMap.Values.OrderBy(t => t.taskId).Select(t => new INFO_LIVENESS_TASK
-                    {
-                        taskId = (short)t.taskId, done = (short)(liveness >= t.taskVal ? 1 : 0)
-                    }).ToList()
-                });
             });
             server.On(ProtoID.C2W_NEWBIE_TASK, (s, bytes) => SendNewbieTasks(s));
         }

@@ -60,6 +60,7 @@ namespace GameServer
                 }
             }
             r.lotteryFirst = 0;
+            Tasks.Count(s, UIManager.WindowID.SearchWindow);
             if (gained.Count > 0)
                 s.Send(new W2C_MERCENARY_LIST { mercenaries = gained });
             if (stacks.Count > 0)
