@@ -1,5 +1,5 @@
 // Stand-in for the game's server: skills, team, shop, activities, lottery, mine, valley, EXP apple,
-// mercenary explore and tasks, each from the role's state and the client's tables.
+// mercenary explore, each from the role's state and the client's tables.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -82,13 +82,6 @@ namespace GameServer
                 }
                 s.Send(new W2C_MER_EXPLORE_LIST { taskDoMax = World.ExploreDoMax, refreshTs = r.exploreRefreshTs, taskWait = r.exploreWait, taskDo = r.exploreDo });
             });
-            server.On(ProtoID.C2W_NEWBIE_TASK, (s, bytes) => SendNewbieTasks(s));
-        }
-
-        private static short Done(Dictionary<short, short> done, int taskId)
-        {
-            short n;
-            return done.TryGetValue((short)taskId, out n) ? n : (short)0;
         }
 
         private static void SendShop(Session s, byte type)
@@ -115,17 +108,6 @@ namespace GameServer
                 itemId = GoldItem, num = 1000 + r.lv * 100, moneyType = Diamond, money = free ? 0 : GoldPrice * (11 - r.paidGoldLeft),
                 off = 10, buyTimes = (byte)(free ? 100 + r.freeGoldLeft : r.paidGoldLeft)
             };
-        }
-
-        /// <summary>The newbie tasks of the role's career (0: every career) with what is done of each.</summary>
-        public static void SendNewbieTasks(Session s)
-        {
-            Role r = s.role;
-            s.Send(new W2C_NEWBIE_TASK
-            {
-                taskNewbie = R2ConfigBase<int, R2CfgTaskNewbie>.dataMap.Values.Where(t => t.careerGet == 0 || t.careerGet == r.career)
-                    .OrderBy(t => t.taskId).Select(t => new INFO_NEWBIE_TASK { taskId = (short)t.taskId, doCount = Done(r.newbieDone, t.taskId) }).ToList()
-            });
         }
     }
 }

@@ -92,13 +92,14 @@ namespace GameServer
         }
 
         /// <summary>Counts one thing the role did, by the screen a task row sends the player to (its windowID):
-        /// each daily task and king task of that screen, up to its goal.</summary>
+        /// each daily task, king task and the open newbie task of that screen, up to its goal.</summary>
         public static void Count(Session s, UIManager.WindowID window)
         {
             Role r = s.role;
             foreach (R2CfgTaskDaily t in R2ConfigBase<int, R2CfgTaskDaily>.dataMap.Values.Where(t => t.windowID == (int)window))
                 r.dailyDone[(short)t.taskId] = (short)Math.Min(t.maxCount, Count(r.dailyDone, t.taskId) + 1);
             KingTasks.Count(r, window);
+            NewbieTasks.Count(s, window);
         }
 
         private static short Count(Dictionary<short, short> done, int taskId)
