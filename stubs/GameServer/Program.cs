@@ -36,6 +36,7 @@ namespace GameServer
             Explore.Register(server);
             KingTasks.Register(server);
             NewbieTasks.Register(server);
+            Activities.Register(server);
             server.Start();
             Http http = new Http(httpPort, www, server.Port);
             http.Start();
