@@ -1,4 +1,4 @@
-// Stand-in for the game's server: skills, team, shop, activities, lottery, mine, valley, EXP apple,
+// Stand-in for the game's server: skills, team, shop, activities, lottery, mine, valley,
 // mercenary explore, each from the role's state and the client's tables.
 using System;
 using System.Collections.Generic;
@@ -14,7 +14,6 @@ namespace GameServer
         private const byte Gold = 1, Diamond = 2;
         private const short GoldItem = 1;
         private const int GoldPrice = 10;
-        private const int AppleLevelGap = 10;
 
         public static void Register(Server server)
         {
@@ -67,11 +66,6 @@ namespace GameServer
             {
                 state = world.valleyState, time = (int)new DateTimeOffset(DateTime.UtcNow.Date.AddDays(1)).ToUnixTimeSeconds(), roundInfo = world.valleyRounds
             }));
-            server.On(ProtoID.C2W_PAY_REQ_APPLE_INFO, (s, bytes) =>
-            {
-                int avg = (int)Math.Round(world.AverageLevel());
-                s.Send(new W2C_PAY_RET_APPLE_INFO { ableToBuy = (byte)(avg - s.role.lv > AppleLevelGap ? 1 : 2), avgLv = (short)avg });
-            });
             server.On(ProtoID.C2W_MER_EXPLORE_GET, (s, bytes) =>
             {
                 Role r = s.role;

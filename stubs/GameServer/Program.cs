@@ -37,6 +37,7 @@ namespace GameServer
             KingTasks.Register(server);
             NewbieTasks.Register(server);
             Activities.Register(server);
+            Apple.Register(server);
             server.Start();
             Http http = new Http(httpPort, www, server.Port);
             http.Start();
