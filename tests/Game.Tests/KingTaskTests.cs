@@ -7,7 +7,7 @@ public class KingTaskTests
 
     /// <summary>The town's King tasks icon lists the round's tasks; a gold buy finishes the gold task, the hell tries
     /// the hell task; both claims add their points, a second claim sent before the reply is refused, and the round's
-    /// award stays closed while a task is open.</summary>
+    /// award stays closed while a task is open; the ranking shows the points.</summary>
     [Fact]
     public void King_tasks_are_counted_and_each_claim_adds_its_points_once()
     {
@@ -44,6 +44,12 @@ public class KingTaskTests
             Assert.Equal(30, TaskData.Data.kingTaskInfo.integral);
             Assert.Null(game.host.Find("KingTaskWindow/GetAwardBtn"));
             Assert.Equal(0, role.diamond);
+
+            // The ranking orders the roles by their points, beside the activity's reward tiers.
+            Assert.True(game.host.Tap("KingTaskWindow/RankBtn"));
+            Assert.True(game.WaitForText("KingTaskRankWindow/MyPoint", "My points: 30"), game.host.Screen());
+            Assert.True(game.WaitForText("KingTaskRankWindow/RankScroll/Wrap/RankItem(Clone)/Point", "x30"), game.host.Screen());
+            Assert.Equal("50~", game.Label("KingTaskRankWindow/Rewards/Grid/2/RankValue"));
             Assert.Empty(game.host.Exceptions);
         }
     }
