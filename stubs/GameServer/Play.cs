@@ -1,5 +1,5 @@
-// Stand-in for the game's server: skills, team, shop, activities, lottery, mine, valley, EXP apple,
-// mercenary explore and tasks, each from the role's state and the client's tables.
+// Stand-in for the game's server: skills, team, shop, activities, lottery, mine, valley,
+// mercenary explore, each from the role's state and the client's tables.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -14,7 +14,6 @@ namespace GameServer
         private const byte Gold = 1, Diamond = 2;
         private const short GoldItem = 1;
         private const int GoldPrice = 10;
-        private const int AppleLevelGap = 10;
 
         public static void Register(Server server)
         {
@@ -42,6 +41,7 @@ namespace GameServer
                             s.Send(new W2C_DIAMOND_UPDATE { op = msg.ShopType, val = -offer.money, balance = r.diamond });
                         s.Send(new W2C_GOLD_UPDATE { val = offer.num, balance = r.gold, op = msg.ShopType });
                         s.Send(new W2C_SHOP_BUY { itemId = offer.itemId, num = offer.num });
+                        Tasks.Count(s, UIManager.WindowID.WorldShopWindow);
                     }
                 }
                 SendShop(s, msg.ShopType);
@@ -66,11 +66,6 @@ namespace GameServer
             {
                 state = world.valleyState, time = (int)new DateTimeOffset(DateTime.UtcNow.Date.AddDays(1)).ToUnixTimeSeconds(), roundInfo = world.valleyRounds
             }));
-            server.On(ProtoID.C2W_PAY_REQ_APPLE_INFO, (s, bytes) =>
-            {
-                int avg = (int)Math.Round(world.AverageLevel());
-                s.Send(new W2C_PAY_RET_APPLE_INFO { ableToBuy = (byte)(avg - s.role.lv > AppleLevelGap ? 1 : 2), avgLv = (short)avg });
-            });
             server.On(ProtoID.C2W_MER_EXPLORE_GET, (s, bytes) =>
             {
                 Role r = s.role;
@@ -81,29 +76,6 @@ namespace GameServer
                 }
                 s.Send(new W2C_MER_EXPLORE_LIST { taskDoMax = World.ExploreDoMax, refreshTs = r.exploreRefreshTs, taskWait = r.exploreWait, taskDo = r.exploreDo });
             });
-            server.On(ProtoID.C2W_DAILY_TASK, (s, bytes) =>
-            {
-                Role r = s.role;
-                List<INFO_DAILY_TASK> daily = R2ConfigBase<int, R2CfgTaskDaily>.dataMap.Values.OrderBy(t => t.taskId)
-                    .Select(t => new INFO_DAILY_TASK { taskId = (short)t.taskId, doCount = Done(r.dailyDone, t.taskId) }).ToList();
-                short liveness = (short)R2ConfigBase<int, R2CfgTaskDaily>.dataMap.Values
-                    .Where(t => Done(r.dailyDone, t.taskId) >= t.maxCount).Sum(t => t.liveness);
-                s.Send(new W2C_DAILY_TASK
-                {
-                    taskDaily = daily, liveness = liveness,
-                    taskLiveness = R2ConfigBase<int, R2CfgTaskLiveness>.dataMap.Values.OrderBy(t => t.taskId).Select(t => new INFO_LIVENESS_TASK
-                    {
-                        taskId = (short)t.taskId, done = (short)(liveness >= t.taskVal ? 1 : 0)
-                    }).ToList()
-                });
-            });
-            server.On(ProtoID.C2W_NEWBIE_TASK, (s, bytes) => SendNewbieTasks(s));
-        }
-
-        private static short Done(Dictionary<short, short> done, int taskId)
-        {
-            short n;
-            return done.TryGetValue((short)taskId, out n) ? n : (short)0;
         }
 
         private static void SendShop(Session s, byte type)
@@ -130,17 +102,6 @@ namespace GameServer
                 itemId = GoldItem, num = 1000 + r.lv * 100, moneyType = Diamond, money = free ? 0 : GoldPrice * (11 - r.paidGoldLeft),
                 off = 10, buyTimes = (byte)(free ? 100 + r.freeGoldLeft : r.paidGoldLeft)
             };
-        }
-
-        /// <summary>The newbie tasks of the role's career (0: every career) with what is done of each.</summary>
-        public static void SendNewbieTasks(Session s)
-        {
-            Role r = s.role;
-            s.Send(new W2C_NEWBIE_TASK
-            {
-                taskNewbie = R2ConfigBase<int, R2CfgTaskNewbie>.dataMap.Values.Where(t => t.careerGet == 0 || t.careerGet == r.career)
-                    .OrderBy(t => t.taskId).Select(t => new INFO_NEWBIE_TASK { taskId = (short)t.taskId, doCount = Done(r.newbieDone, t.taskId) }).ToList()
-            });
         }
     }
 }

@@ -39,6 +39,10 @@ namespace GameServer
             Soul.Register(server);
             Wings.Register(server);
             Regenerate.Register(server);
+            KingTasks.Register(server);
+            NewbieTasks.Register(server);
+            Activities.Register(server);
+            Apple.Register(server);
             server.Start();
             Http http = new Http(httpPort, www, server.Port);
             http.Start();

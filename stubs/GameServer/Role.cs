@@ -75,7 +75,7 @@ namespace GameServer
             s.Send(new W2C_CHECKIN_GET { checkInInfo = CheckIn.Info(r) });
             s.Send(Soul.List(r));
             Wings.Enter(s);
-            Play.SendNewbieTasks(s);
+            NewbieTasks.Send(s);
         }
     }
 }
