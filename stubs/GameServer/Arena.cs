@@ -1,6 +1,8 @@
 // Stand-in for the game's server: the arena (C2W_ARENA, C2W_CHALLENGE, C2W_ARENA_SWAP_QUEUE). Roles are ranked
 // in the order they first open the arena; a challenge is won by the higher battle score (ties to the
-// challenger), and a win over a better-ranked role swaps their places.
+// challenger), and a win over a better-ranked role swaps their places. Each challenge starts a cooldown
+// (C2W_CHALLENGE_CD clears it for diamonds); challenges are bought for diamonds (C2W_CHALLENGE_TIMES, or a
+// challenge sent with none left).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -11,8 +13,10 @@ namespace GameServer
     public static class Arena
     {
         /// <summary>Error codes (W2C_SERVER_ERROR, the client shows the text "err" + code).</summary>
-        private const int RankChanged = 2501, NoTimes = 2502;
+        private const int NotEnoughDiamond = 1004, RankChanged = 2501, NoTimes = 2502, CoolingDown = 2504;
         private const int Enemies = 3;
+        /// <summary>Seconds between two challenges.</summary>
+        private const int Cooldown = 600;
 
         public static void Register(Server server)
         {
@@ -28,6 +32,24 @@ namespace GameServer
                 if (s.role != null)
                     s.role.arenaQue = Codec.Read<C2W_ARENA_SWAP_QUEUE>(bytes).queId;
             });
+            server.On(ProtoID.C2W_CHALLENGE_CD, (s, bytes) =>
+            {
+                Role me = s.role;
+                if (me == null)
+                    return;
+                // The window's price: 10 diamonds for each minute begun.
+                int price = 10 * (int)Math.Ceiling(Cd(me) / 60.0);
+                if (!Pay(s, price))
+                    return;
+                me.arenaCdEnd = 0;
+                s.Send(new W2C_CHALLENGE_CD { cd = 0 });
+            });
+            server.On(ProtoID.C2W_CHALLENGE_TIMES, (s, bytes) =>
+            {
+                Role me = s.role;
+                if (me != null && BuyTimes(s))
+                    s.Send(new W2C_CHALLENGE_TIMES { times = me.arenaTimes, buyTimes = me.arenaBuys });
+            });
             server.On(ProtoID.C2W_CHALLENGE, (s, bytes) =>
             {
                 C2W_CHALLENGE msg = Codec.Read<C2W_CHALLENGE>(bytes);
@@ -35,6 +57,14 @@ namespace GameServer
                 if (me == null)
                     return;
                 Join(world, me);
+                if (Cd(me) > 0)
+                {
+                    s.Send(new W2C_SERVER_ERROR { etype = 2, errcode = CoolingDown });
+                    return;
+                }
+                // With none left, the window's confirm box has agreed to buy one first.
+                if (me.arenaTimes <= 0 && !BuyTimes(s))
+                    return;
                 Role enemy = world.FindById(msg.accId);
                 if (me.arenaTimes <= 0 || enemy == null || enemy == me || world.arena.IndexOf(enemy) + 1 != msg.rank)
                 {
@@ -45,6 +75,7 @@ namespace GameServer
                 int before = world.arena.IndexOf(me);
                 bool win = me.BtScore >= enemy.BtScore;
                 me.arenaTimes--;
+                me.arenaCdEnd = World.Now() + Cooldown;
                 if (win && msg.rank - 1 < before)
                 {
                     world.arena[before] = enemy;
@@ -57,6 +88,37 @@ namespace GameServer
                 if (info.rank - 1 < before)
                     s.Send(new W2C_SHARE_NOTICE { ntype = 1, param1 = info.rank });
             });
+        }
+
+        /// <summary>Seconds left of the role's challenge cooldown.</summary>
+        private static int Cd(Role role)
+        {
+            return Math.Max(0, role.arenaCdEnd - World.Now());
+        }
+
+        /// <summary>Takes price diamonds from the session's role; refuses when it has fewer.</summary>
+        private static bool Pay(Session s, int price)
+        {
+            if (s.role.diamond < price)
+            {
+                s.Send(new W2C_SERVER_ERROR { etype = 2, errcode = NotEnoughDiamond });
+                return false;
+            }
+            s.role.diamond -= price;
+            if (price > 0)
+                s.Send(new W2C_DIAMOND_UPDATE { val = -price, balance = s.role.diamond });
+            return true;
+        }
+
+        /// <summary>One more challenge at the window's price: 50 diamonds for each three bought so far, plus one.</summary>
+        private static bool BuyTimes(Session s)
+        {
+            Role me = s.role;
+            if (!Pay(s, 50 * ((me.arenaBuys + 3) / 3)))
+                return false;
+            me.arenaBuys++;
+            me.arenaTimes++;
+            return true;
         }
 
         private static void Join(World world, Role role)
@@ -76,7 +138,7 @@ namespace GameServer
             DateTime now = DateTime.UtcNow;
             return new INFO_ARENA
             {
-                rank = (short)(at + 1), times = role.arenaTimes, buyTimes = role.arenaBuys, cd = 0, queId = role.arenaQue,
+                rank = (short)(at + 1), times = role.arenaTimes, buyTimes = role.arenaBuys, cd = (short)Cd(role), queId = role.arenaQue,
                 deadline = (int)(now.Date.AddDays(1) - now).TotalSeconds,
                 enemys = places.Select(i => world.arena[i]).Select(r => new INFO_ENEMY
                 {
@@ -85,5 +147,11 @@ namespace GameServer
                 }).ToList()
             };
         }
+    }
+
+    public partial class Role
+    {
+        /// <summary>When the role's arena cooldown ends (unix seconds).</summary>
+        public int arenaCdEnd;
     }
 }

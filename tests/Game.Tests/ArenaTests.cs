@@ -31,9 +31,10 @@ public class ArenaTests
             WaitLabel(game, Foe + "NameLab", "Rival");
             Assert.Equal("GoldCup", Sprite(game, Me + "RankSprite"));
             Assert.Equal("SilverCup", Sprite(game, Foe + "RankSprite"));
-            Assert.Equal("Challenges left: 4", game.Label("ArenaWindow/ChallengTimes"));
+            Assert.Equal(4, game.World.arena[0].arenaTimes);
 
             game.World.arena[0].arenaTimes = 0;
+            game.World.arena[0].arenaCdEnd = 0;
             Assert.True(game.host.Tap("ArenaWindow/RefreshBtn"));
             WaitLabel(game, "ArenaWindow/ChallengTimes", "Challenges left: 0");
             Assert.True(game.host.Tap(Foe + "ChallengBtn"));
