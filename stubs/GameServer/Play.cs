@@ -1,4 +1,4 @@
-// Stand-in for the game's server: skills, team, shop, activities, lottery, valley, EXP apple,
+// Stand-in for the game's server: skills, team, shop, activities, lottery, EXP apple,
 // mercenary explore and tasks, each from the role's state and the client's tables.
 using System;
 using System.Collections.Generic;
@@ -60,10 +60,6 @@ namespace GameServer
             server.On(ProtoID.C2W_LOTTERY_REQ_INFO, (s, bytes) => s.Send(new W2C_LOTTERY_RET_INFO
             {
                 freeTimes = s.role.lotteryFree, luckPoint = s.role.lotteryLuck, lastFreeAddedTime = s.role.lastLotteryFree, isFirstTime = s.role.lotteryFirst
-            }));
-            server.On(ProtoID.C2W_VALLEY_INFO, (s, bytes) => s.Send(new W2C_VALLEY_INFO
-            {
-                state = world.valleyState, time = (int)new DateTimeOffset(DateTime.UtcNow.Date.AddDays(1)).ToUnixTimeSeconds(), roundInfo = world.valleyRounds
             }));
             server.On(ProtoID.C2W_PAY_REQ_APPLE_INFO, (s, bytes) =>
             {

@@ -36,6 +36,7 @@ namespace GameServer
             Explore.Register(server);
             Mine.Register(server);
             Suit.Register(server);
+            Valley.Register(server);
             server.Start();
             Http http = new Http(httpPort, www, server.Port);
             http.Start();

@@ -82,9 +82,6 @@ namespace GameServer
         private int nextRoleId = 10001;
         private int nextGuid = 1;
 
-        /// <summary>Valley battle: the world's one state (1: waiting for sign-ups).</summary>
-        public byte valleyState = 1;
-        public List<INFO_VALLEY_ROUND_INFO> valleyRounds = new List<INFO_VALLEY_ROUND_INFO>();
         /// <summary>The latest world chat messages, oldest first (Chat.cs).</summary>
         public readonly List<W2C_CHAT> chatHistory = new List<W2C_CHAT>();
         /// <summary>The arena ranking, first place first: roles join at the end when they first open the arena.</summary>
