@@ -110,7 +110,7 @@ namespace GameServer
             return true;
         }
 
-        /// <summary>One more challenge at the window's price: 50 diamonds for each three bought so far, plus one.</summary>
+        /// <summary>One more challenge at the window's price: 50 diamonds, 50 more after every three bought.</summary>
         private static bool BuyTimes(Session s)
         {
             Role me = s.role;

@@ -1,9 +1,9 @@
 // Stand-in for the game's server: suit fragments (SuitComposeWindow, SuitGrabWindow, the fragments in a role's
 // profile). Composing takes the R2CfgCompose row's fragments and gives its piece. Grabbing a fragment from
 // another role that holds it (up to four such roles offered at a time, or one named from its profile) uses one of
-// the day's five grabs, bought for diamonds when none are left (50 for each two bought, up to the R2cfgCommon
-// "suitpvpnub" buys); the higher battle score wins (ties to the grabber) and takes one fragment. The robbed role
-// keeps a record of each grab.
+// the day's five grabs, bought for diamonds when none are left (50, 50 more after every two bought, up to the
+// R2cfgCommon "suitpvpnub" buys); the higher battle score wins (ties to the grabber) and takes one fragment. The
+// robbed role keeps a record of each grab.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -16,7 +16,7 @@ namespace GameServer
     {
         /// <summary>Error codes (W2C_SERVER_ERROR, the client shows the text "err" + code).</summary>
         private const int NotEnoughDiamond = 1004, BuyLimit = 3006, NoFragment = 4406, NotEnoughFragments = 4407, NoSuchTarget = 4408;
-        private const short DailyGrabs = 5;
+        public const short DailyGrabs = 5;
         private const int Targets = 4, MaxRecords = 20;
 
         public static void Register(Server server)
@@ -113,7 +113,7 @@ namespace GameServer
             });
         }
 
-        /// <summary>One more grab at the client's price, 50 diamonds for each two bought (the next one included).</summary>
+        /// <summary>One more grab at the client's price: 50 diamonds, 50 more after every two bought.</summary>
         private static bool Buy(Session s)
         {
             Role r = s.role;
@@ -192,7 +192,7 @@ namespace GameServer
     public partial class Role
     {
         /// <summary>Fragment grabs left today, grabs bought today, the squad named to defend, the roles last offered to grab from (target n is at n - 1), and those who grabbed from the role, newest first.</summary>
-        public short suitGrabs = 5, suitBuys;
+        public short suitGrabs = Suit.DailyGrabs, suitBuys;
         public byte suitQue;
         public List<int> suitTargets = new List<int>();
         public List<INFO_SUITSHARD_ROB_REC> suitRecords = new List<INFO_SUITSHARD_ROB_REC>();
