@@ -43,6 +43,9 @@ namespace GameServer
             NewbieTasks.Register(server);
             Activities.Register(server);
             Apple.Register(server);
+            Mine.Register(server);
+            Suit.Register(server);
+            Valley.Register(server);
             server.Start();
             Http http = new Http(httpPort, www, server.Port);
             http.Start();
