@@ -150,15 +150,16 @@ public class MercenaryData
         Singleton<EventManager>.Instance.TriggerEvent(EventManager.EventType.OnMercCountChange);
     }
 
-    /// <summary>Moves the skill at index one place up in the mercenary's skill order.</summary>
+    /// <summary>Moves the skill at place index (from 1, as the skill window numbers its rows) one place up in the
+    /// mercenary's skill order.</summary>
     public void SkillUp(MercenaryInfo merc, int index)
     {
         if (merc.OwnMercanry == null || merc.OwnMercanry.mercenarySlotInfo == null) return;
         List<MercSkillInfo> seq = merc.OwnMercanry.mercenarySlotInfo.skillSeq;
-        if (index <= 0 || index >= seq.Count) return;
-        MercSkillInfo skill = seq[index];
-        seq[index] = seq[index - 1];
-        seq[index - 1] = skill;
+        if (index <= 1 || index > seq.Count) return;
+        MercSkillInfo skill = seq[index - 1];
+        seq[index - 1] = seq[index - 2];
+        seq[index - 2] = skill;
     }
 
     /// <summary>Owned mercenaries of a career (all careers for ENUM_CAREER.All).</summary>

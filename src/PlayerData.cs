@@ -10,7 +10,7 @@ public class PlayerData
     /// <summary>Career badge sprites by career id; 0 has none.</summary>
     public static string[] careerIconName = new string[] { "", "Career_Warrior", "Career_Ranger", "Career_Master" };
     /// <summary>Career name text ids by career id.</summary>
-    public static string[] careerName = new string[] { "", "Basic_1001", "Basic_1002", "Basic_1003" };
+    public static string[] careerName = new string[] { "", "career_1", "career_2", "career_3" };
     static readonly string[] playerIcons = new string[] { "R_Warrior_G", "R_Ranger_G", "R_Master_G", "R_Warrior_M", "R_Ranger_M", "R_Master_M" };
 
     public static PlayerData Data { get { return Singleton<GameData>.Instance.playerData; } }

@@ -5,7 +5,7 @@ using UnityEngine;
 
 /// <summary>
 /// Detail of one mercenary, owned or not: head, name, career, stars, skills and companion bonds.
-/// For an owned one it leads to skills and star-up.
+/// For an owned one it leads to skills and star-up; one not owned is composed from its pieces.
 /// </summary>
 public class UIMercenaryDetail : WindowBase
 {
@@ -17,9 +17,26 @@ public class UIMercenaryDetail : WindowBase
     public MercSkillIconItem skillPrefab;
     public Relevancy relevancy;
     public GameObject ownedButtons;
+    public GameObject composeButton;
 
     private MercenaryInfo m_merc;
     private List<MercSkillIconItem> skillItems = new List<MercSkillIconItem>();
+
+    public override void OnAwake()
+    {
+        base.OnAwake();
+        Singleton<EventManager>.Instance.RegisterEvent(EventManager.EventType.ComposeMercSuccess, OnComposed);
+    }
+
+    public override void doDestroy()
+    {
+        Singleton<EventManager>.Instance.UnRegisterEvent(EventManager.EventType.ComposeMercSuccess, OnComposed);
+    }
+
+    private void OnComposed(params object[] par)
+    {
+        Show(m_merc);
+    }
 
     public void Show(int mercId)
     {
@@ -41,6 +58,7 @@ public class UIMercenaryDetail : WindowBase
         career.ChangeSprite(cfg.career);
         stars.Show(merc.CurStarNum, merc.CurStarType);
         ownedButtons.SetActive(merc.OwnMercanry != null);
+        composeButton.SetActive(merc.OwnMercanry == null && merc.UnlockItemId != 0);
         relevancy.Show(merc);
         UpdateSkill();
     }
@@ -72,6 +90,9 @@ public class UIMercenaryDetail : WindowBase
                 break;
             case "StarUpBtn":
                 Singleton<UIManager>.Instance.openDialogWindow<MercStarup>(c => c.Show(m_merc));
+                break;
+            case "ComposeBtn":
+                MercLogic.SendComposeMercenary(m_merc.UnlockItemId);
                 break;
             case "CloseBtn":
                 Singleton<UIManager>.Instance.removeWindow(this);

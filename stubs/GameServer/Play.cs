@@ -21,7 +21,7 @@ namespace GameServer
             World world = server.world;
             world.newDay.Add(r => { r.freeGoldLeft = 2; r.paidGoldLeft = 10; r.dailyDone.Clear(); });
             server.On(ProtoID.C2W_MERCENARY_REQ_LIST, (s, bytes) => s.Send(new W2C_MERCENARY_LIST { mercenaries = s.role.mercenaries }));
-            server.On(ProtoID.C2W_MERCENARY_REQ_SLOT_LIST, (s, bytes) => s.Send(new W2C_MERCENARY_SLOT_LIST { slots = s.role.slots }));
+            server.On(ProtoID.C2W_MERCENARY_REQ_SLOT_LIST, (s, bytes) => Mercenaries.SendSlots(s));
             server.On(ProtoID.C2W_SHOP_GET, (s, bytes) =>
             {
                 SendShop(s, Codec.Read<C2W_SHOP_GET>(bytes).ShopType);

@@ -134,7 +134,7 @@ namespace GameServer
         }
 
         /// <summary>A new role: on the first map of the map table with none passed (maxMapId 0), its career's skills from the hero table,
-        /// its base attributes, and one team whose own career slot holds the hero.</summary>
+        /// its base attributes, and one team of empty mercenary slots.</summary>
         public Role Create(string account, string name, byte career, byte sex)
         {
             Role role = new Role { id = nextRoleId++, account = account, name = name, career = career, sex = sex };
@@ -152,11 +152,7 @@ namespace GameServer
                 }
             }
             UpdateAttrs(role);
-            role.slots.Add(new INFO_MERCENARY_SLOT
-            {
-                queIdx = 0, career = career, mercenaryId = 0, seq = 1, status = 1,
-                attrs = role.attrs, skillSeq = role.skillSeq, btScore = role.BtScore
-            });
+            role.slots.AddRange(Mercenaries.NewTeam(1));
             role.exploreWait = ExploreTasks(role);
             role.exploreRefreshTs = Now();
             roles[account] = role;
