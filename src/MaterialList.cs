@@ -4,8 +4,8 @@ using OBRANOR.Config;
 using UnityEngine;
 
 /// <summary>
-/// The materials the next star of a mercenary costs (the "itemId,count" entries of its upgrade
-/// row), one MaterialItem each.
+/// The materials the next star of a mercenary costs (its medals, then the "itemId,count" entries
+/// of its upgrade row), one MaterialItem each.
 /// </summary>
 public class MaterialList : MonoBehaviour
 {
@@ -19,7 +19,11 @@ public class MaterialList : MonoBehaviour
         if (items.Count == 0)
             items.Add(itemPrefab);
         R2CfgMercenaryUpgrade cfg = R2ConfigBase<int, R2CfgMercenaryUpgrade>.dataMap.Get(mercId * 100 + curStar + 1);
-        List<string> res = cfg == null || cfg.otherRes == null ? new List<string>() : cfg.otherRes;
+        List<string> res = new List<string>();
+        if (cfg != null && cfg.medal > 0)
+            res.Add(Singleton<GameData>.Instance.medalID + "," + cfg.medal);
+        if (cfg != null && cfg.otherRes != null)
+            res.AddRange(cfg.otherRes);
         for (int i = 0; i < res.Count; i++)
         {
             if (i >= items.Count)

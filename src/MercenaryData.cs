@@ -13,19 +13,20 @@ public class MercenaryData
     public static List<MercenaryQueueMember> MercenaryQueueList { get { return Data.queueList; } }
     public static MercenaryQueueMember CurQueueSlot { get { return Data.FindMercenaryQueueMember(Data.CurQueueId); } }
 
-    static List<MercenaryInfo> mercenaryInfoList;
-    /// <summary>One MercenaryInfo per R2CfgMercenary row, built on first use.</summary>
+    List<MercenaryInfo> mercenaryInfoList;
+    /// <summary>One MercenaryInfo per R2CfgMercenary row, built on first use; kept with the data of the login, as each
+    /// caches the owned mercenary it finds.</summary>
     public static List<MercenaryInfo> MercenaryInfoList
     {
         get
         {
-            if (mercenaryInfoList == null)
+            if (Data.mercenaryInfoList == null)
             {
-                mercenaryInfoList = new List<MercenaryInfo>();
+                Data.mercenaryInfoList = new List<MercenaryInfo>();
                 foreach (R2CfgMercenary cfg in R2ConfigBase<int, R2CfgMercenary>.dataList)
-                    mercenaryInfoList.Add(new MercenaryInfo() { mercBase = cfg });
+                    Data.mercenaryInfoList.Add(new MercenaryInfo() { mercBase = cfg });
             }
-            return mercenaryInfoList;
+            return Data.mercenaryInfoList;
         }
     }
 

@@ -1,7 +1,9 @@
 // Stand-in for the game's server: the mercenaries (MercWindow, UIMercenaryDetail, the hero screen's mercenary slots).
-// A mercenary is composed from its pieces (R2CfgComposeMer); each team (queue, from 1) has one slot a career, and a
-// slot's attributes are its mercenary's R2CfgMercenary attrs times the star factor (1 + 0.1 a star); its skill order
-// holds the skills its stars have unlocked.
+// A mercenary is composed from its pieces (R2CfgComposeMer), gains stars for medals and pieces (R2CfgMercenaryUpgrade)
+// and strengthen levels for gold and Strength Scrolls (R2CfgMerStrenthen, up to 10 levels a star); an Oblivion Scroll
+// resets the levels and returns the scrolls. Each team (queue, from 1) has one slot a career; a slot's attributes are its
+// mercenary's R2CfgMercenary attrs times the star factor (1 + 0.1 a star) plus its strengthen levels' showAttrs; its
+// skill order holds the skills its stars have unlocked. A medal rush (a few a day) pays the team's medal values.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -14,18 +16,36 @@ namespace GameServer
     {
         /// <summary>The team the battle uses (a slot's queIdx).</summary>
         public byte curQue = 1;
+        /// <summary>Medal rushes left today.</summary>
+        public byte rushLeft = Mercenaries.RushMax;
     }
 
     public static class Mercenaries
     {
         /// <summary>Error codes (W2C_SERVER_ERROR, the client shows the text "err" + code).</summary>
-        private const int NoPieces = 4300, NoMercenary = 4301, BadSkills = 4302;
+        private const int NotEnoughGold = 1003, NoMaterials = 2205, NoPieces = 4300, NoMercenary = 4301, BadSkills = 4302, FullStars = 4303,
+            StarsLow = 4304, NoScrolls = 4305, NothingToReset = 4306, NoOblivion = 4307, NoRushes = 4308, EmptyTeam = 4309;
+        public const byte RushMax = 5;
+        private const short Medal = 10087, Oblivion = 10117;
+        private const int MaxStrenLv = 50;
 
         public static void Register(Server server)
         {
             World world = server.world;
             server.On(ProtoID.C2W_COMPOSE_MERCENARY, (s, bytes) => Compose(s, Codec.Read<C2W_COMPOSE_MERCENARY>(bytes).itemId));
             server.On(ProtoID.C2W_MERCENARY_ADJUST_SKILLLIST, (s, bytes) => AdjustSkills(s, Codec.Read<C2W_MERCENARY_ADJUST_SKILLLIST>(bytes)));
+            server.On(ProtoID.C2W_MERCENARY_STAR_UPGRADE, (s, bytes) => StarUp(s, Codec.Read<C2W_MERCENARY_STAR_UPGRADE>(bytes).mercenaryId));
+            server.On(ProtoID.C2W_MERCENARY_STRENTHEN, (s, bytes) => Strengthen(s, Codec.Read<C2W_MERCENARY_STRENTHEN>(bytes).mid));
+            server.On(ProtoID.C2W_MERCENARY_STRENTHEN_WIPE, (s, bytes) => Wipe(world, s, Codec.Read<C2W_MERCENARY_STRENTHEN_WIPE>(bytes).mid));
+            server.On(ProtoID.C2W_MERCENARY_MEDAL_RUSH, (s, bytes) => Rush(world, s));
+            world.newDay.Add(r => r.rushLeft = RushMax);
+        }
+
+        /// <summary>What entering the game sends of the mercenaries beside their list: the teams and the rushes left.</summary>
+        public static void Enter(Session s)
+        {
+            SendSlots(s);
+            s.Send(new W2C_MERCENARY_RUSH_TIMES { restTimes = s.role.rushLeft });
         }
 
         /// <summary>The three empty slots of a new team, one a career, in fighting order.</summary>
@@ -98,6 +118,125 @@ namespace GameServer
             }
         }
 
+        private static INFO_ITEM AddItem(World world, Role r, short itemId, int count)
+        {
+            INFO_ITEM stack = r.items.Find(i => i.itemId == itemId);
+            if (stack == null)
+                r.items.Add(stack = new INFO_ITEM { itemGuid = world.NewGuid(), itemId = itemId });
+            stack.stack += count;
+            return stack;
+        }
+
+        /// <summary>A mercenary changed: the client gets it (before anything else, its handler compares the stars and levels
+        /// it held), then each slot holding it is recomputed; the current team's slot goes out as its new attributes
+        /// (the client shows the change), and the teams after.</summary>
+        private static void Changed(Session s, INFO_MERCENARY own)
+        {
+            Role r = s.role;
+            s.Send(new W2C_MERCENARY_LIST { mercenaries = { own } });
+            List<INFO_MERCENARY_SLOT> held = r.slots.FindAll(x => x.mercenaryId == own.mercenaryId);
+            foreach (INFO_MERCENARY_SLOT slot in held)
+            {
+                Update(r, slot);
+                if (slot.queIdx == r.curQue)
+                    s.Send(new W2C_MERCENARY_ATTR { career = slot.career, btScore = slot.btScore, attrs = slot.attrs });
+            }
+            if (held.Count > 0)
+                SendSlots(s);
+        }
+
+        /// <summary>The next star's row (mercenaryID * 100 + star) costs its medals and otherRes pieces.</summary>
+        private static void StarUp(Session s, short mercId)
+        {
+            Role r = s.role;
+            INFO_MERCENARY own = r.mercenaries.Find(m => m.mercenaryId == mercId);
+            R2CfgMercenaryUpgrade row = own == null ? null : R2ConfigBase<int, R2CfgMercenaryUpgrade>.dataMap.Get(mercId * 100 + own.curStar + 1);
+            List<string[]> costs = new List<string[]>();
+            if (row != null)
+            {
+                costs.Add(new[] { Medal.ToString(), row.medal.ToString() });
+                costs.AddRange((row.otherRes ?? new List<string>()).Select(c => c.Split(',')));
+            }
+            int error = own == null ? NoMercenary : row == null ? FullStars : Lacks(r, costs) != 0 ? NoMaterials : 0;
+            if (error != 0)
+            {
+                Error(s, error);
+                return;
+            }
+            Pay(s, costs, ProtoID.C2W_MERCENARY_STAR_UPGRADE);
+            own.curStar++;
+            Changed(s, own);
+        }
+
+        /// <summary>The next level's row (sType * 10000 + level) needs its stars and costs its resCost and resCostRec.</summary>
+        private static void Strengthen(Session s, short mercId)
+        {
+            Role r = s.role;
+            INFO_MERCENARY own = r.mercenaries.Find(m => m.mercenaryId == mercId);
+            R2CfgMercenary cfg = own == null ? null : R2ConfigBase<int, R2CfgMercenary>.dataMap.Get(mercId);
+            R2CfgMerStrenthen row = cfg == null || own.strenLv >= MaxStrenLv ? null : R2CfgMerStrenthen.dataMap.Get(cfg.sType * 10000 + own.strenLv + 1);
+            List<string[]> costs = row == null ? null : row.resCost.Concat(row.resCostRec).Select(c => c.Split(',')).ToList();
+            int lacks = costs == null ? 0 : Lacks(r, costs);
+            int error = own == null ? NoMercenary : row == null ? StarsLow : row.needStar > own.curStar ? StarsLow
+                : lacks == NotEnoughGold ? NotEnoughGold : lacks != 0 ? NoScrolls : 0;
+            if (error != 0)
+            {
+                Error(s, error);
+                return;
+            }
+            Pay(s, costs, ProtoID.C2W_MERCENARY_STRENTHEN);
+            own.strenLv++;
+            Changed(s, own);
+            s.Send(ProtoID.W2C_MER_STREN_SUCCESS, new ByteArray());
+        }
+
+        /// <summary>Resets the levels for an Oblivion Scroll; the resCostRec items of every level done come back.</summary>
+        private static void Wipe(World world, Session s, short mercId)
+        {
+            Role r = s.role;
+            INFO_MERCENARY own = r.mercenaries.Find(m => m.mercenaryId == mercId);
+            INFO_ITEM scroll = r.items.Find(i => i.itemId == Oblivion && i.stack > 0);
+            int error = own == null ? NoMercenary : own.strenLv == 0 ? NothingToReset : scroll == null ? NoOblivion : 0;
+            if (error != 0)
+            {
+                Error(s, error);
+                return;
+            }
+            Bag.Take(s, scroll, 1);
+            int sType = R2ConfigBase<int, R2CfgMercenary>.dataMap.Get(mercId).sType;
+            List<INFO_ITEM> back = new List<INFO_ITEM>();
+            for (int lv = 1; lv <= own.strenLv; lv++)
+            {
+                foreach (string[] c in R2CfgMerStrenthen.dataMap.Get(sType * 10000 + lv).resCostRec.Select(x => x.Split(',')))
+                {
+                    INFO_ITEM stack = AddItem(world, r, short.Parse(c[0]), int.Parse(c[1]));
+                    if (!back.Contains(stack))
+                        back.Add(stack);
+                }
+            }
+            own.strenLv = 0;
+            if (back.Count > 0)
+                s.Send(new W2C_ITEM_BAG_UPDATE { op = ProtoID.C2W_MERCENARY_STRENTHEN_WIPE, upArray = back });
+            Changed(s, own);
+        }
+
+        /// <summary>A rush pays the medal values of the current team's mercenaries, a few times a day.</summary>
+        private static void Rush(World world, Session s)
+        {
+            Role r = s.role;
+            int medals = r.slots.Where(x => x.queIdx == r.curQue && x.mercenaryId != 0)
+                .Sum(x => R2ConfigBase<int, R2CfgMercenary>.dataMap.Get(x.mercenaryId).medal);
+            int error = r.rushLeft == 0 ? NoRushes : medals == 0 ? EmptyTeam : 0;
+            if (error != 0)
+            {
+                Error(s, error);
+                return;
+            }
+            r.rushLeft--;
+            s.Send(new W2C_MERCENARY_RUSH_TIMES { restTimes = r.rushLeft });
+            s.Send(new W2C_ITEM_BAG_UPDATE { op = ProtoID.C2W_MERCENARY_MEDAL_RUSH, upArray = { AddItem(world, r, Medal, medals) } });
+        }
+
         /// <summary>The skills a mercenary's stars have unlocked, in the order of its row.</summary>
         public static List<short> Unlocked(INFO_MERCENARY own)
         {
@@ -126,6 +265,17 @@ namespace GameServer
             {
                 string[] p = a.Split(',');
                 slot.attrs.Add(new INFO_ATTR { attrId = byte.Parse(p[0]), attrVal = (int)(int.Parse(p[1]) * (1 + own.curStar * 0.1f)) });
+            }
+            for (int lv = 1; lv <= own.strenLv; lv++)
+            {
+                foreach (string a in R2CfgMerStrenthen.dataMap.Get(cfg.sType * 10000 + lv).showAttrs)
+                {
+                    string[] p = a.Split(',');
+                    INFO_ATTR attr = slot.attrs.Find(x => x.attrId == byte.Parse(p[0]));
+                    if (attr == null)
+                        slot.attrs.Add(attr = new INFO_ATTR { attrId = byte.Parse(p[0]) });
+                    attr.attrVal += int.Parse(p[1]);
+                }
             }
             List<short> unlocked = Unlocked(own);
             slot.skillSeq = slot.skillSeq.Where(unlocked.Contains).Concat(unlocked.Where(k => !slot.skillSeq.Contains(k))).ToList();

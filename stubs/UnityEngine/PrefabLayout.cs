@@ -23,7 +23,8 @@ namespace UnityEngine
     /// on the object (e.g. from RequireComponent) is reused. Each may bind fields or settable properties:
     /// <c>field=path</c> (relative to the object holding the component: "." itself, ".." its parent, "a/b"
     /// below it) gives a GameObject, Transform or that component type found on the object there;
-    /// <c>field=[a, b]</c> an array or List; <c>field=3</c>, <c>field=2.5</c>, <c>field=true</c>,
+    /// <c>field=[a, b]</c> an array or List; <c>field={a=x, b=y}</c> a [Serializable] class with its own fields bound
+    /// the same way; <c>field=3</c>, <c>field=2.5</c>, <c>field=true</c>,
     /// <c>field="text"</c>, an enum member name; <c>field=@Some/Asset</c> loads that asset with Resources.
     /// Lines starting with '#' are comments. Instantiate copies only serialized fields (public or
     /// [SerializeField]), so a binding on anything else is lost in the clone, as in Unity.
@@ -127,7 +128,7 @@ namespace UnityEngine
             return new FormatException(source + ":" + (line + 1) + ": " + message);
         }
 
-        /// <summary>Splits on commas outside (), [] and quotes; drops empty parts.</summary>
+        /// <summary>Splits on commas outside (), [], {} and quotes; drops empty parts.</summary>
         private static List<string> SplitTop(string s)
         {
             List<string> parts = new List<string>();
@@ -144,9 +145,9 @@ namespace UnityEngine
                 }
                 if (ch == '"')
                     quoted = !quoted;
-                else if (!quoted && (ch == '(' || ch == '['))
+                else if (!quoted && (ch == '(' || ch == '[' || ch == '{'))
                     depth++;
-                else if (!quoted && (ch == ')' || ch == ']'))
+                else if (!quoted && (ch == ')' || ch == ']' || ch == '}'))
                     depth--;
                 if (ch == ',' && depth == 0 && !quoted)
                 {
@@ -243,6 +244,19 @@ namespace UnityEngine
                         list.Add(item);
                 }
                 return list;
+            }
+            if (v.StartsWith("{") && v.EndsWith("}") && type.IsDefined(typeof(SerializableAttribute), false))
+            {
+                object obj = Activator.CreateInstance(type);
+                foreach (string part in SplitTop(v.Substring(1, v.Length - 2)))
+                {
+                    int eq = part.IndexOf('=');
+                    FieldInfo f = eq < 0 ? null : type.GetField(part.Substring(0, eq).Trim());
+                    if (f == null)
+                        throw Error(source, b.line, type.Name + " has no field in " + part);
+                    f.SetValue(obj, Value(b, f.FieldType, part.Substring(eq + 1).Trim(), source));
+                }
+                return obj;
             }
             if (v.StartsWith("\"") && v.EndsWith("\"") && v.Length >= 2)
                 return v.Substring(1, v.Length - 2).Replace("\\\"", "\"").Replace("\\n", "\n").Replace("\\\\", "\\");

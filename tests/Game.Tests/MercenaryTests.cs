@@ -83,4 +83,89 @@ public class MercenaryTests
             Assert.Empty(game.host.Exceptions);
         }
     }
+
+    /// <summary>The Guard in the team earns 2 medals a rush; three rushes pay its second star, which the star window
+    /// raises (Taunt unlocks) and the rushes left count down.</summary>
+    [Fact]
+    public void Medal_rushes_pay_a_star()
+    {
+        using (var game = new Game())
+        {
+            Role role = Enter(game, "rusher", r =>
+            {
+                r.mercenaries.Add(new INFO_MERCENARY { mercenaryId = 1001, curStar = 1 });
+                r.mercenaries.Add(new INFO_MERCENARY { mercenaryId = 2001, curStar = 1 });
+                r.slots[0].mercenaryId = 1001;
+                Mercenaries.Update(r, r.slots[0]);
+            });
+            Assert.True(game.host.Tap("MainWindow/Common/MercBtn"));
+            Assert.True(game.host.WaitFor(Cells), game.host.Screen());
+            for (int n = 0; n < 3; n++)
+            {
+                Assert.True(game.host.Tap("MercWindow/accelerateBtn"));
+                Assert.Equal((5 - n).ToString(), game.Label("MercWindow/RushPanel/Times/Num"));
+                Assert.True(game.host.Tap("MercWindow/RushPanel/RushBtn"));
+                Assert.True(game.WaitForText("MercWindow/Medal/Count", (2 * n + 2).ToString()), game.host.Screen());
+            }
+            Assert.Equal(2, role.rushLeft);
+
+            OpenCell(game, 0);
+            Assert.True(game.host.Tap("UIMercenaryDetail/Owned/StarUpBtn"));
+            Assert.True(game.host.WaitFor("MercStarup/Cost/EnsureBtn"), game.host.Screen());
+            Assert.Equal("6/6", game.Label("MercStarup/Cost/Materials/Grid/Item/Count"));
+            Assert.Equal("22(1.1)", game.Label("MercStarup/Attrs/Offset/Str/Cur/Value"));
+            Assert.True(game.host.Tap("MercStarup/Cost/EnsureBtn"));
+            Assert.True(game.WaitForText("MercStarup/Attrs/Offset/Str/Cur/Value", "24(1.2)"), game.host.Screen());
+            Assert.Equal(2, role.mercenaries[0].curStar);
+            Assert.DoesNotContain(role.items, i => i.itemId == 10087);
+            Assert.True(game.host.Find("MercStarup/Attrs/Stars/Cur/S2").activeSelf);
+            Assert.Equal(new short[] { 1001, 1401, 1402 }, role.slots[0].skillSeq);
+            Assert.Empty(game.host.Exceptions);
+        }
+    }
+
+    /// <summary>On the hero screen the Guard's strengthening takes 100 gold and a Strength Scroll for level 1; level 2
+    /// without a scroll is refused; an Oblivion Scroll resets it to 0 and returns the scroll.</summary>
+    [Fact]
+    public void Strengthening_costs_scrolls_and_a_reset_returns_them()
+    {
+        using (var game = new Game())
+        {
+            Role role = Enter(game, "smith", r =>
+            {
+                r.mercenaries.Add(new INFO_MERCENARY { mercenaryId = 1001, curStar = 1 });
+                r.slots[0].mercenaryId = 1001;
+                Mercenaries.Update(r, r.slots[0]);
+                r.gold = 1000;
+                r.items.Add(new INFO_ITEM { itemGuid = game.World.NewGuid(), itemId = 10302, stack = 1 });
+                r.items.Add(new INFO_ITEM { itemGuid = game.World.NewGuid(), itemId = 10117, stack = 1 });
+            });
+            Assert.True(game.host.Tap("MainWindow/Common/EquipBtn"));
+            Assert.True(game.host.WaitFor("EquipWindow/TopWidget/MercenaryIcon1"), game.host.Screen());
+            Assert.True(game.host.Tap("EquipWindow/TopWidget/MercenaryIcon1"));
+            Assert.True(game.host.Tap("EquipWindow/MiddleWidget/MercenaryContainer/MercstrengthenBtn"));
+            Assert.True(game.host.WaitFor("MercstrengthenWindow/StrenthenBtn"), game.host.Screen());
+            Assert.Equal("100", game.Label("MercstrengthenWindow/Cost/Gold"));
+            Assert.Equal("1/1", game.Label("MercstrengthenWindow/Cost/Grid/Item/Count"));
+
+            Assert.True(game.host.Tap("MercstrengthenWindow/StrenthenBtn"));
+            Assert.True(game.WaitForText("MercstrengthenWindow/Level/Cur/Label", "1"), game.host.Screen());
+            Assert.Equal("1", game.Label("EquipWindow/TopWidget/MercenaryIcon1/StrenthenLv/Label"));
+            Assert.Equal(900, role.gold);
+            Assert.Equal(24, role.slots[0].attrs.Single(a => a.attrId == 1).attrVal);
+
+            Assert.True(game.host.Tap("MercstrengthenWindow/StrenthenBtn"));
+            Assert.True(Until(game, () => TipsManager.Instance.shown.Any(t => t.msg.Contains("Not enough Strength Scrolls"))), game.host.Screen());
+            Assert.Equal(1, role.mercenaries[0].strenLv);
+
+            Assert.True(game.host.Tap("MercstrengthenWindow/ForgetBtn"));
+            Assert.True(game.host.WaitFor("MercStrenthenForgetWindow/EnsureBtn"), game.host.Screen());
+            Assert.True(game.host.Tap("MercStrenthenForgetWindow/EnsureBtn"));
+            Assert.True(game.WaitForText("MercstrengthenWindow/Level/Cur/Label", "0"), game.host.Screen());
+            Assert.Equal(0, role.mercenaries[0].strenLv);
+            Assert.Equal(1, role.items.Single(i => i.itemId == 10302).stack);
+            Assert.DoesNotContain(role.items, i => i.itemId == 10117);
+            Assert.Empty(game.host.Exceptions);
+        }
+    }
 }
