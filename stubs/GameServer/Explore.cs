@@ -1,5 +1,6 @@
 // Stand-in for the game's server: mercenary explore (ExploreWindow). A waiting task goes out with free mercenaries of
 // the role for its R2CfgMerExploreRequire hours; done, or skipped for diamonds, it pays the rewards its team's percent reaches.
+// More teams may explore at once for diamonds, up to five.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,21 +9,29 @@ using OBRANOR.Config;
 
 namespace GameServer
 {
+    public partial class Role
+    {
+        /// <summary>Teams that may explore at once.</summary>
+        public byte exploreDoMax = World.ExploreDoMax;
+    }
+
     public static class Explore
     {
         private const short GoldItem = 1, DiamondItem = 2, Op = 1204;
-        private const int NotEnoughDiamond = 1004, BadTeam = 3211;
+        private const int NotEnoughDiamond = 1004, BadTeam = 3211, ExploreFull = 4313;
+        private const byte ExploreMax = 5;
 
         public static void Register(Server server)
         {
             server.On(ProtoID.C2W_MER_EXPLORE_DO, (s, bytes) => Do(s, Codec.Read<C2W_MER_EXPLORE_DO>(bytes)));
             server.On(ProtoID.C2W_MER_EXPLORE_COMPLETE, (s, bytes) => Complete(server.world, s, Codec.Read<C2W_MER_EXPLORE_COMPLETE>(bytes).taskId));
+            server.On(ProtoID.C2W_MER_EXPLORE_EXPAND, (s, bytes) => Expand(s));
         }
 
         private static void SendList(Session s)
         {
             Role r = s.role;
-            s.Send(new W2C_MER_EXPLORE_LIST { taskDoMax = World.ExploreDoMax, refreshTs = r.exploreRefreshTs, taskWait = r.exploreWait, taskDo = r.exploreDo });
+            s.Send(new W2C_MER_EXPLORE_LIST { taskDoMax = r.exploreDoMax, refreshTs = r.exploreRefreshTs, taskWait = r.exploreWait, taskDo = r.exploreDo });
         }
 
         /// <summary>Sends the team when the task waits, a team may still go out, and the ids are 1 to mercNum distinct
@@ -33,7 +42,7 @@ namespace GameServer
             INFO_MER_EXPLORE_ING task = r.exploreWait.Find(t => t.taskId == msg.taskId);
             R2CfgMerExploreRequire req = task == null ? null : R2ConfigBase<int, R2CfgMerExploreRequire>.dataMap.Get(task.reqId);
             List<short> ids = msg.merId;
-            if (req == null || r.exploreDo.Count >= World.ExploreDoMax || ids.Count == 0 || ids.Count > req.mercNum || ids.Distinct().Count() != ids.Count
+            if (req == null || r.exploreDo.Count >= r.exploreDoMax || ids.Count == 0 || ids.Count > req.mercNum || ids.Distinct().Count() != ids.Count
                 || ids.Any(id => !r.mercenaries.Exists(m => m.mercenaryId == id) || r.exploreDo.Exists(t => t.merIdList.Contains(id))))
             {
                 s.Send(new W2C_SERVER_ERROR { errcode = BadTeam });
@@ -68,6 +77,24 @@ namespace GameServer
                 score += one;
             }
             return (byte)Math.Clamp((int)Math.Ceiling(score * 100.0 / (req.mercNum * 100)), 0, 100);
+        }
+
+        /// <summary>One more team may explore, up to five, at the client's price for the count now (ExploreData.ExpandPrices
+        /// from two teams on).</summary>
+        private static void Expand(Session s)
+        {
+            Role r = s.role;
+            int price = r.exploreDoMax >= ExploreMax ? 0 : new OBRANOR.ExploreData().ExpandPrices[Math.Max(0, r.exploreDoMax - 2)];
+            int error = r.exploreDoMax >= ExploreMax ? ExploreFull : r.diamond < price ? NotEnoughDiamond : 0;
+            if (error != 0)
+            {
+                s.Send(new W2C_SERVER_ERROR { errcode = error });
+                return;
+            }
+            r.diamond -= price;
+            s.Send(new W2C_DIAMOND_UPDATE { op = ProtoID.C2W_MER_EXPLORE_EXPAND, val = -price, balance = r.diamond });
+            r.exploreDoMax++;
+            SendList(s);
         }
 
         /// <summary>Brings a running task's team back: free from its deadline on, else 10 diamonds a started 10 minutes left.

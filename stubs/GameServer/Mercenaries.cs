@@ -3,7 +3,9 @@
 // and strengthen levels for gold and Strength Scrolls (R2CfgMerStrenthen, up to 10 levels a star); an Oblivion Scroll
 // resets the levels and returns the scrolls. Each team (queue, from 1) has one slot a career; a slot's attributes are its
 // mercenary's R2CfgMercenary attrs times the star factor (1 + 0.1 a star) plus its strengthen levels' showAttrs; its
-// skill order holds the skills its stars have unlocked. A medal rush (a few a day) pays the team's medal values.
+// skill order holds the skills its stars have unlocked, and it wears equipment of its own (the equipment's roleId is the
+// slot's, (queIdx - 1) * 100 + career). Slots in seq 1 and 2 fight, seq 3 waits; a role buys up to nine teams and picks
+// the one the battle uses. A medal rush (a few a day) pays the current team's medal values.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -24,7 +26,10 @@ namespace GameServer
     {
         /// <summary>Error codes (W2C_SERVER_ERROR, the client shows the text "err" + code).</summary>
         private const int NotEnoughGold = 1003, NoMaterials = 2205, NoPieces = 4300, NoMercenary = 4301, BadSkills = 4302, FullStars = 4303,
-            StarsLow = 4304, NoScrolls = 4305, NothingToReset = 4306, NoOblivion = 4307, NoRushes = 4308, EmptyTeam = 4309;
+            StarsLow = 4304, NoScrolls = 4305, NothingToReset = 4306, NoOblivion = 4307, NoRushes = 4308, EmptyTeam = 4309,
+            NoTeam = 4310, BadOrder = 4311, TeamsFull = 4312, NotEnoughDiamond = 1004, NoEquip = 1201, TooHigh = 1202;
+        private const int TeamPrice = 50, TeamMax = 9;
+        private const byte Wear = 1, TakeOff = 2;
         public const byte RushMax = 5;
         private const short Medal = 10087, Oblivion = 10117;
         private const int MaxStrenLv = 50;
@@ -38,6 +43,19 @@ namespace GameServer
             server.On(ProtoID.C2W_MERCENARY_STRENTHEN, (s, bytes) => Strengthen(s, Codec.Read<C2W_MERCENARY_STRENTHEN>(bytes).mid));
             server.On(ProtoID.C2W_MERCENARY_STRENTHEN_WIPE, (s, bytes) => Wipe(world, s, Codec.Read<C2W_MERCENARY_STRENTHEN_WIPE>(bytes).mid));
             server.On(ProtoID.C2W_MERCENARY_MEDAL_RUSH, (s, bytes) => Rush(world, s));
+            server.On(ProtoID.C2W_MERCENARY_REQ_SWITCH, (s, bytes) => Switch(s, Codec.Read<C2W_MERCENARY_REQ_SWITCH>(bytes)));
+            server.On(ProtoID.C2W_MERCENARY_ADJUST_SLOT_QUEUE, (s, bytes) => Adjust(s, Codec.Read<C2W_MERCENARY_ADJUST_SLOT_QUEUE>(bytes).slotSeq));
+            server.On(ProtoID.C2W_MERCENARY_EXTEND_QUE, (s, bytes) => Extend(s));
+            server.On(ProtoID.C2W_MERCENARY_SWITCH_QUE, (s, bytes) =>
+            {
+                byte que = Codec.Read<C2W_MERCENARY_SWITCH_QUE>(bytes).queIdx;
+                if (s.role.slots.Exists(x => x.queIdx == que))
+                    s.role.curQue = que;
+                else
+                    Error(s, NoTeam);
+                SendSlots(s);
+            });
+            server.On(ProtoID.C2W_MERCENARY_SLOT_EQUIP, (s, bytes) => SlotEquip(s, Codec.Read<C2W_MERCENARY_SLOT_EQUIP>(bytes)));
             world.newDay.Add(r => r.rushLeft = RushMax);
         }
 
@@ -237,6 +255,105 @@ namespace GameServer
             s.Send(new W2C_ITEM_BAG_UPDATE { op = ProtoID.C2W_MERCENARY_MEDAL_RUSH, upArray = { AddItem(world, r, Medal, medals) } });
         }
 
+        /// <summary>The role id that a slot's equipment carries.</summary>
+        private static int RoleId(INFO_MERCENARY_SLOT slot)
+        {
+            return (slot.queIdx - 1) * 100 + slot.career;
+        }
+
+        /// <summary>Puts an owned mercenary in its career's slot of a team, in place of the one there.</summary>
+        private static void Switch(Session s, C2W_MERCENARY_REQ_SWITCH msg)
+        {
+            Role r = s.role;
+            INFO_MERCENARY own = r.mercenaries.Find(m => m.mercenaryId == msg.mId);
+            R2CfgMercenary cfg = own == null ? null : R2ConfigBase<int, R2CfgMercenary>.dataMap.Get(own.mercenaryId);
+            INFO_MERCENARY_SLOT slot = cfg == null ? null : r.slots.Find(x => x.queIdx == msg.queIdx && x.career == cfg.career);
+            if (slot == null)
+            {
+                Error(s, own == null ? NoMercenary : NoTeam);
+                return;
+            }
+            slot.mercenaryId = own.mercenaryId;
+            slot.skillSeq = new List<short>();
+            Update(r, slot);
+            SendSlots(s);
+        }
+
+        /// <summary>Each team's filled slots, by career in the order asked, take the places 1.. with their status
+        /// (1 fighting, 2 resting); the slots left out follow in their old order.</summary>
+        private static void Adjust(Session s, List<INFO_MERCENARY_SLOT_SEQ> seqs)
+        {
+            Role r = s.role;
+            foreach (INFO_MERCENARY_SLOT_SEQ q in seqs)
+            {
+                List<INFO_MERCENARY_SLOT> team = r.slots.FindAll(x => x.queIdx == q.queIdx);
+                List<INFO_MERCENARY_SLOT> asked = q.slotIdxSeq.Select(c => team.Find(x => x.career == c)).ToList();
+                if (team.Count == 0 || asked.Contains(null) || asked.Distinct().Count() != asked.Count || asked.Any(x => x.mercenaryId == 0)
+                    || q.statusSeq.Count != asked.Count || q.statusSeq.Any(st => st != 1 && st != 2))
+                {
+                    Error(s, BadOrder);
+                    continue;
+                }
+                List<INFO_MERCENARY_SLOT> order = asked.Concat(team.Except(asked).OrderBy(x => x.seq)).ToList();
+                for (int i = 0; i < order.Count; i++)
+                {
+                    order[i].seq = (byte)(i + 1);
+                    if (i < asked.Count)
+                        order[i].status = (byte)q.statusSeq[i];
+                }
+            }
+            SendSlots(s);
+        }
+
+        /// <summary>A new team of empty slots for 50 diamonds, up to nine teams.</summary>
+        private static void Extend(Session s)
+        {
+            Role r = s.role;
+            int teams = r.slots.Select(x => x.queIdx).Distinct().Count();
+            int error = teams >= TeamMax ? TeamsFull : r.diamond < TeamPrice ? NotEnoughDiamond : 0;
+            if (error != 0)
+            {
+                Error(s, error);
+                return;
+            }
+            r.diamond -= TeamPrice;
+            s.Send(new W2C_DIAMOND_UPDATE { op = ProtoID.C2W_MERCENARY_EXTEND_QUE, val = -TeamPrice, balance = r.diamond });
+            r.slots.AddRange(NewTeam((byte)(teams + 1)));
+            SendSlots(s);
+        }
+
+        /// <summary>Wears a bag piece on a filled slot (op 1; the slot's piece of that body part goes back to the bag) or
+        /// takes one of the slot's off (op 2), as the hero wears his: the career and a level up to ten above the role's.</summary>
+        private static void SlotEquip(Session s, C2W_MERCENARY_SLOT_EQUIP msg)
+        {
+            Role r = s.role;
+            INFO_MERCENARY_SLOT slot = r.slots.Find(x => RoleId(x) == msg.eRoleId);
+            INFO_EQUIP e = r.equips.Find(x => x.itemGuid == msg.equipUid);
+            R2CfgItem cfg = e == null ? null : R2ConfigBase<int, R2CfgItem>.dataMap.Get(e.itemId);
+            int error = slot == null || slot.mercenaryId == 0 ? NoMercenary
+                : cfg == null || cfg.bodyParts == 0 || (msg.op == Wear ? e.roleId != 0 || (cfg.jobType != 0 && cfg.jobType != slot.career) : e.roleId != msg.eRoleId) ? NoEquip
+                : msg.op == Wear && cfg.lv > r.lv + 10 ? TooHigh : msg.op != Wear && msg.op != TakeOff ? NoEquip : 0;
+            if (error != 0)
+            {
+                Error(s, error);
+                return;
+            }
+            INFO_EQUIP off = msg.op == TakeOff ? e
+                : r.equips.Find(o => o.roleId == msg.eRoleId && R2ConfigBase<int, R2CfgItem>.dataMap.Get(o.itemId).bodyParts == cfg.bodyParts);
+            if (off != null)
+                off.roleId = 0;
+            if (msg.op == Wear)
+                e.roleId = msg.eRoleId;
+            Update(r, slot);
+            if (slot.queIdx == r.curQue)
+                s.Send(new W2C_MERCENARY_ATTR { career = slot.career, btScore = slot.btScore, attrs = slot.attrs });
+            if (msg.op == Wear)
+                s.Send(new W2C_WEAR_EQUIP { roleId = msg.eRoleId, itemGuidOn = e.itemGuid, itemGuidOff = off != null ? off.itemGuid : 0 });
+            else
+                s.Send(new W2C_TAKEOFF_EQUIP { itemGuid = e.itemGuid });
+            SendSlots(s);
+        }
+
         /// <summary>The skills a mercenary's stars have unlocked, in the order of its row.</summary>
         public static List<short> Unlocked(INFO_MERCENARY own)
         {
@@ -254,6 +371,7 @@ namespace GameServer
             INFO_MERCENARY own = r.mercenaries.Find(m => m.mercenaryId == slot.mercenaryId);
             R2CfgMercenary cfg = own == null ? null : R2ConfigBase<int, R2CfgMercenary>.dataMap.Get(own.mercenaryId);
             slot.attrs = new List<INFO_ATTR>();
+            slot.equips = r.equips.Where(e => e.roleId == RoleId(slot)).Select(e => e.itemGuid).ToList();
             if (cfg == null)
             {
                 slot.mercenaryId = 0;
@@ -269,17 +387,29 @@ namespace GameServer
             for (int lv = 1; lv <= own.strenLv; lv++)
             {
                 foreach (string a in R2CfgMerStrenthen.dataMap.Get(cfg.sType * 10000 + lv).showAttrs)
-                {
-                    string[] p = a.Split(',');
-                    INFO_ATTR attr = slot.attrs.Find(x => x.attrId == byte.Parse(p[0]));
-                    if (attr == null)
-                        slot.attrs.Add(attr = new INFO_ATTR { attrId = byte.Parse(p[0]) });
-                    attr.attrVal += int.Parse(p[1]);
-                }
+                    AddAttr(slot, int.Parse(a.Split(',')[0]), int.Parse(a.Split(',')[1]));
+            }
+            foreach (INFO_EQUIP e in r.equips.Where(e => e.roleId == RoleId(slot)))
+            {
+                R2CfgItem item = R2ConfigBase<int, R2CfgItem>.dataMap.Get(e.itemId);
+                AddAttr(slot, item.mainAttrID1, item.mainAttrVal1);
+                AddAttr(slot, item.mainAttrID2, item.mainAttrVal2);
+                foreach (INFO_ATTR a in e.rdmAttrs)
+                    AddAttr(slot, a.attrId, a.attrVal);
             }
             List<short> unlocked = Unlocked(own);
             slot.skillSeq = slot.skillSeq.Where(unlocked.Contains).Concat(unlocked.Where(k => !slot.skillSeq.Contains(k))).ToList();
             slot.btScore = slot.attrs.Sum(a => a.attrVal);
+        }
+
+        private static void AddAttr(INFO_MERCENARY_SLOT slot, int id, int val)
+        {
+            if (id == 0 || val == 0)
+                return;
+            INFO_ATTR attr = slot.attrs.Find(x => x.attrId == id);
+            if (attr == null)
+                slot.attrs.Add(attr = new INFO_ATTR { attrId = (byte)id });
+            attr.attrVal += val;
         }
 
         /// <summary>A slot's cast order: the mercenary's unlocked skills, each once, in the order asked.</summary>

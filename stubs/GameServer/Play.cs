@@ -79,7 +79,7 @@ namespace GameServer
                     r.exploreWait = world.ExploreTasks(r);
                     r.exploreRefreshTs = World.Now();
                 }
-                s.Send(new W2C_MER_EXPLORE_LIST { taskDoMax = World.ExploreDoMax, refreshTs = r.exploreRefreshTs, taskWait = r.exploreWait, taskDo = r.exploreDo });
+                s.Send(new W2C_MER_EXPLORE_LIST { taskDoMax = r.exploreDoMax, refreshTs = r.exploreRefreshTs, taskWait = r.exploreWait, taskDo = r.exploreDo });
             });
             server.On(ProtoID.C2W_DAILY_TASK, (s, bytes) =>
             {

@@ -77,6 +77,7 @@ namespace GameServer
         public readonly int serverId;
         /// <summary>Most feathers a role asks for, gives and answers a day.</summary>
         public const byte FeatherMax = 5;
+        /// <summary>Teams a new role may have exploring at once.</summary>
         public const byte ExploreDoMax = 3;
         private readonly Dictionary<string, Role> roles = new Dictionary<string, Role>();
         private int nextRoleId = 10001;

@@ -168,4 +168,143 @@ public class MercenaryTests
             Assert.Empty(game.host.Exceptions);
         }
     }
+
+    private const string Team = "MercenaryArrayWindow/Teams/Table/Team";
+    private const string Container = "EquipWindow/MiddleWidget/MercenaryContainer/";
+
+    /// <summary>Picks the n-th mercenary of the select window (opened by tap) and confirms it.</summary>
+    private static void Choose(Game game, string tap, int n)
+    {
+        Assert.True(game.host.Tap(tap));
+        string item = "MercenarySelectWindow/List/Grid/Item(Clone)" + (n == 0 ? "" : "[" + n + "]");
+        Assert.True(game.host.WaitFor(item), game.host.Screen());
+        Assert.True(game.host.Tap(item));
+        Assert.True(game.host.Tap("MercenarySelectWindow/ConfirmButton"));
+    }
+
+    /// <summary>On the hero screen the Knight goes into the warrior slot and wears the better sword of the bag, the
+    /// Archer into the ranger slot; in the team window a drag swaps their places, and the Archer fights first.</summary>
+    [Fact]
+    public void Mercenaries_fill_the_team_slots_wear_equipment_and_swap_places()
+    {
+        using (var game = new Game())
+        {
+            Role role = Enter(game, "marshal", r =>
+            {
+                foreach (short id in new short[] { 1001, 1002, 2001 })
+                    r.mercenaries.Add(new INFO_MERCENARY { mercenaryId = id, curStar = (byte)(id == 1002 ? 2 : 1) });
+                r.equips.Add(new INFO_EQUIP { itemGuid = game.World.NewGuid(), itemId = 20001 });
+            });
+            Assert.True(game.host.Tap("MainWindow/Common/EquipBtn"));
+            Assert.True(game.host.WaitFor("EquipWindow/TopWidget/MercenaryIcon1"), game.host.Screen());
+            Assert.True(game.host.Tap("EquipWindow/TopWidget/MercenaryIcon1"));
+            Choose(game, Container + "ReplaceButton", 1);
+            Assert.True(game.WaitForText(Container + "Name", "Knight"), game.host.Screen());
+            Assert.Equal("Avatar_Knight", game.host.Find("EquipWindow/TopWidget/MercenaryIcon1/Icon").GetComponent<UISprite>().spriteName);
+            INFO_MERCENARY_SLOT warrior = role.slots.Single(x => x.queIdx == 1 && x.career == 1);
+            Assert.Equal(1002, warrior.mercenaryId);
+
+            Assert.True(game.host.Tap(Container + "MercWearButton"));
+            Assert.True(Until(game, () => game.host.Find(Container + "Grid/MainHand").transform.Find("Icon").gameObject.activeSelf), game.host.Screen());
+            Assert.Equal(1, role.equips.Single().roleId);
+            Assert.Equal(88, warrior.btScore);
+
+            Assert.True(game.host.Tap("EquipWindow/TopWidget/MercenaryIcon2"));
+            Choose(game, Container + "ReplaceButton", 0);
+            Assert.True(game.WaitForText(Container + "Name", "Archer"), game.host.Screen());
+
+            Assert.True(game.host.Tap("EquipWindow/TopWidget/MercenaryArrayButton"));
+            Assert.True(game.host.WaitFor(Team + "/Active/EditorBtn"), game.host.Screen());
+            Assert.Equal("131", game.Label(Team + "/Score"));
+            Assert.True(game.host.Tap(Team + "/Active/EditorBtn"));
+            Assert.True(UICamera.Drag(game.host.Find(Team + "/Slots/Slot1"), new UnityEngine.Vector2(150, 0), game.host.Find(Team + "/Slots/Slot2")));
+            Assert.True(game.host.Tap("MercenaryArrayWindow/ConfirmButton"));
+            Assert.True(Until(game, () => role.slots.Single(x => x.queIdx == 1 && x.career == 2).seq == 1), game.host.Screen());
+            Assert.Equal(2, warrior.seq);
+            Assert.True(Until(game, () => MercenaryData.CurQueueSlot.SlotList[1].seq == CommEnum.ENUM_MERCENARY.MERCENARY_STATE_FIGHTING_1));
+            Assert.Empty(game.host.Exceptions);
+        }
+    }
+
+    /// <summary>A second team costs 50 diamonds; the Archer goes into its ranger slot from the team window, and Confirm
+    /// makes it the team the battle uses. A third team without the diamonds is refused.</summary>
+    [Fact]
+    public void A_bought_team_is_filled_and_used_and_one_more_without_diamonds_is_refused()
+    {
+        using (var game = new Game())
+        {
+            Role role = Enter(game, "general", r =>
+            {
+                r.mercenaries.Add(new INFO_MERCENARY { mercenaryId = 2001, curStar = 1 });
+                r.diamond = 60;
+            });
+            Assert.True(game.host.Tap("MainWindow/Common/EquipBtn"));
+            Assert.True(game.host.WaitFor("EquipWindow/TopWidget/MercenaryArrayButton"), game.host.Screen());
+            Assert.True(game.host.Tap("EquipWindow/TopWidget/MercenaryArrayButton"));
+            Assert.True(game.host.WaitFor("MercenaryArrayWindow/AddArrayButton"), game.host.Screen());
+            Assert.True(game.host.Tap("MercenaryArrayWindow/AddArrayButton"));
+            Assert.True(game.host.WaitFor("MercenaryArraryExWindow/ConfirmButton"), game.host.Screen());
+            Assert.Equal("8 more teams can be added. Add one for 50 diamonds?", game.Label("MercenaryArraryExWindow/Hint"));
+            Assert.True(game.host.Tap("MercenaryArraryExWindow/ConfirmButton"));
+            Assert.True(game.host.WaitFor(Team + "(Clone)/Bg"), game.host.Screen());
+            game.host.Frames(1);
+            Assert.Equal(10, role.diamond);
+            Assert.Equal("2", game.Label(Team + "(Clone)/Index"));
+
+            Assert.True(game.host.Tap(Team + "(Clone)/Bg"));
+            Assert.True(game.host.Tap(Team + "(Clone)/Active/EditorBtn"));
+            Choose(game, Team + "(Clone)/Slots/Slot2/AddBtn", 0);
+            Assert.True(Until(game, () => role.slots.Single(x => x.queIdx == 2 && x.career == 2).mercenaryId == 2001), game.host.Screen());
+            Assert.True(game.host.Tap("MercenaryArrayWindow/ConfirmButton"));
+            Assert.True(Until(game, () => role.curQue == 2), game.host.Screen());
+            Assert.True(Until(game, () => game.host.Find("EquipWindow/TopWidget/MercenaryIcon2/Icon").GetComponent<UISprite>().spriteName == "Avatar_Archer"),
+                game.host.Screen());
+
+            Assert.True(game.host.Tap("EquipWindow/TopWidget/MercenaryArrayButton"));
+            Assert.True(game.host.WaitFor("MercenaryArrayWindow/AddArrayButton"), game.host.Screen());
+            Assert.True(game.host.Tap("MercenaryArrayWindow/AddArrayButton"));
+            Assert.True(game.host.WaitFor("MercenaryArraryExWindow/ConfirmButton"), game.host.Screen());
+            Assert.True(game.host.Tap("MercenaryArraryExWindow/ConfirmButton"));
+            Assert.True(game.host.WaitFor("ConfirmBox/Type_OK_Cancel/Confirm"), game.host.Screen());
+            Assert.Equal("You need more diamonds. Recharge now?", game.Label("ConfirmBox/Content"));
+            Assert.Equal(2, role.slots.Select(x => x.queIdx).Distinct().Count());
+            Assert.Empty(game.host.Exceptions);
+        }
+    }
+
+    /// <summary>With a team out exploring, the unlock card of the running tab buys room for a fourth team for 500 diamonds.</summary>
+    [Fact]
+    public void Explore_takes_one_more_team_for_diamonds()
+    {
+        using (var game = new Game())
+        {
+            Role role = Enter(game, "pathfinder", r =>
+            {
+                r.mercenaries.Add(new INFO_MERCENARY { mercenaryId = 1001, curStar = 1 });
+                INFO_MER_EXPLORE_ING task = r.exploreWait[0];
+                r.exploreWait.Remove(task);
+                task.merIdList = new System.Collections.Generic.List<short> { 1001 };
+                task.deadline = World.Now() + 3600;
+                r.exploreDo.Add(task);
+                r.diamond = 600;
+            });
+            for (int i = 0; i < 300 && Singleton<GameData>.Instance.hellData.curHellInfo == null; i++)
+                game.host.Frames(1);
+            Assert.True(game.host.Tap("MainTownWindow/Buildings/PVEEntrance"));
+            Assert.True(game.host.WaitFor("PVEEntrance/ExploreButton"), game.host.Screen());
+            Assert.True(game.host.Tap("PVEEntrance/ExploreButton"));
+            Assert.True(game.host.WaitFor("ExploreWindow/Offset/PanelTop/TAB/Tab2_Button"), game.host.Screen());
+            Assert.True(game.host.Tap("ExploreWindow/Offset/PanelTop/TAB/Tab2_Button"));
+            const string unlock = "ExploreWindow/Offset/PanelCenter2/Scroll View/WrapContent/InQuestPrefab(Clone)[1]/Part2/UnlockButton";
+            Assert.True(game.host.WaitFor(unlock), game.host.Screen());
+            Assert.True(game.host.Tap(unlock));
+            Assert.True(game.host.WaitFor("ConfirmBox/Type_OK_Cancel/Confirm"), game.host.Screen());
+            Assert.Equal("x500", game.Label("ConfirmBox/Icon/IconTips"));
+            Assert.True(game.host.Tap("ConfirmBox/Type_OK_Cancel/Confirm"));
+            Assert.True(game.WaitForText("ExploreWindow/Offset/PanelTop/TAB/Tab2_Button/Label", "Exploring 1/4"), game.host.Screen());
+            Assert.Equal(4, role.exploreDoMax);
+            Assert.Equal(100, role.diamond);
+            Assert.Empty(game.host.Exceptions);
+        }
+    }
 }
