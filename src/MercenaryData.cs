@@ -13,19 +13,20 @@ public class MercenaryData
     public static List<MercenaryQueueMember> MercenaryQueueList { get { return Data.queueList; } }
     public static MercenaryQueueMember CurQueueSlot { get { return Data.FindMercenaryQueueMember(Data.CurQueueId); } }
 
-    static List<MercenaryInfo> mercenaryInfoList;
-    /// <summary>One MercenaryInfo per R2CfgMercenary row, built on first use.</summary>
+    List<MercenaryInfo> mercenaryInfoList;
+    /// <summary>One MercenaryInfo per R2CfgMercenary row, built on first use; kept with the data of the login, as each
+    /// caches the owned mercenary it finds.</summary>
     public static List<MercenaryInfo> MercenaryInfoList
     {
         get
         {
-            if (mercenaryInfoList == null)
+            if (Data.mercenaryInfoList == null)
             {
-                mercenaryInfoList = new List<MercenaryInfo>();
+                Data.mercenaryInfoList = new List<MercenaryInfo>();
                 foreach (R2CfgMercenary cfg in R2ConfigBase<int, R2CfgMercenary>.dataList)
-                    mercenaryInfoList.Add(new MercenaryInfo() { mercBase = cfg });
+                    Data.mercenaryInfoList.Add(new MercenaryInfo() { mercBase = cfg });
             }
-            return mercenaryInfoList;
+            return Data.mercenaryInfoList;
         }
     }
 
@@ -150,15 +151,16 @@ public class MercenaryData
         Singleton<EventManager>.Instance.TriggerEvent(EventManager.EventType.OnMercCountChange);
     }
 
-    /// <summary>Moves the skill at index one place up in the mercenary's skill order.</summary>
+    /// <summary>Moves the skill at place index (from 1, as the skill window numbers its rows) one place up in the
+    /// mercenary's skill order.</summary>
     public void SkillUp(MercenaryInfo merc, int index)
     {
         if (merc.OwnMercanry == null || merc.OwnMercanry.mercenarySlotInfo == null) return;
         List<MercSkillInfo> seq = merc.OwnMercanry.mercenarySlotInfo.skillSeq;
-        if (index <= 0 || index >= seq.Count) return;
-        MercSkillInfo skill = seq[index];
-        seq[index] = seq[index - 1];
-        seq[index - 1] = skill;
+        if (index <= 1 || index > seq.Count) return;
+        MercSkillInfo skill = seq[index - 1];
+        seq[index - 1] = seq[index - 2];
+        seq[index - 2] = skill;
     }
 
     /// <summary>Owned mercenaries of a career (all careers for ENUM_CAREER.All).</summary>

@@ -20,7 +20,7 @@ namespace GameServer
             World world = server.world;
             world.newDay.Add(r => { r.freeGoldLeft = 2; r.paidGoldLeft = 10; r.dailyDone.Clear(); });
             server.On(ProtoID.C2W_MERCENARY_REQ_LIST, (s, bytes) => s.Send(new W2C_MERCENARY_LIST { mercenaries = s.role.mercenaries }));
-            server.On(ProtoID.C2W_MERCENARY_REQ_SLOT_LIST, (s, bytes) => s.Send(new W2C_MERCENARY_SLOT_LIST { slots = s.role.slots }));
+            server.On(ProtoID.C2W_MERCENARY_REQ_SLOT_LIST, (s, bytes) => Mercenaries.SendSlots(s));
             server.On(ProtoID.C2W_SHOP_GET, (s, bytes) =>
             {
                 SendShop(s, Codec.Read<C2W_SHOP_GET>(bytes).ShopType);
@@ -69,7 +69,7 @@ namespace GameServer
                     r.exploreWait = world.ExploreTasks(r);
                     r.exploreRefreshTs = World.Now();
                 }
-                s.Send(new W2C_MER_EXPLORE_LIST { taskDoMax = World.ExploreDoMax, refreshTs = r.exploreRefreshTs, taskWait = r.exploreWait, taskDo = r.exploreDo });
+                s.Send(new W2C_MER_EXPLORE_LIST { taskDoMax = r.exploreDoMax, refreshTs = r.exploreRefreshTs, taskWait = r.exploreWait, taskDo = r.exploreDo });
             });
         }
 

@@ -46,6 +46,7 @@ namespace GameServer
             Mine.Register(server);
             Suit.Register(server);
             Valley.Register(server);
+            Mercenaries.Register(server);
             server.Start();
             Http http = new Http(httpPort, www, server.Port);
             http.Start();

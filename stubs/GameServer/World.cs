@@ -77,6 +77,7 @@ namespace GameServer
         public readonly int serverId;
         /// <summary>Most feathers a role asks for, gives and answers a day.</summary>
         public const byte FeatherMax = 5;
+        /// <summary>Teams a new role may have exploring at once.</summary>
         public const byte ExploreDoMax = 3;
         private readonly Dictionary<string, Role> roles = new Dictionary<string, Role>();
         private int nextRoleId = 10001;
@@ -131,7 +132,7 @@ namespace GameServer
         }
 
         /// <summary>A new role: on the first map of the map table with none passed (maxMapId 0), its career's skills from the hero table,
-        /// its base attributes, and one team whose own career slot holds the hero.</summary>
+        /// its base attributes, and one team of empty mercenary slots.</summary>
         public Role Create(string account, string name, byte career, byte sex)
         {
             Role role = new Role { id = nextRoleId++, account = account, name = name, career = career, sex = sex };
@@ -149,11 +150,7 @@ namespace GameServer
                 }
             }
             UpdateAttrs(role);
-            role.slots.Add(new INFO_MERCENARY_SLOT
-            {
-                queIdx = 0, career = career, mercenaryId = 0, seq = 1, status = 1,
-                attrs = role.attrs, skillSeq = role.skillSeq, btScore = role.BtScore
-            });
+            role.slots.AddRange(Mercenaries.NewTeam(1));
             role.exploreWait = ExploreTasks(role);
             role.exploreRefreshTs = Now();
             roles[account] = role;
