@@ -35,7 +35,7 @@ public class ExploreTests
             Assert.True(game.host.Tap("PVEEntrance/ExploreButton"));
             Assert.True(shows(Wait + "Title/NameLabel", "[66ccff]Scout the wolf den"), game.host.Screen());
             Assert.Equal("02:00:00", game.Label(Wait + "Title/TimeLabel"));
-            Assert.Equal("Free mercenaries: 1", game.Label("ExploreWindow/Offset/PanelCenter1/MercNumTitle/Label"));
+            Assert.True(shows("ExploreWindow/Offset/PanelCenter1/MercNumTitle/Label", "Free mercenaries: 1"), game.host.Screen());
 
             Assert.True(game.host.Tap(Wait + "QuestButton"));
             Assert.True(shows(Quest + "PanelBg/Title/Label", "Scout the wolf den"), game.host.Screen());
