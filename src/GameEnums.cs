@@ -32,10 +32,11 @@ public enum ItemBodyPartType
     ItemBodyPartType_legGuard = 4, ItemBodyPartType_helm = 5, ItemBodyPartType_belt = 6,
 }
 
+/// <summary>As GameData's quality frames order them (white, green, blue, purple, orange, suit green): the smelt and sell windows take 5 for orange and 6 for dark green.</summary>
 public enum ItemQualityType
 {
-    ItemQualityType_white = 1, ItemQualityType_green = 2, ItemQualityType_darkgreen = 3, ItemQualityType_blue = 4,
-    ItemQualityType_purple = 5, ItemQualityType_orange = 6, ItemQualityType_Red = 7,
+    ItemQualityType_white = 1, ItemQualityType_green = 2, ItemQualityType_blue = 3, ItemQualityType_purple = 4,
+    ItemQualityType_orange = 5, ItemQualityType_darkgreen = 6, ItemQualityType_Red = 7,
 }
 
 /// <summary>Item table subtypes; 9 and 10 are the fragment kinds that PackConsumeItem marks.</summary>

@@ -62,6 +62,7 @@ namespace GameServer
             s.Send(new W2C_MAIL_PERSONAL_MAIL_SUM { sum = (short)r.personalMail.Count });
             s.Send(new W2C_MAIL_PERSONAL_LIST { isNew = (byte)(r.personalMail.Exists(m => m.status == 0) ? 1 : 0), mailList = r.personalMail });
             s.Send(new W2C_CHECKIN_GET { checkInInfo = CheckIn.Info(r) });
+            s.Send(r.autoSell);
             Play.SendNewbieTasks(s);
         }
     }
