@@ -32,6 +32,26 @@ public class CraftingTests
         return role;
     }
 
+    /// <summary>The buy-gold window's gold icon opens the item tip with gold's name and description; a tap on its background closes it.</summary>
+    [Fact]
+    public void An_icon_opens_the_item_tip_and_a_tap_beside_it_closes_it()
+    {
+        using (var game = new Game())
+        {
+            Assert.True(game.EnterTown("tipper"), game.host.Screen());
+            Assert.True(game.host.Tap("MainTownWindow/Money/GoldBg"));
+            Assert.True(game.host.WaitFor("BuyGoldWindow/Goods1"), game.host.Screen());
+            Assert.True(game.host.Tap("BuyGoldWindow/Goods1"));
+            Assert.True(game.host.WaitFor("ItemTipsWindow/Tips/Label1(Clone)"), game.host.Screen());
+            Assert.Equal(new[] { "Gold", "Coins to buy and upgrade with." },
+                game.host.Find("ItemTipsWindow/Tips").GetComponentsInChildren<UILabel>().Select(l => l.text));
+            Assert.True(game.host.Tap("ItemTipsWindow/Bg"));
+            Assert.True(Until(game, () => game.host.Find("ItemTipsWindow") == null), game.host.Screen());
+            Assert.NotNull(game.host.Find("BuyGoldWindow"));
+            Assert.Empty(game.host.Exceptions);
+        }
+    }
+
     /// <summary>The two unlocked common pieces sell for their prices (120 + 80); the locked one stays; common again is refused with none left.</summary>
     [Fact]
     public void Selling_a_quality_pays_its_pieces_prices_and_an_empty_quality_is_refused()
