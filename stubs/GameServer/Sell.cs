@@ -11,8 +11,6 @@ namespace GameServer
     {
         /// <summary>Auto-sell switches, 1 = sold: the last W2C_AUTO_SELL sent.</summary>
         public W2C_AUTO_SELL autoSell = new W2C_AUTO_SELL();
-        /// <summary>The melt value (Currency.MELT) that smelting gives and making equipment spends.</summary>
-        public int melt;
     }
 
     public static class Sell

@@ -24,7 +24,9 @@ namespace UnityEngine
     /// <c>field=path</c> (relative to the object holding the component: "." itself, ".." its parent, "a/b"
     /// below it) gives a GameObject, Transform or that component type found on the object there;
     /// <c>field=[a, b]</c> an array or List; <c>field=3</c>, <c>field=2.5</c>, <c>field=true</c>,
-    /// <c>field="text"</c>, an enum member name; <c>field=@Some/Asset</c> loads that asset with Resources.
+    /// <c>field="text"</c>, an enum member name; <c>field=@Some/Asset</c> loads that asset with Resources;
+    /// <c>field=path:Method</c> a stored callback (a type built from a script and a method name, as NGUI's
+    /// EventDelegate): the script at path that has Method, e.g. <c>onChange=[../..:ShowTab1]</c>.
     /// Lines starting with '#' are comments. Instantiate copies only serialized fields (public or
     /// [SerializeField]), so a binding on anything else is lost in the clone, as in Unity.
     /// The tree is built as an asset (no script runs); Instantiate makes the live copy.
@@ -271,6 +273,19 @@ namespace UnityEngine
                 if (found == null)
                     throw Error(source, b.line, "no " + type.Name + " on " + v);
                 return found;
+            }
+            int sep = v.LastIndexOf(':');
+            ConstructorInfo named = sep > 0 ? type.GetConstructor(new[] { typeof(MonoBehaviour), typeof(string) }) : null;
+            if (named != null)
+            {
+                // A callback stored with the prefab (NGUI's EventDelegate): the script at the path that has the method.
+                GameObject at = (GameObject)Value(b, typeof(GameObject), v.Substring(0, sep), source);
+                string method = v.Substring(sep + 1);
+                MonoBehaviour target = Array.Find(at.GetComponents<MonoBehaviour>(),
+                    m => m.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null);
+                if (target == null)
+                    throw Error(source, b.line, "no script with a method " + method + " on " + v.Substring(0, sep));
+                return named.Invoke(new object[] { target, method });
             }
             throw Error(source, b.line, "cannot set " + b.member + " of type " + type.Name + " from " + v);
         }

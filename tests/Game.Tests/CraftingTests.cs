@@ -110,4 +110,128 @@ public class CraftingTests
             Assert.Empty(game.host.Exceptions);
         }
     }
+
+    /// <summary>The smelt slot that holds the piece with this guid, or null.</summary>
+    private static string SlotOf(Game game, int guid)
+    {
+        for (int i = 1; i <= 6; i++)
+        {
+            string slot = "SmeltWindow/Contain1/Center/IconBg" + i;
+            if (game.host.Find(slot).GetComponent<SmeltChoose>().iEquipmentUId == guid)
+                return slot;
+        }
+        return null;
+    }
+
+    /// <summary>The smelt window fills its slots with the unlocked pieces; one taken out, the other two smelt into 20 crystals and
+    /// 2 stones; with no slot filled smelting is refused; a piece chosen in the choose window goes back in; by quality the uncommon one smelts.</summary>
+    [Fact]
+    public void Smelting_chosen_pieces_gives_crystals_and_stones_and_smelting_nothing_is_refused()
+    {
+        using (var game = new Game())
+        {
+            var role = Enter(game, "smelter", new[] { new[] { 21001, 0 }, new[] { 21002, 0 }, new[] { 21003, 0 }, new[] { 21001, 1 } });
+            int shield = role.equips.Single(e => e.itemId == 21003).itemGuid;
+            Assert.True(game.host.Tap("MainWindow/Common/PackBtn"));
+            Assert.True(game.host.WaitFor("PackWindow/SmeltBtn"), game.host.Screen());
+            Assert.True(game.host.Tap("PackWindow/SmeltBtn"));
+            Assert.True(game.host.WaitFor("SmeltWindow/Contain1/Center/IconBg1"), game.host.Screen());
+            Assert.True(Until(game, () => SlotOf(game, shield) != null), game.host.Screen());
+            Assert.Equal("Icon_Shield", game.host.Find(SlotOf(game, shield) + "/Icon").GetComponent<UISprite>().spriteName);
+            Assert.Equal(3, Enumerable.Range(1, 6).Count(i => game.host.Find("SmeltWindow/Contain1/Center/IconBg" + i).GetComponent<SmeltChoose>().iEquipmentUId != 0));
+
+            Assert.True(game.host.Tap(SlotOf(game, shield)));
+            Assert.Null(SlotOf(game, shield));
+            Assert.True(game.host.Tap("SmeltWindow/Contain1/Bottom/SchmelzenBtn"));
+            Assert.True(game.WaitForText("SmeltWindow/Contain1/Bottom/NumLabel", "20"), game.host.Screen());
+            Assert.True(game.host.WaitFor("GoodsGetWindow/Type1/Contain/Scroll View/Gird/RewardItemPrefab(Clone)"), game.host.Screen());
+            Assert.Equal(new short[] { 21003, 21001 }, role.equips.Select(e => e.itemId));
+            Assert.Equal(2, role.items.Single(i => i.itemId == 10001).stack);
+
+            // The shield is chosen again after smelting; taken out, nothing is left to smelt.
+            Assert.True(Until(game, () => SlotOf(game, shield) != null), game.host.Screen());
+            Assert.True(game.host.Tap(SlotOf(game, shield)));
+            Assert.True(game.host.Tap("SmeltWindow/Contain1/Bottom/SchmelzenBtn"));
+            Assert.True(Tipped(game, "Choose equipment to smelt first."));
+
+            Assert.True(game.host.Tap("SmeltWindow/Contain1/Center/IconBg1"));
+            const string cell = "SmeltChsWindow/ScrollView/Grid/EquipChooseItem(Clone)";
+            Assert.True(game.host.WaitFor(cell + "/ChooseToggle"), game.host.Screen());
+            Assert.Equal("0/6", game.Label("SmeltChsWindow/Num"));
+            Assert.True(game.host.Tap(cell + "/ChooseToggle"));
+            Assert.Equal("1/6", game.Label("SmeltChsWindow/Num"));
+            Assert.True(game.host.Tap("SmeltChsWindow/ConfirmBtn"));
+            Assert.True(Until(game, () => game.host.Find("SmeltChsWindow") == null && SlotOf(game, shield) != null), game.host.Screen());
+
+            Assert.True(game.host.Tap("SmeltWindow/Contain1/Bottom/MoreSchBtn"));
+            Assert.True(game.WaitForText("SmeltItemsWindow/Other/Frame2/Num2Label", "x1"), game.host.Screen());
+            Assert.Equal("x0", game.Label("SmeltItemsWindow/Other/Frame1/Num1Label"));
+            Assert.True(game.host.Tap("SmeltItemsWindow/Sell2Btn"));
+            Assert.True(game.WaitForText("SmeltItemsWindow/Other/Frame2/Num2Label", "x0"), game.host.Screen());
+            Assert.Equal(50, role.melt);
+            Assert.Equal(4, role.items.Single(i => i.itemId == 10001).stack);
+            Assert.Equal("50", game.Label("SmeltWindow/Contain1/Bottom/NumLabel"));
+            Assert.Empty(game.host.Exceptions);
+        }
+    }
+
+    /// <summary>The make tab makes its offered piece for a fifth of its price; a paid refresh without diamonds is refused; the special
+    /// make turned to its second piece makes the Knight Mail for 100; the soul make's 200 crystals are then short and it is refused.</summary>
+    [Fact]
+    public void Making_spends_crystals_on_the_offered_the_special_and_the_soul_piece_and_short_crystals_are_refused()
+    {
+        using (var game = new Game())
+        {
+            Assert.True(game.EnterTown("maker"), game.host.Screen());
+            var role = game.World.Find("maker");
+            role.melt = 260;
+            role.makeFree = 0;
+            game.Restart();
+            Assert.True(game.LogIn("maker") && game.host.WaitFor("MainTownWindow/Head/Name"), game.host.Screen());
+            Assert.True(Until(game, () => Singleton<GameData>.Instance.capcity == 50), "the bag's reply did not come");
+            Assert.True(game.host.Tap("MainWindow/Common/PackBtn"));
+            Assert.True(game.host.WaitFor("PackWindow/SmeltBtn"), game.host.Screen());
+            Assert.True(game.host.Tap("PackWindow/SmeltBtn"));
+            Assert.True(game.host.WaitFor("SmeltWindow/BgContain/BgKuang/Top/Tab2"), game.host.Screen());
+
+            Assert.True(game.host.Tap("SmeltWindow/BgContain/BgKuang/Top/Tab2"));
+            Assert.True(game.WaitForText("SmeltWindow/Contain2/Bottom/FreeNum", "Free refreshes today: 0"), game.host.Screen());
+            short offer = role.makeOffer.itemId;
+            int cost = OBRANOR.Config.R2ConfigBase<int, OBRANOR.Config.R2CfgItem>.dataMap[offer].price / 5;
+            Assert.EndsWith(LanguageRead.TextById("item_" + offer), game.Label("SmeltWindow/Contain2/Equip/Top/NameBg/EquipName"));
+            Assert.Equal("[00dd1f]260[ffffff]/" + cost, game.Label("SmeltWindow/Contain2/Bottom/NumLabel"));
+            Assert.True(game.host.Tap("SmeltWindow/Contain2/Bottom/Contain2MakeBtn"));
+            Assert.True(Until(game, () => role.equips.Count == 1), game.host.Screen());
+            Assert.Equal(offer, role.equips[0].itemId);
+            Assert.Equal(4, role.equips[0].rdmAttrs.Count);
+            Assert.True(Until(game, () => Singleton<GameData>.Instance.equipBagKeyList.Count == 1 && Singleton<GameData>.Instance.playerData.iMelt == 260 - cost));
+
+            Assert.True(game.host.Tap("SmeltWindow/Contain2/Bottom/Contain2RefreshBtn"));
+            Assert.True(game.host.WaitFor("SmeltWindow/PopContain/PopConfirm"), game.host.Screen());
+            Assert.True(game.host.Tap("SmeltWindow/PopContain/PopConfirm"));
+            Assert.True(Tipped(game, "Not enough diamonds"));
+            Assert.True(game.host.Tap("SmeltWindow/PopContain/PopCancel"));
+
+            Assert.True(game.host.Tap("SmeltWindow/BgContain/BgKuang/Top/Tab3"));
+            const string carousel = "SmeltWindow/Contain3/ItemsScrollView/Grid/";
+            Assert.True(game.host.WaitFor(carousel + "MakeEquipItem(Clone)"), game.host.Screen());
+            Assert.Equal(new[] { "Knight Helm", "Knight Mail" }, game.host.Find(carousel.TrimEnd('/')).GetComponentsInChildren<MakeEquipItem>()
+                .Select(m => m.transform.Find("Equip/Top/NameBg/EquipName").GetComponent<UILabel>().text.Substring(8)));
+            Assert.True(game.host.Tap("SmeltWindow/Contain3/RightBtn"));
+            game.host.Frames(60);
+            Assert.True(game.host.Tap("SmeltWindow/Contain3/Bottom/Contain3MakeBtn"));
+            Assert.True(Until(game, () => role.equips.Count == 2), game.host.Screen());
+            Assert.Equal(21005, role.equips[1].itemId);
+            Assert.Equal(160 - cost, role.melt);
+
+            Assert.True(game.host.Tap("SmeltWindow/BgContain/BgKuang/Top/Tab4"));
+            Assert.True(game.WaitForText("SmeltWindow/Contain4/Goods/NameBg/GoodsName", "Soul Blade"), game.host.Screen());
+            Assert.Equal("Makes left today: 1", game.Label("SmeltWindow/Contain4/Bottom/SurplusNum"));
+            Assert.True(game.host.Tap("SmeltWindow/Contain4/Bottom/Contain4MakeBtn"));
+            Assert.True(Tipped(game, "Not enough melt crystals"));
+            Assert.Equal(2, role.equips.Count);
+            Assert.Equal(1, role.soulMakes);
+            Assert.Empty(game.host.Exceptions);
+        }
+    }
 }
