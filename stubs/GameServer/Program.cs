@@ -36,6 +36,7 @@ namespace GameServer
             Explore.Register(server);
             Sell.Register(server);
             Smelt.Register(server);
+            Gems.Register(server);
             server.Start();
             Http http = new Http(httpPort, www, server.Port);
             http.Start();

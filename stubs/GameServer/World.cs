@@ -171,7 +171,8 @@ namespace GameServer
             return (short)(first != null ? first.mapId : 1);
         }
 
-        /// <summary>The base attributes of a career at a level: the main stat of the career grows faster.</summary>
+        /// <summary>The base attributes of a career at a level: the main stat of the career grows faster; worn pieces add their main
+        /// attributes at their strengthening rate, their base attributes and their gems' attributes.</summary>
         public static void UpdateAttrs(Role role)
         {
             int lv = role.lv;
@@ -187,10 +188,13 @@ namespace GameServer
             foreach (INFO_EQUIP e in role.equips.Where(e => e.roleId == role.id))
             {
                 R2CfgItem item = R2ConfigBase<int, R2CfgItem>.dataMap[e.itemId];
-                AddAttr(role, item.mainAttrID1, item.mainAttrVal1);
-                AddAttr(role, item.mainAttrID2, item.mainAttrVal2);
+                float rate = Gems.StrenRate(e.strenLv, item.quality);
+                AddAttr(role, item.mainAttrID1, (int)Math.Floor(item.mainAttrVal1 * rate));
+                AddAttr(role, item.mainAttrID2, (int)Math.Floor(item.mainAttrVal2 * rate));
                 foreach (INFO_ATTR a in e.rdmAttrs)
                     AddAttr(role, a.attrId, a.attrVal);
+                foreach (short gem in e.gem.Where(g => g != 0))
+                    AddAttr(role, R2ConfigBase<int, R2CfgItem>.dataMap[gem].mainAttrID1, R2ConfigBase<int, R2CfgItem>.dataMap[gem].mainAttrVal1);
             }
         }
 

@@ -17,8 +17,8 @@ public class CraftingTests
         return Until(game, () => TipsManager.Instance.shown.Any(t => t.msg.Contains(text)));
     }
 
-    /// <summary>Logs a new role in with the given bag pieces (item id, locked) and bag items (item id, count), from the town.</summary>
-    private static GameServer.Role Enter(Game game, string account, int[][] equips, int[][] items = null)
+    /// <summary>Logs a new role in with the given bag pieces (item id, locked), bag items (item id, count) and what setup gives it, from the town.</summary>
+    private static GameServer.Role Enter(Game game, string account, int[][] equips, int[][] items = null, System.Action<GameServer.Role> setup = null)
     {
         Assert.True(game.EnterTown(account), game.host.Screen());
         GameServer.Role role = game.World.Find(account);
@@ -26,6 +26,7 @@ public class CraftingTests
             role.equips.Add(new INFO_EQUIP { itemGuid = game.World.NewGuid(), itemId = (short)e[0], locked = (byte)e[1] });
         foreach (int[] i in items ?? new int[0][])
             role.items.Add(new INFO_ITEM { itemGuid = game.World.NewGuid(), itemId = (short)i[0], stack = i[1] });
+        setup?.Invoke(role);
         game.Restart();
         Assert.True(game.LogIn(account) && game.host.WaitFor("MainTownWindow/Head/Name"), game.host.Screen());
         Assert.True(Until(game, () => Singleton<GameData>.Instance.capcity == 50), "the bag's reply did not come");
@@ -231,6 +232,137 @@ public class CraftingTests
             Assert.True(Tipped(game, "Not enough melt crystals"));
             Assert.Equal(2, role.equips.Count);
             Assert.Equal(1, role.soulMakes);
+            Assert.Empty(game.host.Exceptions);
+        }
+    }
+
+    /// <summary>The bag cell whose icon shows sprite (the item tab's cells, or the equipment tab's), or null.</summary>
+    private static string Cell(Game game, string grid, string item, string sprite)
+    {
+        for (int i = 0; game.host.Find(grid + "/" + item + "[" + i + "]") != null; i++)
+        {
+            string path = grid + "/" + item + "[" + i + "]/Cover/IconBtn";
+            if (game.host.Find(path) != null && game.host.Find(path).GetComponent<UISprite>().spriteName == sprite)
+                return path;
+        }
+        return null;
+    }
+
+    /// <summary>A bag piece's transform window strengthens it for a stone and 60 gold; the next level's 9 stones are short and refused;
+    /// the first socket opens for 1000 gold and the second with a drill; a ruby goes into the first socket and comes off again.</summary>
+    [Fact]
+    public void Strengthening_opening_sockets_and_putting_a_gem_on_and_off()
+    {
+        using (var game = new Game())
+        {
+            var role = Enter(game, "strengthener", new[] { new[] { 21003, 0 } }, new[] { new[] { 10001, 5 }, new[] { 21101, 3 }, new[] { 10013, 1 } }, r => r.gold = 2000);
+            INFO_EQUIP shield = role.equips.Single();
+            Assert.True(game.host.Tap("MainWindow/Common/PackBtn"));
+            const string grid = "PackWindow/EquipContain/EquipWidget/ScrollView/Grid";
+            Assert.True(Until(game, () => game.host.Find(grid) != null && Cell(game, grid, "PackEquipItem(Clone)", "Icon_Shield") != null), game.host.Screen());
+            game.host.Frames(1);
+            Assert.True(game.host.Tap(Cell(game, grid, "PackEquipItem(Clone)", "Icon_Shield")));
+            Assert.True(game.host.WaitFor("EquipDetailWindow/BgFrame/BottomFrame/TransformBtn"), game.host.Screen());
+            Assert.True(game.host.Tap("EquipDetailWindow/BgFrame/BottomFrame/TransformBtn"));
+            Assert.True(game.WaitForText("TransformWindow/BottomObj1/JinhuaLabel", "[00dd1f]5[ffffff]/1"), game.host.Screen());
+            Assert.Equal("60", game.Label("TransformWindow/Contain1/MainValue"));
+
+            Assert.True(game.host.Tap("TransformWindow/BottomObj1/StrenthBtn"));
+            Assert.True(game.WaitForText("TransformWindow/Contain1/NameBg/StrengthLv", "+1"), game.host.Screen());
+            Assert.Equal("66", game.Label("TransformWindow/Contain1/MainValue"));
+            Assert.Equal("[dd0000]4[ffffff]/9", game.Label("TransformWindow/BottomObj1/JinhuaLabel"));
+            Assert.Equal(1940L, role.gold);
+            Assert.Equal(1, shield.strenLv);
+            Assert.True(game.host.Tap("TransformWindow/BottomObj1/StrenthBtn"));
+            Assert.True(game.WaitForText("ConfirmBox/Content", "You need more strengthening stones. Win them on the elite stages?"), game.host.Screen());
+            Assert.True(game.host.Tap("ConfirmBox/Type_OK_Cancel/Cancel"));
+            Assert.Equal(1, shield.strenLv);
+
+            Assert.True(game.host.Tap("TransformWindow/Tabs/Tab2"));
+            Assert.True(game.WaitForText("TransformWindow/BottomObj2/Gem1Bg/Label", "Locked"), game.host.Screen());
+            Assert.True(game.host.Tap("TransformWindow/BottomObj2/Gem1Bg"));
+            Assert.True(game.WaitForText("CommonPopWindow/Type2/Instruction", "Open this socket for 1000 gold?"), game.host.Screen());
+            Assert.True(game.host.Tap("CommonPopWindow/Type2/Type2Confirm"));
+            Assert.True(Until(game, () => game.host.Find("TransformWindow/BottomObj2/Gem1Bg/Sprite").GetComponent<UISprite>().spriteName == "T_add"), game.host.Screen());
+            Assert.Equal(940L, role.gold);
+            Assert.True(game.host.Tap("TransformWindow/BottomObj2/Gem2Bg"));
+            Assert.True(game.WaitForText("CommonPopWindow/Type2/Instruction", "Open this socket with a Socket Drill?"), game.host.Screen());
+            Assert.True(game.host.Tap("CommonPopWindow/Type2/Type2Confirm"));
+            Assert.True(Until(game, () => shield.gem.Count == 2 && !role.items.Any(i => i.itemId == 10013)), game.host.Screen());
+
+            Assert.True(game.host.Tap("TransformWindow/BottomObj2/Gem1Bg"));
+            Assert.True(game.WaitForText("ChooseGemsWindow/ScrollView/Grid/GemItem(Clone)/Num", "x3"), game.host.Screen());
+            Assert.Equal("Ruby I", game.Label("ChooseGemsWindow/ScrollView/Grid/GemItem(Clone)/Name"));
+            Assert.True(game.host.Tap("ChooseGemsWindow/ScrollView/Grid/GemItem(Clone)/InlayBtn"));
+            Assert.True(game.WaitForText("TransformWindow/BottomObj2/Gem1Bg/Label", "[e22201]Ruby I\nMin attack+5"), game.host.Screen());
+            Assert.Null(game.host.Find("ChooseGemsWindow"));
+            Assert.Equal(new short[] { 21101, 0 }, shield.gem);
+            Assert.Equal(2, role.items.Single(i => i.itemId == 21101).stack);
+            Assert.True(game.host.Tap("TransformWindow/BottomObj2/Gem1Bg"));
+            Assert.True(Until(game, () => game.host.Find("TransformWindow/BottomObj2/Gem1Bg/Sprite").GetComponent<UISprite>().spriteName == "T_add"), game.host.Screen());
+            Assert.Equal(new short[] { 0, 0 }, shield.gem);
+            Assert.Equal(3, role.items.Single(i => i.itemId == 21101).stack);
+            Assert.Empty(game.host.Exceptions);
+        }
+    }
+
+    /// <summary>A ruby's upgrade fails once (luck 10 of 20) and then makes a Ruby II of two rubies; the Ruby II breaks down into two
+    /// rubies; six drill shards compose two drills for 20 crystals, and composing two more with one shard left is refused.</summary>
+    [Fact]
+    public void Upgrading_and_breaking_down_gems_and_composing_items()
+    {
+        using (var game = new Game())
+        {
+            var role = Enter(game, "gemcutter", new int[0][], new[] { new[] { 21101, 3 }, new[] { 21201, 7 } }, r => { r.gold = 2000; r.melt = 50; });
+            const string grid = "PackWindow/ItemContain/ItemWidget/ScrollView/Grid";
+            System.Func<string, string> cell = icon => Cell(game, grid, "PackConsumeItem(Clone)", icon);
+            Assert.True(game.host.Tap("MainWindow/Common/PackBtn"));
+            Assert.True(game.host.WaitFor("PackWindow/Tabs/ItemTab"), game.host.Screen());
+            Assert.True(game.host.Tap("PackWindow/Tabs/ItemTab"));
+            Assert.True(Until(game, () => game.host.Find(grid) != null && cell("Icon_Ruby1") != null), game.host.Screen());
+            Assert.True(game.host.Tap(cell("Icon_Ruby1")));
+            Assert.True(game.host.WaitFor("GoodsDetailWindow/Type2/Type2Upgrade"), game.host.Screen());
+            Assert.Null(game.host.Find("GoodsDetailWindow/Type2/Type2Decompose"));
+            Assert.True(game.host.Tap("GoodsDetailWindow/Type2/Type2Upgrade"));
+            Assert.True(game.WaitForText("GemUpWindow/Center/GemNeedNum", "[00dd1f]3[ffffff]/2"), game.host.Screen());
+            Assert.Equal("0/20", game.Label("GemUpWindow/Center/LuckNum"));
+
+            Assert.True(game.host.Tap("GemUpWindow/UpBtn"));
+            Assert.True(game.WaitForText("GemUpWindow/Center/LuckNum", "10/20"), game.host.Screen());
+            Assert.Equal(1500L, role.gold);
+            game.host.Frames(20);
+            Assert.True(game.host.Tap("GemUpWindow/UpBtn"));
+            Assert.True(game.WaitForText("GemUpWindow/Center/NameBg/Name", "Ruby II"), game.host.Screen());
+            Assert.Equal(1000L, role.gold);
+            Assert.Equal(1, role.items.Single(i => i.itemId == 21101).stack);
+            Assert.Equal(1, role.items.Single(i => i.itemId == 21102).stack);
+            Assert.True(game.host.Tap("GemUpWindow/CloseBtn"));
+
+            Assert.True(Until(game, () => game.host.Find("GemUpWindow") == null && cell("Icon_Ruby2") != null), game.host.Screen());
+            Assert.True(game.host.Tap(cell("Icon_Ruby2")));
+            Assert.True(game.host.WaitFor("GoodsDetailWindow/Type2/Type2Decompose"), game.host.Screen());
+            Assert.True(game.host.Tap("GoodsDetailWindow/Type2/Type2Decompose"));
+            Assert.True(game.host.WaitFor("GoodsDetailWindow/Center2/Type5/Type5Confirm"), game.host.Screen());
+            Assert.True(game.host.Tap("GoodsDetailWindow/Center2/Type5/Type5Confirm"));
+            Assert.True(Until(game, () => !role.items.Any(i => i.itemId == 21102) && game.host.Find("GoodsDetailWindow") == null), game.host.Screen());
+            Assert.Equal(3, role.items.Single(i => i.itemId == 21101).stack);
+
+            Assert.True(Until(game, () => cell("Icon_DrillShard") != null), game.host.Screen());
+            Assert.True(game.host.Tap(cell("Icon_DrillShard")));
+            Assert.True(game.host.WaitFor("GoodsDetailWindow/Type3/Type3Hecheng"), game.host.Screen());
+            Assert.True(game.host.Tap("GoodsDetailWindow/Type3/Type3Hecheng"));
+            Assert.True(game.WaitForText("ComposeWindow/Src/Count", "7"), game.host.Screen());
+            Assert.Equal("3 make one", game.Label("ComposeWindow/Tips"));
+            Assert.True(game.host.Tap("ComposeWindow/AddBtn"));
+            Assert.True(game.host.Tap("ComposeWindow/AddBtn"));
+            Assert.Equal("2", game.Label("ComposeWindow/ComCount"));
+            Assert.True(game.host.Tap("ComposeWindow/ComBtn"));
+            Assert.True(game.WaitForText("ComposeWindow/Tar/Count", "2"), game.host.Screen());
+            Assert.Equal("1", game.Label("ComposeWindow/Src/Count"));
+            Assert.Equal(30, role.melt);
+            Assert.True(game.host.Tap("ComposeWindow/ComBtn"));
+            Assert.True(Tipped(game, "Not enough materials"));
+            Assert.Equal(2, role.items.Single(i => i.itemId == 10013).stack);
             Assert.Empty(game.host.Exceptions);
         }
     }
