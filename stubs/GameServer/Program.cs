@@ -37,6 +37,7 @@ namespace GameServer
             Sell.Register(server);
             Smelt.Register(server);
             Gems.Register(server);
+            Reroll.Register(server);
             server.Start();
             Http http = new Http(httpPort, www, server.Port);
             http.Start();

@@ -344,8 +344,9 @@ public class CraftingTests
             Assert.True(game.host.Tap("GoodsDetailWindow/Type2/Type2Decompose"));
             Assert.True(game.host.WaitFor("GoodsDetailWindow/Center2/Type5/Type5Confirm"), game.host.Screen());
             Assert.True(game.host.Tap("GoodsDetailWindow/Center2/Type5/Type5Confirm"));
-            Assert.True(Until(game, () => !role.items.Any(i => i.itemId == 21102) && game.host.Find("GoodsDetailWindow") == null), game.host.Screen());
-            Assert.Equal(3, role.items.Single(i => i.itemId == 21101).stack);
+            Assert.True(Until(game, () => Singleton<GameData>.Instance.consumeItemBagListData.findItemNumByItemID(21101) == 3 && game.host.Find("GoodsDetailWindow") == null), game.host.Screen());
+            Assert.False(role.items.Any(i => i.itemId == 21102));
+            game.host.Frames(2);
 
             Assert.True(Until(game, () => cell("Icon_DrillShard") != null), game.host.Screen());
             Assert.True(game.host.Tap(cell("Icon_DrillShard")));
@@ -363,6 +364,65 @@ public class CraftingTests
             Assert.True(game.host.Tap("ComposeWindow/ComBtn"));
             Assert.True(Tipped(game, "Not enough materials"));
             Assert.Equal(2, role.items.Single(i => i.itemId == 10013).stack);
+            Assert.Empty(game.host.Exceptions);
+        }
+    }
+
+    /// <summary>The worn mail's reroll: strength chosen, ten rounds for 10000 gold in DeftNumsWindow; the kept preview is the mail's
+    /// strength and the hero's; diamonds with nothing chosen are refused; the hero's attribute list shows the new strength.</summary>
+    [Fact]
+    public void Rerolling_a_worn_pieces_strength_for_gold_keeps_it_and_the_hero_shows_it()
+    {
+        using (var game = new Game())
+        {
+            var role = Enter(game, "reroller", new[] { new[] { 21005, 0 } }, null, r =>
+            {
+                r.gold = 50000;
+                r.equips[0].roleId = r.id;
+                r.equips[0].rdmAttrs = new[] { 1, 2, 3, 4 }.Select(a => new INFO_ATTR { attrId = (byte)a, attrVal = 10 }).ToList();
+                GameServer.World.UpdateAttrs(r);
+            });
+            INFO_EQUIP mail = role.equips.Single();
+            int heroStr = role.attrs.Single(a => a.attrId == 1).attrVal;
+            Assert.True(game.host.Tap("MainWindow/Common/EquipBtn"));
+            Assert.True(game.host.WaitFor("EquipWindow/MiddleWidget/EquipIconContainer/Grid/Chest"), game.host.Screen());
+            Assert.True(game.host.Tap("EquipWindow/MiddleWidget/EquipIconContainer/Grid/Chest"));
+            Assert.True(game.host.WaitFor("EquipDetailWindow/BgFrame/BottomFrame/TransformBtn"), game.host.Screen());
+            Assert.True(game.host.Tap("EquipDetailWindow/BgFrame/BottomFrame/TransformBtn"));
+            Assert.True(game.host.WaitFor("TransformWindow/Tabs/Tab3"), game.host.Screen());
+            Assert.True(game.host.Tap("TransformWindow/Tabs/Tab3"));
+            const string bars = "TransformWindow/BottomObj3/";
+            Assert.True(game.WaitForText(bars + "SliderBg1/Label", "25%"), game.host.Screen());
+            Assert.Equal("+10", game.Label(bars + "Value1"));
+
+            Assert.True(game.host.Tap(bars + "BottomObj3_1/StrCheck"));
+            Assert.True(game.host.Tap(bars + "BottomObj3_1/GoldBtn"));
+            Assert.True(game.host.WaitFor("DeftNumsWindow/Attrs/Str"), game.host.Screen());
+            Assert.True(game.host.Tap("DeftNumsWindow/Attrs/Str"));
+            Assert.True(game.WaitForText("DeftNumsWindow/Type/GoldNumBg/GoldNum", "[00dd1f]50000[ffffff]/10000"), game.host.Screen());
+            Assert.True(game.host.Tap("DeftNumsWindow/Confirm"));
+            Assert.True(game.host.WaitFor(bars + "BottomObj3_2/SaveBtn"), game.host.Screen());
+            Assert.Equal(40000L, role.gold);
+            int rolled = role.rerollPreview.Single(a => a.attrId == 1).attrVal;
+            Assert.Equal("Round " + role.rerollDone + ": keep these attributes?", game.Label(bars + "BottomObj3_2/Instruction"));
+            Assert.True(game.host.Tap(bars + "BottomObj3_2/SaveBtn"));
+            Assert.True(game.WaitForText(bars + "Value1", "+" + rolled), game.host.Screen());
+            Assert.True(game.host.WaitFor(bars + "BottomObj3_1/DiamondBtn"), game.host.Screen());
+            Assert.Equal(rolled, mail.rdmAttrs.Single(a => a.attrId == 1).attrVal);
+            Assert.Equal(10, mail.rdmAttrs.Single(a => a.attrId == 2).attrVal);
+            Assert.Equal(heroStr - 10 + rolled, role.attrs.Single(a => a.attrId == 1).attrVal);
+
+            Assert.True(game.host.Tap(bars + "BottomObj3_1/DiamondBtn"));
+            Assert.True(Tipped(game, "Choose the attributes to reroll first."));
+            Assert.Null(game.host.Find("DeftNumsWindow"));
+            Assert.True(game.host.Tap("TransformWindow/CloseBtn"));
+            Assert.True(Until(game, () => game.host.Find("TransformWindow") == null), game.host.Screen());
+
+            Assert.True(game.host.Tap("EquipWindow/BottomWidget/AttrContainer/MoreAttributeBtn"));
+            Assert.True(game.host.WaitFor("AttrDetailWindow/ScrollView/Table/AttrDetailItem(Clone)[1]"), game.host.Screen());
+            Assert.Equal("Strength", game.Label("AttrDetailWindow/ScrollView/Table/AttrDetailItem(Clone)[1]/Text1Label"));
+            Assert.Equal((heroStr - 10 + rolled).ToString(), game.Label("AttrDetailWindow/ScrollView/Table/AttrDetailItem(Clone)[1]/Value1Label"));
+            Assert.Equal(role.BtScore.ToString(), game.Label("AttrDetailWindow/Head/GradeValue"));
             Assert.Empty(game.host.Exceptions);
         }
     }
