@@ -38,6 +38,7 @@ namespace GameServer
             Smelt.Register(server);
             Gems.Register(server);
             Reroll.Register(server);
+            Seal.Register(server);
             server.Start();
             Http http = new Http(httpPort, www, server.Port);
             http.Start();

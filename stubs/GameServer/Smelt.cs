@@ -1,6 +1,6 @@
 // Stand-in for the game's server: smelting bag equipment into melt value and strengthening stones, and making
 // equipment for melt value: the normal make's offer (refreshed free a few times a day, then for diamonds), the
-// special make's list of rare pieces, and the soul make's dark-green piece (a few a day).
+// special make's list of rare pieces, and the soul make's dark-green piece (a few a day, sealed: Seal.cs).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -78,7 +78,7 @@ namespace GameServer
                 Role r = s.role;
                 short id = SoulPiece(r);
                 if (r.soulMakes == 0 || id == 0) { Error(s, NoSoulMake); return; }
-                if (!Make(s, world, id, SoulCost, ProtoID.C2W_MAKE_SOUL, RandomAttrs(id)))
+                if (!Make(s, world, id, SoulCost, ProtoID.C2W_MAKE_SOUL, RandomAttrs(id), 1))
                     return;
                 r.soulMakes--;
                 s.Send(new W2C_MAKE_SOUL { result = 1 });
@@ -109,15 +109,15 @@ namespace GameServer
             s.Send(reply);
         }
 
-        /// <summary>Takes the melt value, puts the new piece in the bag; false (refused) when melt value or bag room is short.</summary>
-        private static bool Make(Session s, World world, short itemId, int cost, short op, List<INFO_ATTR> attrs)
+        /// <summary>Takes the melt value, puts the new piece (sealed for the soul make) in the bag; false (refused) when melt value or bag room is short.</summary>
+        private static bool Make(Session s, World world, short itemId, int cost, short op, List<INFO_ATTR> attrs, byte seal = 0)
         {
             Role r = s.role;
             if (r.melt < cost) { Error(s, NotEnoughMelt); return false; }
             if (r.equips.Count(e => e.roleId == 0) >= r.bagCapacity) { Error(s, BagFull); return false; }
             r.melt -= cost;
             s.Send(new W2C_MELT_UPDATE { val = -cost, balance = r.melt, op = op });
-            INFO_EQUIP piece = new INFO_EQUIP { itemGuid = world.NewGuid(), itemId = itemId, rdmAttrs = attrs.ToList() };
+            INFO_EQUIP piece = new INFO_EQUIP { itemGuid = world.NewGuid(), itemId = itemId, rdmAttrs = attrs.ToList(), isseal = seal };
             r.equips.Add(piece);
             s.Send(new W2C_EQUIP_BAG_UPDATE { op = op, upArray = { piece } });
             return true;

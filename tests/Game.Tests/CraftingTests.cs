@@ -426,4 +426,55 @@ public class CraftingTests
             Assert.Empty(game.host.Exceptions);
         }
     }
+
+    private const string DetailRows = "EquipDetailWindow/BgFrame/CenterFrame/Detail/Table/EquipDetailItem(Clone)";
+
+    /// <summary>The row of the piece's detail list that shows this part, or null.</summary>
+    private static string DetailRow(Game game, string part)
+    {
+        for (int i = 0; game.host.Find(DetailRows + "[" + i + "]") != null; i++)
+            if (game.host.Find(DetailRows + "[" + i + "]/" + part) != null)
+                return DetailRows + "[" + i + "]/";
+        return null;
+    }
+
+    /// <summary>A sealed soul blade unseals for 20 seal stones into three seal attributes; its seal rolls again for 5 stones each,
+    /// twice; a third roll without stones is refused.</summary>
+    [Fact]
+    public void Unsealing_a_piece_and_rolling_its_seal_again_for_seal_stones()
+    {
+        using (var game = new Game())
+        {
+            var role = Enter(game, "unsealer", new[] { new[] { 21006, 0 } }, new[] { new[] { 10200, 30 } }, r => r.equips[0].isseal = 1);
+            INFO_EQUIP blade = role.equips.Single();
+            const string grid = "PackWindow/EquipContain/EquipWidget/ScrollView/Grid";
+            Assert.True(game.host.Tap("MainWindow/Common/PackBtn"));
+            Assert.True(Until(game, () => game.host.Find(grid) != null && Cell(game, grid, "PackEquipItem(Clone)", "Icon_SoulBlade") != null), game.host.Screen());
+            game.host.Frames(1);
+            Assert.True(game.host.Tap(Cell(game, grid, "PackEquipItem(Clone)", "Icon_SoulBlade")));
+            Assert.True(Until(game, () => DetailRow(game, "UnSealBtn") != null), game.host.Screen());
+            Assert.True(game.host.Find("EquipDetailWindow/BgFrame/TopFrame/Icon/SealFrame") != null);
+            Assert.Equal("[00ff00]30/20", game.Label(DetailRow(game, "UnSealBtn") + "UnSealCost/Label"));
+
+            Assert.True(game.host.Tap(DetailRow(game, "UnSealBtn") + "UnSealBtn"));
+            Assert.True(Until(game, () => DetailRow(game, "RefreshBtn") != null), game.host.Screen());
+            Assert.Null(DetailRow(game, "UnSealBtn"));
+            Assert.Equal(3, blade.sealAttrs.Count);
+            Assert.Equal("[00ff00]10/5", game.Label(DetailRow(game, "RefreshBtn") + "UnSealCost/Label"));
+            Assert.Equal(3, Enumerable.Range(0, 60).Count(i => game.host.Find(DetailRows + "[" + i + "]/Stars") != null));
+            LanveTo.INFO_ATTR first = blade.sealAttrs[0];
+            Assert.Contains(game.host.Find("EquipDetailWindow/BgFrame/CenterFrame/Detail/Table").GetComponentsInChildren<UILabel>(),
+                l => l.text == LanguageRead.TextById("Basic_" + (first.attrId - 100)) + "+" + (first.attrVal / 100f) + "%");
+
+            Assert.True(game.host.Tap(DetailRow(game, "RefreshBtn") + "RefreshBtn"));
+            Assert.True(game.WaitForText(DetailRow(game, "RefreshBtn") + "UnSealCost/Label", "[00ff00]5/5"), game.host.Screen());
+            Assert.True(game.host.Tap(DetailRow(game, "RefreshBtn") + "RefreshBtn"));
+            Assert.True(game.WaitForText(DetailRow(game, "RefreshBtn") + "UnSealCost/Label", "[ff0000]0/5"), game.host.Screen());
+            Assert.True(game.host.Tap(DetailRow(game, "RefreshBtn") + "RefreshBtn"));
+            Assert.True(Tipped(game, "Not enough seal stones"));
+            Assert.False(role.items.Any(i => i.itemId == 10200));
+            Assert.Equal(3, blade.sealAttrs.Count);
+            Assert.Empty(game.host.Exceptions);
+        }
+    }
 }
