@@ -47,6 +47,11 @@ namespace GameServer
             Suit.Register(server);
             Valley.Register(server);
             Mercenaries.Register(server);
+            Sell.Register(server);
+            Smelt.Register(server);
+            Gems.Register(server);
+            Reroll.Register(server);
+            Seal.Register(server);
             server.Start();
             Http http = new Http(httpPort, www, server.Port);
             http.Start();

@@ -1,5 +1,5 @@
 // Stand-in for the game's server: suit fragments (SuitComposeWindow, SuitGrabWindow, the fragments in a role's
-// profile). Composing takes the R2CfgCompose row's fragments and gives its piece. Grabbing a fragment from
+// profile). Composing a piece from its fragments is Gems.cs's R2CfgCompose rule. Grabbing a fragment from
 // another role that holds it (up to four such roles offered at a time, or one named from its profile) uses one of
 // the day's five grabs, bought for diamonds when none are left (50, 50 more after every two bought, up to the
 // R2cfgCommon "suitpvpnub" buys); the higher battle score wins (ties to the grabber) and takes one fragment. The
@@ -15,7 +15,7 @@ namespace GameServer
     public static class Suit
     {
         /// <summary>Error codes (W2C_SERVER_ERROR, the client shows the text "err" + code).</summary>
-        private const int NotEnoughDiamond = 1004, BuyLimit = 3006, NoFragment = 4406, NotEnoughFragments = 4407, NoSuchTarget = 4408;
+        private const int NotEnoughDiamond = 1004, BuyLimit = 3006, NoFragment = 4406, NoSuchTarget = 4408;
         public const short DailyGrabs = 5;
         private const int Targets = 4, MaxRecords = 20;
 
@@ -72,7 +72,6 @@ namespace GameServer
                     shardList = r == null ? new List<short>() : r.items.Where(i => i.stack > 0 && IsFragment(i.itemId)).Select(i => i.itemId).Distinct().ToList()
                 });
             });
-            server.On(ProtoID.C2W_COMPOSE, (s, bytes) => Compose(world, s, Codec.Read<C2W_COMPOSE>(bytes)));
         }
 
         private static bool IsFragment(short itemId)
@@ -159,33 +158,6 @@ namespace GameServer
                 victim.suitRecords.RemoveAt(MaxRecords);
             SendInfo(s);
             return true;
-        }
-
-        /// <summary>Takes the row's fragments for each piece asked for and gives the pieces (equipment into the equipment bag).</summary>
-        private static void Compose(World world, Session s, C2W_COMPOSE msg)
-        {
-            Role r = s.role;
-            R2CfgCompose row;
-            if (!R2ConfigBase<int, R2CfgCompose>.dataMap.TryGetValue(msg.itemId, out row) || msg.count <= 0 || Count(r, msg.itemId) < row.fromNum * msg.count)
-            {
-                s.Send(new W2C_SERVER_ERROR { etype = 2, errcode = NotEnoughFragments });
-                return;
-            }
-            Change(world, r, msg.itemId, -row.fromNum * msg.count);
-            if (R2ConfigBase<int, R2CfgItem>.dataMap[row.targetID].typeID == (int)ItemType.ItemType_equip)
-            {
-                W2C_EQUIP_BAG_UPDATE update = new W2C_EQUIP_BAG_UPDATE();
-                for (int i = 0; i < msg.count; i++)
-                {
-                    INFO_EQUIP piece = new INFO_EQUIP { itemGuid = world.NewGuid(), itemId = (short)row.targetID };
-                    r.equips.Add(piece);
-                    update.upArray.Add(piece);
-                }
-                s.Send(update);
-            }
-            else
-                Change(world, r, (short)row.targetID, msg.count);
-            s.Send(ProtoID.W2C_COMPOSE, new ByteArray());
         }
     }
 
