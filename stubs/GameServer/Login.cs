@@ -62,6 +62,7 @@ namespace GameServer
                 diamond = r.diamond, guildName = "", sign = r.sign, serverid = world.serverId, online = 1
             });
             RoleHandlers.Enter(s, world);
+            IdleReport.Enter(s);
             s.Send(new W2C_LOADED_COMPLETED());
         }
     }

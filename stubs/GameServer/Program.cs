@@ -34,6 +34,7 @@ namespace GameServer
             CheckIn.Register(server);
             Skills.Register(server);
             Explore.Register(server);
+            IdleReport.Register(server);
             server.Start();
             Http http = new Http(httpPort, www, server.Port);
             http.Start();
