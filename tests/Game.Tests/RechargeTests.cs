@@ -38,7 +38,7 @@ public class RechargeTests
             Assert.Equal("0/100", game.Label("VIPWindow/Info/Exp"));
             Assert.True(game.host.Tap("VIPWindow/RightBtn"));
             Assert.Equal("1", game.Label("VIPWindow/Page/Lv"));
-            Assert.Equal("Extra gold buys a day: 1\nExtra gold from battles: 5%", game.Label("VIPWindow/Page/Rights"));
+            Assert.Equal("Extra gold buys a day: 1\nExtra gold from battles: 5%\nElite stages bought a day: 4\nRushes bought a day: 4", game.Label("VIPWindow/Page/Rights"));
             Assert.Empty(game.host.Exceptions);
         }
     }
