@@ -48,7 +48,9 @@ namespace GameServer
             return a == null ? 0 : a.attrVal;
         }
 
-        private static void Fight(Session s, R2CfgMap map)
+        /// <summary>Plays the role against the map's monsters, hit by hit from their attributes, and sends the battle head
+        /// (of battle type btype) and each round; true when the role wins.</summary>
+        public static bool Play(Session s, R2CfgMap map, byte btype)
         {
             Role r = s.role;
             var hero = new Fighter
@@ -70,7 +72,7 @@ namespace GameServer
             }
             foreach (Fighter f in fighters)
                 f.hp = f.info.hp;
-            s.Send(new W2C_BATTLE_HEAD { btype = Common, mapId = (short)map.mapId, objArray = fighters.Select(f => f.info).ToList() });
+            s.Send(new W2C_BATTLE_HEAD { btype = btype, mapId = (short)map.mapId, objArray = fighters.Select(f => f.info).ToList() });
 
             Random rnd = new Random();
             Func<byte, bool> alive = side => fighters.Any(f => f.info.side == side && f.hp > 0);
@@ -94,7 +96,13 @@ namespace GameServer
                 s.Send(msg);
             }
 
-            bool win = hero.hp > 0 && !alive(2);
+            return hero.hp > 0 && !alive(2);
+        }
+
+        private static void Fight(Session s, R2CfgMap map)
+        {
+            Role r = s.role;
+            bool win = Play(s, map, Common);
             var tail = new W2C_BATTLE_TAIL { isWin = (byte)(win ? 1 : 0) };
             if (win)
             {

@@ -63,6 +63,7 @@ namespace GameServer
             });
             RoleHandlers.Enter(s, world);
             IdleReport.Enter(s);
+            Elite.Enter(s);
             s.Send(new W2C_LOADED_COMPLETED());
         }
     }

@@ -35,6 +35,7 @@ namespace GameServer
             Skills.Register(server);
             Explore.Register(server);
             IdleReport.Register(server);
+            Elite.Register(server);
             server.Start();
             Http http = new Http(httpPort, www, server.Port);
             http.Start();
