@@ -1,4 +1,5 @@
-// Stand-in for NGUI's UIToggle: a tap flips it; toggles sharing a group keep one on; onChange runs on each change.
+// Stand-in for NGUI's UIToggle: a tap flips it; toggles sharing a group keep one on; onChange runs on each change, and
+// the prefab's legacy receiver (eventReceiver, functionName) gets the message with the new state.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -12,6 +13,9 @@ public class UIToggle : UIWidgetContainer
     public bool startsActive;
     public bool optionCanBeNone;
     public List<EventDelegate> onChange = new List<EventDelegate>();
+    /// <summary>NGUI's legacy receiver, set on the prefab: SendMessage(functionName, state) on each change.</summary>
+    [SerializeField] private GameObject eventReceiver;
+    [SerializeField] private string functionName;
 
     private bool mIsActive = true;
     private bool mStarted;
@@ -66,5 +70,7 @@ public class UIToggle : UIWidgetContainer
         current = this;
         EventDelegate.Execute(onChange);
         current = prev;
+        if (eventReceiver != null && !string.IsNullOrEmpty(functionName))
+            eventReceiver.SendMessage(functionName, state, SendMessageOptions.DontRequireReceiver);
     }
 }

@@ -3,7 +3,7 @@ using Xunit;
 public class EliteTests
 {
     /// <summary>The map tab's elite list: the first elite stage plays its story once, then is won (its gold and crystals paid,
-    /// the next stage opened); the next one (the Ogre King) is lost; with the day's challenges gone a bought one is refused
+    /// the next stage opened); the next one (the Ogre King) is lost, its fighter shown without buffs during the fight; with the day's challenges gone a bought one is refused
     /// without diamonds; the story seen comes back on entering again.</summary>
     [Fact]
     public void An_elite_stage_is_won_after_its_story_the_next_is_lost_and_a_bought_challenge_needs_diamonds()
@@ -40,6 +40,10 @@ public class EliteTests
             Assert.True(game.host.WaitFor("EliteFail/CloseBtn", 300), game.host.Screen());
             Assert.Equal("E1-2", game.Label("EliteFail/Center/MapRank/Label"));
             Assert.True(game.host.Tap("EliteFail/CloseBtn"));
+            Assert.True(game.host.Tap("BattleWindow/RightTeam"));
+            Assert.True(game.host.WaitFor("ActorBuffInfo/NoneBuff"), game.host.Screen());
+            Assert.Equal("Avatar_Ogre", game.host.Find("ActorBuffInfo/Roles/Role1/Avatar").GetComponent<UISprite>().spriteName);
+            Assert.True(game.host.Tap("ActorBuffInfo/CloseBtn"));
             Assert.True(game.host.WaitFor("BattleWindow/Controls/SkipBtn") && game.host.Tap("BattleWindow/Controls/SkipBtn"));
             Assert.Equal(1901, role.eliteSweep);
             Assert.Equal(0, role.eliteTimes);
