@@ -64,6 +64,7 @@ namespace GameServer
             RoleHandlers.Enter(s, world);
             IdleReport.Enter(s);
             Elite.Enter(s);
+            Rating.Enter(s);
             s.Send(new W2C_LOADED_COMPLETED());
         }
     }

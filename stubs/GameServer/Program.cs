@@ -36,6 +36,7 @@ namespace GameServer
             Explore.Register(server);
             IdleReport.Register(server);
             Elite.Register(server);
+            Rating.Register(server);
             server.Start();
             Http http = new Http(httpPort, www, server.Port);
             http.Start();
