@@ -124,6 +124,19 @@ public class GameManager : LogicNode , IEventListener
         localVersion = gameConfig.version;
         m_isShowGuide = gameConfig.isShowGuide;
     }
+    /// <summary>
+    /// The sign-in SDK's answer to PlatformSdkLogin.SdkBindAccount, sent to this object: the account of that type ("3"
+    /// the game's account service, "4" Facebook) is bound, and SettingLogic tells the server.
+    /// </summary>
+    void OnSdkBindAccount(string accountType)
+    {
+        if (accountType == "3")
+            Singleton<GameData>.Instance.loginData.isSdkBindR2 = 1;
+        else if (accountType == "4")
+            Singleton<GameData>.Instance.loginData.isSdkBindFb = 1;
+        Singleton<SettingLogic>.Instance.SendAccountBind(0, accountType);
+    }
+
     void HeartBeat()
     {
         Singleton<GameLogic>.Instance.ReqHeart();

@@ -65,6 +65,7 @@ namespace GameServer
             IdleReport.Enter(s);
             Elite.Enter(s);
             Rating.Enter(s);
+            AccountBind.Enter(s);
             s.Send(new W2C_LOADED_COMPLETED());
         }
     }

@@ -37,6 +37,7 @@ namespace GameServer
             IdleReport.Register(server);
             Elite.Register(server);
             Rating.Register(server);
+            AccountBind.Register(server);
             server.Start();
             Http http = new Http(httpPort, www, server.Port);
             http.Start();

@@ -1,4 +1,5 @@
-// Stand-in for the platform sign-in SDK wrapper (login, account binding, event tracking, payment): logs each call.
+// Stand-in for the platform sign-in SDK wrapper (login, account binding, event tracking, payment): logs each call; a
+// bind is answered as the sign-in service answers it, to the game's GameManager object.
 using UnityEngine;
 
 public static class PlatformSdkLogin
@@ -20,9 +21,14 @@ public static class PlatformSdkLogin
         Debug.Log("PlatformSdkLogin.Login " + type + ": no platform sign-in, the account panel logs in");
     }
 
+    /// <summary>The sign-in service binds the device's account of accountType ("3" the game's account service, "4"
+    /// Facebook) and answers as the native SDK does, with a message to the GameManager object: OnSdkBindAccount(accountType).</summary>
     public static void SdkBindAccount(string accountType)
     {
-        Debug.Log("PlatformSdkLogin.SdkBindAccount " + accountType + ": no platform account to bind");
+        Debug.Log("PlatformSdkLogin.SdkBindAccount " + accountType + ": bound");
+        GameObject manager = GameObject.Find("GameManager");
+        if (manager != null)
+            manager.SendMessage("OnSdkBindAccount", accountType, SendMessageOptions.DontRequireReceiver);
     }
 
     public static void SdkTrackEvent(SdkTrackEventType type, int value = 0)

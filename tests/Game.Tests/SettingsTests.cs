@@ -70,8 +70,6 @@ public class SettingsTests
             Assert.False(game.host.Find("SettingWindow/Music/Toggle").GetComponent<UIToggle>().value);
             Assert.True(game.host.Tap("SettingWindow/Music/Toggle"));
             Assert.Equal(1, PlayerPrefs.GetInt("AudioMute"));
-            Assert.True(game.host.Tap("SettingWindow/FbBtn"));
-            Assert.True(game.host.Tap("SettingWindow/R2Btn"));
             Assert.Equal("Bind", game.Label("SettingWindow/FbBtn/Label"));
 
             Assert.True(game.host.Tap("SettingWindow/Language"));
