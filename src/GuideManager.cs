@@ -71,9 +71,12 @@ public class GuideManager : Singleton<GuideManager>
         m_stepIndex = 0;
     }
 
-    /// <summary>Shows the current step when it belongs to this window.</summary>
+    /// <summary>Shows the current step when it belongs to this window, unless the login pop-ups are still showing
+    /// (GameManager.m_bCanBeginGuide; FirstLoginMgr begins the guide once they are over).</summary>
     public void BeginGuide(UIManager.WindowID windowId)
     {
+        if (GameManager.Instance != null && !GameManager.Instance.m_bCanBeginGuide)
+            return;
         R2CfgGuideSteps step = GetCurentStepInfo();
         if (step != null && step.WindowID == (int)windowId)
             ShowStep(step);

@@ -258,12 +258,14 @@ public class Network : Singleton<Network>
     }
 
     /// <summary>
-    /// The player is told, and closing the box goes back to the login window (GameLogic.AutoLogon);
-    /// the guide resumes from its saved step after the next login.
+    /// The player is told, instead of the wait for a reply that will not come (the connect window),
+    /// and closing the box goes back to the login window (GameLogic.AutoLogon); the guide resumes
+    /// from its saved step after the next login.
     /// </summary>
     private void OnConnectionLost()
     {
         Singleton<GuideManager>.Instance._isBreakConnect = true;
+        Singleton<UIManager>.Instance.HideConnectWindow();
         Singleton<MsgBoxMgr>.Instance.ShowHintBox("Error", LanguageRead.TextById("error1002"), delegate(bool ok)
         {
             Singleton<GameLogic>.Instance.AutoLogon();
