@@ -27,7 +27,8 @@ namespace GameServer
         private const int MaxAway = 24 * 3600, RushTime = 2 * 3600;
         private const short NotEnoughDiamond = 1004, NoMapPassed = 4800, NoRushLeft = 4801;
 
-        /// <summary>Registered after Login: the login is answered as before, once the time the role left is kept.</summary>
+        /// <summary>Registered after Login: the login is answered as before, once the time the role left is kept (and a new
+        /// day's counts started, so that entering sends them).</summary>
         public static void Register(Server server)
         {
             World world = server.world;
@@ -37,7 +38,10 @@ namespace GameServer
                 int start = bytes.Position;
                 Role r = world.Find(Codec.Read<C2G_PLAYER_LOGIN>(bytes).account);
                 if (r != null)
+                {
                     r.idleSince = r.lastLogout;
+                    world.Today(r);
+                }
                 bytes.Position = start;
                 login(s, bytes);
             });
@@ -45,7 +49,8 @@ namespace GameServer
             server.On(ProtoID.C2W_IDLE_RUSH, (s, bytes) =>
             {
                 Role r = s.role;
-                if (r.maxMapId == 0)
+                R2CfgMap passed = R2ConfigBase<int, R2CfgMap>.dataMap.Get(r.maxMapId);
+                if (passed == null || passed.avgTime <= 0)
                 {
                     s.Send(new W2C_SERVER_ERROR { etype = 1, errcode = NoMapPassed });
                     return;
