@@ -56,6 +56,10 @@ namespace GameServer
         {
             s.Send(Account(s.role, world));
             RoleHandlers.Enter(s, world);
+            IdleReport.Enter(s);
+            Elite.Enter(s);
+            Rating.Enter(s);
+            AccountBind.Enter(s);
             s.Send(new W2C_LOADED_COMPLETED());
         }
 

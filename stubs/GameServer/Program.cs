@@ -52,6 +52,10 @@ namespace GameServer
             Gems.Register(server);
             Reroll.Register(server);
             Seal.Register(server);
+            IdleReport.Register(server);
+            Elite.Register(server);
+            Rating.Register(server);
+            AccountBind.Register(server);
             server.Start();
             Http http = new Http(httpPort, www, server.Port);
             http.Start();
