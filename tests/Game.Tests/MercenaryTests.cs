@@ -21,6 +21,9 @@ public class MercenaryTests
         Assert.True(game.EnterTown(account));
         Role role = game.World.Find(account);
         give(role);
+        // The new-player guide is done: while its hand points elsewhere, the team slots' add buttons do nothing.
+        role.guideId = 1;
+        role.guideStep = 1902;
         game.Restart();
         Assert.True(game.LogIn(account) && game.host.WaitFor("MainTownWindow/Head/Name"), game.host.Screen());
         return role;

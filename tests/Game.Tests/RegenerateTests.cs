@@ -25,14 +25,14 @@ public class RegenerateTests
             Assert.Null(game.host.Find(Hero + "RegenMark"));
             OpenRebirth(game);
             Assert.Equal("Reach level 10: [ff0000]1/[ff0000]10", game.Label(Tasks + "Task(Clone)/Progress"));
-            Assert.Equal("Reach map 3: [ff0000]1/[ff0000]3", game.Label(Tasks + "Task(Clone)[1]/Progress"));
+            Assert.Equal("Reach map 3002: [ff0000]1/[ff0000]3002", game.Label(Tasks + "Task(Clone)[1]/Progress"));
             Assert.True(game.host.Tap("RegenerateWindow/RegenerateBtn"));
             Assert.Contains(TipsManager.Instance.shown, t => t.msg.Contains("Finish every rebirth task first."));
             Assert.True(game.host.Tap("MainWindow/Common/EquipBtn"));
             Assert.True(game.host.WaitFor(Hero + "RegenerateBtn"), game.host.Screen());
 
             role.lv = 10;
-            role.maxMapId = 2;
+            role.maxMapId = 3001;
             OpenRebirth(game);
             Assert.Equal("Reach level 10: [00ff00]10/[00ff00]10", game.Label(Tasks + "Task(Clone)/Progress"));
             Assert.True(game.host.Tap("RegenerateWindow/RegenerateBtn"));
