@@ -1,4 +1,5 @@
-// Stand-in for the game's server: the map fight (C2W_BOSS_FIGHT), played out here hit by hit from the role's and the map's monsters' attributes and sent as W2C_BATTLE_HEAD, W2C_BATTLE_ROUND each round, W2C_BATTLE_TAIL and W2C_COMMON_BOSS_WIN; a win pays the map's experience and gold and passes the map (the next one opens and becomes current).
+// Stand-in for the game's server: the map fight (C2W_BOSS_FIGHT), played out here hit by hit from the role's and the map's monsters' attributes and sent as W2C_BATTLE_HEAD, W2C_BATTLE_ROUND each round, W2C_BATTLE_TAIL and W2C_COMMON_BOSS_WIN; a win pays the map's experience, gold, skill experience, medals and a
+// piece of its chapter's equipment (Won), and passes the map (the next one opens and becomes current).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -29,7 +30,7 @@ namespace GameServer
                     s.Send(new W2C_SERVER_ERROR { etype = 1, errcode = 2001 });
                     return;
                 }
-                Fight(s, map);
+                Fight(server.world, s, map);
             });
         }
 
@@ -48,7 +49,7 @@ namespace GameServer
             return a == null ? 0 : a.attrVal;
         }
 
-        private static void Fight(Session s, R2CfgMap map)
+        private static void Fight(World world, Session s, R2CfgMap map)
         {
             Role r = s.role;
             var hero = new Fighter
@@ -97,10 +98,7 @@ namespace GameServer
             bool win = hero.hp > 0 && !alive(2);
             var tail = new W2C_BATTLE_TAIL { isWin = (byte)(win ? 1 : 0) };
             if (win)
-            {
-                tail.awards.Add(new INFO_RESOURCE { resId = ResGold, count = map.gold });
-                tail.awards.Add(new INFO_RESOURCE { resId = ResExp, count = map.expr });
-            }
+                tail.awards = Won(r, map, rnd);
             s.Send(tail);
             s.Send(new W2C_COMMON_BOSS_WIN { result = tail.isWin, mapId = (short)map.mapId, awards = tail.awards });
             if (!win)
@@ -111,9 +109,35 @@ namespace GameServer
                 r.curMapId = (short)map.nextId;
                 s.Send(new W2C_MAP_CHANGE { curMapId = r.curMapId, maxMapId = r.maxMapId });
             }
-            r.gold += map.gold;
-            s.Send(new W2C_GOLD_UPDATE { val = map.gold, balance = r.gold });
-            Pack.AddExp(r, s, map.expr);
+            foreach (INFO_RESOURCE award in tail.awards)
+                GameServer.Awards.Give(world, s, award.resId, award.count, ProtoID.C2W_BOSS_FIGHT);
+        }
+
+        /// <summary>What a won map fight pays: the map's gold and experience; skill experience, the map's experience times the
+        /// R2cfgCommon "BossSkillExpr" row; medals by the map's medalRate (each full 100 a medal, the rest the percent chance of
+        /// one more); and one piece of the chapter's equipment while the bag has room. The chapter's equipment is the R2CfgItem
+        /// pieces the role's career wears whose level lies from its R2CfgMapContainer row's rLvReq up to the map's strongest monster's.</summary>
+        private static List<INFO_RESOURCE> Won(Role r, R2CfgMap map, Random rnd)
+        {
+            var awards = new List<INFO_RESOURCE>
+            {
+                new INFO_RESOURCE { resId = ResGold, count = map.gold },
+                new INFO_RESOURCE { resId = ResExp, count = map.expr },
+            };
+            R2cfgCommon rate = R2ConfigBase<string, R2cfgCommon>.dataMap.Get("BossSkillExpr");
+            int skillExp = rate == null ? 0 : map.expr * int.Parse(rate.value);
+            if (skillExp > 0)
+                awards.Add(new INFO_RESOURCE { resId = GameServer.Awards.SkillExp, count = skillExp });
+            int medals = map.medalRate / 100 + (rnd.Next(100) < map.medalRate % 100 ? 1 : 0);
+            if (medals > 0)
+                awards.Add(new INFO_RESOURCE { resId = GameServer.Awards.Medal, count = medals });
+            R2CfgMapContainer chapter = R2ConfigBase<int, R2CfgMapContainer>.dataMap.Get(map.ContainerID);
+            int top = map.monsters.Max(m => R2ConfigBase<int, R2CfgMonster>.dataMap[m].lv);
+            List<R2CfgItem> pieces = R2ConfigBase<int, R2CfgItem>.dataMap.Values.Where(i => i.typeID == GameServer.Awards.Equipment
+                && (i.jobType == 0 || i.jobType == r.career) && chapter != null && i.lv >= chapter.rLvReq && i.lv <= top).OrderBy(i => i.itemID).ToList();
+            if (pieces.Count > 0 && GameServer.Awards.FreeSlots(r) > 0)
+                awards.Add(new INFO_RESOURCE { resId = (short)pieces[rnd.Next(pieces.Count)].itemID, count = 1 });
+            return awards;
         }
     }
 }

@@ -1,15 +1,19 @@
+using System.Linq;
 using Xunit;
 
 public class BattleTests
 {
     /// <summary>The boss button shows once the map's stay is over; the server plays the fight against the map's
-    /// monsters round by round and a win pays the map's gold and experience.</summary>
+    /// monsters round by round and a win pays the map's gold and experience, skill EXP (its experience times
+    /// BossSkillExpr), a medal (medalRate 100) and a piece of the chapter's equipment, which the bag shows and the
+    /// hero puts on; the skill EXP pays Cleave's next level.</summary>
     [Fact]
-    public void A_won_map_fight_is_logged_and_pays_the_maps_gold_and_experience()
+    public void A_won_map_fight_is_logged_and_pays_the_maps_gold_experience_skill_exp_medals_and_equipment()
     {
         using (var game = new Game())
         {
             Assert.True(game.EnterTown("fighter"));
+            GameServer.Role role = game.World.Find("fighter");
             Assert.True(game.host.Tap("MainWindow/Common/BattleBtn"));
             Assert.True(game.host.WaitFor("BattleWindow/Controls/BossBtn", 600), game.host.Screen());
             Assert.Equal("0%", game.Label("BattleWindow/Top/Exp"));
@@ -18,9 +22,32 @@ public class BattleTests
                 game.host.Frames(10);
             string screen = game.host.Screen();
             Assert.Contains("Forest Wolf[-] with Attack for", screen);
-            Assert.Contains("Victory! Rewards: Goldx10Experiencex10", screen);
+            Assert.Contains("Victory! Rewards: Goldx10Experiencex10Skill EXPx100Medalx1", screen);
             Assert.Equal("10%", game.Label("BattleWindow/Top/Exp"));
             Assert.Equal(10L, Singleton<GameData>.Instance.playerData.iGold);
+            Assert.Equal(100, Singleton<GameData>.Instance.playerData.SkillExp);
+            Assert.Equal(1, Singleton<GameData>.Instance.mercenaryData.getMedalCount());
+            LanveTo.INFO_EQUIP piece = role.equips.Single();
+            Assert.Contains(piece.itemId, new short[] { 20001, 20002 });
+            Assert.True(game.host.Tap("EliteSuccess/Panel/CloseBtn"), game.host.Screen());
+
+            Assert.True(game.host.Tap("MainWindow/Common/PackBtn"));
+            Assert.True(game.WaitForText("PackWindow/EquipContain/EquipWidget/BagBg/Num", "1/50"), game.host.Screen());
+            Assert.True(game.host.Tap("MainWindow/Common/EquipBtn"));
+            Assert.True(game.host.WaitFor("EquipWindow/MiddleWidget/EquipIconContainer/WearBtn"), game.host.Screen());
+            Assert.True(game.host.Tap("EquipWindow/MiddleWidget/EquipIconContainer/WearBtn"));
+            for (int i = 0; i < 300 && piece.roleId == 0; i++)
+                game.host.Frames(1);
+            Assert.Equal(role.id, piece.roleId);
+
+            Assert.True(game.host.Tap("MainWindow/Common/SkillBtn"));
+            Assert.True(game.host.WaitFor("SkillWindow/UpgradeBtn"), game.host.Screen());
+            Assert.True(game.host.Tap("SkillWindow/UpgradeBtn"));
+            Assert.True(game.host.Tap("SkillWindow/UpgradePanel/Grid/Template(Clone)/UpgradeBtn"), game.host.Screen());
+            Assert.True(game.host.WaitFor("SkillWindow/UpgradePanel/Detail/Normal/UpgradeBtn"), game.host.Screen());
+            Assert.True(game.host.Tap("SkillWindow/UpgradePanel/Detail/Normal/UpgradeBtn"));
+            Assert.True(game.WaitForText("SkillWindow/UpgradePanel/Grid/Template(Clone)/Lv", "Lv.2"), game.host.Screen());
+            Assert.Equal(0, role.skillExp);
             Assert.Empty(game.host.Exceptions);
         }
     }
