@@ -1,10 +1,12 @@
 // Stand-in for the game's server: the arena (C2W_ARENA, C2W_CHALLENGE, C2W_ARENA_SWAP_QUEUE). Roles are ranked
 // in the order they first open the arena; a challenge is won by the higher battle score (ties to the
-// challenger), and a win over a better-ranked role swaps their places.
+// challenger), and a win over a better-ranked role swaps their places. At a role's new day its place pays
+// the place reward by system mail.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using LanveTo;
+using OBRANOR.Config;
 
 namespace GameServer
 {
@@ -18,6 +20,7 @@ namespace GameServer
         {
             World world = server.world;
             world.newDay.Add(r => { r.arenaTimes = 5; r.arenaBuys = 0; });
+            world.newDay.Add(r => PlaceReward(world, r));
             server.On(ProtoID.C2W_ARENA, (s, bytes) =>
             {
                 if (s.role != null)
@@ -59,6 +62,25 @@ namespace GameServer
                 if (rose)
                     s.Send(new W2C_SHARE_NOTICE { ntype = 1, param1 = info.rank });
             });
+        }
+
+        /// <summary>At the day's change the role's place pays its R2CfgArenaReward row (the one whose rank range holds it):
+        /// a system mail whose attachments are the row's diamonds, honour and prestige.</summary>
+        private static void PlaceReward(World world, Role r)
+        {
+            int place = world.arena.IndexOf(r) + 1;
+            R2CfgArenaReward row = place == 0 ? null
+                : R2ConfigBase<int, R2CfgArenaReward>.dataMap.Values.FirstOrDefault(w => place >= w.rank[0] && place <= w.rank[1]);
+            if (row == null)
+                return;
+            var mail = new INFO_MAIL_SYSTEM { mailId = world.NewGuid(), isMultiLan = 1, title = "mail_arena_title", content = "mail_arena_content#" + place, time = World.Now() };
+            foreach (var pay in new[] { (Awards.Diamond, row.diamond), (Awards.Honor, row.honor), (Awards.Prestige, row.prestige) })
+                if (pay.Item2 > 0)
+                    mail.attachments.Add(new INFO_MAIL_ATTACHMENTS { itemId = pay.Item1, itemCnt = pay.Item2 });
+            r.systemMail.Insert(0, mail);
+            Session s = world.SessionOf(r);
+            if (s != null)
+                s.Send(Mail.NewMail(r));
         }
 
         private static void Join(World world, Role role)

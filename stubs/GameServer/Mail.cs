@@ -1,5 +1,5 @@
 // Stand-in for the game's server: mail between roles (send, list pages, read, delete) and the system
-// mail's attachments (gold and diamonds to the role, items to its bag).
+// mail's attachments (gold, diamonds, honour and the other money to the role, items to its bags).
 using System.Collections.Generic;
 using System.Linq;
 using LanveTo;
@@ -98,32 +98,12 @@ namespace GameServer
             return list.Where(m => msg.curLimId == 0 || id(m) < msg.curLimId).Take(Page).ToList();
         }
 
-        /// <summary>Gold (item 1) and diamonds (item 2) go to the role, other items to its bag.</summary>
+        /// <summary>The attachments are paid as play pays them (Awards.Give): money to the role, items to its bags.</summary>
         private static void Collect(Session s, World world, INFO_MAIL_SYSTEM mail)
         {
-            Role r = s.role;
             mail.status = 2;
             foreach (INFO_MAIL_ATTACHMENTS a in mail.attachments)
-            {
-                if (a.itemId == 1)
-                {
-                    r.gold += a.itemCnt;
-                    s.Send(new W2C_GOLD_UPDATE { val = a.itemCnt, balance = r.gold });
-                }
-                else if (a.itemId == 2)
-                {
-                    r.diamond += a.itemCnt;
-                    s.Send(new W2C_DIAMOND_UPDATE { val = a.itemCnt, balance = r.diamond });
-                }
-                else
-                {
-                    INFO_ITEM item = r.items.Find(i => i.itemId == a.itemId);
-                    if (item == null)
-                        r.items.Add(item = new INFO_ITEM { itemGuid = world.NewGuid(), itemId = (short)a.itemId });
-                    item.stack += a.itemCnt;
-                    s.Send(new W2C_ITEM_BAG_UPDATE { upArray = { item } });
-                }
-            }
+                Awards.Give(world, s, a.itemId, a.itemCnt, ProtoID.C2W_MAIL_GETATTACHMENTS);
         }
     }
 }

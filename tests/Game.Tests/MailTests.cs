@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 
 public class MailTests
@@ -73,6 +74,44 @@ public class MailTests
             OpenMail(game, "mailann");
             Assert.NotNull(game.host.Find("MailWindow/PersonalPanel/ScrollView/Wrap/Item/Read"));
             Assert.Null(game.host.Find("MailWindow/PersonalPanel/ScrollView/Wrap/Item/Normal"));
+            Assert.Empty(game.host.Exceptions);
+        }
+    }
+
+    /// <summary>At the day's change the arena's first place is paid by system mail (R2CfgArenaReward row 1: 100 diamonds,
+    /// 500 honour, 50 prestige); the mail shows its attachments, and taking them adds the diamonds and honour.</summary>
+    [Fact]
+    public void The_arena_place_reward_comes_by_system_mail_and_taking_it_pays_the_diamonds_and_honour()
+    {
+        using (var game = new Game())
+        {
+            const string Item = "MailWindow/SystemPanel/ScrollView/Wrap/Item", Detail = "MailWindow/SystemDetail/";
+            Assert.True(game.EnterTown("arenamail"));
+            Assert.True(game.host.Tap("MainTownWindow/Buildings/DieArena") && game.host.Tap("PVPEntrance/Arena"));
+            Assert.True(game.host.WaitFor("ArenaWindow/ChallengTimes"), game.host.Screen());
+            GameServer.Role role = game.World.Find("arenamail");
+            Assert.Equal(role, game.World.arena[0]);
+            role.day = role.day.AddDays(-1);
+            game.Restart();
+            OpenMail(game, "arenamail");
+            Assert.True(game.host.Tap("MailWindow/Tabs/SystemTab"));
+            Assert.True(game.host.WaitFor(Item + "/GetBtn"), game.host.Screen());
+            Assert.Equal("Arena reward", game.Label(Item + "/Name"));
+            Assert.NotNull(game.host.Find(Item + "/Normal"));
+            Assert.True(game.host.Tap(Item));
+            Assert.True(game.host.WaitFor(Detail + "GetBtn"), game.host.Screen());
+            Assert.Equal("You held place 1 in the arena at the day's change. Your reward:", game.Label(Detail + "Content").Replace("[653F1BFF]", "").Replace("[-]", ""));
+            Assert.NotNull(game.host.Find(Detail + "Atts/Att2"));
+            Assert.Null(game.host.Find(Detail + "Atts/Att3"));
+            Assert.True(game.host.Tap(Detail + "GetBtn"));
+            Assert.True(game.host.WaitFor(Detail + "DeleteBtn"), game.host.Screen());
+            for (int i = 0; i < 300 && Singleton<GameData>.Instance.playerData.iPrestige == 0; i++)
+                game.host.Frames(1);
+            Assert.Equal(100, Singleton<GameData>.Instance.playerData.iDiamond);
+            Assert.Equal(500, Singleton<GameData>.Instance.playerData.iHonor);
+            Assert.Equal(100, role.diamond);
+            Assert.Equal(500, role.honor);
+            Assert.Equal(2, role.systemMail.Single().status);
             Assert.Empty(game.host.Exceptions);
         }
     }
