@@ -1,4 +1,5 @@
-// Stand-in for the game's server: the map fight (C2W_BOSS_FIGHT), played out here hit by hit from the role's and the map's monsters' attributes and sent as W2C_BATTLE_HEAD, W2C_BATTLE_ROUND each round, W2C_BATTLE_TAIL and W2C_COMMON_BOSS_WIN; a win pays the map's experience, gold, skill experience, medals and a
+// Stand-in for the game's server: the map fight (C2W_BOSS_FIGHT), played out here hit by hit from the role's and the map's monsters' attributes (the hero casts its boss order's skills
+// in turn) and sent as W2C_BATTLE_HEAD, W2C_BATTLE_ROUND each round, W2C_BATTLE_TAIL and W2C_COMMON_BOSS_WIN; a win pays the map's experience, gold, skill experience, medals and a
 // piece of its chapter's equipment (Won), and passes the map (the next one opens and becomes current).
 using System;
 using System.Collections.Generic;
@@ -17,6 +18,9 @@ namespace GameServer
         {
             public INFO_ENTITY info;
             public int hp, attMin, attMax;
+            /// <summary>The skills cast in turn, one a turn (none: the basic attack, skill 0), and the next one's index.</summary>
+            public List<INFO_SKILL_ITEM> skills = new List<INFO_SKILL_ITEM>();
+            public int next;
         }
 
         public static void Register(Server server)
@@ -56,6 +60,7 @@ namespace GameServer
             {
                 info = new INFO_ENTITY { oType = 1, objId = r.id, side = 1, pos = 1, career = r.career, sex = r.sex, name = r.name, lv = r.lv, hp = Attr(r.attrs, AttrEnum.ATTR_MAXHP) },
                 attMin = Attr(r.attrs, AttrEnum.ATTR_ATT_MIN), attMax = Attr(r.attrs, AttrEnum.ATTR_ATT_MAX),
+                skills = Casts(r),
             };
             var fighters = new List<Fighter> { hero };
             for (int i = 0; i < map.monsters.Count && i < 3; i++)
@@ -83,13 +88,14 @@ namespace GameServer
                     Fighter target = fighters.FirstOrDefault(t => t.info.side != f.info.side && t.hp > 0);
                     if (f.hp <= 0 || target == null)
                         continue;
-                    int damage = Math.Min(target.hp, Math.Max(1, rnd.Next(f.attMin, f.attMax + 1)));
+                    INFO_SKILL_ITEM cast = f.skills.Count == 0 ? new INFO_SKILL_ITEM { skillLv = 1 } : f.skills[f.next++ % f.skills.Count];
+                    int damage = Math.Min(target.hp, Math.Max(1, rnd.Next(f.attMin, f.attMax + 1) * cast.skillLv));
                     target.hp -= damage;
                     var hit = new INFO_TARGET_HIT { pos = target.info.pos, effects = { new INFO_EFFECT { etype = DamageHp, val = damage } } };
                     msg.actions.Add(new INFO_ACTION
                     {
                         pos = f.info.pos, preCalc = new INFO_TARGET_HIT(),
-                        skills = { new INFO_SKILL { skillId = 0, skillLv = 1, nodes = { new INFO_ACT_NODE { nodeId = 1, targets = { hit } } } } },
+                        skills = { new INFO_SKILL { skillId = cast.skillId, skillLv = (byte)cast.skillLv, nodes = { new INFO_ACT_NODE { nodeId = 1, targets = { hit } } } } },
                     });
                 }
                 s.Send(msg);
@@ -111,6 +117,15 @@ namespace GameServer
             }
             foreach (INFO_RESOURCE award in tail.awards)
                 GameServer.Awards.Give(world, s, award.resId, award.count, ProtoID.C2W_BOSS_FIGHT);
+        }
+
+        /// <summary>The hero's casts: its boss order (the skill screen's, Skills.cs), the skills it has whose R2CfgSkill row and
+        /// level row (skillId * 100 + level) exist. A skill hits for the attack roll times its level.</summary>
+        private static List<INFO_SKILL_ITEM> Casts(Role r)
+        {
+            return r.skillSeq.Select(id => r.skills.Find(k => k.skillId == id))
+                .Where(k => k != null && R2ConfigBase<int, R2CfgSkill>.dataMap.ContainsKey(k.skillId)
+                    && R2ConfigBase<int, R2CfgSkillLevel>.dataMap.ContainsKey(k.skillId * 100 + k.skillLv)).ToList();
         }
 
         /// <summary>What a won map fight pays: the map's gold and experience; skill experience, the map's experience times the

@@ -21,7 +21,7 @@ public class BattleTests
             for (int i = 0; i < 150 && !game.host.Screen().Contains("Victory!"); i++)
                 game.host.Frames(10);
             string screen = game.host.Screen();
-            Assert.Contains("Forest Wolf[-] with Attack for", screen);
+            Assert.Contains("Forest Wolf[-] with Cleave for", screen);
             Assert.Contains("Victory! Rewards: Goldx10Experiencex10Skill EXPx100Medalx1", screen);
             Assert.Equal("10%", game.Label("BattleWindow/Top/Exp"));
             Assert.Equal(10L, Singleton<GameData>.Instance.playerData.iGold);

@@ -1,13 +1,14 @@
 using System;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
 public class SkillTests
 {
     private const string Detail = "SkillWindow/UpgradePanel/Detail/";
 
-    /// <summary>Cleave's level 1 to 2 costs 100 skill EXP: refused without it, paid once the role has 150; then the boss
-    /// order is emptied in the choose panel, and after a restart the boss slot is empty while the attack slot keeps Cleave.</summary>
+    /// <summary>Cleave's level 1 to 2 costs 100 skill EXP: refused without it, paid once the role has 150; the map fight casts it at
+    /// level 2; then the boss order is emptied in the choose panel, and after a restart the boss slot is empty while the attack slot keeps Cleave.</summary>
     [Fact]
     public void An_upgrade_costs_skill_exp_and_each_mode_keeps_its_own_order()
     {
@@ -40,6 +41,17 @@ public class SkillTests
             Assert.Equal(2, role.skills[0].skillLv);
             Assert.Equal(50, role.skillExp);
             Assert.Equal(50, Singleton<GameData>.Instance.playerData.SkillExp);
+
+            // The map fight casts the boss order's Cleave, at level 2 for twice the attack roll (10 to 15 at level 1).
+            Assert.True(game.host.Tap("MainWindow/Common/BattleBtn"));
+            Assert.True(game.host.WaitFor("BattleWindow/Controls/BossBtn", 600) && game.host.Tap("BattleWindow/Controls/BossBtn"), game.host.Screen());
+            Match cleave = null;
+            for (int i = 0; i < 150 && !(cleave = Regex.Match(game.host.Screen(), @"Forest Wolf\[-\] with Cleave for (\d+)")).Success; i++)
+                game.host.Frames(10);
+            Assert.True(cleave.Success, game.host.Screen());
+            Assert.InRange(int.Parse(cleave.Groups[1].Value), 20, 30);
+            Assert.True(game.host.Tap("MainWindow/Common/SkillBtn"));
+            Assert.True(game.host.WaitFor("SkillWindow/ErsetzenBtn"), game.host.Screen());
 
             Assert.True(game.host.Tap("SkillWindow/ErsetzenBtn"));
             Assert.True(game.host.WaitFor("SkillWindow/ChosePanel/Scroll/Grid/Item_0/CheckBox"), game.host.Screen());
