@@ -1,5 +1,6 @@
 // Stand-in for the game's server: the tavern's draws (SearchWindow). A pool is an R2CfgLotteryType row;
-// its lots are the R2CfgLottery rows keyed typeId * 100 + n, each one equal share of the draw.
+// its lots are the R2CfgLottery rows keyed typeId * 100 + n, each one equal share of the draw. A mercenary
+// the role already owns comes as its pieces.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -11,6 +12,7 @@ namespace GameServer
     public static class Search
     {
         private const int Free = 1, Luck = 5, Mercenary = 1;
+        private const byte Item = 2;
         private const short GoldItem = 1, DiamondItem = 2, Op = 1094;
         private const int NotEnoughGold = 1003, NotEnoughDiamond = 1004, NoFreeDraw = 2901, NotEnoughLuck = 2902;
 
@@ -42,11 +44,23 @@ namespace GameServer
             for (int i = 0; i < Math.Max(1, pool.drawTimes); i++)
             {
                 R2CfgLottery lot = lots[Random.Shared.Next(lots.Count)];
+                if (lot.awardType == Mercenary && r.mercenaries.Any(m => m.mercenaryId == lot.awardId))
+                {
+                    // A mercenary the role owns comes as the pieces it is composed of (its R2CfgComposeMer row), a whole one's worth each.
+                    R2CfgComposeMer pieces = R2ConfigBase<int, R2CfgComposeMer>.dataMap.Values.FirstOrDefault(c => c.targetID == lot.awardId);
+                    if (pieces == null)
+                        continue;
+                    result.info.Add(new INFO_LOTTERY_ITEM { lType = Item, id = (short)pieces.itemID, num = (short)(pieces.fromNum * lot.awardNum) });
+                    INFO_ITEM got = AddItem(world, r, (short)pieces.itemID, pieces.fromNum * lot.awardNum);
+                    if (!stacks.Contains(got))
+                        stacks.Add(got);
+                    continue;
+                }
                 result.info.Add(new INFO_LOTTERY_ITEM { lType = (byte)lot.awardType, id = (short)lot.awardId, num = (short)lot.awardNum });
                 if (lot.awardType == Mercenary)
                 {
                     R2CfgMercenary merc;
-                    if (r.mercenaries.Any(m => m.mercenaryId == lot.awardId) || !R2ConfigBase<int, R2CfgMercenary>.dataMap.TryGetValue(lot.awardId, out merc))
+                    if (!R2ConfigBase<int, R2CfgMercenary>.dataMap.TryGetValue(lot.awardId, out merc))
                         continue;
                     INFO_MERCENARY own = new INFO_MERCENARY { mercenaryId = (short)lot.awardId, curStar = (byte)merc.oriStar };
                     r.mercenaries.Add(own);

@@ -48,4 +48,39 @@ public class SearchTests
             Assert.Empty(game.host.Exceptions);
         }
     }
+
+    /// <summary>A role that owns every mercenary of the 50-diamond pool gets a drawn one as its pieces (R2CfgComposeMer: a whole
+    /// one's worth), shown as the pieces, with no new mercenary; the pool's potions may come first.</summary>
+    [Fact]
+    public void A_draw_of_a_mercenary_the_role_owns_gives_its_pieces()
+    {
+        using (var game = new Game())
+        {
+            const string Result = "SearchWindow/ResultPanel/Result/ResultItem(Clone)/";
+            Assert.True(game.EnterTown("repeater"));
+            GameServer.Role role = game.World.Find("repeater");
+            foreach (short id in new short[] { 1001, 1002, 2001, 3001 })
+                role.mercenaries.Add(new LanveTo.INFO_MERCENARY { mercenaryId = id, curStar = 1 });
+            role.diamond = 500;
+            role.lotteryFree = 0;
+            game.Restart();
+            Assert.True(game.LogIn("repeater") && game.host.WaitFor("MainTownWindow/Head/Name"), game.host.Screen());
+            Assert.True(game.host.Tap("MainTownWindow/Buildings/Mercenary"));
+            string got = "Small Potion";
+            for (int i = 0; i < 10 && got == "Small Potion"; i++)
+            {
+                Assert.True(game.host.WaitFor(List + "Item2/DrawBtn") && game.host.Tap(List + "Item2/DrawBtn"), game.host.Screen());
+                Assert.True(game.host.WaitFor("SearchWindow/ResultPanel/Bottom/OkBtn"), game.host.Screen());
+                got = game.Label(Result + "ItemName");
+                Assert.True(game.host.Tap("SearchWindow/ResultPanel/Bottom/OkBtn"));
+            }
+            R2CfgItem piece = R2ConfigBase<int, R2CfgItem>.dataMap.Values.Single(i => i.name == got);
+            int count = R2ConfigBase<int, R2CfgComposeMer>.dataMap.Values.Single(c => c.itemID == piece.itemID).fromNum;
+            Assert.Equal(count, role.items.Single(i => i.itemId == piece.itemID).stack);
+            Assert.Equal(count, Singleton<GameData>.Instance.consumeItemBagListData.findItemNumByItemID((short)piece.itemID));
+            Assert.Equal(4, role.mercenaries.Count);
+            Assert.Null(game.host.Find("MercGainWindow"));
+            Assert.Empty(game.host.Exceptions);
+        }
+    }
 }
