@@ -13,8 +13,6 @@ namespace GameServer
     {
         /// <summary>The souls by body part (Soul.cs).</summary>
         public Dictionary<byte, INFO_SOUL> souls = new Dictionary<byte, INFO_SOUL>();
-        /// <summary>Prestige, spent on soul breakthroughs.</summary>
-        public int prestige;
     }
 
     public static class Soul
