@@ -139,7 +139,8 @@ namespace GameServer
         /// <summary>What a won map fight pays: the map's gold and experience; skill experience, the map's experience times the
         /// R2cfgCommon "BossSkillExpr" row; medals by the map's medalRate (each full 100 a medal, the rest the percent chance of
         /// one more); and one piece of the chapter's equipment while the bag has room. The chapter's equipment is the R2CfgItem
-        /// pieces the role's career wears whose level lies from its R2CfgMapContainer row's rLvReq up to the map's strongest monster's.</summary>
+        /// pieces the role's career wears whose level lies from its R2CfgMapContainer row's rLvReq up to the map's strongest monster's,
+        /// but for those that only other ways give: soul pieces (made, Smelt.cs) and suit pieces (composed from fragments, R2CfgCompose).</summary>
         private static List<INFO_RESOURCE> Won(Role r, R2CfgMap map, Random rnd)
         {
             var awards = new List<INFO_RESOURCE>
@@ -157,7 +158,9 @@ namespace GameServer
             R2CfgMapContainer chapter = R2ConfigBase<int, R2CfgMapContainer>.dataMap.Get(map.ContainerID);
             int top = map.monsters.Max(m => R2ConfigBase<int, R2CfgMonster>.dataMap[m].lv);
             List<R2CfgItem> pieces = R2ConfigBase<int, R2CfgItem>.dataMap.Values.Where(i => i.typeID == GameServer.Awards.Equipment
-                && (i.jobType == 0 || i.jobType == r.career) && chapter != null && i.lv >= chapter.rLvReq && i.lv <= top).OrderBy(i => i.itemID).ToList();
+                && (i.jobType == 0 || i.jobType == r.career) && chapter != null && i.lv >= chapter.rLvReq && i.lv <= top
+                && i.quality < (int)ItemQualityType.ItemQualityType_darkgreen && !R2ConfigBase<int, R2CfgCompose>.dataMap.Values.Any(c => c.targetID == i.itemID))
+                .OrderBy(i => i.itemID).ToList();
             if (pieces.Count > 0 && GameServer.Awards.FreeSlots(r) > 0)
                 awards.Add(new INFO_RESOURCE { resId = (short)pieces[rnd.Next(pieces.Count)].itemID, count = 1 });
             return awards;

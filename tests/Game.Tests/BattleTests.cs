@@ -28,7 +28,8 @@ public class BattleTests
             Assert.Equal(100, Singleton<GameData>.Instance.playerData.SkillExp);
             Assert.Equal(1, Singleton<GameData>.Instance.mercenaryData.getMedalCount());
             LanveTo.INFO_EQUIP piece = role.equips.Single();
-            Assert.Contains(piece.itemId, new short[] { 20001, 20002 });
+            OBRANOR.Config.R2CfgItem cfg = OBRANOR.Config.R2ConfigBase<int, OBRANOR.Config.R2CfgItem>.dataMap[piece.itemId];
+            Assert.True(cfg.bodyParts > 0 && (cfg.jobType == 0 || cfg.jobType == role.career), cfg.name);
             Assert.True(game.host.Tap("EliteSuccess/Panel/CloseBtn"), game.host.Screen());
 
             Assert.True(game.host.Tap("MainWindow/Common/PackBtn"));
