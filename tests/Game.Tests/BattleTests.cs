@@ -18,6 +18,10 @@ public class BattleTests
             Assert.True(game.host.WaitFor("BattleWindow/Controls/BossBtn", 600), game.host.Screen());
             Assert.Equal("0%", game.Label("BattleWindow/Top/Exp"));
             Assert.True(game.host.Tap("BattleWindow/Controls/BossBtn"));
+            // During the fight the boss button is gone.
+            for (int i = 0; i < 100 && game.host.Find("BattleWindow/Controls/BossBtn") != null; i++)
+                game.host.Frames(1);
+            Assert.Null(game.host.Find("BattleWindow/Controls/BossBtn"));
             for (int i = 0; i < 150 && !game.host.Screen().Contains("Victory!"); i++)
                 game.host.Frames(10);
             string screen = game.host.Screen();

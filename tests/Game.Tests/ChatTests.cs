@@ -20,6 +20,18 @@ public class ChatTests
         return null;
     }
 
+    /// <summary>The sex icon of the first row whose bubble (Other or My) shows text.</summary>
+    static string SexIcon(Game game, string style, string text)
+    {
+        for (int row = 0; row < 5; row++)
+        {
+            string path = Panel + "Scroll/Wrap/" + row + "/" + style + "/";
+            if (game.host.Find(path + "Content") != null && game.Label(path + "Content").Contains(text))
+                return game.host.Find(path + "Sex").GetComponent<UISprite>().spriteName;
+        }
+        return null;
+    }
+
     static void OpenChat(Game game)
     {
         Assert.True(game.host.Tap("MainWindow/Common/BattleBtn"));
@@ -40,6 +52,7 @@ public class ChatTests
             OpenChat(game);
             Game.Send(other, new LanveTo.C2W_CHAT { ctype = 1, msg = "Anyone up for the boss?" });
             Assert.Equal("Bob", WaitRow(game, "Other", "Anyone up for the boss?"));
+            Assert.Equal("Chat_Female", SexIcon(game, "Other", "Anyone up for the boss?"));
             Assert.True(game.host.Tap(Panel + "DragPanel"));
             Assert.Equal("Bob", game.Label(Panel + "PlayerAndEq/Players/Player/Name"));
             Assert.Null(game.host.Find(Panel + "PlayerAndEq/Players/Player[1]"));
@@ -57,6 +70,15 @@ public class ChatTests
             OpenChat(game);
             Assert.Equal("Bob", WaitRow(game, "Other", "Anyone up for the boss?"));
             Assert.Equal(me, WaitRow(game, "My", "On my way!"));
+
+            // In a guild, the guild channel reaches the members.
+            GameServer.Role ann = game.World.Find("chatann");
+            game.World.guilds.Add(new GameServer.Guild { id = 1, name = "Talkers", members = { [ann.id] = 1, [game.World.Find("chatbob").id] = 0 } });
+            Assert.True(game.host.Tap(Panel + "ChannelBtn") && game.host.Tap(Panel + "ChannelPanel/Guild"));
+            Assert.True(game.host.Type(Panel + "InputBar/Input", "Guild hall at noon"));
+            Assert.True(game.host.Tap(Panel + "InputBar/SendBtn"));
+            Assert.Equal(me, WaitRow(game, "My", "Guild hall at noon"));
+            Assert.Equal(ann.sex == 1 ? "Chat_Male" : "Chat_Female", SexIcon(game, "My", "Guild hall at noon"));
             Assert.Empty(game.host.Exceptions);
         }
     }

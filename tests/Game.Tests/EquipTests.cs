@@ -33,11 +33,15 @@ public class EquipTests
             Assert.True(game.host.WaitFor(Grid + "MainHand"), game.host.Screen());
             Assert.False(Icon(game, "MainHand").activeSelf);
             int hp = int.Parse(game.Label("EquipWindow/BottomWidget/AttrContainer/Hp/Value"));
+            // Attack is the max attack, magic the magic resistance (AttrEnum 18 and 20) that the server sends.
+            Assert.Equal(role.attrs.Single(a => a.attrId == 18).attrVal.ToString(), game.Label("EquipWindow/BottomWidget/AttrContainer/PhysicalPower/Value"));
+            Assert.Equal(role.attrs.Single(a => a.attrId == 20).attrVal.ToString(), game.Label("EquipWindow/BottomWidget/AttrContainer/Magic/Value"));
 
             // The level 40 helm is too high for a level 1 hero: the helm slot's change list is empty.
             Assert.True(game.host.Tap(Grid + "Helm"));
             Assert.True(game.host.WaitFor("EquipChangeWindow/List/Tips"), game.host.Screen());
             Assert.Null(game.host.Find("EquipChangeWindow/Container2"));
+            Assert.Equal("Nothing is worn in this slot.", game.Label("EquipChangeWindow/Container1/Label"));
 
             Assert.True(game.host.Tap("EquipWindow/MiddleWidget/EquipIconContainer/WearBtn"));
             Assert.True(Until(game, () => Icon(game, "Chest").activeSelf), game.host.Screen());
@@ -51,12 +55,18 @@ public class EquipTests
             Assert.True(game.host.Tap(Grid + "Chest"));
             Assert.True(game.host.WaitFor("EquipDetailWindow/BgFrame/BottomFrame/UnwieldBtn"), game.host.Screen());
             Assert.Equal("Chest", game.Label("EquipDetailWindow/BgFrame/TopFrame/Instruction"));
+            Assert.Equal("Leather Armour", game.Label("EquipDetailWindow/BgFrame/TopFrame/NameBg/Name"));
             Assert.True(game.host.Tap("EquipDetailWindow/BgFrame/BottomFrame/LockBtn"));
             Assert.True(Until(game, () => role.equips.Single(e => e.itemId == 20002).locked == 1));
             Assert.True(game.host.Tap("EquipDetailWindow/BgFrame/BottomFrame/UnwieldBtn"));
             Assert.True(Until(game, () => !Icon(game, "Chest").activeSelf), game.host.Screen());
             Assert.Equal(0, role.equips.Single(e => e.itemId == 20002).roleId);
             Assert.Equal(hp.ToString(), game.Label("EquipWindow/BottomWidget/AttrContainer/Hp/Value"));
+
+            // An empty mercenary slot has no skills to show.
+            Assert.True(game.host.Tap("EquipWindow/TopWidget/MercenaryIcon1"));
+            Assert.True(game.host.Tap("EquipWindow/MiddleWidget/MercenaryContainer/SkillBtn"));
+            Assert.Contains(TipsManager.Instance.shown, t => t.msg.Contains("No mercenary in this slot."));
             Assert.Empty(game.host.Exceptions);
         }
     }

@@ -47,6 +47,9 @@ public class FriendTests
             string nameA = game.Label("MainTownWindow/Head/Name");
             int idA = Singleton<GameData>.Instance.playerData.iAccId;
             OpenFriends(game);
+            // With no friends the list shows no rows.
+            Assert.Null(game.host.Find("FriendWindows/Real/Scroll/Wrap/fitem0"));
+            Assert.DoesNotContain("fitem", game.host.Screen());
             Assert.True(game.host.Tap("FriendWindows/Tabs/Request"));
             Assert.Equal("Friends", game.Label("FriendWindows/Tabs/Real/Label"));
             Assert.True(game.host.WaitFor(Row + "AddBtn"), game.host.Screen());
@@ -57,6 +60,7 @@ public class FriendTests
 
             game.Restart();
             Assert.True(game.LogIn("friendsB") && game.host.WaitFor("MainTownWindow/Head/Name"), game.host.Screen());
+            Assert.True(game.host.WaitFor("MainTownWindow/Buttons/Mehr/Tips"), game.host.Screen());
             OpenFriends(game);
             Assert.True(game.host.Tap("FriendWindows/Tabs/Request"));
             Assert.True(game.host.WaitFor(Row + "AcceptBtn"), game.host.Screen());
@@ -78,6 +82,7 @@ public class FriendTests
             WaitLabel(game, profile + "Name", "Bertram");
             Assert.NotNull(game.host.Find(profile + "SendMailBtn"));
             Assert.Equal("Lv.1", game.Label(profile + "Lv"));
+            Assert.NotNull(game.host.Find("FriendWindows/Real/Num"));
             Assert.Empty(game.host.Exceptions);
         }
     }

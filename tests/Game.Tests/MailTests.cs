@@ -56,9 +56,13 @@ public class MailTests
             Assert.True(WaitForText(game, "No role has that name!"), game.host.Screen());
             Send(game, "Ann", "Meet me at the arena.");
             Assert.True(WaitForText(game, "Mail sent"), game.host.Screen());
+            Assert.Contains(TipsManager.Instance.shown, t => t.msg == "[40ff40]Mail sent[-]");
 
+            // The unread mail shows the mail button's red mark.
             game.Restart();
-            OpenMail(game, "mailann");
+            Assert.True(game.LogIn("mailann") && game.host.WaitFor("MainTownWindow/Buttons/Bulletln/Tips"), game.host.Screen());
+            Assert.True(game.host.Tap("MainTownWindow/Buttons/Bulletln"));
+            Assert.True(game.host.WaitFor("MailWindow/PersonalPanel/Count"), game.host.Screen());
             Assert.Equal("1/50", game.Label("MailWindow/PersonalPanel/Count"));
             Assert.Equal("Bob", game.Label("MailWindow/PersonalPanel/ScrollView/Wrap/Item/Name"));
             Assert.Equal("Meet me at the arena.", game.Label("MailWindow/PersonalPanel/ScrollView/Wrap/Item/Content"));
@@ -74,6 +78,14 @@ public class MailTests
             OpenMail(game, "mailann");
             Assert.NotNull(game.host.Find("MailWindow/PersonalPanel/ScrollView/Wrap/Item/Read"));
             Assert.Null(game.host.Find("MailWindow/PersonalPanel/ScrollView/Wrap/Item/Normal"));
+            Assert.Null(game.host.Find("MainTownWindow/Buttons/Bulletln/Tips"));
+
+            // Deleting the last mail empties the list.
+            Assert.True(game.host.Tap("MailWindow/PersonalPanel/ScrollView/Wrap/Item"));
+            Assert.True(game.host.WaitFor("MailWindow/PersonalDetail/DeleteBtn"), game.host.Screen());
+            Assert.True(game.host.Tap("MailWindow/PersonalDetail/DeleteBtn"));
+            Assert.True(game.WaitForText("MailWindow/PersonalPanel/Count", "0/50"), game.host.Screen());
+            Assert.Null(game.host.Find("MailWindow/PersonalPanel/ScrollView/Wrap/Item"));
             Assert.Empty(game.host.Exceptions);
         }
     }

@@ -34,6 +34,13 @@ public class ShopTests
             Assert.Equal("You need more gold. Buy gold now?", game.Label("ConfirmBox/Content"));
             Assert.Equal(0, InBag(10302));
             Assert.Equal(0L, Singleton<GameData>.Instance.playerData.iGold);
+
+            // The boost and pack tabs, with no goods of their kind, show empty lists.
+            Assert.True(game.host.Tap("ConfirmBox/Type_OK_Cancel/Cancel"));
+            Assert.True(game.host.Tap("EXShopWindow/Animation/Offset/Panel/TopPanel/TAB/Buff"));
+            Assert.True(game.host.Tap("EXShopWindow/Animation/Offset/Panel/TopPanel/TAB/Pack"));
+            game.host.Frames(5);
+            Assert.Null(game.host.Find("EXShopWindow/Animation/Offset/Panel/PackScrollView/Wrap/GroupPrefab(Clone)/Grid/ItemPrefab(Clone)"));
             Assert.Empty(game.host.Exceptions);
         }
     }
