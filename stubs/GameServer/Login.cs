@@ -59,7 +59,8 @@ namespace GameServer
             {
                 tmServer = World.Now(), accId = r.id, roleName = r.name, career = r.career, sex = r.sex,
                 viplv = r.viplv, curMapId = r.curMapId, maxMapId = r.maxMapId, lv = r.lv, expr = r.expr, gold = r.gold,
-                diamond = r.diamond, guildName = "", sign = r.sign, serverid = world.serverId, online = 1
+                diamond = r.diamond, guildName = "", sign = r.sign, serverid = world.serverId, online = 1,
+                honor = r.honor, hellCoin = r.hellCoin
             });
             RoleHandlers.Enter(s, world);
             s.Send(new W2C_LOADED_COMPLETED());

@@ -34,6 +34,7 @@ namespace GameServer
             CheckIn.Register(server);
             Skills.Register(server);
             Explore.Register(server);
+            Shops.Register(server);
             server.Start();
             Http http = new Http(httpPort, www, server.Port);
             http.Start();

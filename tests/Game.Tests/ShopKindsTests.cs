@@ -1,0 +1,110 @@
+using System;
+using System.Linq;
+using Xunit;
+
+/// <summary>The shops beside the world shop, each paid in its own money.</summary>
+public class ShopKindsTests
+{
+    private static int InBag(short itemId)
+    {
+        return Singleton<GameData>.Instance.consumeItemBagListData.findItemNumByItemID(itemId);
+    }
+
+    private static bool Tipped(Game game, string text)
+    {
+        for (int i = 0; i < 300 && !TipsManager.Instance.shown.Any(t => t.msg.Contains(text)); i++)
+            game.host.Frames(1);
+        return TipsManager.Instance.shown.Any(t => t.msg.Contains(text));
+    }
+
+    /// <summary>A guild's sign-in gives 100 guild gold: the guild shop sells its ration (40) from the list and its
+    /// whetstone (50) from the detail window, then refuses the standard (80) for the 10 left.</summary>
+    [Fact]
+    public void The_guild_shop_sells_for_guild_gold_and_refuses_what_it_does_not_cover()
+    {
+        using (var game = new Game())
+        {
+            const string shop = "ShopWindow/", good = "ShopWindow/Container/";
+            Assert.True(game.EnterTown("guildShopper"), game.host.Screen());
+            game.World.Find("guildShopper").diamond = 100;
+            Assert.True(game.host.Tap("MainTownWindow/Buildings/Association"));
+            Assert.True(game.host.WaitFor("GuildApplyWindow/CreateBtn"), game.host.Screen());
+            Assert.True(game.host.Tap("GuildApplyWindow/CreateBtn"));
+            Assert.True(game.host.Type("GuildApplyWindow/CreatePanel/NameInput", "Traders"));
+            Assert.True(game.host.Tap("GuildApplyWindow/CreatePanel/CreateConfirmBtn"));
+            Assert.True(game.WaitForText("GuildMainWindow/Info/Name", "Traders"), game.host.Screen());
+            Assert.True(game.host.Tap("GuildMainWindow/SignInBtn"));
+            Assert.True(game.WaitForText("GuildMainWindow/Info/Fund", "100"), game.host.Screen());
+
+            Assert.True(game.host.Tap("GuildMainWindow/ShopBtn"));
+            Assert.True(game.WaitForText(shop + "ConsumablesNum", "100"), game.host.Screen());
+            Assert.Equal("Guild shop", game.Label(shop + "Title/Name"));
+            Assert.Null(game.host.Find(shop + "RefreshBtn"));
+            Assert.Equal("Guild Ration", game.Label(good + "0/NameLab"));
+            Assert.Equal("x40", game.Label(good + "0/CoinNumLab"));
+            Assert.Equal("Guild Standard", game.Label(good + "2/NameLab"));
+            Assert.Null(game.host.Find(good + "3"));
+
+            Assert.True(game.host.Tap(good + "0/BuyBtn"));
+            Assert.True(game.WaitForText(shop + "ConsumablesNum", "60"), game.host.Screen());
+            Assert.Equal(1, InBag(26003));
+            Assert.True(game.host.Tap(good + "1/ShopIconItem/IconBtn"));
+            Assert.True(game.WaitForText("ShopDetailWindow/NameLab", "Guild Whetstone"), game.host.Screen());
+            Assert.Equal("Sharpens a member's blade.", game.Label("ShopDetailWindow/Details"));
+            Assert.True(game.host.Tap("ShopDetailWindow/BuyBtn"));
+            Assert.True(game.WaitForText(shop + "ConsumablesNum", "10"), game.host.Screen());
+            Assert.Equal(1, InBag(26004));
+
+            Assert.True(game.host.Tap(good + "2/BuyBtn"));
+            Assert.True(Tipped(game, "Not enough guild gold."), game.host.Screen());
+            Assert.Equal(0, InBag(26005));
+            Assert.Equal(10, GameServer.Guilds.Of(game.World, game.World.Find("guildShopper")).gold.Values.Single());
+            Assert.Empty(game.host.Exceptions);
+        }
+    }
+
+    /// <summary>With 250 honour (the arena's money), the honour shop sells its tonic (60) once a draw; a refresh
+    /// (20 honour) draws again and the tonic sells again, and the draught (150) is refused for the 110 left.</summary>
+    [Fact]
+    public void The_honour_shop_sells_each_good_once_a_draw_and_refreshes_for_honour()
+    {
+        using (var game = new Game())
+        {
+            const string shop = "ShopWindow/", good = "ShopWindow/Container/";
+            Assert.True(game.EnterTown("honourShopper"), game.host.Screen());
+            GameServer.Role role = game.World.Find("honourShopper");
+            role.honor = 250;
+            Assert.True(game.host.Tap("MainTownWindow/Buildings/DieArena"));
+            Assert.True(game.host.WaitFor("PVPEntrance/Arena"), game.host.Screen());
+            Assert.True(game.host.Tap("PVPEntrance/Arena"));
+            Assert.True(game.host.WaitFor("ArenaWindow/TabWidget/ShopTab"), game.host.Screen());
+            Assert.True(game.host.Tap("ArenaWindow/TabWidget/ShopTab"));
+            Assert.True(game.WaitForText(shop + "ConsumablesNum", "250"), game.host.Screen());
+            Assert.Equal("Honour shop", game.Label(shop + "Title/Name"));
+            Assert.Equal("Honour Tonic", game.Label(good + "0/NameLab"));
+            Assert.Equal("x60", game.Label(good + "0/CoinNumLab"));
+
+            Assert.True(game.host.Tap(good + "0/BuyBtn"));
+            Assert.True(game.WaitForText(shop + "ConsumablesNum", "190"), game.host.Screen());
+            Assert.True(game.host.Tap(good + "0/BuyBtn"));
+            Assert.True(Tipped(game, "No purchases left"), game.host.Screen());
+            Assert.True(game.host.Tap(shop + "RefreshBtn/Refresh"));
+            Assert.True(game.host.WaitFor("ConfirmBox/Type_OK_Cancel/Confirm"), game.host.Screen());
+            Assert.Equal("Refresh the goods on offer?", game.Label("ConfirmBox/Content"));
+            Assert.True(game.host.Tap("ConfirmBox/Type_OK_Cancel/Confirm"));
+            Assert.True(game.WaitForText(shop + "ConsumablesNum", "170"), game.host.Screen());
+            Assert.True(game.host.Tap(good + "0/BuyBtn"));
+            Assert.True(game.WaitForText(shop + "ConsumablesNum", "110"), game.host.Screen());
+            Assert.Equal(2, InBag(26001));
+
+            Assert.True(game.host.Tap(good + "1/BuyBtn"));
+            Assert.True(Tipped(game, "Not enough honour."), game.host.Screen());
+            Assert.Equal(110, role.honor);
+            Assert.Equal(0, InBag(26002));
+            Assert.True(game.host.Tap(shop + "Close"));
+            game.host.Frames(2);
+            Assert.Null(game.host.Find("ShopWindow"));
+            Assert.Empty(game.host.Exceptions);
+        }
+    }
+}
