@@ -1,5 +1,5 @@
 // Stand-in for the game's server: hell (the town's PVEEntrance), its floors from R2CfgHell, a fight
-// decided by the role's battle score against the floor boss's, tries bought with diamonds.
+// decided by the role's battle score against the floor boss's (a win pays the floor's gold, diamonds and hell coins), tries bought with diamonds.
 using System.Collections.Generic;
 using System.Linq;
 using LanveTo;
@@ -9,7 +9,7 @@ namespace GameServer
 {
     public static class Hell
     {
-        private const int GoldItem = 1, DiamondItem = 2;
+        private const int GoldItem = 1, DiamondItem = 2, HellCoinItem = 12;
         private const int NotEnoughDiamond = 1004, TopFloor = 1601, NoTries = 1602;
 
         public static void Register(Server server)
@@ -90,6 +90,11 @@ namespace GameServer
                     {
                         r.diamond += res.count;
                         s.Send(new W2C_DIAMOND_UPDATE { val = res.count, balance = r.diamond });
+                    }
+                    else if (res.resId == HellCoinItem)
+                    {
+                        r.hellCoin += res.count;
+                        s.Send(new W2C_HELL_COIN_UPDATE { val = res.count, balance = r.hellCoin });
                     }
                     else
                         continue;

@@ -2,6 +2,7 @@
 // shop (the arena's) and the guild shop draw their goods from the R2CfgItem rows whose ItemFrom names the shop
 // (its ShopType), six at a time, each good once a draw at its R2CfgItem price in the shop's own money; a refresh
 // draws again for the R2cfgCommon "<ShopType>_refresh" price (no row: no refresh), and a new day draws again free.
+// The hell shop sells its R2CfgHellShop rows (the client's buy names the row) for hell coins, as often as they are paid for.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -44,16 +45,21 @@ namespace GameServer
             {
                 int at = bytes.Position;
                 byte type = Codec.Read<C2W_SHOP_GET>(bytes).ShopType;
-                if (!drawn.ContainsKey(type)) { bytes.Position = at; get(s, bytes); return; }
+                if (!Owns(type)) { bytes.Position = at; get(s, bytes); return; }
                 Send(world, s, type);
             });
             server.On(ProtoID.C2W_SHOP_BUY, (s, bytes) =>
             {
                 int at = bytes.Position;
                 C2W_SHOP_BUY msg = Codec.Read<C2W_SHOP_BUY>(bytes);
-                if (!drawn.ContainsKey(msg.ShopType)) { bytes.Position = at; buy(s, bytes); return; }
-                Buy(world, s, msg.ShopType, msg.index - 1);
-                Send(world, s, msg.ShopType);
+                if (!Owns(msg.ShopType)) { bytes.Position = at; buy(s, bytes); return; }
+                if (msg.ShopType == (byte)ShopType.HellShop)
+                    BuyHell(world, s, msg.index);
+                else
+                {
+                    Buy(world, s, msg.ShopType, msg.index - 1);
+                    Send(world, s, msg.ShopType);
+                }
             });
             server.On(ProtoID.C2W_SHOP_REFRESH, (s, bytes) =>
             {
@@ -63,7 +69,7 @@ namespace GameServer
                 {
                     // A shop whose goods are fixed sends them again, as asking for them does.
                     bytes.Position = at;
-                    get(s, bytes);
+                    server.Registered(ProtoID.C2W_SHOP_GET)(s, bytes);
                     return;
                 }
                 int price = RefreshPrice(type);
@@ -74,12 +80,42 @@ namespace GameServer
             });
         }
 
+        private static bool Owns(byte type)
+        {
+            return drawn.ContainsKey(type) || type == (byte)ShopType.HellShop;
+        }
+
         /// <summary>The balance of the shop's money, then its goods and refresh price.</summary>
         private static void Send(World world, Session s, byte type)
         {
+            if (type == (byte)ShopType.HellShop)
+            {
+                SendBalance(world, s, HellCoin);
+                s.Send(new W2C_SHOP_REFRESH { ShopType = type, moneyType = HellCoin, items = HellGoods() });
+                return;
+            }
             byte money = drawn[type];
             SendBalance(world, s, money);
             s.Send(new W2C_SHOP_REFRESH { ShopType = type, moneyType = money, money = RefreshPrice(type), items = Goods(s.role, type) });
+        }
+
+        private static List<INFO_SHOP_ITEM> HellGoods()
+        {
+            return R2ConfigBase<int, R2CfgHellShop>.dataMap.Values.OrderBy(h => h.id).Select(h => new INFO_SHOP_ITEM
+            {
+                itemId = (short)h.itemId, num = 1, moneyType = HellCoin, money = h.hellCoin, off = 100, subType = (byte)ShopSubType.GOODS
+            }).ToList();
+        }
+
+        /// <summary>Buys the R2CfgHellShop row id for its hell coins.</summary>
+        private static void BuyHell(World world, Session s, int id)
+        {
+            R2CfgHellShop row;
+            if (!R2ConfigBase<int, R2CfgHellShop>.dataMap.TryGetValue(id, out row)
+                || Error(s, Pay(world, s, HellCoin, row.hellCoin, ProtoID.C2W_SHOP_BUY)))
+                return;
+            Give(world, s, (short)row.itemId, 1, ProtoID.C2W_SHOP_BUY);
+            s.Send(new W2C_SHOP_BUY { itemId = (short)row.itemId, num = 1 });
         }
 
         private static List<INFO_SHOP_ITEM> Goods(Role r, byte type)

@@ -107,4 +107,49 @@ public class ShopKindsTests
             Assert.Empty(game.host.Exceptions);
         }
     }
+
+    /// <summary>Hell's first floor pays 30 hell coins: the hell shop sells the warrior's mail (20) and blade (10)
+    /// into the equipment bag, then refuses the mail for want of coins; the mage filter shows the staff.</summary>
+    [Fact]
+    public void The_hell_shop_sells_equipment_for_the_hell_coins_that_floors_pay()
+    {
+        using (var game = new Game())
+        {
+            const string row = "HellShopWindow/List/Wrap/";
+            Assert.True(game.EnterTown("hellShopper"), game.host.Screen());
+            for (int i = 0; i < 300 && Singleton<GameData>.Instance.hellData.curHellInfo == null; i++)
+                game.host.Frames(1);
+            Assert.True(game.host.Tap("MainTownWindow/Buildings/PVEEntrance"));
+            Assert.True(game.host.WaitFor("PVEEntrance/HellButton"), game.host.Screen());
+            Assert.True(game.host.Tap("PVEEntrance/HellButton"));
+            Assert.True(game.WaitForText("HellWindow/Floor", "Floor 1"), game.host.Screen());
+            Assert.True(game.host.Tap("HellWindow/FightBtn"));
+            Assert.True(game.host.WaitFor("EliteSuccess/Panel/CloseBtn"), game.host.Screen());
+            Assert.True(game.host.Tap("EliteSuccess/Panel/CloseBtn"));
+            Assert.True(game.WaitForText("HellWindow/Floor", "Floor 2"), game.host.Screen());
+
+            Assert.True(game.host.Tap("HellWindow/ShopBtn"));
+            Assert.True(game.WaitForText("HellShopWindow/Coins/Num", "30"), game.host.Screen());
+            Assert.True(game.WaitForText(row + "Item0/Name", "Hellfire Mail"), game.host.Screen());
+            Assert.Equal("Lv.3", game.Label(row + "Item0/Lv"));
+            Assert.Equal("20", game.Label(row + "Item0/Price"));
+            Assert.Equal("Hellforged Blade", game.Label(row + "Item1/Name"));
+            Assert.Null(game.host.Find(row + "Item2"));
+
+            Assert.True(game.host.Tap(row + "Item0/BuyBtn"));
+            Assert.True(game.WaitForText("HellShopWindow/Coins/Num", "10"), game.host.Screen());
+            Assert.True(game.host.Tap(row + "Item1/BuyBtn"));
+            Assert.True(game.WaitForText("HellShopWindow/Coins/Num", "0"), game.host.Screen());
+            Assert.True(game.host.Tap(row + "Item0/BuyBtn"));
+            Assert.True(Tipped(game, "Not enough hell coins."), game.host.Screen());
+            GameServer.Role role = game.World.Find("hellShopper");
+            Assert.Equal(new short[] { 26011, 26010 }, role.equips.Select(e => e.itemId).ToArray());
+            Assert.Equal(0, role.hellCoin);
+
+            Assert.True(game.host.Tap("HellShopWindow/Filter/Mage"));
+            Assert.True(game.WaitForText(row + "Item0/Name", "Cinder Staff"), game.host.Screen());
+            Assert.Null(game.host.Find(row + "Item1"));
+            Assert.Empty(game.host.Exceptions);
+        }
+    }
 }
