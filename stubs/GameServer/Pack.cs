@@ -74,9 +74,10 @@ namespace GameServer
             return true;
         }
 
-        /// <summary>Adds experience; the level rises while the R2CfgRoleExp row of the level asks no more and a next row exists.</summary>
+        /// <summary>Adds experience; the level rises while the R2CfgRoleExp row of the level asks no more and a next row exists (a new level may open a time shop).</summary>
         public static void AddExp(Role r, Session s, int count)
         {
+            short before = r.lv;
             r.expr += count;
             R2CfgRoleExp next;
             while (R2ConfigBase<int, R2CfgRoleExp>.dataMap.TryGetValue(r.lv, out next) && r.expr >= next.lvexp
@@ -87,6 +88,8 @@ namespace GameServer
                 World.UpdateAttrs(r);
             }
             s.Send(new W2C_EXPR_UPDATE { val = count, lv = r.lv, expr = r.expr });
+            if (r.lv != before)
+                Shops.TierUp(s);
         }
     }
 }

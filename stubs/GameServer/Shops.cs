@@ -3,6 +3,9 @@
 // (its ShopType), six at a time, each good once a draw at its R2CfgItem price in the shop's own money; a refresh
 // draws again for the R2cfgCommon "<ShopType>_refresh" price (no row: no refresh), and a new day draws again free.
 // The hell shop sells its R2CfgHellShop rows (the client's buy names the row) for hell coins, as often as they are paid for.
+// The level time shop opens when the role reaches a level of R2CfgShopLv (its rows of that lv are the goods, num the buys
+// of each, -1 no limit) and the VIP time shop at each VIP level (the ItemFrom 5 goods), each for the R2cfgCommon
+// "<ShopType>_time" seconds, in gold and diamonds; the shop message's money is then the seconds left, luck the next tier.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -18,6 +21,14 @@ namespace GameServer
         public int honor, hellCoin;
         /// <summary>The goods each drawing shop offers now, by ShopType: drawn when first opened, on a refresh and on a new day.</summary>
         public Dictionary<byte, List<INFO_SHOP_ITEM>> shopGoods = new Dictionary<byte, List<INFO_SHOP_ITEM>>();
+        /// <summary>The level and VIP time shops by ShopType: the tier opened last (a level, a VIP level), when it closes, its goods.</summary>
+        public Dictionary<byte, TimeShop> timeShops = new Dictionary<byte, TimeShop>();
+    }
+
+    public class TimeShop
+    {
+        public int tier, ends;
+        public List<INFO_SHOP_ITEM> goods = new List<INFO_SHOP_ITEM>();
     }
 
     public static class Shops
@@ -27,7 +38,7 @@ namespace GameServer
         private const short ExpItem = 7;
         private const int Slots = 6;
         private const int NotEnoughGold = 1003, NotEnoughDiamond = 1004, NotEnoughHonor = 1010, NoBuysLeft = 2803,
-            NotEnoughGuildGold = 4601, NotEnoughHellCoin = 4602, NoRefresh = 4603;
+            NotEnoughGuildGold = 4601, NotEnoughHellCoin = 4602, NoRefresh = 4603, Closed = 4604;
 
         /// <summary>The shops that draw their goods, and the money each one takes.</summary>
         private static readonly Dictionary<byte, byte> drawn = new Dictionary<byte, byte>
@@ -40,6 +51,13 @@ namespace GameServer
         {
             World world = server.world;
             world.newDay.Add(r => r.shopGoods.Clear());
+            Server.Handler login = server.Registered(ProtoID.C2G_PLAYER_LOGIN);
+            server.On(ProtoID.C2G_PLAYER_LOGIN, (s, bytes) =>
+            {
+                login(s, bytes);
+                if (s.role != null)
+                    TierUp(s);
+            });
             Server.Handler get = server.Registered(ProtoID.C2W_SHOP_GET), buy = server.Registered(ProtoID.C2W_SHOP_BUY);
             server.On(ProtoID.C2W_SHOP_GET, (s, bytes) =>
             {
@@ -55,9 +73,16 @@ namespace GameServer
                 if (!Owns(msg.ShopType)) { bytes.Position = at; buy(s, bytes); return; }
                 if (msg.ShopType == (byte)ShopType.HellShop)
                     BuyHell(world, s, msg.index);
+                else if (IsTimed(msg.ShopType))
+                {
+                    TimeShop shop = OpenShop(s.role, msg.ShopType);
+                    if (!Error(s, shop == null ? Closed : 0))
+                        Buy(world, s, shop.goods, msg.index - 1);
+                    SendTimed(s, msg.ShopType);
+                }
                 else
                 {
-                    Buy(world, s, msg.ShopType, msg.index - 1);
+                    Buy(world, s, Goods(s.role, msg.ShopType), msg.index - 1);
                     Send(world, s, msg.ShopType);
                 }
             });
@@ -67,7 +92,8 @@ namespace GameServer
                 byte type = Codec.Read<C2W_SHOP_REFRESH>(bytes).ShopType;
                 if (!drawn.ContainsKey(type))
                 {
-                    // A shop whose goods are fixed sends them again, as asking for them does.
+                    // A time shop is sent as it stands (the client asks when its countdown ends); a shop whose goods
+                    // are fixed sends them again, as asking for them does.
                     bytes.Position = at;
                     server.Registered(ProtoID.C2W_SHOP_GET)(s, bytes);
                     return;
@@ -78,16 +104,51 @@ namespace GameServer
                 s.role.shopGoods.Remove(type);
                 Send(world, s, type);
             });
+            server.On(ProtoID.C2W_SHOP_BUY_ALL, (s, bytes) =>
+            {
+                byte type = Codec.Read<C2W_SHOP_BUY_ALL>(bytes).ShopType;
+                TimeShop shop = IsTimed(type) ? OpenShop(s.role, type) : null;
+                if (Error(s, shop == null ? Closed : 0))
+                    return;
+                // Every buy left of every limited good, paid at once or not at all.
+                int cost = shop.goods.Sum(g => g.money * Left(g));
+                if (!Error(s, cost == 0 ? NoBuysLeft : Pay(world, s, shop.goods[0].moneyType, cost, ProtoID.C2W_SHOP_BUY_ALL)))
+                {
+                    foreach (INFO_SHOP_ITEM g in shop.goods.Where(g => Left(g) > 0))
+                    {
+                        Give(world, s, g.itemId, g.num * Left(g), ProtoID.C2W_SHOP_BUY_ALL);
+                        s.Send(new W2C_SHOP_BUY { itemId = g.itemId, num = g.num * Left(g) });
+                        g.hadBuyTimes = g.buyTimes;
+                    }
+                }
+                SendTimed(s, type);
+            });
+        }
+
+        /// <summary>The buys left of a good with a limit (0 for a good without one).</summary>
+        private static int Left(INFO_SHOP_ITEM g)
+        {
+            return g.buyTimes > 0 ? g.buyTimes - g.hadBuyTimes : 0;
         }
 
         private static bool Owns(byte type)
         {
-            return drawn.ContainsKey(type) || type == (byte)ShopType.HellShop;
+            return drawn.ContainsKey(type) || type == (byte)ShopType.HellShop || IsTimed(type);
+        }
+
+        private static bool IsTimed(byte type)
+        {
+            return type == (byte)ShopType.LVShop || type == (byte)ShopType.VIPShop;
         }
 
         /// <summary>The balance of the shop's money, then its goods and refresh price.</summary>
         private static void Send(World world, Session s, byte type)
         {
+            if (IsTimed(type))
+            {
+                SendTimed(s, type);
+                return;
+            }
             if (type == (byte)ShopType.HellShop)
             {
                 SendBalance(world, s, HellCoin);
@@ -105,6 +166,77 @@ namespace GameServer
             {
                 itemId = (short)h.itemId, num = 1, moneyType = HellCoin, money = h.hellCoin, off = 100, subType = (byte)ShopSubType.GOODS
             }).ToList();
+        }
+
+        /// <summary>The tier a time shop is at for the role: the highest R2CfgShopLv lv the role has reached, or its VIP level; 0 for none.</summary>
+        private static int Tier(Role r, byte type)
+        {
+            if (type == (byte)ShopType.VIPShop)
+                return r.viplv;
+            return R2ConfigBase<int, R2CfgShopLv>.dataMap.Values.Where(l => l.lv <= r.lv).Select(l => l.lv).DefaultIfEmpty(0).Max();
+        }
+
+        private static int NextTier(Role r, byte type)
+        {
+            if (type == (byte)ShopType.VIPShop)
+                return R2ConfigBase<int, R2CfgVIP>.dataMap.ContainsKey(r.viplv + 1) ? r.viplv + 1 : 0;
+            return R2ConfigBase<int, R2CfgShopLv>.dataMap.Values.Where(l => l.lv > r.lv).Select(l => l.lv).DefaultIfEmpty(0).Min();
+        }
+
+        /// <summary>Opens the time shops whose tier the role has just reached, with their goods, and sends each open one.</summary>
+        public static void TierUp(Session s)
+        {
+            Role r = s.role;
+            foreach (byte type in new[] { (byte)ShopType.LVShop, (byte)ShopType.VIPShop })
+            {
+                TimeShop shop;
+                r.timeShops.TryGetValue(type, out shop);
+                int tier = Tier(r, type);
+                if (tier > 0 && (shop == null || tier > shop.tier))
+                {
+                    R2cfgCommon time = R2ConfigBase<string, R2cfgCommon>.dataMap.Get((ShopType)type + "_time");
+                    r.timeShops[type] = shop = new TimeShop { tier = tier, ends = World.Now() + (time == null ? 0 : int.Parse(time.value)), goods = TimedGoods(type, tier) };
+                }
+                if (OpenShop(r, type) != null)
+                    SendTimed(s, type);
+            }
+        }
+
+        /// <summary>The level shop's R2CfgShopLv rows of its tier for gold; the VIP shop's ItemFrom 5 goods for diamonds.</summary>
+        private static List<INFO_SHOP_ITEM> TimedGoods(byte type, int tier)
+        {
+            if (type == (byte)ShopType.VIPShop)
+                return R2ConfigBase<int, R2CfgItem>.dataMap.Values.Where(i => i.ItemFrom == type && i.price > 0).OrderBy(i => i.itemID)
+                    .Select(i => Good((short)i.itemID, Diamond, 1)).ToList();
+            return R2ConfigBase<int, R2CfgShopLv>.dataMap.OrderBy(kv => kv.Key).Select(kv => kv.Value).Where(l => l.lv == tier)
+                .Select(l => Good((short)l.itemId, Gold, l.num)).ToList();
+        }
+
+        private static INFO_SHOP_ITEM Good(short itemId, byte money, int buys)
+        {
+            return new INFO_SHOP_ITEM
+            {
+                itemId = itemId, num = 1, moneyType = money, money = R2ConfigBase<int, R2CfgItem>.dataMap[itemId].price, off = 100,
+                buyTimes = (byte)Math.Max(buys, 0), subType = (byte)ShopSubType.GOODS
+            };
+        }
+
+        /// <summary>The time shop while its time runs, else null.</summary>
+        private static TimeShop OpenShop(Role r, byte type)
+        {
+            TimeShop shop;
+            return r.timeShops.TryGetValue(type, out shop) && shop.ends > World.Now() ? shop : null;
+        }
+
+        /// <summary>A time shop: its seconds left and goods while open, none when closed; luck is the next tier (0: the last is reached).</summary>
+        private static void SendTimed(Session s, byte type)
+        {
+            TimeShop shop = OpenShop(s.role, type);
+            s.Send(new W2C_SHOP_REFRESH
+            {
+                ShopType = type, moneyType = type == (byte)ShopType.VIPShop ? Diamond : Gold, money = shop == null ? 0 : shop.ends - World.Now(),
+                luck = NextTier(s.role, type), items = shop == null ? new List<INFO_SHOP_ITEM>() : shop.goods
+            });
         }
 
         /// <summary>Buys the R2CfgHellShop row id for its hell coins.</summary>
@@ -143,14 +275,14 @@ namespace GameServer
             return row == null ? 0 : int.Parse(row.value);
         }
 
-        /// <summary>Buys the good at index (from 0) once: its price is taken in its money and it goes to the role; else the error.</summary>
-        private static void Buy(World world, Session s, byte type, int index)
+        /// <summary>Buys the good at index (from 0) once, within its buys (buyTimes 0: no limit): its price is taken in its
+        /// money and it goes to the role; else the error.</summary>
+        private static void Buy(World world, Session s, List<INFO_SHOP_ITEM> goods, int index)
         {
-            List<INFO_SHOP_ITEM> goods = Goods(s.role, type);
             if (index < 0 || index >= goods.Count)
                 return;
             INFO_SHOP_ITEM g = goods[index];
-            if (Error(s, g.hadBuyTimes >= g.buyTimes ? NoBuysLeft : Pay(world, s, g.moneyType, g.money, ProtoID.C2W_SHOP_BUY)))
+            if (Error(s, g.buyTimes > 0 && g.hadBuyTimes >= g.buyTimes ? NoBuysLeft : Pay(world, s, g.moneyType, g.money, ProtoID.C2W_SHOP_BUY)))
                 return;
             g.hadBuyTimes++;
             Give(world, s, g.itemId, g.num, ProtoID.C2W_SHOP_BUY);

@@ -152,4 +152,45 @@ public class ShopKindsTests
             Assert.Empty(game.host.Exceptions);
         }
     }
+
+    /// <summary>Reaching level 2 opens the level shop for two hours: one draught (100 gold) is bought alone; buying
+    /// all that is left (the pack, 300, and the other draught) is refused for the 350 gold left, then paid at 450.</summary>
+    [Fact]
+    public void A_new_level_opens_the_level_shop_which_buys_one_or_all_for_gold()
+    {
+        using (var game = new Game())
+        {
+            const string shop = "TimeShopWindow/", good = "TimeShopWindow/Container/";
+            Assert.True(game.EnterTown("levelShopper"), game.host.Screen());
+            GameServer.Role role = game.World.Find("levelShopper");
+            role.lv = 2;
+            role.gold = 450;
+            game.Restart();
+            Assert.True(game.LogIn("levelShopper") && game.host.WaitFor("MainTownWindow/Head/Name"), game.host.Screen());
+            Assert.True(game.WaitForText("MainTownWindow/Activitys/btn_1/Label", "Level shop"), game.host.Screen());
+            Assert.True(game.host.Tap("MainTownWindow/Activitys/btn_1"));
+            Assert.True(game.WaitForText(good + "0/NameLab", "Traveller's Pack"), game.host.Screen());
+            Assert.Equal("Time shop", game.Label(shop + "Title/Name"));
+            Assert.Matches("^The level shop closes in (02:00:00|01:59:..)$", game.Label(shop + "Tips"));
+            Assert.Equal("x300", game.Label(good + "0/CoinNumLab"));
+            Assert.Equal("Ember Draught", game.Label(good + "1/NameLab"));
+
+            Assert.True(game.host.Tap(good + "1/BuyBtn"));
+            for (int i = 0; i < 300 && InBag(26021) == 0; i++)
+                game.host.Frames(1);
+            Assert.Equal(350L, Singleton<GameData>.Instance.playerData.iGold);
+            Assert.True(game.host.Tap(shop + "BuyAll"));
+            Assert.True(Tipped(game, "Not enough gold"), game.host.Screen());
+            Assert.Equal(0, InBag(26020));
+            role.gold += 100;
+            Assert.True(game.host.Tap(shop + "BuyAll"));
+            for (int i = 0; i < 300 && InBag(26020) == 0; i++)
+                game.host.Frames(1);
+            Assert.Equal(2, InBag(26021));
+            Assert.Equal(50L, role.gold);
+            Assert.True(game.host.Tap(shop + "BuyAll"));
+            Assert.True(Tipped(game, "No purchases left"), game.host.Screen());
+            Assert.Empty(game.host.Exceptions);
+        }
+    }
 }
