@@ -6,6 +6,8 @@
 // The level time shop opens when the role reaches a level of R2CfgShopLv (its rows of that lv are the goods, num the buys
 // of each, -1 no limit) and the VIP time shop at each VIP level (the ItemFrom 5 goods), each for the R2cfgCommon
 // "<ShopType>_time" seconds, in gold and diamonds; the shop message's money is then the seconds left, luck the next tier.
+// The stone shop offers six lots of mercenary stones (R2CfgStoneShop rows, one to three stones at the row's diamonds each),
+// each lot once; a refresh is free every R2cfgCommon "StoneShop_free" seconds, else it costs "StoneShop_refresh" diamonds.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -23,6 +25,8 @@ namespace GameServer
         public Dictionary<byte, List<INFO_SHOP_ITEM>> shopGoods = new Dictionary<byte, List<INFO_SHOP_ITEM>>();
         /// <summary>The level and VIP time shops by ShopType: the tier opened last (a level, a VIP level), when it closes, its goods.</summary>
         public Dictionary<byte, TimeShop> timeShops = new Dictionary<byte, TimeShop>();
+        /// <summary>When the stone shop's next free refresh comes (0: it is there now).</summary>
+        public int stoneFreeAt;
     }
 
     public class TimeShop
@@ -43,7 +47,7 @@ namespace GameServer
         /// <summary>The shops that draw their goods, and the money each one takes.</summary>
         private static readonly Dictionary<byte, byte> drawn = new Dictionary<byte, byte>
         {
-            { (byte)ShopType.Honor, Honor }, { (byte)ShopType.Guild, GuildGold },
+            { (byte)ShopType.Honor, Honor }, { (byte)ShopType.Guild, GuildGold }, { (byte)ShopType.StoneShop, Diamond },
         };
 
         /// <summary>Registered after Shop: the types that are not these shops' go on to the handlers before.</summary>
@@ -73,6 +77,11 @@ namespace GameServer
                 if (!Owns(msg.ShopType)) { bytes.Position = at; buy(s, bytes); return; }
                 if (msg.ShopType == (byte)ShopType.HellShop)
                     BuyHell(world, s, msg.index);
+                else if (msg.ShopType == (byte)ShopType.StoneShop)
+                {
+                    BuyStones(world, s, msg.index - 1);
+                    Send(world, s, msg.ShopType);
+                }
                 else if (IsTimed(msg.ShopType))
                 {
                     TimeShop shop = OpenShop(s.role, msg.ShopType);
@@ -99,7 +108,9 @@ namespace GameServer
                     return;
                 }
                 int price = RefreshPrice(type);
-                if (Error(s, price == 0 ? NoRefresh : Pay(world, s, drawn[type], price, ProtoID.C2W_SHOP_REFRESH)))
+                if (type == (byte)ShopType.StoneShop && s.role.stoneFreeAt <= World.Now())
+                    s.role.stoneFreeAt = World.Now() + int.Parse(R2ConfigBase<string, R2cfgCommon>.dataMap["StoneShop_free"].value);
+                else if (Error(s, price == 0 ? NoRefresh : Pay(world, s, drawn[type], price, ProtoID.C2W_SHOP_REFRESH)))
                     return;
                 s.role.shopGoods.Remove(type);
                 Send(world, s, type);
@@ -133,7 +144,7 @@ namespace GameServer
 
         private static bool Owns(byte type)
         {
-            return drawn.ContainsKey(type) || type == (byte)ShopType.HellShop || IsTimed(type);
+            return drawn.ContainsKey(type) || type == (byte)ShopType.HellShop || IsTimed(type) || type == (byte)ShopType.StoneShop;
         }
 
         private static bool IsTimed(byte type)
@@ -157,7 +168,17 @@ namespace GameServer
             }
             byte money = drawn[type];
             SendBalance(world, s, money);
-            s.Send(new W2C_SHOP_REFRESH { ShopType = type, moneyType = money, money = RefreshPrice(type), items = Goods(s.role, type) });
+            W2C_SHOP_REFRESH msg = new W2C_SHOP_REFRESH { ShopType = type, moneyType = money, money = RefreshPrice(type), items = Goods(s.role, type) };
+            if (type == (byte)ShopType.StoneShop)
+            {
+                // The seconds to the next free refresh (refreshTimes 1: it is there), and on each lot the seconds
+                // until the lots are drawn again by themselves, at the next UTC day.
+                msg.luck = Math.Max(0, s.role.stoneFreeAt - World.Now());
+                msg.refreshTimes = (byte)(msg.luck == 0 ? 1 : 0);
+                int redraw = (int)(DateTime.UtcNow.Date.AddDays(1) - DateTime.UtcNow).TotalSeconds;
+                msg.items.ForEach(g => g.money = redraw);
+            }
+            s.Send(msg);
         }
 
         private static List<INFO_SHOP_ITEM> HellGoods()
@@ -239,6 +260,21 @@ namespace GameServer
             });
         }
 
+        /// <summary>Buys the stone lot at index (from 0), once (its buyTimes are the buys left), at the row's diamonds a stone.</summary>
+        private static void BuyStones(World world, Session s, int index)
+        {
+            List<INFO_SHOP_ITEM> lots = Goods(s.role, (byte)ShopType.StoneShop);
+            if (index < 0 || index >= lots.Count)
+                return;
+            INFO_SHOP_ITEM lot = lots[index];
+            int price = R2ConfigBase<int, R2CfgStoneShop>.dataMap[lot.itemId].diamond * lot.num;
+            if (Error(s, lot.buyTimes == 0 ? NoBuysLeft : Pay(world, s, Diamond, price, ProtoID.C2W_SHOP_BUY)))
+                return;
+            lot.buyTimes = 0;
+            Give(world, s, lot.itemId, lot.num, ProtoID.C2W_SHOP_BUY);
+            s.Send(new W2C_SHOP_BUY { itemId = lot.itemId, num = lot.num });
+        }
+
         /// <summary>Buys the R2CfgHellShop row id for its hell coins.</summary>
         private static void BuyHell(World world, Session s, int id)
         {
@@ -258,9 +294,17 @@ namespace GameServer
             return goods;
         }
 
-        /// <summary>Six of the goods the shop sells at the role's level, at random, shown in item order.</summary>
+        /// <summary>Six of the goods the shop sells at the role's level, at random, shown in item order; six lots of stones.</summary>
         private static List<INFO_SHOP_ITEM> Draw(Role r, byte type)
         {
+            if (type == (byte)ShopType.StoneShop)
+            {
+                List<R2CfgStoneShop> stones = R2ConfigBase<int, R2CfgStoneShop>.dataMap.Values.Where(t => t.diamond > 0).ToList();
+                return Enumerable.Range(0, Slots).Select(i => stones[Random.Shared.Next(stones.Count)]).Select(t => new INFO_SHOP_ITEM
+                {
+                    itemId = (short)t.itemId, num = Random.Shared.Next(1, 4), moneyType = Diamond, off = 100, buyTimes = 1, subType = (byte)ShopSubType.GOODS
+                }).ToList();
+            }
             return R2ConfigBase<int, R2CfgItem>.dataMap.Values.Where(i => i.ItemFrom == type && i.price > 0 && i.lv <= r.lv)
                 .OrderBy(i => Random.Shared.Next()).Take(Slots).OrderBy(i => i.itemID)
                 .Select(i => new INFO_SHOP_ITEM

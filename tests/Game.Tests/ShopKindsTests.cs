@@ -10,6 +10,19 @@ public class ShopKindsTests
         return Singleton<GameData>.Instance.consumeItemBagListData.findItemNumByItemID(itemId);
     }
 
+    /// <summary>The town's activity icon whose label reads text (the icons follow the activities the server lists), or null.</summary>
+    private static string Icon(Game game, string text)
+    {
+        for (int f = 0; f < 300; f++, game.host.Frames(1))
+            for (int i = 0; i < 20; i++)
+            {
+                string path = "MainTownWindow/Activitys/btn_" + i;
+                if (game.host.Find(path + "/Label") != null && game.Label(path + "/Label") == text)
+                    return path;
+            }
+        return null;
+    }
+
     private static bool Tipped(Game game, string text)
     {
         for (int i = 0; i < 300 && !TipsManager.Instance.shown.Any(t => t.msg.Contains(text)); i++)
@@ -190,6 +203,56 @@ public class ShopKindsTests
             Assert.Equal(50L, role.gold);
             Assert.True(game.host.Tap(shop + "BuyAll"));
             Assert.True(Tipped(game, "No purchases left"), game.host.Screen());
+            Assert.Empty(game.host.Exceptions);
+        }
+    }
+
+    /// <summary>The stone shop (an activity) sells a lot of mercenary stones for diamonds once; its first refresh is
+    /// free, the next costs 20 diamonds; a lot the role's diamonds no longer cover is refused by the server.</summary>
+    [Fact]
+    public void The_stone_shop_sells_lots_of_stones_once_and_refreshes_free_then_for_diamonds()
+    {
+        using (var game = new Game())
+        {
+            const string shop = "StoneShopWindow/", lot = "StoneShopWindow/Grid/ShopItem";
+            Assert.True(game.EnterTown("stoneShopper"), game.host.Screen());
+            GameServer.Role role = game.World.Find("stoneShopper");
+            role.diamond = 1000;
+            game.Restart();
+            Assert.True(game.LogIn("stoneShopper") && game.host.WaitFor("MainTownWindow/Head/Name"), game.host.Screen());
+            string icon = Icon(game, "Diamond shop");
+            Assert.True(icon != null && game.host.Tap(icon), game.host.Screen());
+            Assert.True(game.host.WaitFor(lot + "5/NameLab"), game.host.Screen());
+            Assert.Equal("Free refreshes: 1", game.Label(shop + "Refresh/CD"));
+            int price = int.Parse(game.Label(lot + "0/CoinNumLab").Substring(1));
+            short stone = role.shopGoods[(byte)Assets.Scripts.Common.ShopType.StoneShop][0].itemId;
+
+            Assert.True(game.host.Tap(lot + "0/BuyBtn"));
+            Assert.True(game.host.WaitFor(lot + "0/SoldMask"), game.host.Screen());
+            Assert.Equal(1000 - price, Singleton<GameData>.Instance.playerData.iDiamond);
+            Assert.True(InBag(stone) > 0);
+            Assert.True(game.host.Tap(lot + "0/BuyBtn"));
+            Assert.True(Tipped(game, "No purchases left"), game.host.Screen());
+
+            Assert.True(game.host.Tap(shop + "Refresh/RefreshBtn"));
+            for (int i = 0; i < 300 && game.host.Find(lot + "0/SoldMask") != null; i++)
+                game.host.Frames(1);
+            Assert.Null(game.host.Find(lot + "0/SoldMask"));
+            for (int i = 0; i < 300 && game.Label(shop + "Refresh/CD").StartsWith("Free refreshes"); i++)
+                game.host.Frames(1);
+            Assert.Matches("^Free refresh in (4:00:00|3:59:..)$", game.Label(shop + "Refresh/CD"));
+            Assert.True(game.host.Tap(shop + "Refresh/RefreshBtn"));
+            Assert.True(game.host.WaitFor("ConfirmBox/Type_OK_Cancel/Confirm"), game.host.Screen());
+            Assert.StartsWith("Refresh the stones for diamonds?", game.Label("ConfirmBox/Content2"));
+            Assert.True(game.host.Tap("ConfirmBox/Type_OK_Cancel/Confirm"));
+            for (int i = 0; i < 300 && role.diamond != 980 - price; i++)
+                game.host.Frames(1);
+            Assert.Equal(980 - price, role.diamond);
+
+            role.diamond = 0;
+            Assert.True(game.host.Tap(lot + "1/BuyBtn"));
+            Assert.True(Tipped(game, "Not enough diamonds."), game.host.Screen());
+            Assert.Null(game.host.Find(lot + "1/SoldMask"));
             Assert.Empty(game.host.Exceptions);
         }
     }
