@@ -48,6 +48,7 @@ namespace GameServer
         private static readonly Dictionary<byte, byte> drawn = new Dictionary<byte, byte>
         {
             { (byte)ShopType.Honor, Honor }, { (byte)ShopType.Guild, GuildGold }, { (byte)ShopType.StoneShop, Diamond },
+            { (byte)ShopType.LimiteShop, Diamond },
         };
 
         /// <summary>Registered after Shop: the types that are not these shops' go on to the handlers before.</summary>
@@ -305,11 +306,13 @@ namespace GameServer
                     itemId = (short)t.itemId, num = Random.Shared.Next(1, 4), moneyType = Diamond, off = 100, buyTimes = 1, subType = (byte)ShopSubType.GOODS
                 }).ToList();
             }
+            R2cfgCommon buys = R2ConfigBase<string, R2cfgCommon>.dataMap.Get((ShopType)type + "_buys");
             return R2ConfigBase<int, R2CfgItem>.dataMap.Values.Where(i => i.ItemFrom == type && i.price > 0 && i.lv <= r.lv)
                 .OrderBy(i => Random.Shared.Next()).Take(Slots).OrderBy(i => i.itemID)
                 .Select(i => new INFO_SHOP_ITEM
                 {
-                    itemId = (short)i.itemID, num = 1, moneyType = drawn[type], money = i.price, off = 100, buyTimes = 1, subType = (byte)ShopSubType.GOODS
+                    itemId = (short)i.itemID, num = 1, moneyType = drawn[type], money = i.price, off = 100,
+                    buyTimes = (byte)(buys == null ? 1 : int.Parse(buys.value)), subType = (byte)ShopSubType.GOODS
                 }).ToList();
         }
 

@@ -256,4 +256,48 @@ public class ShopKindsTests
             Assert.Empty(game.host.Exceptions);
         }
     }
+
+    /// <summary>The limited shop (activity 47) sells its lantern (30 diamonds) from the list and its key (50) from the
+    /// detail window, each up to three times; the key is refused for the 20 diamonds left, and Back returns to the town.</summary>
+    [Fact]
+    public void The_limited_shop_sells_its_goods_for_diamonds_up_to_their_limit()
+    {
+        using (var game = new Game())
+        {
+            const string shop = "ActivityTimeShopWindow/", good = "ActivityTimeShopWindow/NormalScrollView/Grid/ItemPrefab";
+            Assert.True(game.EnterTown("limitedShopper"), game.host.Screen());
+            game.World.Find("limitedShopper").diamond = 100;
+            game.Restart();
+            Assert.True(game.LogIn("limitedShopper") && game.host.WaitFor("MainTownWindow/Head/Name"), game.host.Screen());
+            string icon = Icon(game, "Limited shop");
+            Assert.True(icon != null && game.host.Tap(icon), game.host.Screen());
+            Assert.True(game.WaitForText(good + "1/ItemTitle/Text", "Festival Lantern"), game.host.Screen());
+            Assert.Null(game.host.Find("MainTownWindow"));
+            Assert.Matches("^Ends in (7d 0h 0m 0s|6d 23h 59m ..?s)$", game.Label(shop + "LeftTime"));
+            Assert.Equal("30", game.Label(good + "1/Price/Text"));
+            Assert.Equal("Bought 0/3", game.Label(good + "1/BuyTimesText"));
+            Assert.Equal("Golden Key", game.Label(good + "2/ItemTitle/Text"));
+            Assert.Null(game.host.Find(good + "3"));
+
+            Assert.True(game.host.Tap(good + "1/BUY_Button"));
+            Assert.True(game.WaitForText(good + "1/BuyTimesText", "Bought 1/3"), game.host.Screen());
+            Assert.Equal(70, Singleton<GameData>.Instance.playerData.iDiamond);
+            Assert.True(game.host.Tap(good + "2/RewardItem"));
+            Assert.True(game.WaitForText("ActivityTimeShopItemDetailWindow/ItemName/Label", "Golden Key"), game.host.Screen());
+            Assert.Equal("Opens the limited shop's best chests.", game.Label("ActivityTimeShopItemDetailWindow/Scroll View/ItemDes2/Label"));
+            Assert.Equal("50", game.Label("ActivityTimeShopItemDetailWindow/Price/Label"));
+            Assert.True(game.host.Tap("ActivityTimeShopItemDetailWindow/BuyButton"));
+            Assert.True(game.WaitForText("ActivityTimeShopItemDetailWindow/BuyTimes", "Bought 1/3"), game.host.Screen());
+            Assert.Equal(20, Singleton<GameData>.Instance.playerData.iDiamond);
+            Assert.Equal(1, InBag(26031));
+            Assert.True(game.host.Tap("ActivityTimeShopItemDetailWindow/BuyButton"));
+            Assert.True(game.WaitForText("ConfirmBox/Content", "You need more diamonds. Recharge now?"), game.host.Screen());
+            Assert.True(game.host.Tap("ConfirmBox/Type_OK_Cancel/Cancel"));
+            Assert.True(game.host.Tap("ActivityTimeShopItemDetailWindow/CloseBtn"));
+            Assert.True(game.host.Tap(shop + "BACK_Button"));
+            Assert.True(game.host.WaitFor("MainTownWindow/Head/Name"), game.host.Screen());
+            Assert.Equal(20, game.World.Find("limitedShopper").diamond);
+            Assert.Empty(game.host.Exceptions);
+        }
+    }
 }
