@@ -300,4 +300,39 @@ public class ShopKindsTests
             Assert.Empty(game.host.Exceptions);
         }
     }
+
+    /// <summary>A world shop good's icon opens its detail window: the free potion is bought from it, the 500-gold
+    /// scroll is refused by the server for a new role's empty purse.</summary>
+    [Fact]
+    public void The_world_shop_detail_window_buys_a_good_or_shows_the_refusal()
+    {
+        using (var game = new Game())
+        {
+            const string good = "EXShopWindow/Animation/Offset/Panel/NormalScrollView/Wrap/GroupPrefab(Clone)/Grid/ItemPrefab(Clone)";
+            const string detail = "EXShopItemDetailWindow/";
+            Assert.True(game.EnterTown("detailShopper"), game.host.Screen());
+            Assert.True(game.host.Tap("MainTownWindow/Buildings/Shop"));
+            Assert.True(game.host.WaitFor(good + "[1]/RewardItem"), game.host.Screen());
+            Assert.True(game.host.Tap(good + "/RewardItem"));
+            Assert.True(game.WaitForText(detail + "ItemName/Label", "Small Potion"), game.host.Screen());
+            Assert.Equal("Heals a little.", game.Label(detail + "Scroll View/ItemDes2/Label"));
+            Assert.Equal("0", game.Label(detail + "Price/Label"));
+            Assert.Null(game.host.Find(detail + "DecoPanel"));
+            Assert.True(game.host.Tap(detail + "BuyButton"));
+            for (int i = 0; i < 300 && InBag(10301) == 0; i++)
+                game.host.Frames(1);
+            Assert.Equal(1, InBag(10301));
+            Assert.True(game.host.Tap(detail + "CloseBtn"));
+            for (int i = 0; i < 100 && game.host.Find("EXShopItemDetailWindow") != null; i++)
+                game.host.Frames(1);
+
+            Assert.True(game.host.Tap(good + "[1]/RewardItem"));
+            Assert.True(game.WaitForText(detail + "ItemName/Label", "Strength Scroll"), game.host.Screen());
+            Assert.Equal("500", game.Label(detail + "Price/Label"));
+            Assert.True(game.host.Tap(detail + "BuyButton"));
+            Assert.True(Tipped(game, "Not enough gold"), game.host.Screen());
+            Assert.Equal(0, InBag(10302));
+            Assert.Empty(game.host.Exceptions);
+        }
+    }
 }
