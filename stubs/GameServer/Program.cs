@@ -35,6 +35,7 @@ namespace GameServer
             Skills.Register(server);
             Explore.Register(server);
             Shops.Register(server);
+            Luck.Register(server);
             server.Start();
             Http http = new Http(httpPort, www, server.Port);
             http.Start();

@@ -1,5 +1,5 @@
 // Stand-in for the game's server: the rank lists (C2W_RANK_REQ), each ordered from the world's roles by
-// the value its kind names; list 8 holds the leader of each of the lists 1 to 7.
+// the value its kind names; list 8 holds the leader of each of the lists 1 to 7; the lucky nine lists 9 and 11 come from Luck.cs.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -19,6 +19,8 @@ namespace GameServer
                 byte rank = Codec.Read<C2W_RANK_REQ>(bytes).rank;
                 List<INFO_RANK_ITEM> list = rank == (byte)CommEnum.ENUM_RANK.RANK_ID_TOTAL
                     ? Enumerable.Range(1, 7).Select(k => List(world, k).FirstOrDefault()).Where(i => i != null).ToList()
+                    : rank == (byte)CommEnum.ENUM_RANK.RANK_ID_LUCKNINE ? Luck.PointsList(world, Len)
+                    : rank == (byte)CommEnum.ENUM_RANK.RANK_ID_LUCKNINE_PER_DAY ? Luck.TodayList(world, s.role)
                     : List(world, rank);
                 s.Send(new W2C_RANK_COMM { rank = rank, list = list });
             });
@@ -52,7 +54,7 @@ namespace GameServer
                     value = r => r.kingIntegral;
                     break;
                 default:
-                    // Guilds and the lucky nine shop keep no state in this world: nobody ranks there.
+                    // Guilds keep no rank state in this world: nobody ranks there.
                     return new List<INFO_RANK_ITEM>();
             }
             // The arena list keeps the arena's own places.

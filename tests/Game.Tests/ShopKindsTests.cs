@@ -335,4 +335,65 @@ public class ShopKindsTests
             Assert.Empty(game.host.Exceptions);
         }
     }
+
+    /// <summary>The lucky nine shop's first box is free and pays its prize; the second (10 diamonds) is refused
+    /// without diamonds, then opened with them; a refresh (20) deals nine closed boxes. The 30 diamonds spent are
+    /// lucky points: the ranking lists the role with them; the preview shows the nine prizes.</summary>
+    [Fact]
+    public void The_lucky_nine_shop_opens_boxes_for_rising_prices_and_ranks_the_diamonds_spent()
+    {
+        using (var game = new Game())
+        {
+            const string shop = "LuckyNineShop/", box = "LuckyNineShop/Panel/NineShopItem";
+            Assert.True(game.EnterTown("luckyNiner"), game.host.Screen());
+            GameServer.Role role = game.World.Find("luckyNiner");
+            string icon = Icon(game, "Lucky nine");
+            Assert.True(icon != null && game.host.Tap(icon), game.host.Screen());
+            Assert.True(game.host.WaitFor(shop + "Free1"), game.host.Screen());
+            Assert.True(game.WaitForText(shop + "accPointValue", "Lucky points: 0"), game.host.Screen());
+            Assert.Equal("20", game.Label(shop + "nextCostValue"));
+            Assert.Equal("0%", game.Label(shop + "LuckyValue"));
+            Assert.NotNull(game.host.Find(box + "0/BoxSprite"));
+
+            Assert.True(game.host.Tap(box + "0"));
+            Assert.True(game.host.WaitFor(box + "0/ShopIconItem"), game.host.Screen());
+            Assert.Null(game.host.Find(box + "0/BoxSprite"));
+            LanveTo.INFO_SHOP_ITEM prize = role.luckyBoxes[0];
+            Assert.Equal("x" + prize.num, game.Label(box + "0/ShopIconItem/NumValue"));
+            Assert.True(game.WaitForText(shop + "curPriceValue", "10"), game.host.Screen());
+            Assert.Equal("25%", game.Label(shop + "LuckyValue"));
+            // A tap on a box locks the boxes for half a second; the first prize may have been diamonds.
+            game.host.Frames(30);
+            role.diamond = 0;
+            Assert.True(game.host.Tap(box + "1"));
+            Assert.True(Tipped(game, "Not enough diamonds."), game.host.Screen());
+            Assert.Equal(1, role.luckyBoxes[1].buyTimes);
+
+            role.diamond = 100;
+            game.host.Frames(30);
+            Assert.True(game.host.Tap(box + "1"));
+            Assert.True(game.WaitForText(shop + "accPointValue", "Lucky points: 10"), game.host.Screen());
+            Assert.True(game.host.WaitFor(box + "1/ShopIconItem"), game.host.Screen());
+            LanveTo.INFO_SHOP_ITEM second = role.luckyBoxes[1];
+            Assert.True(game.host.Tap(shop + "Refresh_Button"));
+            Assert.True(game.WaitForText(shop + "accPointValue", "Lucky points: 30"), game.host.Screen());
+            Assert.True(game.host.WaitFor(box + "0/BoxSprite"), game.host.Screen());
+            Assert.True(game.host.WaitFor(shop + "Free1"), game.host.Screen());
+            Assert.Equal(70 + (second.itemId == 2 ? second.num : 0), role.diamond);
+
+            Assert.True(game.host.Tap(shop + "Preview_Button"));
+            Assert.True(game.WaitForText("LuckyNineShopPreview/RewardItem0/NumValue", "x500"), game.host.Screen());
+            Assert.Equal("x100", game.Label("LuckyNineShopPreview/RewardItem8/NumValue"));
+            Assert.True(game.host.Tap("LuckyNineShopPreview/CloseBtn"));
+            Assert.True(game.host.Tap(shop + "Rank_Button"));
+            Assert.True(game.WaitForText("LuckyNineShopRank/ScrollView/Grid/0/Point", "30"), game.host.Screen());
+            Assert.Equal(game.Label("MainTownWindow/Head/Name"), game.Label("LuckyNineShopRank/ScrollView/Grid/0/name"));
+            Assert.Equal("Lucky points: 30", game.Label("LuckyNineShopRank/AccuPoint"));
+            Assert.True(game.host.Tap("LuckyNineShopRank/TabWidget/DayRankTab"));
+            Assert.True(game.WaitForText("LuckyNineShopRank/DayLabel/DayUseNum", "30"), game.host.Screen());
+            Assert.Equal("Needs 100 points today", game.Label("LuckyNineShopRank/ScrollView/Grid/0/name"));
+            Assert.Equal("30", game.Label("LuckyNineShopRank/ScrollView/Grid/2/DiamondNum"));
+            Assert.Empty(game.host.Exceptions);
+        }
+    }
 }
