@@ -4,7 +4,12 @@
 // double; a refresh deals nine new boxes, free once all are open, else for "ActivityShop_refresh" diamonds. Each
 // diamond spent there is a lucky point: rank list 9 orders the roles by them, list 11 gives today's R2CfgLuckNine
 // places to the roles whose points today reach their minimums. The activity's details (C2W_LIMIT_ACTIVITY) carry the
-// points and, as its sub tasks, each place's prizes of the day; other activities go on to the handlers before.
+// points and, as its sub tasks, each place's prizes of the day.
+// The turnplate (diamonds) and the fruit machine (gold) spin for R2cfgCommon "<ActivityType>_price" and pay one of their
+// "<ActivityType>_prizes" ("itemId,count|..."), each an equal share; their details give the spins the role's money
+// covers and the price. The diamond pool draws one or five of its 18 "DiamondPool_prizes" for "DiamondPool_price" or
+// "DiamondPoolFivetimes_price" diamonds; each draw's price goes into the world's pool (from "DiamondPool_start"), and
+// its third and twelfth slots pay the whole pool. Other activities go on to the handlers before.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -18,14 +23,25 @@ namespace GameServer
     {
         /// <summary>Diamonds spent in the lucky nine shop, in all and today; its luck (percent) and its nine boxes.</summary>
         public int luckyPoints, luckyToday;
+        /// <summary>The diamond pool's slot (from 1) that the role's last draw stopped on first.</summary>
+        public int poolSlot;
         public int luckyLuck;
         public List<INFO_SHOP_ITEM> luckyBoxes;
     }
 
+    public partial class World
+    {
+        /// <summary>The diamonds in the diamond pool (-1 before the first draw), and the latest draws of every role, newest last.</summary>
+        public int diamondPool = -1;
+        public readonly List<INFO_DIAMOND_POOL_LOG> poolLog = new List<INFO_DIAMOND_POOL_LOG>();
+    }
+
     public static class Luck
     {
-        private const byte Diamond = 2, Shop = (byte)ShopType.ActivityShop;
-        private const int Boxes = 9;
+        private const byte Gold = 1, Diamond = 2, Shop = (byte)ShopType.ActivityShop;
+        private const int Boxes = 9, PoolSlots = 18, LogLength = 20;
+        /// <summary>The diamond pool's slots that pay the pool (from 0), as DiamondPoolWindow draws them.</summary>
+        private static readonly int[] Jackpots = { 2, 11 };
         private const int NoBoxLeft = 2803;
 
         /// <summary>Registered after Shops: the lucky nine shop's requests and the luck activities' details are answered
@@ -35,7 +51,8 @@ namespace GameServer
             World world = server.world;
             world.newDay.Add(r => r.luckyToday = 0);
             Server.Handler get = server.Registered(ProtoID.C2W_SHOP_GET), buy = server.Registered(ProtoID.C2W_SHOP_BUY),
-                refresh = server.Registered(ProtoID.C2W_SHOP_REFRESH), details = server.Registered(ProtoID.C2W_LIMIT_ACTIVITY);
+                refresh = server.Registered(ProtoID.C2W_SHOP_REFRESH), details = server.Registered(ProtoID.C2W_LIMIT_ACTIVITY),
+                reward = server.Registered(ProtoID.C2W_LIMIT_ACTIVITY_REWARD);
             server.On(ProtoID.C2W_SHOP_GET, (s, bytes) =>
             {
                 int at = bytes.Position;
@@ -65,12 +82,29 @@ namespace GameServer
             {
                 int at = bytes.Position;
                 R2CfgActivity row = R2ConfigBase<int, R2CfgActivity>.dataMap.Get(Codec.Read<C2W_LIMIT_ACTIVITY>(bytes).id);
-                if (row != null && (ActivityType)row.typeId == ActivityType.LuckyNineShop)
+                if (row != null && IsLuck(row))
+                {
                     s.Send(Details(world, s.role, row));
+                    if ((ActivityType)row.typeId == ActivityType.DiamondPool && world.poolLog.Count > 0)
+                        s.Send(new W2C_DIAMOND_POOL_LOG { atyLog = world.poolLog });
+                }
                 else if (details != null)
                 {
                     bytes.Position = at;
                     details(s, bytes);
+                }
+            });
+            server.On(ProtoID.C2W_LIMIT_ACTIVITY_REWARD, (s, bytes) =>
+            {
+                int at = bytes.Position;
+                C2W_LIMIT_ACTIVITY_REWARD msg = Codec.Read<C2W_LIMIT_ACTIVITY_REWARD>(bytes);
+                R2CfgActivity row = R2ConfigBase<int, R2CfgActivity>.dataMap.Get(msg.id);
+                if (row != null && IsLuck(row) && (ActivityType)row.typeId != ActivityType.LuckyNineShop)
+                    Spin(world, s, row, msg.subTaskId);
+                else if (reward != null)
+                {
+                    bytes.Position = at;
+                    reward(s, bytes);
                 }
             });
         }
@@ -82,9 +116,56 @@ namespace GameServer
             return new W2C_LIMIT_ACTIVITY { id = (short)row.activityId, state = 1, beginTime = now - 86400, endTime = now + 7 * 86400, deadline = 7 * 86400 };
         }
 
+        private static bool IsLuck(R2CfgActivity row)
+        {
+            ActivityType type = (ActivityType)row.typeId;
+            return type == ActivityType.LuckyNineShop || type == ActivityType.TurnPlate || type == ActivityType.FruitMachine || type == ActivityType.DiamondPool;
+        }
+
+        private static string Setting(string key)
+        {
+            return R2ConfigBase<string, R2cfgCommon>.dataMap[key].value;
+        }
+
+        /// <summary>A wheel's prizes; the diamond pool's jackpot slots hold the pool.</summary>
+        private static List<INFO_ACTIVITY_ITEM> WheelPrizes(World world, ActivityType type)
+        {
+            List<INFO_ACTIVITY_ITEM> prizes = Setting(type + "_prizes").Split('|').Select(p => p.Split(','))
+                .Select(p => new INFO_ACTIVITY_ITEM { itemID = short.Parse(p[0]), num = int.Parse(p[1]) }).ToList();
+            if (type == ActivityType.DiamondPool)
+            {
+                if (world.diamondPool < 0)
+                    world.diamondPool = int.Parse(Setting("DiamondPool_start"));
+                foreach (int slot in Jackpots)
+                    prizes[slot] = new INFO_ACTIVITY_ITEM { itemID = Diamond, num = world.diamondPool };
+            }
+            return prizes;
+        }
+
+        /// <summary>The wheel's money and the price of one spin (five draws for the diamond pool when five).</summary>
+        private static int Price(ActivityType type, bool five)
+        {
+            return int.Parse(Setting(five ? "DiamondPoolFivetimes_price" : type + "_price"));
+        }
+
+        private static byte Money(ActivityType type)
+        {
+            return type == ActivityType.FruitMachine ? Gold : Diamond;
+        }
+
         private static W2C_LIMIT_ACTIVITY Details(World world, Role r, R2CfgActivity row)
         {
             W2C_LIMIT_ACTIVITY msg = Running(row);
+            ActivityType type = (ActivityType)row.typeId;
+            if (type != ActivityType.LuckyNineShop)
+            {
+                // The spins the role's money covers and the price; the last slot the pool's draws stopped on.
+                int price = Price(type, false);
+                msg.val = type == ActivityType.DiamondPool ? r.poolSlot : (int)Math.Min(int.MaxValue, (Money(type) == Gold ? r.gold : r.diamond) / price);
+                msg.paramOne = price;
+                msg.subTasks.Add(new INFO_ACTIVITY_SUB_TASK { subTaskId = 1, reward = WheelPrizes(world, type) });
+                return msg;
+            }
             msg.val = r.luckyPoints;
             int day = Day(msg);
             msg.subTasks = R2ConfigBase<int, R2CfgLuckNine>.dataMap.Values.OrderBy(p => p.rank).Select(p => new INFO_ACTIVITY_SUB_TASK
@@ -192,6 +273,42 @@ namespace GameServer
             Shops.Give(world, s, box.itemId, box.num, ProtoID.C2W_SHOP_BUY);
             s.Send(new W2C_SHOP_BUY { itemId = (short)(index + 1), num = box.num, param = (byte)(twice ? 1 : 0) });
             Spent(world, s, price);
+        }
+
+        /// <summary>A spin of the turnplate or the fruit machine, or one or five (draws 5) draws of the diamond pool: the
+        /// price is taken, each draw pays a slot at random (sealId: the slot from 1), the details and the pool's log follow.</summary>
+        private static void Spin(World world, Session s, R2CfgActivity row, int draws)
+        {
+            Role r = s.role;
+            ActivityType type = (ActivityType)row.typeId;
+            bool pool = type == ActivityType.DiamondPool, five = pool && draws == 5;
+            int price = Price(type, five);
+            if (Shops.Error(s, Shops.Pay(world, s, Money(type), price, ProtoID.C2W_LIMIT_ACTIVITY_REWARD)))
+                return;
+            W2C_LIMIT_ACTIVITY_REWARD result = new W2C_LIMIT_ACTIVITY_REWARD { param = row.activityId };
+            if (pool)
+                world.diamondPool = WheelPrizes(world, type)[Jackpots[0]].num + price;
+            for (int i = 0; i < (five ? 5 : 1); i++)
+            {
+                List<INFO_ACTIVITY_ITEM> prizes = WheelPrizes(world, type);
+                int slot = Random.Shared.Next(pool ? PoolSlots : prizes.Count);
+                INFO_ACTIVITY_ITEM prize = new INFO_ACTIVITY_ITEM { itemID = prizes[slot].itemID, num = prizes[slot].num, sealId = (byte)(slot + 1) };
+                result.awardItem.Add(prize);
+                Shops.Give(world, s, prize.itemID, prize.num, ProtoID.C2W_LIMIT_ACTIVITY_REWARD);
+                if (!pool)
+                    continue;
+                if (Jackpots.Contains(slot))
+                    world.diamondPool = int.Parse(Setting("DiamondPool_start"));
+                world.poolLog.Add(new INFO_DIAMOND_POOL_LOG { name = r.name, itemId = prize.itemID, num = prize.num, ts = World.Now() });
+                if (world.poolLog.Count > LogLength)
+                    world.poolLog.RemoveAt(0);
+            }
+            if (pool)
+                r.poolSlot = result.awardItem[0].sealId;
+            s.Send(result);
+            s.Send(Details(world, r, row));
+            if (pool)
+                s.Send(new W2C_DIAMOND_POOL_LOG { atyLog = world.poolLog });
         }
 
         /// <summary>Diamonds spent in the lucky nine shop become lucky points; the activity's details follow.</summary>

@@ -14,7 +14,7 @@ public class CheckInTests
                     game.host.Frames(1);
                 return game.host.Find(path) != null && game.Label(path) == text;
             };
-            const string signIn = "ActivityWindow/Bottom/ScrollView/Grid/ActivityBottomItem(Clone)[5]";
+            const string signIn = "ActivityWindow/Bottom/ScrollView/Grid/ActivityBottomItem(Clone)[4]";
             Assert.True(game.EnterTown("checkinner"), game.host.Screen());
             Assert.True(game.host.Tap("MainTownWindow/Buttons/Activity"));
             Assert.True(shows(signIn + "/Instruction", "Daily check-in"), game.host.Screen());
