@@ -28,7 +28,8 @@ public class RechargeWindow : WindowBase
 
     public void UpdateItems()
     {
-        List<R2CfgPay> pays = R2ConfigBase<int, R2CfgPay>.dataMap.Values.OrderBy(p => p.price).ToList();
+        // The store's diamond products (payType 1); offers such as the demon deal are products of their own windows.
+        List<R2CfgPay> pays = R2ConfigBase<int, R2CfgPay>.dataMap.Values.Where(p => p.payType == 1).OrderBy(p => p.price).ToList();
         for (int i = 0; i < pays.Count; i++)
         {
             if (i >= nodes.Count)

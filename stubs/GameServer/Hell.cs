@@ -1,5 +1,6 @@
 // Stand-in for the game's server: hell (the town's PVEEntrance), its floors from R2CfgHell, a fight
-// decided by the role's battle score against the floor boss's (a win pays the floor's gold, diamonds and hell coins), tries bought with diamonds.
+// decided by the role's battle score against the floor boss's (a win pays the floor's gold, diamonds and hell coins;
+// a loss may bring the demon deal, DevilTrade.cs), tries bought with diamonds.
 using System.Collections.Generic;
 using System.Linq;
 using LanveTo;
@@ -106,6 +107,8 @@ namespace GameServer
             result.leftCnt = r.hellLeft;
             result.lostCnt = r.hellLost;
             s.Send(result);
+            if (result.result == 0)
+                DevilTrade.Offer(s);
         }
     }
 }

@@ -36,6 +36,7 @@ namespace GameServer
             Explore.Register(server);
             Shops.Register(server);
             Luck.Register(server);
+            DevilTrade.Register(server);
             server.Start();
             Http http = new Http(httpPort, www, server.Port);
             http.Start();
