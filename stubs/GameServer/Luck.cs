@@ -23,10 +23,10 @@ namespace GameServer
     {
         /// <summary>Diamonds spent in the lucky nine shop, in all and today; its luck (percent) and its nine boxes.</summary>
         public int luckyPoints, luckyToday;
-        /// <summary>The diamond pool's slot (from 1) that the role's last draw stopped on first.</summary>
-        public int poolSlot;
         public int luckyLuck;
         public List<INFO_SHOP_ITEM> luckyBoxes;
+        /// <summary>The diamond pool's slot (from 1) that the role's last draw stopped on first.</summary>
+        public int poolSlot;
     }
 
     public partial class World

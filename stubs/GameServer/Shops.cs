@@ -1,7 +1,8 @@
-// Stand-in for the game's server: the shops of ShopLogic beside the world shop and the gold buys. The honour
-// shop (the arena's) and the guild shop draw their goods from the R2CfgItem rows whose ItemFrom names the shop
-// (its ShopType), six at a time, each good once a draw at its R2CfgItem price in the shop's own money; a refresh
-// draws again for the R2cfgCommon "<ShopType>_refresh" price (no row: no refresh), and a new day draws again free.
+// Stand-in for the game's server: the shops of ShopLogic beside the world shop, the gold buys and the lucky nine shop
+// (Luck.cs). The honour shop (the arena's), the guild shop and the limited shop draw their goods from the R2CfgItem rows
+// whose ItemFrom names the shop (its ShopType), six at a time, each good once a draw (R2cfgCommon "<ShopType>_buys"
+// times) at its R2CfgItem price in the shop's own money; a refresh draws again for the R2cfgCommon "<ShopType>_refresh"
+// price (no row: no refresh), and a new day draws again free.
 // The hell shop sells its R2CfgHellShop rows (the client's buy names the row) for hell coins, as often as they are paid for.
 // The level time shop opens when the role reaches a level of R2CfgShopLv (its rows of that lv are the goods, num the buys
 // of each, -1 no limit) and the VIP time shop at each VIP level (the ItemFrom 5 goods), each for the R2cfgCommon
@@ -145,7 +146,7 @@ namespace GameServer
 
         private static bool Owns(byte type)
         {
-            return drawn.ContainsKey(type) || type == (byte)ShopType.HellShop || IsTimed(type) || type == (byte)ShopType.StoneShop;
+            return drawn.ContainsKey(type) || type == (byte)ShopType.HellShop || IsTimed(type);
         }
 
         private static bool IsTimed(byte type)
