@@ -56,6 +56,9 @@ namespace GameServer
             Elite.Register(server);
             Rating.Register(server);
             AccountBind.Register(server);
+            Shops.Register(server);
+            Luck.Register(server);
+            DevilTrade.Register(server);
             server.Start();
             Http http = new Http(httpPort, www, server.Port);
             http.Start();
