@@ -33,6 +33,16 @@ public class ArenaTests
             Assert.Equal("SilverCup", Sprite(game, Foe + "RankSprite"));
             Assert.Equal(4, game.World.arena[0].arenaTimes);
 
+            // A won challenge that changes no place shows its result.
+            game.World.arena[0].arenaCdEnd = 0;
+            Assert.True(game.host.Tap("ArenaWindow/RefreshBtn"));
+            WaitLabel(game, Foe + "NameLab", "Rival");
+            game.host.Frames(5);
+            Assert.True(game.host.Tap(Foe + "ChallengBtn"));
+            Assert.True(game.host.WaitFor("EliteSuccess/Panel/CloseBtn"), game.host.Screen());
+            Assert.True(game.host.Tap("EliteSuccess/Panel/CloseBtn"));
+            Assert.Equal("arenaplayer", game.World.arena[0].account);
+
             game.World.arena[0].arenaTimes = 0;
             game.World.arena[0].arenaCdEnd = 0;
             Assert.True(game.host.Tap("ArenaWindow/RefreshBtn"));
