@@ -67,7 +67,7 @@ namespace GameServer
                 byte state = goal == null ? NotReached : State(r, msg.id, goal);
                 if (state != Reachable)
                 {
-                    s.Send(new W2C_SERVER_ERROR { errcode = state == Claimed ? GoalClaimed : GoalNotReached });
+                    s.Error(state == Claimed ? GoalClaimed : GoalNotReached);
                     return;
                 }
                 r.activityClaimed.Add((msg.id, goal.id));

@@ -34,7 +34,7 @@ namespace GameServer
                 int error = able == Closed ? InEffect : type == GoldApple ? (r.diamond < price ? NotEnoughDiamond : 0) : (able == Both ? 0 : NotSold);
                 if (error != 0)
                 {
-                    s.Send(new W2C_SERVER_ERROR { errcode = error });
+                    s.Error(error);
                     return;
                 }
                 // The small-recharge apple is bought through billing, which nothing pays here.

@@ -62,7 +62,7 @@ namespace GameServer
                 Join(world, me);
                 if (Cd(me) > 0)
                 {
-                    s.Send(new W2C_SERVER_ERROR { etype = 2, errcode = CoolingDown });
+                    s.Error(CoolingDown);
                     return;
                 }
                 // With none left, the window's confirm box has agreed to buy one first.
@@ -71,7 +71,7 @@ namespace GameServer
                 Role enemy = world.FindById(msg.accId);
                 if (me.arenaTimes <= 0 || enemy == null || enemy == me || world.arena.IndexOf(enemy) + 1 != msg.rank)
                 {
-                    s.Send(new W2C_SERVER_ERROR { etype = 2, errcode = me.arenaTimes <= 0 ? NoTimes : RankChanged });
+                    s.Error(me.arenaTimes <= 0 ? NoTimes : RankChanged);
                     s.Send(new W2C_ARENA { arena = Info(world, me) });
                     return;
                 }
@@ -107,7 +107,7 @@ namespace GameServer
         {
             if (s.role.diamond < price)
             {
-                s.Send(new W2C_SERVER_ERROR { etype = 2, errcode = NotEnoughDiamond });
+                s.Error(NotEnoughDiamond);
                 return false;
             }
             s.role.diamond -= price;

@@ -1,5 +1,5 @@
 // Stand-in for the game's server: what play pays into a role, by the resource ids of the client's money types
-// (ShopLogic.MoneyType: 1 gold, 2 diamonds, 3 honour, 5 prestige, 7 experience, 9 skill experience), an
+// (ShopLogic.MoneyType: 1 gold, 2 diamonds, 3 honour, 5 prestige, 7 experience, 9 skill experience, 12 hell coins), an
 // equipment piece (an R2CfgItem row of type 1) into the equipment bag, any other item onto its bag stack.
 using System;
 using System.Linq;
@@ -16,7 +16,7 @@ namespace GameServer
 
     public static class Awards
     {
-        public const short Gold = 1, Diamond = 2, Honor = 3, Prestige = 5, Exp = 7, SkillExp = 9;
+        public const short Gold = 1, Diamond = 2, Honor = 3, Prestige = 5, Exp = 7, SkillExp = 9, HellCoin = 12;
         /// <summary>The medal item (GameData.medalID) and the R2CfgItem type of equipment.</summary>
         public const short Medal = 10087, Equipment = 1;
 
@@ -49,6 +49,10 @@ namespace GameServer
                     r.prestige += count;
                     s.Send(new W2C_PRESTIGE_UPDATE { op = op, val = count, balance = r.prestige });
                     break;
+                case HellCoin:
+                    r.hellCoin += count;
+                    s.Send(new W2C_HELL_COIN_UPDATE { op = op, val = count, balance = r.hellCoin });
+                    break;
                 case Exp:
                     Pack.AddExp(r, s, count);
                     break;
@@ -69,11 +73,7 @@ namespace GameServer
                         s.Send(update);
                         break;
                     }
-                    INFO_ITEM stack = r.items.Find(i => i.itemId == itemId);
-                    if (stack == null)
-                        r.items.Add(stack = new INFO_ITEM { itemGuid = world.NewGuid(), itemId = (short)itemId });
-                    stack.stack += count;
-                    s.Send(new W2C_ITEM_BAG_UPDATE { op = op, upArray = { stack } });
+                    s.Send(new W2C_ITEM_BAG_UPDATE { op = op, upArray = { Bag.Add(world, r, (short)itemId, count) } });
                     break;
             }
         }

@@ -30,11 +30,17 @@ namespace GameServer
         /// <summary>Adds count of an item to the bag (a new stack when the role has none): the client gets the stack.</summary>
         public static void Give(World world, Session s, short itemId, int count)
         {
-            INFO_ITEM stack = s.role.items.Find(i => i.itemId == itemId);
+            s.Send(new W2C_ITEM_BAG_UPDATE { upArray = { Add(world, s.role, itemId, count) } });
+        }
+
+        /// <summary>Adds count of an item to the role's stack of it (a new stack when it has none); the stack as the client keeps it.</summary>
+        public static INFO_ITEM Add(World world, Role r, short itemId, int count)
+        {
+            INFO_ITEM stack = r.items.Find(i => i.itemId == itemId);
             if (stack == null)
-                s.role.items.Add(stack = new INFO_ITEM { itemGuid = world.NewGuid(), itemId = itemId });
+                r.items.Add(stack = new INFO_ITEM { itemGuid = world.NewGuid(), itemId = itemId });
             stack.stack += count;
-            s.Send(new W2C_ITEM_BAG_UPDATE { upArray = { stack } });
+            return stack;
         }
     }
 }

@@ -21,7 +21,7 @@ namespace GameServer
                 Guild guild = msg.ctype == GuildChannel ? Guilds.Of(world, s.role) : null;
                 if (msg.ctype != WorldChannel && guild == null)
                 {
-                    s.Send(new W2C_SERVER_ERROR { etype = 2, errcode = NoGuild });
+                    s.Error(NoGuild);
                     return;
                 }
                 if (string.IsNullOrEmpty(msg.msg))

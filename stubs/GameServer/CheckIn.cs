@@ -21,7 +21,7 @@ namespace GameServer
                 Info(r);
                 if (month ? r.hadCheckInMonth != 0 : r.hadCheckInDay != 0)
                 {
-                    s.Send(new W2C_SERVER_ERROR { errcode = month ? MonthDone : DayDone });
+                    s.Error(month ? MonthDone : DayDone);
                     return;
                 }
                 List<string> reward;
@@ -72,24 +72,8 @@ namespace GameServer
             Role r = s.role;
             string[] parts = reward.Split(',');
             int itemId = int.Parse(parts[0]), count = int.Parse(parts[1]);
-            if (itemId == 1)
-            {
-                r.gold += count * r.lv;
-                s.Send(new W2C_GOLD_UPDATE { val = count * r.lv, balance = r.gold });
-            }
-            else if (itemId == 2)
-            {
-                r.diamond += count;
-                s.Send(new W2C_DIAMOND_UPDATE { val = count, balance = r.diamond });
-            }
-            else
-            {
-                INFO_ITEM item = r.items.Find(i => i.itemId == itemId);
-                if (item == null)
-                    r.items.Add(item = new INFO_ITEM { itemGuid = world.NewGuid(), itemId = (short)itemId });
-                item.stack += count;
-                s.Send(new W2C_ITEM_BAG_UPDATE { upArray = { item } });
-            }
+            // Gold is paid times the role's level.
+            Awards.Give(world, s, itemId, itemId == Awards.Gold ? count * r.lv : count);
         }
     }
 }

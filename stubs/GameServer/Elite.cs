@@ -70,7 +70,8 @@ namespace GameServer
                 }
                 r.gold += map.gold;
                 s.Send(new W2C_GOLD_UPDATE { val = map.gold, balance = r.gold });
-                AddItem(world, s, Crystal, map.score);
+                if (map.score > 0)
+                    Bag.Give(world, s, Crystal, map.score);
                 s.Send(new W2C_ELITE_CHALLENGE_WIN
                 {
                     mapid = (short)map.mapId, curMapId = r.eliteMapId, maxSweepId = r.eliteSweep, restTime = r.eliteTimes,
@@ -133,7 +134,7 @@ namespace GameServer
             int price = 50 << (r.eliteBuys / 2);
             if (r.diamond < price)
             {
-                s.Send(new W2C_SERVER_ERROR { errcode = NotEnoughDiamond });
+                s.Error(NotEnoughDiamond);
                 return false;
             }
             r.diamond -= price;
@@ -146,17 +147,6 @@ namespace GameServer
         private static W2C_ELITE_INFOS Infos(Role r)
         {
             return new W2C_ELITE_INFOS { mapid = r.eliteMapId, times = r.eliteTimes, buyTimes = r.eliteBuys, sweepid = r.eliteSweep };
-        }
-
-        private static void AddItem(World world, Session s, int itemId, int count)
-        {
-            if (count <= 0)
-                return;
-            INFO_ITEM stack = s.role.items.Find(i => i.itemId == itemId);
-            if (stack == null)
-                s.role.items.Add(stack = new INFO_ITEM { itemGuid = world.NewGuid(), itemId = (short)itemId });
-            stack.stack += count;
-            s.Send(new W2C_ITEM_BAG_UPDATE { upArray = { stack } });
         }
     }
 }

@@ -22,7 +22,7 @@ namespace GameServer
             server.On(ProtoID.C2W_TAKEOFF_EQUIP, (s, bytes) =>
             {
                 INFO_EQUIP e = Find(s, Codec.Read<C2W_TAKEOFF_EQUIP>(bytes).itemGuid);
-                if (e == null || e.roleId != s.role.id) { Error(s, NoEquip); return; }
+                if (e == null || e.roleId != s.role.id) { s.Error(NoEquip); return; }
                 e.roleId = 0;
                 SendAttrs(s);
                 s.Send(new W2C_TAKEOFF_EQUIP { itemGuid = e.itemGuid });
@@ -30,7 +30,7 @@ namespace GameServer
             server.On(ProtoID.C2W_EQUIP_LOCK, (s, bytes) =>
             {
                 INFO_EQUIP e = Find(s, Codec.Read<C2W_EQUIP_LOCK>(bytes).itemGuid);
-                if (e == null) { Error(s, NoEquip); return; }
+                if (e == null) { s.Error(NoEquip); return; }
                 e.locked = (byte)(e.locked == 0 ? 1 : 0);
                 s.Send(new W2C_EQUIP_LOCK { itemGuid = e.itemGuid, locked = e.locked });
             });
@@ -48,8 +48,8 @@ namespace GameServer
             INFO_EQUIP e = Find(s, guid);
             R2CfgItem cfg;
             if (e == null || e.roleId != 0 || !R2ConfigBase<int, R2CfgItem>.dataMap.TryGetValue(e.itemId, out cfg) || cfg.bodyParts == 0
-                || (cfg.jobType != 0 && cfg.jobType != r.career)) { Error(s, NoEquip); return; }
-            if (cfg.lv > r.lv + 10) { Error(s, TooHigh); return; }
+                || (cfg.jobType != 0 && cfg.jobType != r.career)) { s.Error(NoEquip); return; }
+            if (cfg.lv > r.lv + 10) { s.Error(TooHigh); return; }
             INFO_EQUIP off = r.equips.FirstOrDefault(o => o.roleId == r.id && R2ConfigBase<int, R2CfgItem>.dataMap[o.itemId].bodyParts == cfg.bodyParts);
             if (off != null)
                 off.roleId = 0;
@@ -63,11 +63,6 @@ namespace GameServer
         {
             World.UpdateAttrs(s.role);
             s.Send(new W2C_ROLE_ATTR { btScore = s.role.BtScore, attrs = s.role.attrs });
-        }
-
-        private static void Error(Session s, int code)
-        {
-            s.Send(new W2C_SERVER_ERROR { etype = 2, errcode = code });
         }
     }
 }

@@ -17,7 +17,7 @@ namespace GameServer
 
     public static class Explore
     {
-        private const short GoldItem = 1, DiamondItem = 2, Op = 1204;
+        private const short Op = 1204;
         private const int NotEnoughDiamond = 1004, BadTeam = 3211, ExploreFull = 4313;
         private const byte ExploreMax = 5;
 
@@ -45,7 +45,7 @@ namespace GameServer
             if (req == null || r.exploreDo.Count >= r.exploreDoMax || ids.Count == 0 || ids.Count > req.mercNum || ids.Distinct().Count() != ids.Count
                 || ids.Any(id => !r.mercenaries.Exists(m => m.mercenaryId == id) || r.exploreDo.Exists(t => t.merIdList.Contains(id))))
             {
-                s.Send(new W2C_SERVER_ERROR { errcode = BadTeam });
+                s.Error(BadTeam);
                 SendList(s);
                 return;
             }
@@ -89,7 +89,7 @@ namespace GameServer
             int error = r.exploreDoMax >= ExploreMax ? ExploreFull : r.diamond < price ? NotEnoughDiamond : 0;
             if (error != 0)
             {
-                s.Send(new W2C_SERVER_ERROR { errcode = error });
+                s.Error(error);
                 return;
             }
             r.diamond -= price;
@@ -115,7 +115,7 @@ namespace GameServer
                 int price = (int)Math.Ceiling(left / 600f) * 10;
                 if (r.diamond < price)
                 {
-                    s.Send(new W2C_SERVER_ERROR { errcode = NotEnoughDiamond });
+                    s.Error(NotEnoughDiamond);
                     return;
                 }
                 r.diamond -= price;
@@ -124,33 +124,11 @@ namespace GameServer
             r.exploreDo.Remove(task);
             List<string> rewards = R2ConfigBase<int, R2CfgMerExploreRequire>.dataMap.Get(task.reqId).reward;
             int tiers = task.percent >= 100 ? 3 : task.percent >= 70 ? 2 : task.percent >= 40 ? 1 : 0;
-            List<INFO_ITEM> stacks = new List<INFO_ITEM>();
             foreach (string reward in rewards.Take(tiers))
             {
                 string[] parts = reward.Split(',');
-                short itemId = short.Parse(parts[0]);
-                int count = int.Parse(parts[1]);
-                if (itemId == GoldItem)
-                {
-                    r.gold += count;
-                    s.Send(new W2C_GOLD_UPDATE { op = Op, val = count, balance = r.gold });
-                }
-                else if (itemId == DiamondItem)
-                {
-                    r.diamond += count;
-                    s.Send(new W2C_DIAMOND_UPDATE { op = Op, val = count, balance = r.diamond });
-                }
-                else if (R2ConfigBase<int, R2CfgItem>.dataMap.ContainsKey(itemId))
-                {
-                    INFO_ITEM stack = r.items.Find(i => i.itemId == itemId);
-                    if (stack == null)
-                        r.items.Add(stack = new INFO_ITEM { itemGuid = world.NewGuid(), itemId = itemId });
-                    stack.stack += count;
-                    stacks.Add(stack);
-                }
+                Awards.Give(world, s, int.Parse(parts[0]), int.Parse(parts[1]), Op);
             }
-            if (stacks.Count > 0)
-                s.Send(new W2C_ITEM_BAG_UPDATE { op = Op, upArray = stacks });
             SendList(s);
         }
     }

@@ -25,7 +25,7 @@ namespace GameServer
                 Role me = s.role, other = world.FindById(Codec.Read<C2W_FRIEND_REQUEST>(bytes).pid);
                 int error = other == null ? NoSuchRole : other == me ? NotYourself : me.friends.Contains(other.id) ? AlreadyFriends : 0;
                 if (error != 0)
-                    Error(s, error);
+                    s.Error(error);
                 else if (!other.friendRequests.Contains(me.id))
                 {
                     other.friendRequests.Add(me.id);
@@ -37,7 +37,7 @@ namespace GameServer
                 Role me = s.role, other = world.FindById(Codec.Read<C2W_FRIEND_ACCEPT>(bytes).pid);
                 if (other == null || !me.friendRequests.Remove(other.id))
                 {
-                    Error(s, NoSuchRole);
+                    s.Error(NoSuchRole);
                     return;
                 }
                 other.friendRequests.Remove(me.id);
@@ -45,7 +45,7 @@ namespace GameServer
                     return;
                 if (me.friends.Count >= MaxFriends || other.friends.Count >= MaxFriends)
                 {
-                    Error(s, ListFull);
+                    s.Error(ListFull);
                     return;
                 }
                 me.friends.Add(other.id);
@@ -87,11 +87,6 @@ namespace GameServer
             Session session = world.SessionOf(role);
             if (session != null)
                 session.Send(new W2C_FRIEND_SINGLE_INFO { op = op, info = info });
-        }
-
-        private static void Error(Session s, int code)
-        {
-            s.Send(new W2C_SERVER_ERROR { etype = 2, errcode = code });
         }
     }
 }

@@ -30,14 +30,14 @@ namespace GameServer
             {
                 Role r = s.role;
                 INFO_EQUIP e = Find(r, Codec.Read<C2W_STRENGTHEN_EQUIP>(bytes).itemGuid);
-                if (e == null) { Error(s, NoEquip); return; }
-                if (!R2ConfigBase<int, R2CfgStrengthen>.dataMap.ContainsKey(e.strenLv + 1)) { Error(s, TopLevel); return; }
+                if (e == null) { s.Error(NoEquip); return; }
+                if (!R2ConfigBase<int, R2CfgStrengthen>.dataMap.ContainsKey(e.strenLv + 1)) { s.Error(TopLevel); return; }
                 int lv = R2ConfigBase<int, R2CfgItem>.dataMap[e.itemId].lv;
                 int stones = (int)Mathf.Floor(Mathf.Pow(e.strenLv + 1, 3.2f) + Mathf.Pow((float)lv / 5, 1.6f));
                 int gold = (int)Mathf.Floor(Mathf.Pow(e.strenLv + 1, 2.5f) * lv * 60);
                 INFO_ITEM stack = r.items.Find(i => i.itemId == Smelt.Stone);
-                if (stack == null || stack.stack < stones) { Error(s, NotEnoughStones); return; }
-                if (r.gold < gold) { Error(s, NotEnoughGold); return; }
+                if (stack == null || stack.stack < stones) { s.Error(NotEnoughStones); return; }
+                if (r.gold < gold) { s.Error(NotEnoughGold); return; }
                 Bag.Take(s, stack, stones);
                 TakeGold(s, gold, ProtoID.C2W_STRENGTHEN_EQUIP);
                 e.strenLv++;
@@ -48,18 +48,18 @@ namespace GameServer
             {
                 Role r = s.role;
                 INFO_EQUIP e = Find(r, Codec.Read<C2W_EQUIP_OPEN_HOLE>(bytes).itemGuid);
-                if (e == null) { Error(s, NoEquip); return; }
-                if (e.gem.Count >= MaxSockets) { Error(s, AllOpen); return; }
+                if (e == null) { s.Error(NoEquip); return; }
+                if (e.gem.Count >= MaxSockets) { s.Error(AllOpen); return; }
                 if (e.gem.Count == 0)
                 {
                     int gold = R2ConfigBase<int, R2CfgItem>.dataMap[e.itemId].lv * 1000;
-                    if (r.gold < gold) { Error(s, NotEnoughGold); return; }
+                    if (r.gold < gold) { s.Error(NotEnoughGold); return; }
                     TakeGold(s, gold, ProtoID.C2W_EQUIP_OPEN_HOLE);
                 }
                 else
                 {
                     INFO_ITEM drill = r.items.Find(i => i.itemId == FirstDrill + e.gem.Count - 1);
-                    if (drill == null) { Error(s, NoDrill); return; }
+                    if (drill == null) { s.Error(NoDrill); return; }
                     Bag.Take(s, drill, 1);
                 }
                 e.gem.Add(0);
@@ -72,10 +72,10 @@ namespace GameServer
                 Role r = s.role;
                 INFO_EQUIP e = Find(r, msg.itemGuid);
                 INFO_ITEM gem = r.items.Find(i => i.itemId == msg.itemId);
-                if (e == null) { Error(s, NoEquip); return; }
-                if (gem == null || R2ConfigBase<int, R2CfgItem>.dataMap[gem.itemId].subType != (int)ItemSubType.ItemSubType_gem) { Error(s, NoGem); return; }
+                if (e == null) { s.Error(NoEquip); return; }
+                if (gem == null || R2ConfigBase<int, R2CfgItem>.dataMap[gem.itemId].subType != (int)ItemSubType.ItemSubType_gem) { s.Error(NoGem); return; }
                 int socket = e.gem.IndexOf(0);
-                if (socket < 0) { Error(s, NoSocket); return; }
+                if (socket < 0) { s.Error(NoSocket); return; }
                 Bag.Take(s, gem, 1);
                 e.gem[socket] = gem.itemId;
                 Changed(s, e);
@@ -86,10 +86,10 @@ namespace GameServer
                 C2W_GEM_OFF msg = Codec.Read<C2W_GEM_OFF>(bytes);
                 Role r = s.role;
                 INFO_EQUIP e = Find(r, msg.itemGuid);
-                if (e == null) { Error(s, NoEquip); return; }
-                if (msg.itemId == 0 || !e.gem.Remove(msg.itemId)) { Error(s, NoGem); return; }
+                if (e == null) { s.Error(NoEquip); return; }
+                if (msg.itemId == 0 || !e.gem.Remove(msg.itemId)) { s.Error(NoGem); return; }
                 e.gem.Add(0);
-                s.Send(new W2C_ITEM_BAG_UPDATE { op = ProtoID.C2W_GEM_OFF, upArray = { Smelt.Give(world, r, msg.itemId, 1) } });
+                s.Send(new W2C_ITEM_BAG_UPDATE { op = ProtoID.C2W_GEM_OFF, upArray = { Bag.Add(world, r, msg.itemId, 1) } });
                 Changed(s, e);
                 s.Send(new W2C_GEM_OFF { equip = e });
             });
@@ -100,9 +100,9 @@ namespace GameServer
                 Role r = s.role;
                 R2CfgGem row = R2ConfigBase<int, R2CfgGem>.dataMap.Get(msg.itemId);
                 INFO_ITEM stack = r.items.Find(i => i.itemId == msg.itemId);
-                if (row == null || row.toID == 0 || stack == null || msg.num <= 0 || stack.stack < msg.num) { Error(s, NoGem); return; }
+                if (row == null || row.toID == 0 || stack == null || msg.num <= 0 || stack.stack < msg.num) { s.Error(NoGem); return; }
                 Bag.Take(s, stack, msg.num);
-                s.Send(new W2C_ITEM_BAG_UPDATE { op = ProtoID.C2W_GEM_DECOMPOSE, upArray = { Smelt.Give(world, r, (short)row.toID, row.toNum * msg.num) } });
+                s.Send(new W2C_ITEM_BAG_UPDATE { op = ProtoID.C2W_GEM_DECOMPOSE, upArray = { Bag.Add(world, r, (short)row.toID, row.toNum * msg.num) } });
                 s.Send(ProtoID.W2C_GEM_DECOMPOSE, new ByteArray());
             });
             server.On(ProtoID.C2W_COMPOSE, (s, bytes) =>
@@ -111,8 +111,8 @@ namespace GameServer
                 Role r = s.role;
                 R2CfgCompose row = R2ConfigBase<int, R2CfgCompose>.dataMap.Get(msg.itemId);
                 INFO_ITEM stack = r.items.Find(i => i.itemId == msg.itemId);
-                if (row == null || msg.count <= 0 || stack == null || stack.stack < row.fromNum * msg.count) { Error(s, NotEnoughItems); return; }
-                if (r.melt < row.melt * msg.count) { Error(s, NotEnoughMelt); return; }
+                if (row == null || msg.count <= 0 || stack == null || stack.stack < row.fromNum * msg.count) { s.Error(NotEnoughItems); return; }
+                if (r.melt < row.melt * msg.count) { s.Error(NotEnoughMelt); return; }
                 Bag.Take(s, stack, row.fromNum * msg.count);
                 if (row.melt > 0)
                 {
@@ -132,7 +132,7 @@ namespace GameServer
                     s.Send(update);
                 }
                 else
-                    s.Send(new W2C_ITEM_BAG_UPDATE { op = ProtoID.C2W_COMPOSE, upArray = { Smelt.Give(world, r, (short)row.targetID, msg.count) } });
+                    s.Send(new W2C_ITEM_BAG_UPDATE { op = ProtoID.C2W_COMPOSE, upArray = { Bag.Add(world, r, (short)row.targetID, msg.count) } });
                 s.Send(ProtoID.W2C_COMPOSE, new ByteArray());
             });
         }
@@ -148,9 +148,9 @@ namespace GameServer
                 if (g.toID == gemId)
                     up = g;
             INFO_ITEM material = row == null ? null : r.items.Find(i => i.itemId == row.fromID);
-            if (row == null || up == null || r.items.Find(i => i.itemId == gemId) == null) { Error(s, NoGem); return; }
-            if (row.fromID != 0 && (material == null || material.stack < row.fromNum)) { Error(s, NotEnoughItems); return; }
-            if (r.gold < row.gold) { Error(s, NotEnoughGold); return; }
+            if (row == null || up == null || r.items.Find(i => i.itemId == gemId) == null) { s.Error(NoGem); return; }
+            if (row.fromID != 0 && (material == null || material.stack < row.fromNum)) { s.Error(NotEnoughItems); return; }
+            if (r.gold < row.gold) { s.Error(NotEnoughGold); return; }
             TakeGold(s, row.gold, ProtoID.C2W_GEM_COMPOSE);
             r.gemLuck = (short)Math.Min(r.gemLuck + LuckPerTry, row.maxLuck);
             W2C_GEM_COMPOSE reply = new W2C_GEM_COMPOSE { luck = r.gemLuck };
@@ -158,7 +158,7 @@ namespace GameServer
             {
                 if (material != null)
                     Bag.Take(s, material, row.fromNum);
-                INFO_ITEM made = Smelt.Give(world, r, (short)up.gemId, 1);
+                INFO_ITEM made = Bag.Add(world, r, (short)up.gemId, 1);
                 s.Send(new W2C_ITEM_BAG_UPDATE { op = ProtoID.C2W_GEM_COMPOSE, upArray = { made } });
                 r.gemLuck = 0;
                 reply = new W2C_GEM_COMPOSE { success = 1, luck = 0, targetitemGuid = made.itemGuid };
@@ -192,11 +192,6 @@ namespace GameServer
                 return;
             World.UpdateAttrs(s.role);
             s.Send(new W2C_ROLE_ATTR { btScore = s.role.BtScore, attrs = s.role.attrs });
-        }
-
-        private static void Error(Session s, int code)
-        {
-            s.Send(new W2C_SERVER_ERROR { etype = 2, errcode = code });
         }
     }
 }

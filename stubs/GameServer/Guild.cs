@@ -218,7 +218,7 @@ namespace GameServer
         private static bool Error(Session s, int code)
         {
             if (code != 0)
-                s.Send(new W2C_SERVER_ERROR { etype = 2, errcode = code });
+                s.Error(code);
             return code != 0;
         }
 

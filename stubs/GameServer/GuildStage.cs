@@ -29,7 +29,7 @@ namespace GameServer
     public static partial class Guilds
     {
         public const byte CopyFreeTimes = 2;
-        private const int CopyBuyCost = 20, CopySweepCost = 10, GoldItem = 1;
+        private const int CopyBuyCost = 20, CopySweepCost = 10;
         private const int NoChallenges = 4504, MapPassed = 4505, MapNotPassed = 4506;
 
         public static void RegisterStage(Server server)
@@ -158,11 +158,7 @@ namespace GameServer
             s.Send(new W2C_GUILDGOLD_UPDATE { balance = Gold(g, r.id) });
             string[] award = copy.otherAward[0].Split(',');
             W2C_GUILD_COPY_CHALLENGE result = new W2C_GUILD_COPY_CHALLENGE { mapId = msg.mapId, itemId = short.Parse(award[0]), num = byte.Parse(award[1]), guildgold = guildGold };
-            if (result.itemId == GoldItem)
-            {
-                r.gold += result.num;
-                s.Send(new W2C_GOLD_UPDATE { op = ProtoID.C2W_GUILD_COPY_CHALLENGE, val = result.num, balance = r.gold });
-            }
+            Awards.Give(world, s, result.itemId, result.num, ProtoID.C2W_GUILD_COPY_CHALLENGE);
             s.Send(result);
             SendCopy(s, g, msg.mapId);
         }

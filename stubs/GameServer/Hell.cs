@@ -10,21 +10,20 @@ namespace GameServer
 {
     public static class Hell
     {
-        private const int GoldItem = 1, DiamondItem = 2, HellCoinItem = 12;
         private const int NotEnoughDiamond = 1004, TopFloor = 1601, NoTries = 1602;
 
         public static void Register(Server server)
         {
             server.world.newDay.Add(r => { r.hellLeft = 3; r.hellBuys = 0; });
             server.On(ProtoID.C2W_HELL_INFO, (s, bytes) => SendInfo(s));
-            server.On(ProtoID.C2W_HELL_FIGHT, (s, bytes) => Fight(s));
+            server.On(ProtoID.C2W_HELL_FIGHT, (s, bytes) => Fight(server.world, s));
             server.On(ProtoID.C2W_HELL_BUY, (s, bytes) =>
             {
                 Role r = s.role;
                 int price = 50 * (r.hellBuys / 2 + 1);
                 if (r.diamond < price)
                 {
-                    s.Send(new W2C_SERVER_ERROR { errcode = NotEnoughDiamond });
+                    s.Error(NotEnoughDiamond);
                     return;
                 }
                 r.diamond -= price;
@@ -62,13 +61,13 @@ namespace GameServer
         }
 
         /// <summary>Uses a try: the role wins when its battle score reaches the boss's, clears the floor and takes its award; else a loss is counted.</summary>
-        private static void Fight(Session s)
+        private static void Fight(World world, Session s)
         {
             Role r = s.role;
             R2CfgMonster boss = Boss(r);
             if (boss == null || r.hellLeft == 0)
             {
-                s.Send(new W2C_SERVER_ERROR { errcode = boss == null ? TopFloor : NoTries });
+                s.Error(boss == null ? TopFloor : NoTries);
                 return;
             }
             r.hellLeft--;
@@ -83,23 +82,9 @@ namespace GameServer
                 {
                     string[] parts = award.Split(',');
                     INFO_RESOURCE res = new INFO_RESOURCE { resId = short.Parse(parts[0]), count = int.Parse(parts[1]) };
-                    if (res.resId == GoldItem)
-                    {
-                        r.gold += res.count;
-                        s.Send(new W2C_GOLD_UPDATE { val = res.count, balance = r.gold });
-                    }
-                    else if (res.resId == DiamondItem)
-                    {
-                        r.diamond += res.count;
-                        s.Send(new W2C_DIAMOND_UPDATE { val = res.count, balance = r.diamond });
-                    }
-                    else if (res.resId == HellCoinItem)
-                    {
-                        r.hellCoin += res.count;
-                        s.Send(new W2C_HELL_COIN_UPDATE { val = res.count, balance = r.hellCoin });
-                    }
-                    else
+                    if (res.resId != Awards.Gold && res.resId != Awards.Diamond && res.resId != Awards.HellCoin)
                         continue;
+                    Awards.Give(world, s, res.resId, res.count);
                     result.awards.Add(res);
                 }
             }

@@ -74,7 +74,7 @@ namespace GameServer
                     }
                     if (r.diamond < price.diamondRush)
                     {
-                        s.Send(new W2C_SERVER_ERROR { errcode = NotEnoughDiamond });
+                        s.Error(NotEnoughDiamond);
                         return;
                     }
                     r.diamond -= price.diamondRush;

@@ -40,7 +40,7 @@ namespace GameServer
                 if (Codec.Read<C2W_KING_TASK>(bytes).refresh == 1)
                 {
                     if (List(r).Any(t => t.state != Claimed))
-                        s.Send(new W2C_SERVER_ERROR { errcode = RoundOpen });
+                        s.Error(RoundOpen);
                     else
                     {
                         Tasks.Give(world, s, new List<string> { Award });
@@ -56,9 +56,9 @@ namespace GameServer
                 short id = Codec.Read<C2W_KING_TASK_REWARD>(bytes).taskId;
                 INFO_KING_TASK task = List(r).FirstOrDefault(t => t.taskId == id);
                 if (task == null || task.state == Doing)
-                    s.Send(new W2C_SERVER_ERROR { errcode = NotReached });
+                    s.Error(NotReached);
                 else if (task.state == Claimed)
-                    s.Send(new W2C_SERVER_ERROR { errcode = AlreadyClaimed });
+                    s.Error(AlreadyClaimed);
                 else
                 {
                     r.kingClaimed.Add(id);

@@ -270,7 +270,7 @@ namespace GameServer
             box.buyTimes = 0;
             if (twice)
                 box.num *= 2;
-            Shops.Give(world, s, box.itemId, box.num, ProtoID.C2W_SHOP_BUY);
+            Awards.Give(world, s, box.itemId, box.num, ProtoID.C2W_SHOP_BUY);
             s.Send(new W2C_SHOP_BUY { itemId = (short)(index + 1), num = box.num, param = (byte)(twice ? 1 : 0) });
             Spent(world, s, price);
         }
@@ -294,7 +294,7 @@ namespace GameServer
                 int slot = Random.Shared.Next(pool ? PoolSlots : prizes.Count);
                 INFO_ACTIVITY_ITEM prize = new INFO_ACTIVITY_ITEM { itemID = prizes[slot].itemID, num = prizes[slot].num, sealId = (byte)(slot + 1) };
                 result.awardItem.Add(prize);
-                Shops.Give(world, s, prize.itemID, prize.num, ProtoID.C2W_LIMIT_ACTIVITY_REWARD);
+                Awards.Give(world, s, prize.itemID, prize.num, ProtoID.C2W_LIMIT_ACTIVITY_REWARD);
                 if (!pool)
                     continue;
                 if (Jackpots.Contains(slot))

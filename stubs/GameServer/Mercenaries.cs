@@ -52,7 +52,7 @@ namespace GameServer
                 if (s.role.slots.Exists(x => x.queIdx == que))
                     s.role.curQue = que;
                 else
-                    Error(s, NoTeam);
+                    s.Error(NoTeam);
                 SendSlots(s);
             });
             server.On(ProtoID.C2W_MERCENARY_SLOT_EQUIP, (s, bytes) => SlotEquip(s, Codec.Read<C2W_MERCENARY_SLOT_EQUIP>(bytes)));
@@ -77,11 +77,6 @@ namespace GameServer
             s.Send(new W2C_MERCENARY_SLOT_LIST { curQueIdx = s.role.curQue, slots = s.role.slots });
         }
 
-        private static void Error(Session s, int code)
-        {
-            s.Send(new W2C_SERVER_ERROR { errcode = code });
-        }
-
         /// <summary>Composes the mercenary whose pieces itemId are: not owned yet, fromNum pieces (and any other resources
         /// of the row) are taken, and it joins at its original stars.</summary>
         private static void Compose(Session s, short itemId)
@@ -95,7 +90,7 @@ namespace GameServer
                 : pieces == null || pieces.stack < row.fromNum ? NoPieces : Lacks(r, other);
             if (error != 0)
             {
-                Error(s, error);
+                s.Error(error);
                 s.Send(new W2C_COMPOSE_MERCENARY { result = 0 });
                 return;
             }
@@ -136,14 +131,6 @@ namespace GameServer
             }
         }
 
-        private static INFO_ITEM AddItem(World world, Role r, short itemId, int count)
-        {
-            INFO_ITEM stack = r.items.Find(i => i.itemId == itemId);
-            if (stack == null)
-                r.items.Add(stack = new INFO_ITEM { itemGuid = world.NewGuid(), itemId = itemId });
-            stack.stack += count;
-            return stack;
-        }
 
         /// <summary>A mercenary changed: the client gets it (before anything else, its handler compares the stars and levels
         /// it held), then each slot holding it is recomputed; the current team's slot goes out as its new attributes
@@ -178,7 +165,7 @@ namespace GameServer
             int error = own == null ? NoMercenary : row == null ? FullStars : Lacks(r, costs) != 0 ? NoMaterials : 0;
             if (error != 0)
             {
-                Error(s, error);
+                s.Error(error);
                 return;
             }
             Pay(s, costs, ProtoID.C2W_MERCENARY_STAR_UPGRADE);
@@ -199,7 +186,7 @@ namespace GameServer
                 : lacks == NotEnoughGold ? NotEnoughGold : lacks != 0 ? NoScrolls : 0;
             if (error != 0)
             {
-                Error(s, error);
+                s.Error(error);
                 return;
             }
             Pay(s, costs, ProtoID.C2W_MERCENARY_STRENTHEN);
@@ -217,7 +204,7 @@ namespace GameServer
             int error = own == null ? NoMercenary : own.strenLv == 0 ? NothingToReset : scroll == null ? NoOblivion : 0;
             if (error != 0)
             {
-                Error(s, error);
+                s.Error(error);
                 return;
             }
             Bag.Take(s, scroll, 1);
@@ -227,7 +214,7 @@ namespace GameServer
             {
                 foreach (string[] c in R2CfgMerStrenthen.dataMap.Get(sType * 10000 + lv).resCostRec.Select(x => x.Split(',')))
                 {
-                    INFO_ITEM stack = AddItem(world, r, short.Parse(c[0]), int.Parse(c[1]));
+                    INFO_ITEM stack = Bag.Add(world, r, short.Parse(c[0]), int.Parse(c[1]));
                     if (!back.Contains(stack))
                         back.Add(stack);
                 }
@@ -247,12 +234,12 @@ namespace GameServer
             int error = r.rushLeft == 0 ? NoRushes : medals == 0 ? EmptyTeam : 0;
             if (error != 0)
             {
-                Error(s, error);
+                s.Error(error);
                 return;
             }
             r.rushLeft--;
             s.Send(new W2C_MERCENARY_RUSH_TIMES { restTimes = r.rushLeft });
-            s.Send(new W2C_ITEM_BAG_UPDATE { op = ProtoID.C2W_MERCENARY_MEDAL_RUSH, upArray = { AddItem(world, r, Medal, medals) } });
+            s.Send(new W2C_ITEM_BAG_UPDATE { op = ProtoID.C2W_MERCENARY_MEDAL_RUSH, upArray = { Bag.Add(world, r, Medal, medals) } });
         }
 
         /// <summary>The role id that a slot's equipment carries.</summary>
@@ -270,7 +257,7 @@ namespace GameServer
             INFO_MERCENARY_SLOT slot = cfg == null ? null : r.slots.Find(x => x.queIdx == msg.queIdx && x.career == cfg.career);
             if (slot == null)
             {
-                Error(s, own == null ? NoMercenary : NoTeam);
+                s.Error(own == null ? NoMercenary : NoTeam);
                 return;
             }
             slot.mercenaryId = own.mercenaryId;
@@ -291,7 +278,7 @@ namespace GameServer
                 if (team.Count == 0 || asked.Contains(null) || asked.Distinct().Count() != asked.Count || asked.Any(x => x.mercenaryId == 0)
                     || q.statusSeq.Count != asked.Count || q.statusSeq.Any(st => st != 1 && st != 2))
                 {
-                    Error(s, BadOrder);
+                    s.Error(BadOrder);
                     continue;
                 }
                 List<INFO_MERCENARY_SLOT> order = asked.Concat(team.Except(asked).OrderBy(x => x.seq)).ToList();
@@ -313,7 +300,7 @@ namespace GameServer
             int error = teams >= TeamMax ? TeamsFull : r.diamond < TeamPrice ? NotEnoughDiamond : 0;
             if (error != 0)
             {
-                Error(s, error);
+                s.Error(error);
                 return;
             }
             r.diamond -= TeamPrice;
@@ -335,7 +322,7 @@ namespace GameServer
                 : msg.op == Wear && cfg.lv > r.lv + 10 ? TooHigh : msg.op != Wear && msg.op != TakeOff ? NoEquip : 0;
             if (error != 0)
             {
-                Error(s, error);
+                s.Error(error);
                 return;
             }
             INFO_EQUIP off = msg.op == TakeOff ? e
@@ -421,7 +408,7 @@ namespace GameServer
             List<short> unlocked = own == null ? null : Unlocked(own);
             if (own == null || msg.skillSeq.Count != unlocked.Count || msg.skillSeq.Except(unlocked).Any() || msg.skillSeq.Distinct().Count() != unlocked.Count)
             {
-                Error(s, own == null ? NoMercenary : BadSkills);
+                s.Error(own == null ? NoMercenary : BadSkills);
                 SendSlots(s);
                 return;
             }

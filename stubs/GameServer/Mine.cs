@@ -28,7 +28,7 @@ namespace GameServer
                 Role r = s.role;
                 if (r.mining)
                 {
-                    s.Send(new W2C_SERVER_ERROR { etype = 2, errcode = AlreadyMining });
+                    s.Error(AlreadyMining);
                     return;
                 }
                 r.mines++;
@@ -44,11 +44,11 @@ namespace GameServer
                 Role r = s.role;
                 if (!r.mining || Left(r) > 0)
                 {
-                    s.Send(new W2C_SERVER_ERROR { etype = 2, errcode = r.mining ? NotDone : NoMine });
+                    s.Error(r.mining ? NotDone : NoMine);
                     return;
                 }
                 r.mining = false;
-                Give(s, r.mineType, r.mineNum * r.minePercent / 100);
+                Awards.Give(world, s, r.mineType, r.mineNum * r.minePercent / 100);
                 SendMine(s, r);
             });
             server.On(ProtoID.C2W_MINE_REQ_ROBBERY_INFO, (s, bytes) => s.Send(new W2C_MINE_RET_ROBBERY_INFO { curCost = Price(s.role) }));
@@ -57,7 +57,7 @@ namespace GameServer
                 List<Role> mines = world.Roles.Where(r => r != s.role && Robbable(r)).ToList();
                 if (mines.Count == 0)
                 {
-                    s.Send(new W2C_SERVER_ERROR { etype = 2, errcode = NoVictim });
+                    s.Error(NoVictim);
                     return;
                 }
                 Role victim = mines[Random.Shared.Next(mines.Count)];
@@ -110,20 +110,6 @@ namespace GameServer
             };
         }
 
-        private static void Give(Session s, byte type, int count)
-        {
-            Role r = s.role;
-            if (type == Gold)
-            {
-                r.gold += count;
-                s.Send(new W2C_GOLD_UPDATE { val = count, balance = r.gold });
-            }
-            else
-            {
-                r.diamond += count;
-                s.Send(new W2C_DIAMOND_UPDATE { val = count, balance = r.diamond });
-            }
-        }
 
         /// <summary>Pays for the robbery and fights the mine's owner; the owner gets the record and, online, the news and its mine.</summary>
         private static void Rob(World world, Session s, Role victim)
@@ -131,13 +117,13 @@ namespace GameServer
             Role me = s.role;
             if (victim == null || victim == me || !Robbable(victim))
             {
-                s.Send(new W2C_SERVER_ERROR { etype = 2, errcode = NotRobbable });
+                s.Error(NotRobbable);
                 return;
             }
             int price = Price(me);
             if (me.gold < price)
             {
-                s.Send(new W2C_SERVER_ERROR { etype = 2, errcode = NotEnoughGold });
+                s.Error(NotEnoughGold);
                 return;
             }
             me.gold -= price;
@@ -153,7 +139,7 @@ namespace GameServer
             if (win)
             {
                 victim.minePercent -= Share;
-                Give(s, victim.mineType, loot);
+                Awards.Give(world, s, victim.mineType, loot);
                 result.reward.Add(new INFO_AWARD { itemId = victim.mineType == Gold ? (short)1 : (short)2, stack = loot });
             }
             victim.mineRecords.Insert(0, new INFO_MINE_ROB_REC

@@ -35,12 +35,12 @@ namespace GameServer
                 R2CfgTaskNewbie task = Open(r);
                 if (r.newbieAwarded.Contains(id))
                 {
-                    s.Send(new W2C_SERVER_ERROR { errcode = Awarded });
+                    s.Error(Awarded);
                     return;
                 }
                 if (task == null || task.taskId != id || Done(r, id) < task.maxCount)
                 {
-                    s.Send(new W2C_SERVER_ERROR { errcode = NotFinished });
+                    s.Error(NotFinished);
                     return;
                 }
                 r.newbieAwarded.Add(id);

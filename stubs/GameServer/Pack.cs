@@ -6,7 +6,7 @@ namespace GameServer
 {
     public static class Pack
     {
-        private const short Expand = 10, MaxCapacity = 200, GoldItem = 1, DiamondItem = 2, ExpItem = 7;
+        private const short Expand = 10, MaxCapacity = 200;
         private const int NotEnoughDiamond = 1004, NoItem = 1005;
 
         /// <summary>Expansion at the client's price (GameData.bagExpDiamond); use item and use gift.</summary>
@@ -16,7 +16,7 @@ namespace GameServer
             {
                 Role r = s.role;
                 if (r.bagCapacity + Expand > MaxCapacity) return;
-                if (r.diamond < GameData.bagExpDiamond) { s.Send(new W2C_SERVER_ERROR { errcode = NotEnoughDiamond }); return; }
+                if (r.diamond < GameData.bagExpDiamond) { s.Error(NotEnoughDiamond); return; }
                 r.diamond -= GameData.bagExpDiamond;
                 s.Send(new W2C_DIAMOND_UPDATE { op = ProtoID.C2W_BAG_EXPAND, val = -GameData.bagExpDiamond, balance = r.diamond });
                 r.bagCapacity += Expand;
@@ -43,7 +43,7 @@ namespace GameServer
             R2CfgGift gift = R2ConfigBase<int, R2CfgGift>.dataMap.Get(itemId);
             if (num <= 0 || stack == null || stack.stack < num || gift == null)
             {
-                s.Send(new W2C_SERVER_ERROR { errcode = NoItem });
+                s.Error(NoItem);
                 return false;
             }
             Bag.Take(s, stack, num);
@@ -51,25 +51,7 @@ namespace GameServer
             {
                 int id = gift.giftID[k], count = gift.num[k] * num;
                 got.items.Add(new INFO_ITEM { itemId = (short)id, stack = count });
-                if (id == GoldItem)
-                {
-                    r.gold += count;
-                    s.Send(new W2C_GOLD_UPDATE { op = ProtoID.C2W_USE_ITEM, val = count, balance = r.gold });
-                }
-                else if (id == DiamondItem)
-                {
-                    r.diamond += count;
-                    s.Send(new W2C_DIAMOND_UPDATE { op = ProtoID.C2W_USE_ITEM, val = count, balance = r.diamond });
-                }
-                else if (id == ExpItem)
-                    AddExp(r, s, count);
-                else
-                {
-                    INFO_ITEM to = r.items.Find(i => i.itemId == id);
-                    if (to == null) r.items.Add(to = new INFO_ITEM { itemGuid = world.NewGuid(), itemId = (short)id });
-                    to.stack += count;
-                    s.Send(new W2C_ITEM_BAG_UPDATE { upArray = { to } });
-                }
+                Awards.Give(world, s, id, count, ProtoID.C2W_USE_ITEM);
             }
             return true;
         }

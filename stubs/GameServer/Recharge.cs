@@ -27,7 +27,7 @@ namespace GameServer
                 int product = Codec.Read<C2W_PAY>(bytes).productID;
                 if (!R2ConfigBase<int, R2CfgPay>.dataMap.ContainsKey(product))
                 {
-                    s.Send(new W2C_SERVER_ERROR { errcode = NoSuchProduct });
+                    s.Error(NoSuchProduct);
                     return;
                 }
                 string order = s.role.id + "-" + server.world.NewGuid();

@@ -32,21 +32,21 @@ namespace GameServer
                 C2W_REFRESH_ATTR msg = Codec.Read<C2W_REFRESH_ATTR>(bytes);
                 Role r = s.role;
                 INFO_EQUIP e = Gems.Find(r, msg.itemGuid);
-                if (e == null) { Error(s, NoEquip); return; }
+                if (e == null) { s.Error(NoEquip); return; }
                 List<int> range = R2ConfigBase<int, R2CfgItem>.dataMap[e.itemId].rdmAttr;
                 if (msg.round == 0 || msg.attrId.Count == 0 || range == null || range.Count < 2
-                    || msg.attrId.Any(a => !e.rdmAttrs.Exists(x => x.attrId == a && x.attrVal > 0))) { Error(s, NoAttr); return; }
+                    || msg.attrId.Any(a => !e.rdmAttrs.Exists(x => x.attrId == a && x.attrVal > 0))) { s.Error(NoAttr); return; }
                 if (msg.goldOrDiamond == (byte)DefType.DefType_diamond)
                 {
                     int cost = DiamondsPerRound * msg.round;
-                    if (r.diamond < cost) { Error(s, NotEnoughDiamond); return; }
+                    if (r.diamond < cost) { s.Error(NotEnoughDiamond); return; }
                     r.diamond -= cost;
                     s.Send(new W2C_DIAMOND_UPDATE { op = ProtoID.C2W_REFRESH_ATTR, val = -cost, balance = r.diamond });
                 }
                 else
                 {
                     int cost = R2ConfigBase<int, R2CfgItem>.dataMap[e.itemId].lv * GoldPerLevel * msg.round;
-                    if (r.gold < cost) { Error(s, NotEnoughGold); return; }
+                    if (r.gold < cost) { s.Error(NotEnoughGold); return; }
                     Gems.TakeGold(s, cost, ProtoID.C2W_REFRESH_ATTR);
                 }
                 r.rerollPiece = e;
@@ -60,7 +60,7 @@ namespace GameServer
                 Role r = s.role;
                 C2W_SAVE_REFRESH_ATTR msg = Codec.Read<C2W_SAVE_REFRESH_ATTR>(bytes);
                 INFO_EQUIP e = r.rerollPiece;
-                if (e == null || r.rerollPreview == null || e.itemGuid != msg.itemGuid) { Error(s, NoPreview); return; }
+                if (e == null || r.rerollPreview == null || e.itemGuid != msg.itemGuid) { s.Error(NoPreview); return; }
                 bool more = msg.save == 0 && r.rerollDone < r.rerollTotal;
                 if (msg.save == 1)
                 {
@@ -95,11 +95,6 @@ namespace GameServer
             } while (r.rerollDone < r.rerollTotal && preview.Where(a => r.rerollAttrs.Contains(a.attrId)).Sum(a => a.attrVal) <= now);
             r.rerollPreview = preview;
             s.Send(new W2C_REFRESH_ATTR { beginRound = begin, endRound = r.rerollDone, totalRound = r.rerollTotal, rdmAttrs = preview });
-        }
-
-        private static void Error(Session s, int code)
-        {
-            s.Send(new W2C_SERVER_ERROR { etype = 2, errcode = code });
         }
     }
 }

@@ -21,18 +21,18 @@ namespace GameServer
             server.On(ProtoID.C2W_EQUIP_SEAL, (s, bytes) =>
             {
                 INFO_EQUIP e = Gems.Find(s.role, Codec.Read<C2W_EQUIP_SEAL>(bytes).itemGuid);
-                if (e == null) { Error(s, NoEquip); return; }
+                if (e == null) { s.Error(NoEquip); return; }
                 int cost = UnSealCost(e);
-                if (e.isseal == 0 || cost == 0) { Error(s, NotSealed); return; }
-                if (e.sealAttrs.Count > 0) { Error(s, Unsealed); return; }
+                if (e.isseal == 0 || cost == 0) { s.Error(NotSealed); return; }
+                if (e.sealAttrs.Count > 0) { s.Error(Unsealed); return; }
                 Roll(s, e, cost, ProtoID.C2W_EQUIP_SEAL);
             });
             server.On(ProtoID.C2W_REFRESH_SEAL_ATTR, (s, bytes) =>
             {
                 INFO_EQUIP e = Gems.Find(s.role, Codec.Read<C2W_REFRESH_SEAL_ATTR>(bytes).itemGuid);
-                if (e == null) { Error(s, NoEquip); return; }
-                if (e.isseal == 0) { Error(s, NotSealed); return; }
-                if (e.sealAttrs.Count == 0) { Error(s, NotUnsealed); return; }
+                if (e == null) { s.Error(NoEquip); return; }
+                if (e.isseal == 0) { s.Error(NotSealed); return; }
+                if (e.sealAttrs.Count == 0) { s.Error(NotUnsealed); return; }
                 Roll(s, e, RefreshStones, ProtoID.C2W_REFRESH_SEAL_ATTR);
             });
         }
@@ -49,19 +49,14 @@ namespace GameServer
         {
             INFO_ITEM stack = s.role.items.Find(i => i.itemId == Stone);
             List<R2CfgSealRate> rows = R2ConfigBase<int, R2CfgSealRate>.dataMap.Values.ToList();
-            if (stack == null || stack.stack < stones) { Error(s, NotEnoughStones); return; }
-            if (rows.Count == 0) { Error(s, NotSealed); return; }
+            if (stack == null || stack.stack < stones) { s.Error(NotEnoughStones); return; }
+            if (rows.Count == 0) { s.Error(NotSealed); return; }
             Bag.Take(s, stack, stones);
             e.sealAttrs = rows.OrderBy(r => System.Random.Shared.Next()).Take(Attrs).Select(r => new INFO_ATTR
             {
                 attrId = (byte)r.attrId, attrVal = System.Random.Shared.Next(r.range1[0], r.range3[1] + 1)
             }).ToList();
             s.Send(new W2C_EQUIP_BAG_UPDATE { op = op, upArray = { e } });
-        }
-
-        private static void Error(Session s, int code)
-        {
-            s.Send(new W2C_SERVER_ERROR { etype = 2, errcode = code });
         }
     }
 }

@@ -35,7 +35,7 @@ namespace GameServer
             int error = Pay(s, pool);
             if (error != 0)
             {
-                s.Send(new W2C_SERVER_ERROR { errcode = error });
+                s.Error(error);
                 return;
             }
             W2C_LOTTERY_DRAW_RESULT result = new W2C_LOTTERY_DRAW_RESULT();
@@ -51,7 +51,7 @@ namespace GameServer
                     if (pieces == null)
                         continue;
                     result.info.Add(new INFO_LOTTERY_ITEM { lType = Item, id = (short)pieces.itemID, num = (short)(pieces.fromNum * lot.awardNum) });
-                    INFO_ITEM got = AddItem(world, r, (short)pieces.itemID, pieces.fromNum * lot.awardNum);
+                    INFO_ITEM got = Bag.Add(world, r, (short)pieces.itemID, pieces.fromNum * lot.awardNum);
                     if (!stacks.Contains(got))
                         stacks.Add(got);
                     continue;
@@ -68,7 +68,7 @@ namespace GameServer
                 }
                 else
                 {
-                    INFO_ITEM stack = AddItem(world, r, (short)lot.awardId, lot.awardNum);
+                    INFO_ITEM stack = Bag.Add(world, r, (short)lot.awardId, lot.awardNum);
                     if (!stacks.Contains(stack))
                         stacks.Add(stack);
                 }
@@ -128,13 +128,5 @@ namespace GameServer
             return 0;
         }
 
-        private static INFO_ITEM AddItem(World world, Role r, short itemId, int num)
-        {
-            INFO_ITEM stack = r.items.Find(i => i.itemId == itemId);
-            if (stack == null)
-                r.items.Add(stack = new INFO_ITEM { itemGuid = world.NewGuid(), itemId = itemId });
-            stack.stack += num;
-            return stack;
-        }
     }
 }

@@ -25,8 +25,8 @@ namespace GameServer
                 Role r = s.role;
                 List<INFO_EQUIP> sold = Codec.Read<C2W_EQUIP_SELL>(bytes).upArray.Distinct()
                     .Select(g => r.equips.Find(e => e.itemGuid == g)).ToList();
-                if (sold.Count == 0 || sold.Any(e => e == null || e.roleId != 0)) { Error(s, NoEquip); return; }
-                if (sold.Any(e => e.locked != 0)) { Error(s, Locked); return; }
+                if (sold.Count == 0 || sold.Any(e => e == null || e.roleId != 0)) { s.Error(NoEquip); return; }
+                if (sold.Any(e => e.locked != 0)) { s.Error(Locked); return; }
                 foreach (INFO_EQUIP e in sold)
                 {
                     r.gold += R2ConfigBase<int, R2CfgItem>.dataMap[e.itemId].price;
@@ -40,11 +40,6 @@ namespace GameServer
                 s.role.autoSell = new W2C_AUTO_SELL { white = msg.white, green = msg.green, blue = msg.blue, purple = msg.purple };
                 s.Send(s.role.autoSell);
             });
-        }
-
-        private static void Error(Session s, int code)
-        {
-            s.Send(new W2C_SERVER_ERROR { etype = 2, errcode = code });
         }
     }
 }

@@ -21,6 +21,12 @@ namespace GameServer
             this.stream = stream;
         }
 
+        /// <summary>Refuses a request with code: the client shows the text "err" + code.</summary>
+        public void Error(int code)
+        {
+            Send(new W2C_SERVER_ERROR { etype = 2, errcode = code });
+        }
+
         public void Send(IMsgReader msg)
         {
             ByteArray body = new ByteArray();

@@ -65,12 +65,12 @@ namespace GameServer
             short op = (short)ShopType.EXShop;
             if (g.buyTimes > 0 && g.hadBuyTimes >= g.buyTimes)
             {
-                s.Send(new W2C_SERVER_ERROR { errcode = NoBuysLeft });
+                s.Error(NoBuysLeft);
                 return;
             }
             if (g.moneyType == Gold ? r.gold < g.money : r.diamond < g.money)
             {
-                s.Send(new W2C_SERVER_ERROR { errcode = g.moneyType == Gold ? NotEnoughGold : NotEnoughDiamond });
+                s.Error(g.moneyType == Gold ? NotEnoughGold : NotEnoughDiamond);
                 return;
             }
             if (g.moneyType == Gold)
@@ -84,11 +84,7 @@ namespace GameServer
                 s.Send(new W2C_DIAMOND_UPDATE { val = -g.money, balance = r.diamond, op = op });
             }
             r.worldShopBought[goods[index].Key] = (byte)(g.hadBuyTimes + 1);
-            INFO_ITEM stack = r.items.Find(i => i.itemId == g.itemId);
-            if (stack == null)
-                r.items.Add(stack = new INFO_ITEM { itemGuid = world.NewGuid(), itemId = g.itemId });
-            stack.stack += g.num;
-            s.Send(new W2C_ITEM_BAG_UPDATE { op = op, upArray = { stack } });
+            s.Send(new W2C_ITEM_BAG_UPDATE { op = op, upArray = { Bag.Add(world, r, g.itemId, g.num) } });
             s.Send(new W2C_SHOP_BUY { itemId = g.itemId, num = g.num });
         }
     }

@@ -40,7 +40,6 @@ namespace GameServer
     {
         /// <summary>The money types of the shop messages (ShopLogic.MoneyType); hell coins go by their currency item id.</summary>
         public const byte Gold = 1, Diamond = 2, Honor = 3, GuildGold = 6, HellCoin = 12;
-        private const short ExpItem = 7;
         private const int Slots = 6;
         private const int NotEnoughGold = 1003, NotEnoughDiamond = 1004, NotEnoughHonor = 1010, NoBuysLeft = 2803,
             NotEnoughGuildGold = 4601, NotEnoughHellCoin = 4602, NoRefresh = 4603, Closed = 4604;
@@ -129,7 +128,7 @@ namespace GameServer
                 {
                     foreach (INFO_SHOP_ITEM g in shop.goods.Where(g => Left(g) > 0))
                     {
-                        Give(world, s, g.itemId, g.num * Left(g), ProtoID.C2W_SHOP_BUY_ALL);
+                        Awards.Give(world, s, g.itemId, g.num * Left(g), ProtoID.C2W_SHOP_BUY_ALL);
                         s.Send(new W2C_SHOP_BUY { itemId = g.itemId, num = g.num * Left(g) });
                         g.hadBuyTimes = g.buyTimes;
                     }
@@ -273,7 +272,7 @@ namespace GameServer
             if (Error(s, lot.buyTimes == 0 ? NoBuysLeft : Pay(world, s, Diamond, price, ProtoID.C2W_SHOP_BUY)))
                 return;
             lot.buyTimes = 0;
-            Give(world, s, lot.itemId, lot.num, ProtoID.C2W_SHOP_BUY);
+            Awards.Give(world, s, lot.itemId, lot.num, ProtoID.C2W_SHOP_BUY);
             s.Send(new W2C_SHOP_BUY { itemId = lot.itemId, num = lot.num });
         }
 
@@ -284,7 +283,7 @@ namespace GameServer
             if (!R2ConfigBase<int, R2CfgHellShop>.dataMap.TryGetValue(id, out row)
                 || Error(s, Pay(world, s, HellCoin, row.hellCoin, ProtoID.C2W_SHOP_BUY)))
                 return;
-            Give(world, s, (short)row.itemId, 1, ProtoID.C2W_SHOP_BUY);
+            Awards.Give(world, s, (short)row.itemId, 1, ProtoID.C2W_SHOP_BUY);
             s.Send(new W2C_SHOP_BUY { itemId = (short)row.itemId, num = 1 });
         }
 
@@ -333,14 +332,14 @@ namespace GameServer
             if (Error(s, g.buyTimes > 0 && g.hadBuyTimes >= g.buyTimes ? NoBuysLeft : Pay(world, s, g.moneyType, g.money, ProtoID.C2W_SHOP_BUY)))
                 return;
             g.hadBuyTimes++;
-            Give(world, s, g.itemId, g.num, ProtoID.C2W_SHOP_BUY);
+            Awards.Give(world, s, g.itemId, g.num, ProtoID.C2W_SHOP_BUY);
             s.Send(new W2C_SHOP_BUY { itemId = g.itemId, num = g.num });
         }
 
         public static bool Error(Session s, int code)
         {
             if (code != 0)
-                s.Send(new W2C_SERVER_ERROR { errcode = code });
+                s.Error(code);
             return code != 0;
         }
 
@@ -403,55 +402,6 @@ namespace GameServer
                 s.Send(new W2C_GUILDGOLD_UPDATE { balance = g.gold[r.id] });
             }
             return 0;
-        }
-
-        /// <summary>Gives num of an item: gold, diamonds, honour, hell coins or experience to the role, a piece of equipment
-        /// (R2CfgItem typeID 1) to the equipment bag, anything else to the item bag.</summary>
-        public static void Give(World world, Session s, short itemId, int num, short op)
-        {
-            Role r = s.role;
-            R2CfgItem cfg = R2ConfigBase<int, R2CfgItem>.dataMap.Get(itemId);
-            if (itemId == Gold)
-            {
-                r.gold += num;
-                s.Send(new W2C_GOLD_UPDATE { val = num, balance = r.gold, op = op });
-            }
-            else if (itemId == Diamond)
-            {
-                r.diamond += num;
-                s.Send(new W2C_DIAMOND_UPDATE { val = num, balance = r.diamond, op = op });
-            }
-            else if (itemId == Honor)
-            {
-                r.honor += num;
-                s.Send(new W2C_HONOR_UPDATE { val = num, balance = r.honor, op = op });
-            }
-            else if (itemId == HellCoin)
-            {
-                r.hellCoin += num;
-                s.Send(new W2C_HELL_COIN_UPDATE { val = num, balance = r.hellCoin, op = op });
-            }
-            else if (itemId == ExpItem)
-                Pack.AddExp(r, s, num);
-            else if (cfg != null && cfg.typeID == 1)
-            {
-                W2C_EQUIP_BAG_UPDATE update = new W2C_EQUIP_BAG_UPDATE { op = op };
-                for (int i = 0; i < num; i++)
-                {
-                    INFO_EQUIP e = new INFO_EQUIP { itemGuid = world.NewGuid(), itemId = itemId };
-                    r.equips.Add(e);
-                    update.upArray.Add(e);
-                }
-                s.Send(update);
-            }
-            else
-            {
-                INFO_ITEM stack = r.items.Find(i => i.itemId == itemId);
-                if (stack == null)
-                    r.items.Add(stack = new INFO_ITEM { itemGuid = world.NewGuid(), itemId = itemId });
-                stack.stack += num;
-                s.Send(new W2C_ITEM_BAG_UPDATE { op = op, upArray = { stack } });
-            }
         }
     }
 }

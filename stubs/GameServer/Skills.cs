@@ -69,7 +69,7 @@ namespace GameServer
                 : r.skillExp < cur.resUpgrade ? NotEnoughExp : 0;
             if (code != 0)
             {
-                s.Send(new W2C_SERVER_ERROR { etype = 2, errcode = code });
+                s.Error(code);
                 return;
             }
             r.skillExp -= cur.resUpgrade;

@@ -42,7 +42,7 @@ namespace GameServer
                 {
                     if (r.makeFree > 0)
                         r.makeFree--;
-                    else if (r.diamond < RefreshDiamonds) { Error(s, NotEnoughDiamond); return; }
+                    else if (r.diamond < RefreshDiamonds) { s.Error(NotEnoughDiamond); return; }
                     else
                     {
                         r.diamond -= RefreshDiamonds;
@@ -55,7 +55,7 @@ namespace GameServer
             server.On(ProtoID.C2W_MAKE_NORMAL, (s, bytes) =>
             {
                 Role r = s.role;
-                if (r.makeOffer == null) { Error(s, NoOffer); return; }
+                if (r.makeOffer == null) { s.Error(NoOffer); return; }
                 if (Make(s, world, r.makeOffer.itemId, MakeCost(r.makeOffer.itemId), ProtoID.C2W_MAKE_NORMAL, r.makeOffer.rdmAttrs))
                 {
                     s.Send(new W2C_MAKE_NORMAL { result = 1 });
@@ -68,7 +68,7 @@ namespace GameServer
             server.On(ProtoID.C2W_MAKE_SPECIAL, (s, bytes) =>
             {
                 short id = Codec.Read<C2W_MAKE_SPECIAL>(bytes).itemId;
-                if (!SpecialPieces(s.role).Contains(id)) { Error(s, NoOffer); return; }
+                if (!SpecialPieces(s.role).Contains(id)) { s.Error(NoOffer); return; }
                 if (Make(s, world, id, SpecialCost, ProtoID.C2W_MAKE_SPECIAL, RandomAttrs(id)))
                     s.Send(new W2C_MAKE_SPECIAL { result = 1 });
             });
@@ -77,7 +77,7 @@ namespace GameServer
             {
                 Role r = s.role;
                 short id = SoulPiece(r);
-                if (r.soulMakes == 0 || id == 0) { Error(s, NoSoulMake); return; }
+                if (r.soulMakes == 0 || id == 0) { s.Error(NoSoulMake); return; }
                 if (!Make(s, world, id, SoulCost, ProtoID.C2W_MAKE_SOUL, RandomAttrs(id), 1))
                     return;
                 r.soulMakes--;
@@ -91,8 +91,8 @@ namespace GameServer
         {
             Role r = s.role;
             List<INFO_EQUIP> pieces = guids.Distinct().Select(g => r.equips.Find(e => e.itemGuid == g)).ToList();
-            if (pieces.Count == 0 || pieces.Any(e => e == null || e.roleId != 0)) { Error(s, NoEquip); return; }
-            if (pieces.Any(e => e.locked != 0)) { Error(s, Locked); return; }
+            if (pieces.Count == 0 || pieces.Any(e => e == null || e.roleId != 0)) { s.Error(NoEquip); return; }
+            if (pieces.Any(e => e.locked != 0)) { s.Error(Locked); return; }
             int melt = 0, stones = 0;
             foreach (INFO_EQUIP e in pieces)
             {
@@ -105,7 +105,7 @@ namespace GameServer
             W2C_MELT_RESULT reply = new W2C_MELT_RESULT { meltVal = r.melt, delArray = pieces.Select(e => e.itemGuid).ToList() };
             reply.resultItem.Add(new INFO_ITEM { itemId = (short)Currency.MELT, stack = melt });
             if (stones > 0)
-                reply.updateItems.Add(Give(world, r, Stone, stones));
+                reply.updateItems.Add(Bag.Add(world, r, Stone, stones));
             s.Send(reply);
         }
 
@@ -113,8 +113,8 @@ namespace GameServer
         private static bool Make(Session s, World world, short itemId, int cost, short op, List<INFO_ATTR> attrs, byte seal = 0)
         {
             Role r = s.role;
-            if (r.melt < cost) { Error(s, NotEnoughMelt); return false; }
-            if (r.equips.Count(e => e.roleId == 0) >= r.bagCapacity) { Error(s, BagFull); return false; }
+            if (r.melt < cost) { s.Error(NotEnoughMelt); return false; }
+            if (r.equips.Count(e => e.roleId == 0) >= r.bagCapacity) { s.Error(BagFull); return false; }
             r.melt -= cost;
             s.Send(new W2C_MELT_UPDATE { val = -cost, balance = r.melt, op = op });
             INFO_EQUIP piece = new INFO_EQUIP { itemGuid = world.NewGuid(), itemId = itemId, rdmAttrs = attrs.ToList(), isseal = seal };
@@ -130,7 +130,7 @@ namespace GameServer
             if (r.makeOffer == null)
             {
                 List<R2CfgItem> pieces = Pieces(r.lv).Where(c => c.quality <= (int)ItemQualityType.ItemQualityType_green).ToList();
-                if (pieces.Count == 0) { Error(s, NoOffer); return; }
+                if (pieces.Count == 0) { s.Error(NoOffer); return; }
                 short id = (short)pieces[Random.Shared.Next(pieces.Count)].itemID;
                 r.makeOffer = new INFO_EQUIP { itemId = id, rdmAttrs = RandomAttrs(id) };
             }
@@ -175,19 +175,5 @@ namespace GameServer
                 .Select(a => new INFO_ATTR { attrId = (byte)a, attrVal = Random.Shared.Next(range[0], range[1] + 1) }).ToList();
         }
 
-        /// <summary>Adds count of an item to the role's stack of it (a new stack when it has none); the stack as the client keeps it.</summary>
-        public static INFO_ITEM Give(World world, Role r, short itemId, int count)
-        {
-            INFO_ITEM stack = r.items.Find(i => i.itemId == itemId);
-            if (stack == null)
-                r.items.Add(stack = new INFO_ITEM { itemGuid = world.NewGuid(), itemId = itemId });
-            stack.stack += count;
-            return stack;
-        }
-
-        private static void Error(Session s, int code)
-        {
-            s.Send(new W2C_SERVER_ERROR { etype = 2, errcode = code });
-        }
     }
 }

@@ -57,13 +57,13 @@ namespace GameServer
             INFO_SOUL soul;
             r.souls.TryGetValue(bodyId, out soul);
             int lv = soul == null ? 0 : soul.lv;
-            if (lv >= TopLv || !R2ConfigBase<int, R2CfgSoul>.dataMap.ContainsKey(bodyId * 100 + lv + 1)) { Error(s, TopLevel); return; }
-            if (soul != null && soul.needBreak == 1) { Error(s, BreakFirst); return; }
+            if (lv >= TopLv || !R2ConfigBase<int, R2CfgSoul>.dataMap.ContainsKey(bodyId * 100 + lv + 1)) { s.Error(TopLevel); return; }
+            if (soul != null && soul.needBreak == 1) { s.Error(BreakFirst); return; }
             int crystals = R2ConfigBase<int, R2CfgSoulRes>.dataMap[lv].expr;
             long gold = 10000L * crystals;
             INFO_ITEM stack = r.items.Find(i => i.itemId == GameData.soulID);
-            if ((stack == null ? 0 : stack.stack) < crystals) { Error(s, NotEnoughCrystals); return; }
-            if (r.gold < gold) { Error(s, NotEnoughGold); return; }
+            if ((stack == null ? 0 : stack.stack) < crystals) { s.Error(NotEnoughCrystals); return; }
+            if (r.gold < gold) { s.Error(NotEnoughGold); return; }
             if (crystals > 0)
                 Bag.Take(s, stack, crystals);
             r.gold -= gold;
@@ -82,9 +82,9 @@ namespace GameServer
         {
             Role r = s.role;
             INFO_SOUL soul;
-            if (!r.souls.TryGetValue(bodyId, out soul) || BreakLv == 0 || soul.lv < BreakLv || soul.isDoubleAttr == 1) { Error(s, CannotBreak); return; }
+            if (!r.souls.TryGetValue(bodyId, out soul) || BreakLv == 0 || soul.lv < BreakLv || soul.isDoubleAttr == 1) { s.Error(CannotBreak); return; }
             int cost = 1500 * (r.souls.Values.Count(x => x.isDoubleAttr == 1) + 1) + 1000;
-            if (r.prestige < cost) { Error(s, NotEnoughPrestige); return; }
+            if (r.prestige < cost) { s.Error(NotEnoughPrestige); return; }
             r.prestige -= cost;
             s.Send(new W2C_PRESTIGE_UPDATE { op = ProtoID.C2W_SOUL_ADVANCE, val = -cost, balance = r.prestige });
             soul.isDoubleAttr = 1;
@@ -97,7 +97,7 @@ namespace GameServer
         private static void Reset(World world, Session s, byte freeOrDiamond)
         {
             Role r = s.role;
-            if (freeOrDiamond == 1 && r.diamond < GameData.soulResetNeedNum) { Error(s, NotEnoughDiamond); return; }
+            if (freeOrDiamond == 1 && r.diamond < GameData.soulResetNeedNum) { s.Error(NotEnoughDiamond); return; }
             int sum = r.souls.Values.Sum(x => R2ConfigBase<int, R2CfgSoulRes>.dataMap[x.lv].lvExpr);
             if (freeOrDiamond == 1)
             {
@@ -111,11 +111,6 @@ namespace GameServer
                 Bag.Give(world, s, GameData.soulID, sum);
             s.Send(List(r));
             s.Send(ProtoID.W2C_SOUL_RESET, new ByteArray());
-        }
-
-        private static void Error(Session s, int code)
-        {
-            s.Send(new W2C_SERVER_ERROR { etype = 2, errcode = code });
         }
     }
 }

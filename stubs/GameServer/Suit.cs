@@ -88,10 +88,7 @@ namespace GameServer
         private static void Change(World world, Role r, short itemId, int delta)
         {
             Session s = world.SessionOf(r);
-            INFO_ITEM item = r.items.Find(i => i.itemId == itemId);
-            if (item == null)
-                r.items.Add(item = new INFO_ITEM { itemGuid = world.NewGuid(), itemId = itemId });
-            item.stack += delta;
+            INFO_ITEM item = Bag.Add(world, r, itemId, delta);
             if (item.stack > 0)
             {
                 if (s != null)
@@ -119,7 +116,7 @@ namespace GameServer
             int price = 50 * ((r.suitBuys + 2) / 2);
             if (r.suitBuys >= int.Parse(R2ConfigBase<string, R2cfgCommon>.dataMap["suitpvpnub"].value) || r.diamond < price)
             {
-                s.Send(new W2C_SERVER_ERROR { etype = 2, errcode = r.diamond < price ? NotEnoughDiamond : BuyLimit });
+                s.Error(r.diamond < price ? NotEnoughDiamond : BuyLimit);
                 return false;
             }
             r.diamond -= price;
@@ -136,7 +133,7 @@ namespace GameServer
             got = 0;
             if (victim == null || victim == me || !IsFragment(shard) || Count(victim, shard) == 0)
             {
-                s.Send(new W2C_SERVER_ERROR { etype = 2, errcode = victim == null || victim == me ? NoSuchTarget : NoFragment });
+                s.Error(victim == null || victim == me ? NoSuchTarget : NoFragment);
                 return false;
             }
             if (me.suitGrabs <= 0 && !Buy(s))

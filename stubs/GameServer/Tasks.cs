@@ -17,7 +17,6 @@ namespace GameServer
     public static class Tasks
     {
         private const byte Done = 1, Doing = 2, Rewarded = 3;
-        private const int GoldItem = 1, DiamondItem = 2, ExpItem = 7;
         private const int BoxNotReached = 4700, BoxClaimed = 4701;
 
         /// <summary>The growth task list and its rewards, from the role's progress; the daily tasks and liveness boxes of the role's day.</summary>
@@ -42,9 +41,9 @@ namespace GameServer
                 R2CfgTaskLiveness box = R2ConfigBase<int, R2CfgTaskLiveness>.dataMap.Get(id);
                 W2C_LIVENESS_TASK_REWARD reply = new W2C_LIVENESS_TASK_REWARD();
                 if (box == null || Liveness(r) < box.taskVal)
-                    s.Send(new W2C_SERVER_ERROR { errcode = BoxNotReached });
+                    s.Error(BoxNotReached);
                 else if (!r.livenessClaimed.Add(id))
-                    s.Send(new W2C_SERVER_ERROR { errcode = BoxClaimed });
+                    s.Error(BoxClaimed);
                 else
                     reply.rewards = Give(world, s, box.reward.Concat(VipReward(box, r.viplv) ?? new List<string>()).ToList());
                 reply.taskLiveness = Boxes(r);
@@ -130,7 +129,7 @@ namespace GameServer
             return viplv < 1 || viplv > 15 ? null : (List<string>)typeof(R2CfgTaskLiveness).GetField("vip" + viplv).GetValue(box);
         }
 
-        /// <summary>Gives the "itemId,count" rewards: gold, diamonds, experience or bag items; returns what was given.</summary>
+        /// <summary>Gives the "itemId,count" rewards (Awards.Give); returns what was given.</summary>
         public static List<INFO_ITEM> Give(World world, Session s, List<string> rewards)
         {
             Role r = s.role;
@@ -140,26 +139,7 @@ namespace GameServer
                 string[] parts = reward.Split(',');
                 int itemId = int.Parse(parts[0]), count = int.Parse(parts[1]);
                 given.Add(new INFO_ITEM { itemId = (short)itemId, stack = count });
-                if (itemId == GoldItem)
-                {
-                    r.gold += count;
-                    s.Send(new W2C_GOLD_UPDATE { val = count, balance = r.gold });
-                }
-                else if (itemId == DiamondItem)
-                {
-                    r.diamond += count;
-                    s.Send(new W2C_DIAMOND_UPDATE { val = count, balance = r.diamond });
-                }
-                else if (itemId == ExpItem)
-                    Pack.AddExp(r, s, count);
-                else
-                {
-                    INFO_ITEM stack = r.items.Find(i => i.itemId == itemId);
-                    if (stack == null)
-                        r.items.Add(stack = new INFO_ITEM { itemGuid = world.NewGuid(), itemId = (short)itemId });
-                    stack.stack += count;
-                    s.Send(new W2C_ITEM_BAG_UPDATE { upArray = { stack } });
-                }
+                Awards.Give(world, s, itemId, count);
             }
             return given;
         }

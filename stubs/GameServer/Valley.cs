@@ -45,7 +45,7 @@ namespace GameServer
                     world.valleyRoles.Add(r);
                 }
                 else
-                    s.Send(new W2C_SERVER_ERROR { etype = 2, errcode = r.valleyTeam == NoTeam ? NotSigningUp : AlreadySignedUp });
+                    s.Error(r.valleyTeam == NoTeam ? NotSigningUp : AlreadySignedUp);
                 // The reply is one byte, 0 for a sign-up made.
                 ByteArray result = new ByteArray();
                 result.WriteByte((byte)(open ? 0 : 1));

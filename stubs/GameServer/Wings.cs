@@ -113,7 +113,7 @@ namespace GameServer
             List<KeyValuePair<int, int>> cost = Pairs(entries).ToList();
             if (cost.Any(c => s.role.items.Where(i => i.itemId == c.Key).Sum(i => i.stack) < c.Value))
             {
-                Error(s, NoFeathers);
+                s.Error(NoFeathers);
                 return false;
             }
             foreach (KeyValuePair<int, int> c in cost)
@@ -128,7 +128,7 @@ namespace GameServer
             R2CfgWingUpgrade row = Row(position * 100 + r.wingLv);
             if (position < 1 || position > Parts || r.wingSigns[position - 1] != 0 || row == null || Row(position * 100 + r.wingLv + 1) == null)
             {
-                Error(s, NotThisPart);
+                s.Error(NotThisPart);
                 return;
             }
             if (!Pay(s, row.useResouces))
@@ -142,9 +142,9 @@ namespace GameServer
         private static void Upgrade(Session s)
         {
             Role r = s.role;
-            if (r.wingSigns.Any(x => x == 0)) { Error(s, NotAllRefined); return; }
+            if (r.wingSigns.Any(x => x == 0)) { s.Error(NotAllRefined); return; }
             R2CfgWingUpgrade row = Row(100 + r.wingLv);
-            if (row == null || Enumerable.Range(1, Parts).Any(p => Row(p * 100 + r.wingLv + 2) == null)) { Error(s, WingTop); return; }
+            if (row == null || Enumerable.Range(1, Parts).Any(p => Row(p * 100 + r.wingLv + 2) == null)) { s.Error(WingTop); return; }
             if (!Pay(s, row.upgradeResouces))
                 return;
             r.wingLv++;
@@ -167,8 +167,8 @@ namespace GameServer
             Role r = s.role;
             if (r.heavenFree < HeavenFree)
                 r.heavenFree++;
-            else if (r.heavenDiamond >= HeavenPaid) { Error(s, NoRuns); return; }
-            else if (r.diamond < HeavenPrice) { Error(s, NotEnoughDiamond); return; }
+            else if (r.heavenDiamond >= HeavenPaid) { s.Error(NoRuns); return; }
+            else if (r.diamond < HeavenPrice) { s.Error(NotEnoughDiamond); return; }
             else
             {
                 r.heavenDiamond++;
@@ -203,9 +203,9 @@ namespace GameServer
         private static void Ask(World world, Session s, int frdId, int featherId)
         {
             Role r = s.role, friend = world.FindById(frdId);
-            if (friend == null || !r.friends.Contains(frdId) || !FriendFeathers.Contains(featherId)) { Error(s, NotFriend); return; }
-            if (r.featherAsks.Any(a => a.frdId == frdId)) { Error(s, AlreadyAsked); return; }
-            if (r.featherRequests >= World.FeatherMax) { Error(s, NoAsksLeft); return; }
+            if (friend == null || !r.friends.Contains(frdId) || !FriendFeathers.Contains(featherId)) { s.Error(NotFriend); return; }
+            if (r.featherAsks.Any(a => a.frdId == frdId)) { s.Error(AlreadyAsked); return; }
+            if (r.featherRequests >= World.FeatherMax) { s.Error(NoAsksLeft); return; }
             r.featherRequests++;
             r.featherAsks.Add(new INFO_REQ_FEATHER { frdId = frdId, itemId = featherId, state = Asked });
             friend.featherAsked.RemoveAll(a => a.frdId == r.id);
@@ -219,8 +219,8 @@ namespace GameServer
             Role r = s.role, asker = world.FindById(frdId);
             INFO_REQ_FEATHER ask = r.featherAsked.Find(a => a.frdId == frdId && a.state == Asked);
             INFO_REQ_FEATHER sent = asker == null ? null : asker.featherAsks.Find(a => a.frdId == r.id && a.state == Asked);
-            if (ask == null || sent == null) { Error(s, NoSuchAsk); return; }
-            if (r.featherReplies >= World.FeatherMax) { Error(s, NoGivesLeft); return; }
+            if (ask == null || sent == null) { s.Error(NoSuchAsk); return; }
+            if (r.featherReplies >= World.FeatherMax) { s.Error(NoGivesLeft); return; }
             r.featherReplies++;
             ask.state = sent.state = Given;
             s.Send(new W2C_REPLY_LIST { repNum = r.featherReplies, repNumMax = World.FeatherMax });
@@ -232,8 +232,8 @@ namespace GameServer
         {
             Role r = s.role, giver = world.FindById(frdId);
             INFO_REQ_FEATHER ask = r.featherAsks.Find(a => a.frdId == frdId && a.itemId == featherId && a.state == Given);
-            if (ask == null) { Error(s, NoSuchAsk); return; }
-            if (r.featherGets >= World.FeatherMax) { Error(s, NoGetsLeft); return; }
+            if (ask == null) { s.Error(NoSuchAsk); return; }
+            if (r.featherGets >= World.FeatherMax) { s.Error(NoGetsLeft); return; }
             r.featherGets++;
             ask.state = Received;
             INFO_REQ_FEATHER given = giver == null ? null : giver.featherAsked.Find(a => a.frdId == r.id);
@@ -245,11 +245,6 @@ namespace GameServer
                 Tell(world, s, giver);
             else
                 s.Send(Feathers(r));
-        }
-
-        private static void Error(Session s, int code)
-        {
-            s.Send(new W2C_SERVER_ERROR { etype = 2, errcode = code });
         }
     }
 }
