@@ -1,6 +1,7 @@
 // Stand-in for the game's server: what play pays into a role, by the resource ids of the client's money types
 // (ShopLogic.MoneyType: 1 gold, 2 diamonds, 3 honour, 5 prestige, 7 experience, 9 skill experience, 12 hell coins), an
-// equipment piece (an R2CfgItem row of type 1) into the equipment bag, any other item onto its bag stack.
+// equipment piece (an R2CfgItem row of type 1, its base attributes rolled in its rdmAttr range) into the equipment bag, any
+// other item onto its bag stack.
 using System;
 using System.Linq;
 using LanveTo;
@@ -66,7 +67,7 @@ namespace GameServer
                         var update = new W2C_EQUIP_BAG_UPDATE { op = op };
                         for (int i = 0; i < count; i++)
                         {
-                            INFO_EQUIP piece = new INFO_EQUIP { itemGuid = world.NewGuid(), itemId = (short)itemId };
+                            INFO_EQUIP piece = new INFO_EQUIP { itemGuid = world.NewGuid(), itemId = (short)itemId, rdmAttrs = Smelt.RandomAttrs((short)itemId) };
                             r.equips.Add(piece);
                             update.upArray.Add(piece);
                         }

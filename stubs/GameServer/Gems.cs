@@ -119,20 +119,8 @@ namespace GameServer
                     r.melt -= row.melt * msg.count;
                     s.Send(new W2C_MELT_UPDATE { val = -row.melt * msg.count, balance = r.melt, op = ProtoID.C2W_COMPOSE });
                 }
-                if (R2ConfigBase<int, R2CfgItem>.dataMap[row.targetID].typeID == (int)ItemType.ItemType_equip)
-                {
-                    // A piece of equipment (a suit piece from its fragments) goes into the equipment bag.
-                    W2C_EQUIP_BAG_UPDATE update = new W2C_EQUIP_BAG_UPDATE();
-                    for (int i = 0; i < msg.count; i++)
-                    {
-                        INFO_EQUIP piece = new INFO_EQUIP { itemGuid = world.NewGuid(), itemId = (short)row.targetID };
-                        r.equips.Add(piece);
-                        update.upArray.Add(piece);
-                    }
-                    s.Send(update);
-                }
-                else
-                    s.Send(new W2C_ITEM_BAG_UPDATE { op = ProtoID.C2W_COMPOSE, upArray = { Bag.Add(world, r, (short)row.targetID, msg.count) } });
+                // What it makes goes to the role: a piece of equipment (a suit piece from its fragments) into the equipment bag.
+                Awards.Give(world, s, row.targetID, msg.count, ProtoID.C2W_COMPOSE);
                 s.Send(ProtoID.W2C_COMPOSE, new ByteArray());
             });
         }

@@ -160,11 +160,14 @@ namespace GameServer
             s.Send(new W2C_MAKE_SOUL_REFRESH { itemId = SoulPiece(s.role), makeCount = s.role.soulMakes, cost = SoulCost });
         }
 
-        /// <summary>The equipment rows (a body part, a random attribute range) up to the level, in id order.</summary>
+        /// <summary>The equipment rows (a body part, a random attribute range) up to the level, in id order, but for those that other
+        /// ways give: the hell shop's goods (R2CfgHellShop) and suit pieces (composed from fragments, R2CfgCompose).</summary>
         private static IEnumerable<R2CfgItem> Pieces(int lv)
         {
             return R2ConfigBase<int, R2CfgItem>.dataMap.Values
-                .Where(c => c.typeID == 1 && c.bodyParts != 0 && c.lv <= lv && c.rdmAttr != null && c.rdmAttr.Count >= 2).OrderBy(c => c.itemID);
+                .Where(c => c.typeID == 1 && c.bodyParts != 0 && c.lv <= lv && c.rdmAttr != null && c.rdmAttr.Count >= 2
+                    && !R2ConfigBase<int, R2CfgHellShop>.dataMap.Values.Any(h => h.itemId == c.itemID)
+                    && !R2ConfigBase<int, R2CfgCompose>.dataMap.Values.Any(m => m.targetID == c.itemID)).OrderBy(c => c.itemID);
         }
 
         /// <summary>A made piece's base attributes: strength, agility, intelligence and stamina, each in its row's rdmAttr range.</summary>

@@ -5,11 +5,44 @@ using Xunit;
 
 public class SuitTests
 {
-    const string Win = "SuitComposeWindow/", Rows = Win + "SuitPanel/Scroll/Grid/", Grab = "SuitGrabWindow/";
+    const string Win = "SuitComposeWindow/", Rows = Win + "SuitPanel/Scroll/Grid/", Grab = "SuitGrabWindow/",
+        Shop = "EXShopWindow/Animation/Offset/Panel/NormalScrollView/Wrap/";
 
-    static void Give(Game game, GameServer.Role role, short itemId, int count)
+    /// <summary>Makes the roles (warriors) of the accounts over bare connections and gives each its gold.</summary>
+    static void Create(Game game, params (string account, string name, int gold)[] roles)
     {
-        role.items.Add(new INFO_ITEM { itemGuid = game.World.NewGuid(), itemId = itemId, stack = count });
+        foreach (var (account, name, gold) in roles)
+        {
+            using (TcpClient other = game.LogInElsewhere(account))
+                Game.Request(other, new C2G_CREATE_ROLE { name = name, career = 1 }, ProtoID.G2C_CREATE_RESP);
+            game.World.FindByName(name).gold = gold;
+        }
+    }
+
+    /// <summary>Logs account in and buys each good's count in the world shop (the town's Shop building), one tap a piece, then goes back to the town.</summary>
+    static void Buy(Game game, string account, params (short itemId, int count)[] goods)
+    {
+        Assert.True(game.LogIn(account) && game.host.WaitFor("MainTownWindow/Head/Name"), game.host.Screen());
+        Assert.True(game.host.Tap("MainTownWindow/Buildings/Shop"));
+        Assert.True(game.host.WaitFor(Shop + "GroupPrefab(Clone)/Grid/ItemPrefab(Clone)/BUY_Button"), game.host.Screen());
+        foreach (var (itemId, count) in goods)
+        {
+            UnityEngine.GameObject buy = game.host.Find(Shop.TrimEnd('/')).GetComponentsInChildren<EXShopItem>().Select(i => i.transform)
+                .First(t => t.Find("ItemTitle/Text").GetComponent<UILabel>().text == LanguageRead.TextById("item_" + itemId)).Find("BUY_Button").gameObject;
+            for (int i = 1; i <= count; i++)
+            {
+                Assert.True(UICamera.Tap(buy));
+                for (int f = 0; f < 300 && InBag(itemId) < i; f++)
+                    game.host.Frames(1);
+            }
+            Assert.Equal(count, InBag(itemId));
+        }
+        Assert.True(game.host.Tap("EXShopWindow/Animation/Offset/Panel/BACK_Button"));
+    }
+
+    static int InBag(short itemId)
+    {
+        return Singleton<GameData>.Instance.consumeItemBagListData.findItemNumByItemID(itemId);
     }
 
     static int Count(GameServer.Role role, short itemId)
@@ -17,22 +50,19 @@ public class SuitTests
         return role.items.Where(i => i.itemId == itemId).Sum(i => i.stack);
     }
 
-    /// <summary>Three helm fragments make the Titan Helm; the third armour fragment is grabbed from another role that holds two (equal scores: the grabber wins).</summary>
+    /// <summary>Fragments bought in the world shop: three helm fragments make the Titan Helm; the third armour fragment is grabbed from
+    /// another role that bought two (equal scores: the grabber wins).</summary>
     [Fact]
     public void Fragments_compose_a_suit_piece_and_a_missing_fragment_is_grabbed_from_another_role()
     {
         using (var game = new Game())
         {
-            using (TcpClient other = game.LogInElsewhere("suitkeeper"))
-                Game.Request(other, new C2G_CREATE_ROLE { name = "Keeper", career = 1 }, ProtoID.G2C_CREATE_RESP);
-            GameServer.Role keeper = game.World.FindByName("Keeper");
-            Give(game, keeper, 24002, 2);
-            Assert.True(game.EnterTown("suitor"));
-            GameServer.Role me = game.World.Find("suitor");
-            Give(game, me, 24001, 3);
-            Give(game, me, 24002, 2);
+            Create(game, ("suitkeeper", "Keeper", 1000), ("suitor", "Suitor", 2500));
+            GameServer.Role keeper = game.World.FindByName("Keeper"), me = game.World.FindByName("Suitor");
+            Buy(game, "suitkeeper", (24002, 2));
             game.Restart();
-            Assert.True(game.LogIn("suitor") && game.host.WaitFor("MainTownWindow/Head/Name"), game.host.Screen());
+            Buy(game, "suitor", (24001, 3), (24002, 2));
+            Assert.Equal(0, me.gold);
 
             Assert.True(game.host.Tap("MainTownWindow/Buildings/DieArena") && game.host.Tap("PVPEntrance/suit"));
             Assert.True(game.host.WaitFor(Rows + "item1/ComBtn"), game.host.Screen());
@@ -43,7 +73,7 @@ public class SuitTests
             for (int i = 0; i < 300 && game.host.Find(Rows + "item1") != null; i++)
                 game.host.Frames(1);
             Assert.Null(game.host.Find(Rows + "item1"));
-            Assert.Contains(me.equips, e => e.itemId == 24101);
+            Assert.Contains(me.equips, e => e.itemId == 24101 && e.rdmAttrs.Count == 4);
             Assert.Equal(0, Count(me, 24001));
 
             Assert.True(game.host.Tap(Rows + "item2/GrabBtn"));
@@ -78,16 +108,12 @@ public class SuitTests
     {
         using (var game = new Game())
         {
-            using (TcpClient other = game.LogInElsewhere("suitkeeper"))
-                Game.Request(other, new C2G_CREATE_ROLE { name = "Keeper", career = 1 }, ProtoID.G2C_CREATE_RESP);
-            GameServer.Role keeper = game.World.FindByName("Keeper");
-            Give(game, keeper, 24002, 2);
-            Assert.True(game.EnterTown("suitor"));
-            GameServer.Role me = game.World.Find("suitor");
-            Give(game, me, 24002, 1);
+            Create(game, ("suitkeeper", "Keeper", 1000), ("suitor", "Suitor", 500));
+            GameServer.Role keeper = game.World.FindByName("Keeper"), me = game.World.FindByName("Suitor");
             me.suitGrabs = 0;
+            Buy(game, "suitkeeper", (24002, 2));
             game.Restart();
-            Assert.True(game.LogIn("suitor") && game.host.WaitFor("MainTownWindow/Head/Name"), game.host.Screen());
+            Buy(game, "suitor", (24002, 1));
             Assert.True(game.host.Tap("MainTownWindow/Buildings/DieArena") && game.host.Tap("PVPEntrance/suit"));
             Assert.True(game.host.WaitFor(Rows + "item2/GrabBtn") && game.host.Tap(Rows + "item2/GrabBtn"));
             Assert.True(game.WaitForText(Grab + "Times/Count", "Grabs left: 0"), game.host.Screen());
