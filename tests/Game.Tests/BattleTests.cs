@@ -5,8 +5,8 @@ public class BattleTests
 {
     /// <summary>The boss button shows once the map's stay is over; the server plays the fight against the map's
     /// monsters round by round and a win pays the map's gold and experience, skill EXP (its experience times
-    /// BossSkillExpr), a medal (medalRate 100) and a piece of the chapter's equipment, which the bag shows and the
-    /// hero puts on; the skill EXP pays Cleave's next level.</summary>
+    /// BossSkillExpr), a medal (medalRate 100) and a piece of the chapter's equipment (a price, base attributes
+    /// rolled), which the bag shows and the hero puts on; the skill EXP pays Cleave's next level.</summary>
     [Fact]
     public void A_won_map_fight_is_logged_and_pays_the_maps_gold_experience_skill_exp_medals_and_equipment()
     {
@@ -34,6 +34,7 @@ public class BattleTests
             LanveTo.INFO_EQUIP piece = role.equips.Single();
             OBRANOR.Config.R2CfgItem cfg = OBRANOR.Config.R2ConfigBase<int, OBRANOR.Config.R2CfgItem>.dataMap[piece.itemId];
             Assert.True(cfg.bodyParts > 0 && (cfg.jobType == 0 || cfg.jobType == role.career), cfg.name);
+            Assert.True(cfg.price > 0 && piece.rdmAttrs.Count == 4, cfg.name);
             Assert.True(game.host.Tap("EliteSuccess/Panel/CloseBtn"), game.host.Screen());
 
             Assert.True(game.host.Tap("MainWindow/Common/PackBtn"));

@@ -4,8 +4,8 @@ using Xunit;
 public class ExpAppleTests
 {
     /// <summary>A role far below the world's level gets the EXP apple icon; without diamonds the gold apple is refused,
-    /// the small-recharge apple stays unpaid, and the gold apple bought with the newbie task's diamonds gives a level
-    /// and works for a while, so a second buy is refused.</summary>
+    /// the small-recharge apple stays unpaid; the ranking lists the level 30 elder; the gold apple bought with the newbie
+    /// task's diamonds gives a level's experience and works for a while, so a second buy is refused.</summary>
     [Fact]
     public void The_gold_apple_costs_its_price_and_gives_a_level_once_while_it_works()
     {
@@ -42,18 +42,26 @@ public class ExpAppleTests
             Assert.Equal(1, role.lv);
             Assert.Equal(0, role.appleExpire);
 
+            // The elder's level 30 in the apple's level ranking: its experience to that level.
             Assert.True(game.host.Tap("MainTownWindow/Activitys/btn_" + icon));
             Assert.True(game.WaitForText("EXPAppleWindow/MyLv", "My level: 1"), game.host.Screen());
+            Assert.True(game.host.Tap("EXPAppleWindow/RankBtn"));
+            Assert.True(game.WaitForText("RankingListPanel/Scroll/Grid/Template(Clone)[0]/Lv", "Lv.30"), game.host.Screen());
+            Assert.Equal("Elder", game.Label("RankingListPanel/Scroll/Grid/Template(Clone)[0]/Name"));
+            Assert.Equal("249.5K", game.Label("RankingListPanel/Scroll/Grid/Template(Clone)[0]/Value"));
+            Assert.True(game.host.Tap("RankingListPanel/CloseBtn"));
+            // Nine levels' experience (set through the world) and the apple's 100 pass level 10.
+            role.expr = 11400;
             // Two taps before the reply: the second buy reaches the server while the first apple works.
             UnityEngine.GameObject gold = game.host.Find("EXPAppleWindow/GoldBtn");
             Assert.True(UICamera.Tap(gold) && UICamera.Tap(gold));
             Assert.True(game.host.WaitFor("EXPAppleWindow/GoldBtn/Effect"), game.host.Screen());
-            Assert.True(game.WaitForText("EXPAppleWindow/MyLv", "My level: 2"), game.host.Screen());
+            Assert.True(game.WaitForText("EXPAppleWindow/MyLv", "My level: 11"), game.host.Screen());
             for (int i = 0; i < 300 && !TipsManager.Instance.shown.Any(t => t.msg.Contains("still at work")); i++)
                 game.host.Frames(1);
             Assert.Contains(TipsManager.Instance.shown, t => t.msg.Contains("An EXP apple is still at work"));
             Assert.Equal(0, role.diamond);
-            Assert.Equal(2, role.lv);
+            Assert.Equal(11, role.lv);
             Assert.Empty(game.host.Exceptions);
         }
     }

@@ -11,7 +11,7 @@ public class RegenerateTests
         Assert.True(game.host.WaitFor(Tasks + "Task(Clone)[1]/Progress"), game.host.Screen());
     }
 
-    /// <summary>Rebirth asks for the top level (10, the last R2CfgRoleExp row) and reaching the last map: refused at level 1;
+    /// <summary>Rebirth asks for the top level (30, the last R2CfgRoleExp row) and reaching the last map: refused at level 1;
     /// once both are reached the role is reborn, and the hero screen shows the rebirth mark and refuses a second one.</summary>
     [Fact]
     public void Rebirth_waits_for_its_tasks_then_marks_the_hero()
@@ -24,17 +24,17 @@ public class RegenerateTests
             Assert.True(game.host.WaitFor(Hero + "RegenerateBtn"), game.host.Screen());
             Assert.Null(game.host.Find(Hero + "RegenMark"));
             OpenRebirth(game);
-            Assert.Equal("Reach level 10: [ff0000]1/[ff0000]10", game.Label(Tasks + "Task(Clone)/Progress"));
+            Assert.Equal("Reach level 30: [ff0000]1/[ff0000]30", game.Label(Tasks + "Task(Clone)/Progress"));
             Assert.Equal("Reach map 3002: [ff0000]1/[ff0000]3002", game.Label(Tasks + "Task(Clone)[1]/Progress"));
             Assert.True(game.host.Tap("RegenerateWindow/RegenerateBtn"));
             Assert.Contains(TipsManager.Instance.shown, t => t.msg.Contains("Finish every rebirth task first."));
             Assert.True(game.host.Tap("MainWindow/Common/EquipBtn"));
             Assert.True(game.host.WaitFor(Hero + "RegenerateBtn"), game.host.Screen());
 
-            role.lv = 10;
+            role.lv = 30;
             role.maxMapId = 3001;
             OpenRebirth(game);
-            Assert.Equal("Reach level 10: [00ff00]10/[00ff00]10", game.Label(Tasks + "Task(Clone)/Progress"));
+            Assert.Equal("Reach level 30: [00ff00]30/[00ff00]30", game.Label(Tasks + "Task(Clone)/Progress"));
             Assert.True(game.host.Tap("RegenerateWindow/RegenerateBtn"));
             Assert.True(game.host.WaitFor("RegenerateAniWindow"), game.host.Screen());
             Assert.True(game.host.WaitFor("RegenerateSuccess/CloseButton"), game.host.Screen());

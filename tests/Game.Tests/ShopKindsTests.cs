@@ -122,7 +122,7 @@ public class ShopKindsTests
     }
 
     /// <summary>Hell's first floor pays 30 hell coins: the hell shop sells the warrior's mail (20) and blade (10)
-    /// into the equipment bag, then refuses the mail for want of coins; the mage filter shows the staff.</summary>
+    /// into the equipment bag, then refuses the mail for want of coins; the mage filter shows the staff, whose icon opens its detail.</summary>
     [Fact]
     public void The_hell_shop_sells_equipment_for_the_hell_coins_that_floors_pay()
     {
@@ -162,6 +162,11 @@ public class ShopKindsTests
             Assert.True(game.host.Tap("HellShopWindow/Filter/Mage"));
             Assert.True(game.WaitForText(row + "Item0/Name", "Cinder Staff"), game.host.Screen());
             Assert.Null(game.host.Find(row + "Item1"));
+            // A good's icon opens its detail, with its base attributes' range.
+            Assert.True(game.host.Tap(row + "Item0/RewardItem"));
+            Assert.True(game.WaitForText("EquipDetailWindow/BgFrame/TopFrame/NameBg/Name", "Cinder Staff"), game.host.Screen());
+            Assert.EndsWith("Strength", game.Label("EquipDetailWindow/BgFrame/CenterFrame/Detail/Table/EquipDetailItem(Clone)[6]/Text2Label"));
+            Assert.EndsWith("5-10", game.Label("EquipDetailWindow/BgFrame/CenterFrame/Detail/Table/EquipDetailItem(Clone)[6]/Value3Label"));
             Assert.Empty(game.host.Exceptions);
         }
     }
