@@ -76,7 +76,7 @@ public class EXShopItem : MonoBehaviour {
             int resetCost = shopInfo.money;
             if (Singleton<GameData>.Instance.playerData.iDiamond >= resetCost)
             {
-                ShopLogic.SendBuyEXShopItem(shopIndex);
+                ShopLogic.SendBuyEXShopItem(ShopData.GetEXPShopItemIndex(shopInfo));
             }
             else
             {
@@ -85,7 +85,7 @@ public class EXShopItem : MonoBehaviour {
         }
         else
         {
-            ShopLogic.SendBuyEXShopItem(shopIndex);
+            ShopLogic.SendBuyEXShopItem(ShopData.GetEXPShopItemIndex(shopInfo));
         }
     }
 

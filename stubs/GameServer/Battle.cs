@@ -13,7 +13,7 @@ namespace GameServer
                 R2CfgMap map;
                 R2ConfigBase<int, R2CfgMap>.dataMap.TryGetValue(s.role.curMapId, out map);
                 int fights = map == null || map.avgTime <= 0 ? 0 : 3600 / map.avgTime;
-                s.Send(new W2C_EXPGOLDRATE { expRate = map == null ? 0 : map.expr * fights, goldRate = map == null ? 0 : map.gold * fights });
+                s.Send(new W2C_EXPGOLDRATE { expRate = map == null ? 0 : Shop.Boosted(s.role, Awards.Exp, map.expr * fights), goldRate = map == null ? 0 : Shop.Boosted(s.role, Awards.Gold, map.gold * fights) });
             });
             server.On(ProtoID.C2W_CHANGE_MAP, (s, bytes) =>
             {

@@ -198,12 +198,14 @@ namespace GameServer
             }
         }
 
-        /// <summary>Keeps an event of who (with the duty held) in the guild's record, dropping the oldest past the table's count.</summary>
+        /// <summary>Keeps an event of who (with the duty held) in the guild's record, dropping the oldest past the table's count. Each
+        /// event is at least a second after the one before, so that a client that holds the newest is sent those after it.</summary>
         private static void Record(Guild g, Role who, ENUM_GUILDREC op, int param)
         {
             byte duty;
             g.members.TryGetValue(who.id, out duty);
-            g.records.Add(new INFO_GUILD_GREC { timestamp = World.Now(), op = (byte)op, name = who.name, duty = duty, param = param });
+            int at = System.Math.Max(World.Now(), g.records.Count == 0 ? 0 : g.records[g.records.Count - 1].timestamp + 1);
+            g.records.Add(new INFO_GUILD_GREC { timestamp = at, op = (byte)op, name = who.name, duty = duty, param = param });
             int max = int.Parse(R2ConfigBase<string, R2cfgCommon>.dataMap["GUILD_MAX_REC_CNT"].value);
             if (g.records.Count > max)
                 g.records.RemoveRange(0, g.records.Count - max);

@@ -145,8 +145,8 @@ namespace GameServer
         {
             var awards = new List<INFO_RESOURCE>
             {
-                new INFO_RESOURCE { resId = ResGold, count = map.gold },
-                new INFO_RESOURCE { resId = ResExp, count = map.expr },
+                new INFO_RESOURCE { resId = ResGold, count = Shop.Boosted(r, ResGold, map.gold) },
+                new INFO_RESOURCE { resId = ResExp, count = Shop.Boosted(r, ResExp, map.expr) },
             };
             R2cfgCommon rate = R2ConfigBase<string, R2cfgCommon>.dataMap.Get("BossSkillExpr");
             int skillExp = rate == null ? 0 : map.expr * int.Parse(rate.value);

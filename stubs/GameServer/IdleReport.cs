@@ -120,7 +120,7 @@ namespace GameServer
                 return null;
             int fights = seconds / map.avgTime;
             Role r = s.role;
-            W2C_IDLE_OFFLINE report = new W2C_IDLE_OFFLINE { itype = type, offTime = fights * map.avgTime, gold = fights * map.gold, expr = fights * map.expr };
+            W2C_IDLE_OFFLINE report = new W2C_IDLE_OFFLINE { itype = type, offTime = fights * map.avgTime, gold = Shop.Boosted(r, Awards.Gold, fights * map.gold), expr = Shop.Boosted(r, Awards.Exp, fights * map.expr) };
             r.gold += report.gold;
             s.Send(new W2C_GOLD_UPDATE { val = report.gold, balance = r.gold });
             Pack.AddExp(r, s, report.expr);

@@ -1,5 +1,8 @@
 // Stand-in for the game's server: the world shop (the town's Shop building), its goods from the
-// R2CfgShopNewWorld rows at their R2CfgItem price in gold, bought into the item bag.
+// R2CfgShopNewWorld rows at their R2CfgItem price in gold. A row's kind is its item's: a boost (an R2CfgItem usefulTime, its
+// days) runs at once, a pack (a box, opened by its R2CfgGift row) and other goods go to the item bag. A row's buys start again
+// with each period of its refresh hours counted from 1970 (24: each UTC day). The stand-in's own numbers: the boost 10140
+// doubles the experience and 10141 the gold that battles pay (won map fights, the idle report and the hourly rate).
 using System.Collections.Generic;
 using System.Linq;
 using LanveTo;
@@ -8,10 +11,18 @@ using OBRANOR.Config;
 
 namespace GameServer
 {
+    public partial class Role
+    {
+        /// <summary>When each world shop row was last bought (Unix seconds), and when the experience and gold boosts end.</summary>
+        public Dictionary<int, int> worldShopTime = new Dictionary<int, int>();
+        public int expBoostEnd, goldBoostEnd;
+    }
+
     public static class Shop
     {
         private const byte Gold = 1, Diamond = 2;
         private const int NotEnoughGold = 1003, NotEnoughDiamond = 1004, NoBuysLeft = 2803;
+        private const short ExpBoost = 10140, GoldBoost = 10141;
 
         /// <summary>Answers the world shop's get and buy; the other shops' requests go on to the handlers before.</summary>
         public static void Register(Server server)
@@ -38,20 +49,41 @@ namespace GameServer
             s.Send(new W2C_SHOP_REFRESH { ShopType = (byte)ShopType.EXShop, moneyType = Gold, items = Goods(s.role).Select(g => g.Value).ToList() });
         }
 
-        /// <summary>The table's rows in key order; a row's num limits the buys (-1: no limit, sent as 0).</summary>
+        /// <summary>The table's rows in key order; a row's num limits the buys (-1: no limit, sent as 0) in each period of its
+        /// refresh hours (0: for good), and a row bought up tells the days until its next period.</summary>
         private static List<KeyValuePair<int, INFO_SHOP_ITEM>> Goods(Role r)
         {
+            int now = World.Now();
             return R2ConfigBase<int, R2CfgShopNewWorld>.dataMap.OrderBy(kv => kv.Key).Select(kv =>
             {
                 R2CfgItem item = R2ConfigBase<int, R2CfgItem>.dataMap[kv.Value.itemId];
                 byte bought;
+                int at, period = kv.Value.refresh * 3600;
                 r.worldShopBought.TryGetValue(kv.Key, out bought);
+                if (period > 0 && r.worldShopTime.TryGetValue(kv.Key, out at) && at / period != now / period)
+                    bought = 0;
                 return new KeyValuePair<int, INFO_SHOP_ITEM>(kv.Key, new INFO_SHOP_ITEM
                 {
                     itemId = (short)item.itemID, num = 1, moneyType = Gold, money = item.price, off = 100,
-                    buyTimes = (byte)System.Math.Max(kv.Value.num, 0), hadBuyTimes = bought, subType = (byte)ShopSubType.GOODS
+                    buyTimes = (byte)System.Math.Max(kv.Value.num, 0), hadBuyTimes = bought, duration = (byte)item.usefulTime,
+                    nextBuyDay = (byte)(period > 0 && kv.Value.num > 0 && bought >= kv.Value.num ? ((now / period + 1) * period - now + 86399) / 86400 : 0),
+                    subType = (byte)(item.usefulTime > 0 ? ShopSubType.BUFF : item.subType == (int)ItemSubType.ItemSubType_Box ? ShopSubType.PACK : ShopSubType.GOODS)
                 });
             }).ToList();
+        }
+
+        /// <summary>The boosts running, by their seconds left (W2C_BUFF_INFO: above 0 while running).</summary>
+        public static W2C_BUFF_INFO Buffs(Role r)
+        {
+            int now = World.Now();
+            return new W2C_BUFF_INFO { expBuff = System.Math.Max(r.expBoostEnd - now, 0), coinBuff = System.Math.Max(r.goldBoostEnd - now, 0) };
+        }
+
+        /// <summary>A battle's payout of experience or gold (Awards' ids) with the boosts running: twice count while its boost runs.</summary>
+        public static int Boosted(Role r, int resId, int count)
+        {
+            int end = resId == Awards.Exp ? r.expBoostEnd : resId == Awards.Gold ? r.goldBoostEnd : 0;
+            return World.Now() < end ? count * 2 : count;
         }
 
         /// <summary>Buys the goods at index (from 0): the price is taken, the item goes to the bag; else the error.</summary>
@@ -84,7 +116,18 @@ namespace GameServer
                 s.Send(new W2C_DIAMOND_UPDATE { val = -g.money, balance = r.diamond, op = op });
             }
             r.worldShopBought[goods[index].Key] = (byte)(g.hadBuyTimes + 1);
-            s.Send(new W2C_ITEM_BAG_UPDATE { op = op, upArray = { Bag.Add(world, r, g.itemId, g.num) } });
+            r.worldShopTime[goods[index].Key] = World.Now();
+            if (g.subType == (byte)ShopSubType.BUFF)
+            {
+                // A boost bought again while it runs adds its days to the end.
+                if (g.itemId == ExpBoost)
+                    r.expBoostEnd = System.Math.Max(r.expBoostEnd, World.Now()) + g.duration * 86400;
+                if (g.itemId == GoldBoost)
+                    r.goldBoostEnd = System.Math.Max(r.goldBoostEnd, World.Now()) + g.duration * 86400;
+                s.Send(Buffs(r));
+            }
+            else
+                s.Send(new W2C_ITEM_BAG_UPDATE { op = op, upArray = { Bag.Add(world, r, g.itemId, g.num) } });
             s.Send(new W2C_SHOP_BUY { itemId = g.itemId, num = g.num });
         }
     }
