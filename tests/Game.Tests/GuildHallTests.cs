@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Xunit;
 
@@ -157,7 +158,7 @@ public class GuildHallTests
     }
 
     /// <summary>The guild's records show its events as they happened: the master's sign-in, then a member's joining,
-    /// sign-in and donation of 1000 gold; the guild has passed no stage yet.</summary>
+    /// sign-in and, once the records were opened, donation of 1000 gold; the guild has passed no stage yet.</summary>
     [Fact]
     public void Guild_records_show_the_members_events()
     {
@@ -168,21 +169,29 @@ public class GuildHallTests
             string member = game.World.Find("recMember").name;
             Assert.True(game.host.Tap(Main + "SignInBtn"));
             WaitLabel(game, Main + "Info/Fund", "200");
+            // The member's sign-in as late as the second of the donation below: the records opened in between still get it.
+            game.World.guilds.Single().records.Last().timestamp += 2;
+            Func<int, string[]> records = count =>
+            {
+                Assert.True(game.host.Tap(Main + "RecordBtn"));
+                WaitLabel(game, "GuildRecordWindow/Best", "The guild has passed no stage yet");
+                string[] shown = null;
+                for (int i = 0; i < 300 && (shown == null || shown.Length < count); i++)
+                {
+                    game.host.Frames(1);
+                    shown = game.host.Find("GuildRecordWindow/Scroll/Wrap").GetComponentsInChildren<GuildRecordItem>()
+                        .Select(r => r.infoLabel.text).ToArray();
+                }
+                return shown;
+            };
+            Assert.Equal(3, records(3).Length);
+            Assert.True(game.host.Tap("GuildRecordWindow/CloseBtn"));
             game.World.Find("recMember").gold = 1000;
             Assert.True(game.host.Tap(Main + "DonateBtn"));
             Assert.True(game.host.WaitFor("GuildDonateWindow/Items/Item1/DonateBtn"), game.host.Screen());
             Assert.True(game.host.Tap("GuildDonateWindow/Items/Item1/DonateBtn"));
             WaitLabel(game, Main + "Info/Fund", "300");
-            game.host.Frames(2);
-            Assert.True(game.host.Tap(Main + "RecordBtn"));
-            WaitLabel(game, "GuildRecordWindow/Best", "The guild has passed no stage yet");
-            string[] rows = null;
-            for (int i = 0; i < 300 && (rows == null || rows.Length < 4); i++)
-            {
-                game.host.Frames(1);
-                rows = game.host.Find("GuildRecordWindow/Scroll/Wrap").GetComponentsInChildren<GuildRecordItem>()
-                    .Select(r => r.infoLabel.text).ToArray();
-            }
+            string[] rows = records(4);
             Assert.Equal(4, rows.Length);
             Assert.Equal(2, rows.Count(r => r.EndsWith("signed in.")));
             Assert.Single(rows, r => r.Contains(member) && r.EndsWith("joined Chroniclers."));
