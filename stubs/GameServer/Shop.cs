@@ -86,7 +86,7 @@ namespace GameServer
             return World.Now() < end ? count * 2 : count;
         }
 
-        /// <summary>Buys the goods at index (from 0): the price is taken, the item goes to the bag; else the error.</summary>
+        /// <summary>Buys the goods at index (from 0): the price is taken, a boost starts, other goods go to the bag; else the error.</summary>
         private static void Buy(World world, Session s, int index)
         {
             Role r = s.role;
