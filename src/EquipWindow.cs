@@ -491,8 +491,7 @@ public class EquipWindow : WindowBase
         // 显示英雄头像
         UISprite icon = transform.FindChild("TopWidget/HeroIcon/mask/Icon").GetComponent<UISprite>();
         icon.spriteName = playerData.strIcon;
-        // The career passed here is fixed, not taken from the player's data.
-        headItem.UpdateItem(0,icon.spriteName, ENUM_CAREER.Huntsman, playerData.accInfo.regenerateLv);
+        headItem.UpdateItem(0,icon.spriteName, (ENUM_CAREER)playerData.iCareer, playerData.accInfo.regenerateLv);
 
         // 刷新佣兵的图片
         MercenaryQueueMember queMems = MercenaryData.CurQueueSlot;
