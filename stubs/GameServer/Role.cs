@@ -45,7 +45,7 @@ namespace GameServer
                 s.Send(new W2C_ROLE_INFO_RET
                 {
                     accId = r.id, name = r.name, career = r.career, hero = r.career, sex = r.sex, lv = r.lv, viplv = r.viplv,
-                    guildName = "", btScore = r.BtScore, sign = r.sign, attrs = r.attrs, equips = r.equips.FindAll(e => e.roleId != 0)
+                    guildName = "", btScore = r.BtScore, sign = r.sign, attrs = r.attrs, equips = r.equips.FindAll(e => e.roleId != 0), regenerateLv = r.regenerateLv
                 });
             });
             server.On(ProtoID.C2W_GUIDE_REQ_PROGRESS, (s, bytes) =>

@@ -148,6 +148,8 @@ public class CraftingTests
             Assert.True(game.host.WaitFor("GoodsGetWindow/Type1/Contain/Scroll View/Gird/RewardItemPrefab(Clone)"), game.host.Screen());
             Assert.Equal(new short[] { 21003, 21001 }, role.equips.Select(e => e.itemId));
             Assert.Equal(2, role.items.Single(i => i.itemId == 10001).stack);
+            Assert.True(game.host.Tap("GoodsGetWindow/CloseBtn"));
+            Assert.Null(game.host.Find("GoodsGetWindow"));
 
             // The shield is chosen again after smelting; taken out, nothing is left to smelt.
             Assert.True(Until(game, () => SlotOf(game, shield) != null), game.host.Screen());
@@ -417,6 +419,8 @@ public class CraftingTests
             Assert.Null(game.host.Find("DeftNumsWindow"));
             Assert.True(game.host.Tap("TransformWindow/CloseBtn"));
             Assert.True(Until(game, () => game.host.Find("TransformWindow") == null), game.host.Screen());
+            Assert.True(game.host.Tap("EquipDetailWindow/CloseBtn"));
+            Assert.Null(game.host.Find("EquipDetailWindow"));
 
             Assert.True(game.host.Tap("EquipWindow/BottomWidget/AttrContainer/MoreAttributeBtn"));
             Assert.True(game.host.WaitFor("AttrDetailWindow/ScrollView/Table/AttrDetailItem(Clone)[1]"), game.host.Screen());

@@ -32,6 +32,7 @@ public class EquipTests
             Assert.True(game.host.Tap("MainWindow/Common/EquipBtn"));
             Assert.True(game.host.WaitFor(Grid + "MainHand"), game.host.Screen());
             Assert.False(Icon(game, "MainHand").activeSelf);
+            Assert.Equal("Career_Warrior", game.host.Find("EquipWindow/TopWidget/HeroIcon/Career/Sprite").GetComponent<UISprite>().spriteName);
             int hp = int.Parse(game.Label("EquipWindow/BottomWidget/AttrContainer/Hp/Value"));
             // Attack is the max attack, magic the magic resistance (AttrEnum 18 and 20) that the server sends.
             Assert.Equal(role.attrs.Single(a => a.attrId == 18).attrVal.ToString(), game.Label("EquipWindow/BottomWidget/AttrContainer/PhysicalPower/Value"));
@@ -42,6 +43,8 @@ public class EquipTests
             Assert.True(game.host.WaitFor("EquipChangeWindow/List/Tips"), game.host.Screen());
             Assert.Null(game.host.Find("EquipChangeWindow/Container2"));
             Assert.Equal("Nothing is worn in this slot.", game.Label("EquipChangeWindow/Container1/Label"));
+            Assert.True(game.host.Tap("EquipChangeWindow/CloseBtn"));
+            Assert.Null(game.host.Find("EquipChangeWindow"));
 
             Assert.True(game.host.Tap("EquipWindow/MiddleWidget/EquipIconContainer/WearBtn"));
             Assert.True(Until(game, () => Icon(game, "Chest").activeSelf), game.host.Screen());
@@ -67,6 +70,8 @@ public class EquipTests
             Assert.True(game.host.Tap("EquipWindow/TopWidget/MercenaryIcon1"));
             Assert.True(game.host.Tap("EquipWindow/MiddleWidget/MercenaryContainer/SkillBtn"));
             Assert.Contains(TipsManager.Instance.shown, t => t.msg.Contains("No mercenary in this slot."));
+            Assert.True(game.host.Tap("EquipWindow/MiddleWidget/MercenaryContainer/Grid/Helm"));
+            Assert.Contains(TipsManager.Instance.shown, t => t.msg.Contains("This slot opens when the mercenary reaches 4 stars."));
             Assert.Empty(game.host.Exceptions);
         }
     }

@@ -74,6 +74,7 @@ public class FriendTests
 
             game.Restart();
             Assert.True(game.LogIn("friendsA") && game.host.WaitFor("MainTownWindow/Head/Name"), game.host.Screen());
+            game.World.FindByName("Bertram").regenerateLv = 1;
             OpenFriends(game);
             WaitLabel(game, "FriendWindows/Real/Scroll/Wrap/fitem0/Name", "Bertram");
             Assert.Equal("Friends: 1/50", game.Label("FriendWindows/Real/Num"));
@@ -82,6 +83,7 @@ public class FriendTests
             WaitLabel(game, profile + "Name", "Bertram");
             Assert.NotNull(game.host.Find(profile + "SendMailBtn"));
             Assert.Equal("Lv.1", game.Label(profile + "Lv"));
+            Assert.Equal("Reborn_Mark", game.host.Find(profile + "RegenMark").GetComponent<UISprite>().spriteName);
             Assert.NotNull(game.host.Find("FriendWindows/Real/Num"));
             Assert.Empty(game.host.Exceptions);
         }

@@ -27,6 +27,11 @@ public class HellTests
             Assert.True(shows("HellWindow/Floor", "Floor 1"), game.host.Screen());
             Assert.Equal("Imp Gatekeeper", game.Label("HellWindow/Boss/Name"));
             Assert.Equal("Tries left: 3", game.Label("HellWindow/Tries/Count"));
+            Assert.True(game.host.Tap("HellWindow/BoxBtn"));
+            Assert.True(game.host.WaitFor("HellBoxPreviewWindow/Grid/RewardItem(Clone)"), game.host.Screen());
+            Assert.True(game.host.Tap("HellBoxPreviewWindow/CloseBtn"));
+            Assert.Null(game.host.Find("HellBoxPreviewWindow"));
+            Assert.NotNull(game.host.Find("HellWindow/Floor"));
 
             Assert.True(game.host.Tap("HellWindow/FightBtn"));
             Assert.True(shows("EliteSuccess/Panel/Center/Name/Label", "Imp Gatekeeper"), game.host.Screen());

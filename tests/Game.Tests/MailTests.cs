@@ -86,6 +86,9 @@ public class MailTests
             Assert.True(game.host.Tap("MailWindow/PersonalDetail/DeleteBtn"));
             Assert.True(game.WaitForText("MailWindow/PersonalPanel/Count", "0/50"), game.host.Screen());
             Assert.Null(game.host.Find("MailWindow/PersonalPanel/ScrollView/Wrap/Item"));
+            Assert.True(game.host.Tap("MailWindow/CloseBtn"));
+            Assert.Null(game.host.Find("MailWindow"));
+            Assert.NotNull(game.host.Find("MainTownWindow/Head/Name"));
             Assert.Empty(game.host.Exceptions);
         }
     }

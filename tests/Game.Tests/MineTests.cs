@@ -85,6 +85,9 @@ public class MineTests
                 game.host.Frames(1);
             Assert.Contains(TipsManager.Instance.shown, t => t.msg.Contains("Not enough gold"));
             Assert.Equal(100, game.World.FindByName("Owner").minePercent);
+            Assert.True(game.host.Tap(Win + "CloseBtn"));
+            Assert.Null(game.host.Find("MineWarfareWindow"));
+            Assert.NotNull(game.host.Find("MainTownWindow/Head/Name"));
             Assert.Empty(game.host.Exceptions);
         }
     }

@@ -14,6 +14,10 @@ public class RechargeTests
             Assert.True(game.host.WaitFor("FirstRechargeWindow/Rewards/RewardItem2"), game.host.Screen());
             Assert.Equal("x100", game.Label("FirstRechargeWindow/Rewards/RewardItem0/NumValue"));
             Assert.Equal("x5", game.Label("FirstRechargeWindow/Rewards/RewardItem2/NumValue"));
+            Assert.True(game.host.Tap("FirstRechargeWindow/CloseBtn"));
+            Assert.Null(game.host.Find("FirstRechargeWindow"));
+            Assert.True(game.host.Tap("MainTownWindow/Activitys/btn_0"));
+            Assert.True(game.host.WaitFor("FirstRechargeWindow/Rewards/RewardItem2"), game.host.Screen());
 
             Assert.True(game.host.Tap("FirstRechargeWindow/RewardBtn/Reward"));
             string node = "RechargeWindow/Scroll/Grid/ProductNode";

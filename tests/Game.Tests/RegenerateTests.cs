@@ -43,6 +43,7 @@ public class RegenerateTests
             Assert.True(game.host.Tap("RegenerateSuccess/CloseButton"));
             Assert.True(game.host.Tap("MainWindow/Common/EquipBtn"));
             Assert.True(game.host.WaitFor(Hero + "RegenMark"), game.host.Screen());
+            Assert.Equal("Reborn_Mark", game.host.Find(Hero + "RegenMark").GetComponent<UISprite>().spriteName);
             Assert.True(game.host.Tap(Hero + "RegenerateBtn"));
             Assert.Contains(TipsManager.Instance.shown, t => t.msg.Contains("You have been reborn already."));
             Assert.Null(game.host.Find("RegenerateWindow"));
