@@ -14,15 +14,13 @@ namespace GameServer
             server.On(ProtoID.C2W_ITEM_BAG, (s, bytes) => s.Send(new W2C_ITEM_BAG { items = s.role.items }));
         }
 
-        /// <summary>Takes count of an item stack: the client gets the new stack, or its removal.</summary>
+        /// <summary>Takes count of an item stack: the client gets the new stack (its count, 0 too), then an empty one's removal.</summary>
         public static void Take(Session s, INFO_ITEM item, int count)
         {
             item.stack -= count;
+            s.Send(new W2C_ITEM_BAG_UPDATE { upArray = { item } });
             if (item.stack > 0)
-            {
-                s.Send(new W2C_ITEM_BAG_UPDATE { upArray = { item } });
                 return;
-            }
             s.role.items.Remove(item);
             s.Send(new W2C_ITEM_BAG_DELETE { delArray = { item.itemGuid } });
         }

@@ -5,7 +5,10 @@
 // mercenary's R2CfgMercenary attrs times the star factor (1 + 0.1 a star) plus its strengthen levels' showAttrs; its
 // skill order holds the skills its stars have unlocked, and it wears equipment of its own (the equipment's roleId is the
 // slot's, (queIdx - 1) * 100 + career). Slots in seq 1 and 2 fight, seq 3 waits; a role buys up to nine teams and picks
-// the one the battle uses. A medal rush (a few a day) pays the current team's medal values.
+// the one the battle uses. A medal rush (a few a day) pays the current team's medal values. A helm or belt goes on a
+// mercenary of 4 stars or more, as the hero screen locks those slots. Each career's boost counts its owned and total
+// mercenaries; no table gives its bonus, so the stand-in's own is 10 of the career's main attribute (strength, agility,
+// intelligence: attribute id = career) an owned mercenary.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -33,6 +36,7 @@ namespace GameServer
         public const byte RushMax = 5;
         private const short Medal = 10087, Oblivion = 10117;
         private const int MaxStrenLv = 50;
+        private const int Helm = 5, HelmStars = 4, BoostEach = 10;
 
         public static void Register(Server server)
         {
@@ -59,11 +63,23 @@ namespace GameServer
             world.newDay.Add(r => r.rushLeft = RushMax);
         }
 
-        /// <summary>What entering the game sends of the mercenaries beside their list: the teams and the rushes left.</summary>
+        /// <summary>What entering the game sends of the mercenaries beside their list: the teams, the rushes left and the boosts.</summary>
         public static void Enter(Session s)
         {
             SendSlots(s);
             s.Send(new W2C_MERCENARY_RUSH_TIMES { restTimes = s.role.rushLeft });
+            SendBoost(s);
+        }
+
+        /// <summary>Each career's owned and total mercenaries and its bonus (sent on entering, after a draw and a compose).</summary>
+        public static void SendBoost(Session s)
+        {
+            s.Send(new W2C_MERCENARY_ROLE_BOOST { boosts = Enumerable.Range(1, 3).Select(c =>
+            {
+                int owned = s.role.mercenaries.Count(m => R2ConfigBase<int, R2CfgMercenary>.dataMap.Get(m.mercenaryId).career == c);
+                return new INFO_MERCENARY_ROLE_BOOST { career = (byte)c, merCnt = (byte)owned, attrId = (byte)c, attrNum = owned * BoostEach,
+                    totalCount = (byte)R2ConfigBase<int, R2CfgMercenary>.dataList.Count(m => m.career == c) };
+            }).ToList() });
         }
 
         /// <summary>The three empty slots of a new team, one a career, in fighting order.</summary>
@@ -99,6 +115,7 @@ namespace GameServer
             INFO_MERCENARY own = new INFO_MERCENARY { mercenaryId = (short)cfg.mercenaryID, curStar = (byte)cfg.oriStar };
             r.mercenaries.Add(own);
             s.Send(new W2C_MERCENARY_LIST { mercenaries = { own } });
+            SendBoost(s);
             s.Send(new W2C_COMPOSE_MERCENARY { result = 1 });
         }
 
@@ -310,7 +327,8 @@ namespace GameServer
         }
 
         /// <summary>Wears a bag piece on a filled slot (op 1; the slot's piece of that body part goes back to the bag) or
-        /// takes one of the slot's off (op 2), as the hero wears his: the career and a level up to ten above the role's.</summary>
+        /// takes one of the slot's off (op 2), as the hero wears his: the career and a level up to ten above the role's; a helm
+        /// or belt from 4 stars.</summary>
         private static void SlotEquip(Session s, C2W_MERCENARY_SLOT_EQUIP msg)
         {
             Role r = s.role;
@@ -319,7 +337,8 @@ namespace GameServer
             R2CfgItem cfg = e == null ? null : R2ConfigBase<int, R2CfgItem>.dataMap.Get(e.itemId);
             int error = slot == null || slot.mercenaryId == 0 ? NoMercenary
                 : cfg == null || cfg.bodyParts == 0 || (msg.op == Wear ? e.roleId != 0 || (cfg.jobType != 0 && cfg.jobType != slot.career) : e.roleId != msg.eRoleId) ? NoEquip
-                : msg.op == Wear && cfg.lv > r.lv + 10 ? TooHigh : msg.op != Wear && msg.op != TakeOff ? NoEquip : 0;
+                : msg.op == Wear && cfg.lv > r.lv + 10 ? TooHigh : msg.op != Wear && msg.op != TakeOff ? NoEquip
+                : msg.op == Wear && cfg.bodyParts >= Helm && r.mercenaries.Find(m => m.mercenaryId == slot.mercenaryId).curStar < HelmStars ? StarsLow : 0;
             if (error != 0)
             {
                 s.Error(error);

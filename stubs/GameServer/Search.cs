@@ -76,7 +76,10 @@ namespace GameServer
             r.lotteryFirst = 0;
             Tasks.Count(s, UIManager.WindowID.SearchWindow);
             if (gained.Count > 0)
+            {
                 s.Send(new W2C_MERCENARY_LIST { mercenaries = gained });
+                Mercenaries.SendBoost(s);
+            }
             if (stacks.Count > 0)
                 s.Send(new W2C_ITEM_BAG_UPDATE { op = Op, upArray = stacks });
             s.Send(result);

@@ -37,7 +37,7 @@ public class MercenaryTests
 
     /// <summary>The Guard's detail shows its skills (the third locked until 2 stars); in its skill window Up moves
     /// Shield Wall first, and the server keeps that cast order for its slot. The Sorceress without pieces is refused;
-    /// the Apprentice is composed from its 10 pieces.</summary>
+    /// the Apprentice is composed from its 10 pieces. The screen's boosts count each career's owned and total mercenaries.</summary>
     [Fact]
     public void The_detail_leads_to_the_skill_order_and_pieces_compose_a_mercenary()
     {
@@ -53,6 +53,9 @@ public class MercenaryTests
             });
             Assert.True(game.host.Tap("MainWindow/Common/MercBtn"));
             Assert.True(game.host.WaitFor(Cells), game.host.Screen());
+            Assert.Equal("1/2", game.Label("MercWindow/Boost/Warrior/Count"));
+            Assert.Equal("Strength+10", game.Label("MercWindow/Boost/Warrior/Attr"));
+            Assert.Equal("0/2", game.Label("MercWindow/Boost/Master/Count"));
             // Owned first (Guard, Archer), then the Knight, Apprentice and Sorceress.
             OpenCell(game, 0);
             Assert.Equal("Guard", game.Label("UIMercenaryDetail/Name"));
@@ -83,12 +86,13 @@ public class MercenaryTests
             Assert.Contains(role.mercenaries, m => m.mercenaryId == 3001 && m.curStar == 1);
             Assert.DoesNotContain(role.items, i => i.itemId == 23001);
             Assert.NotNull(MercenaryData.FindOwnMercnary(3001));
+            Assert.Equal("1/2", game.Label("MercWindow/Boost/Master/Count"));
             Assert.Empty(game.host.Exceptions);
         }
     }
 
     /// <summary>The Guard in the team earns 2 medals a rush; three rushes pay its second star, which the star window
-    /// raises (Taunt unlocks) and the rushes left count down.</summary>
+    /// raises (Taunt unlocks), spending every medal, and the rushes left count down.</summary>
     [Fact]
     public void Medal_rushes_pay_a_star()
     {
@@ -121,6 +125,7 @@ public class MercenaryTests
             Assert.True(game.WaitForText("MercStarup/Attrs/Offset/Str/Cur/Value", "24(1.2)"), game.host.Screen());
             Assert.Equal(2, role.mercenaries[0].curStar);
             Assert.DoesNotContain(role.items, i => i.itemId == 10087);
+            Assert.Equal("0", game.Label("MercWindow/Medal/Count"));
             Assert.True(game.host.Find("MercStarup/Attrs/Stars/Cur/S2").activeSelf);
             Assert.Equal(new short[] { 1001, 1401, 1402 }, role.slots[0].skillSeq);
             Assert.Empty(game.host.Exceptions);
@@ -185,7 +190,8 @@ public class MercenaryTests
         Assert.True(game.host.Tap("MercenarySelectWindow/ConfirmButton"));
     }
 
-    /// <summary>On the hero screen the Knight goes into the warrior slot and wears the better sword of the bag, the
+    /// <summary>On the hero screen the Knight goes into the warrior slot and wears the better sword of the bag (not the helm,
+    /// locked below 4 stars), the
     /// Archer into the ranger slot; in the team window a drag swaps their places, and the Archer fights first.</summary>
     [Fact]
     public void Mercenaries_fill_the_team_slots_wear_equipment_and_swap_places()
@@ -197,6 +203,7 @@ public class MercenaryTests
                 foreach (short id in new short[] { 1001, 1002, 2001 })
                     r.mercenaries.Add(new INFO_MERCENARY { mercenaryId = id, curStar = (byte)(id == 1002 ? 2 : 1) });
                 r.equips.Add(new INFO_EQUIP { itemGuid = game.World.NewGuid(), itemId = 20001 });
+                r.equips.Add(new INFO_EQUIP { itemGuid = game.World.NewGuid(), itemId = 21002 });
             });
             Assert.True(game.host.Tap("MainWindow/Common/EquipBtn"));
             Assert.True(game.host.WaitFor("EquipWindow/TopWidget/MercenaryIcon1"), game.host.Screen());
@@ -209,7 +216,8 @@ public class MercenaryTests
 
             Assert.True(game.host.Tap(Container + "MercWearButton"));
             Assert.True(Until(game, () => game.host.Find(Container + "Grid/MainHand").transform.Find("Icon").gameObject.activeSelf), game.host.Screen());
-            Assert.Equal(1, role.equips.Single().roleId);
+            Assert.True(Until(game, () => TipsManager.Instance.shown.Any(t => t.msg.Contains("Raise its stars first"))), game.host.Screen());
+            Assert.Equal(new[] { 1, 0 }, role.equips.Select(e => e.roleId));
             Assert.Equal(88, warrior.btScore);
 
             Assert.True(game.host.Tap("EquipWindow/TopWidget/MercenaryIcon2"));
