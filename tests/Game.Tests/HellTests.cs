@@ -23,6 +23,7 @@ public class HellTests
                 game.host.Frames(1);
             Assert.True(game.host.Tap("MainTownWindow/Buildings/PVEEntrance"));
             Assert.True(shows("PVEEntrance/HellButton/Progress", "Floor 1"), game.host.Screen());
+            Assert.NotNull(game.host.Find("MainTownWindow/Head"));
             Assert.True(game.host.Tap("PVEEntrance/HellButton"));
             Assert.True(shows("HellWindow/Floor", "Floor 1"), game.host.Screen());
             Assert.Equal("Imp Gatekeeper", game.Label("HellWindow/Boss/Name"));
