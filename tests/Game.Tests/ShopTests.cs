@@ -52,6 +52,7 @@ public class ShopTests
                 Assert.True(game.host.WaitFor(Packs + "SoldOutHint"), game.host.Screen());
                 Assert.Equal(day, InBag(10142));
                 Assert.True(game.host.Tap(Packs + "BUY_Button"));
+                Assert.Contains(TipsManager.Instance.shown, t => t.msg.Contains("Sold out"));
                 game.host.Frames(30);
                 Assert.Equal(day, InBag(10142));
                 Assert.True(game.host.Tap("EXShopWindow/Animation/Offset/Panel/BACK_Button"));
