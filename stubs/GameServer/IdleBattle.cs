@@ -1,9 +1,10 @@
 // Stand-in for the game's server: the map fight (C2W_BOSS_FIGHT), played out here hit by hit from the role's and the map's monsters' attributes (the hero casts its boss order's skills
-// in turn) and sent as W2C_BATTLE_HEAD, W2C_BATTLE_ROUND each round, W2C_BATTLE_TAIL and W2C_COMMON_BOSS_WIN; a win pays the map's experience, gold, skill experience, medals and a
-// piece of its chapter's equipment (Won), and passes the map (the next one opens and becomes current).
+// in turn, each at the percent its description gives, leaving its target Weakened) and sent as W2C_BATTLE_HEAD, W2C_BATTLE_ROUND each round, W2C_BATTLE_TAIL and W2C_COMMON_BOSS_WIN;
+// a win pays the map's experience, gold, skill experience, medals and a piece of its chapter's equipment (Won), and passes the map (the next one opens and becomes current).
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using LanveTo;
 using OBRANOR.Config;
 
@@ -11,8 +12,11 @@ namespace GameServer
 {
     public static class IdleBattle
     {
-        private const byte Common = 1, DamageHp = 4, ResGold = 1, ResExp = 7;
+        private const byte Common = 1, DamageHp = 4, Buff = 17, ResGold = 1, ResExp = 7;
         private const int MaxRounds = 30;
+        /// <summary>The stand-in's own rule (no table gives one): a skill (not the basic attack) leaves the target it does not kill
+        /// Weakened (R2CfgBuff row 1101) through the next round, its hits dealing 80% meanwhile.</summary>
+        private const int Weakened = 1101, WeakRounds = 1, WeakPercent = 80;
 
         private class Fighter
         {
@@ -20,7 +24,7 @@ namespace GameServer
             public int hp, attMin, attMax;
             /// <summary>The skills cast in turn, one a turn (none: the basic attack, skill 0), and the next one's index.</summary>
             public List<INFO_SKILL_ITEM> skills = new List<INFO_SKILL_ITEM>();
-            public int next;
+            public int next, weakUntil;
         }
 
         public static void Register(Server server)
@@ -91,9 +95,14 @@ namespace GameServer
                     if (f.hp <= 0 || target == null)
                         continue;
                     INFO_SKILL_ITEM cast = f.skills.Count == 0 ? new INFO_SKILL_ITEM { skillLv = 1 } : f.skills[f.next++ % f.skills.Count];
-                    int damage = Math.Min(target.hp, Math.Max(1, rnd.Next(f.attMin, f.attMax + 1) * cast.skillLv));
+                    int damage = Math.Min(target.hp, Math.Max(1, rnd.Next(f.attMin, f.attMax + 1) * Percent(cast) / 100 * (f.weakUntil >= round ? WeakPercent : 100) / 100));
                     target.hp -= damage;
                     var hit = new INFO_TARGET_HIT { pos = target.info.pos, effects = { new INFO_EFFECT { etype = DamageHp, val = damage } } };
+                    if (cast.skillId != 0 && target.hp > 0)
+                    {
+                        target.weakUntil = round + WeakRounds;
+                        hit.effects.Add(new INFO_EFFECT { etype = Buff, val = Weakened, round = (short)target.weakUntil });
+                    }
                     msg.actions.Add(new INFO_ACTION
                     {
                         pos = f.info.pos, preCalc = new INFO_TARGET_HIT(),
@@ -128,7 +137,7 @@ namespace GameServer
         }
 
         /// <summary>The hero's casts: its boss order (the skill screen's, Skills.cs), the skills it has whose R2CfgSkill row and
-        /// level row (skillId * 100 + level) exist. A skill hits for the attack roll times its level.</summary>
+        /// level row (skillId * 100 + level) exist.</summary>
         private static List<INFO_SKILL_ITEM> Casts(Role r)
         {
             return r.skillSeq.Select(id => r.skills.Find(k => k.skillId == id))
@@ -136,11 +145,22 @@ namespace GameServer
                     && R2ConfigBase<int, R2CfgSkillLevel>.dataMap.ContainsKey(k.skillId * 100 + k.skillLv)).ToList();
         }
 
+        /// <summary>The percent of the attack roll that a cast hits for: the one its level row's description (lanDescID, the text the
+        /// skill screen shows) says it deals; the basic attack (skill 0) and a skill whose text names none hit for the roll.</summary>
+        private static int Percent(INFO_SKILL_ITEM cast)
+        {
+            R2CfgSkillLevel row = R2ConfigBase<int, R2CfgSkillLevel>.dataMap.Get(cast.skillId * 100 + cast.skillLv);
+            R2CfgLanText text = row == null ? null : R2ConfigBase<string, R2CfgLanText>.dataMap.Get(row.lanDescID);
+            Match m = Regex.Match(text == null ? "" : text.lan_en, @"Deals (\d+)%");
+            return m.Success ? int.Parse(m.Groups[1].Value) : 100;
+        }
+
         /// <summary>What a won map fight pays: the map's gold and experience; skill experience, the map's experience times the
         /// R2cfgCommon "BossSkillExpr" row; medals by the map's medalRate (each full 100 a medal, the rest the percent chance of
         /// one more); and one piece of the chapter's equipment while the bag has room. The chapter's equipment is the R2CfgItem
         /// pieces the role's career wears whose level lies from its R2CfgMapContainer row's rLvReq up to the map's strongest monster's,
-        /// but for those that only other ways give: soul pieces (made, Smelt.cs) and suit pieces (composed from fragments, R2CfgCompose).</summary>
+        /// but for those that only other ways give: soul pieces (made, Smelt.cs) and suit pieces (composed from fragments, R2CfgCompose).
+        /// A piece of a quality whose auto-sell switch is on (Sell.cs) is sold: its R2CfgItem price adds to the gold paid.</summary>
         private static List<INFO_RESOURCE> Won(Role r, R2CfgMap map, Random rnd)
         {
             var awards = new List<INFO_RESOURCE>
@@ -161,8 +181,11 @@ namespace GameServer
                 && (i.jobType == 0 || i.jobType == r.career) && chapter != null && i.lv >= chapter.rLvReq && i.lv <= top
                 && i.quality < (int)ItemQualityType.ItemQualityType_darkgreen && !R2ConfigBase<int, R2CfgCompose>.dataMap.Values.Any(c => c.targetID == i.itemID))
                 .OrderBy(i => i.itemID).ToList();
-            if (pieces.Count > 0 && GameServer.Awards.FreeSlots(r) > 0)
-                awards.Add(new INFO_RESOURCE { resId = (short)pieces[rnd.Next(pieces.Count)].itemID, count = 1 });
+            R2CfgItem piece = pieces.Count == 0 ? null : pieces[rnd.Next(pieces.Count)];
+            if (piece != null && Sell.Auto(r, piece))
+                awards[0].count += piece.price;
+            else if (piece != null && GameServer.Awards.FreeSlots(r) > 0)
+                awards.Add(new INFO_RESOURCE { resId = (short)piece.itemID, count = 1 });
             return awards;
         }
     }

@@ -1,5 +1,6 @@
 // Stand-in for the game's server: selling bag equipment for its R2CfgItem price, and the auto-sell
-// switches per quality (white, green, blue, purple) that the battle screen's settings tab sets.
+// switches per quality (white, green, blue, purple) that the battle screen's settings tab sets; a won map fight sells a
+// piece of a switched-on quality (IdleBattle.cs).
 using System.Collections.Generic;
 using System.Linq;
 using LanveTo;
@@ -40,6 +41,13 @@ namespace GameServer
                 s.role.autoSell = new W2C_AUTO_SELL { white = msg.white, green = msg.green, blue = msg.blue, purple = msg.purple };
                 s.Send(s.role.autoSell);
             });
+        }
+
+        /// <summary>Whether the auto-sell switch of the piece's quality (white 1 .. purple 4) is on.</summary>
+        public static bool Auto(Role r, R2CfgItem piece)
+        {
+            W2C_AUTO_SELL a = r.autoSell;
+            return new int[] { 0, a.white, a.green, a.blue, a.purple }.ElementAtOrDefault(piece.quality) == 1;
         }
     }
 }

@@ -6,7 +6,8 @@ public class BattleTests
     /// <summary>The boss button shows once the map's stay is over; the server plays the fight against the map's
     /// monsters round by round and a win pays the map's gold and experience, skill EXP (its experience times
     /// BossSkillExpr), a medal (medalRate 100) and a piece of the chapter's equipment, which the bag shows and the
-    /// hero puts on; the skill EXP pays Cleave's next level.</summary>
+    /// hero puts on; the skill EXP pays Cleave's next level. Cleave hits for the 120% that its row shows and leaves
+    /// the wolf Weakened, which its team's buff window lists; the hero's side shows the hero's portrait.</summary>
     [Fact]
     public void A_won_map_fight_is_logged_and_pays_the_maps_gold_experience_skill_exp_medals_and_equipment()
     {
@@ -17,11 +18,23 @@ public class BattleTests
             Assert.True(game.host.Tap("MainWindow/Common/BattleBtn"));
             Assert.True(game.host.WaitFor("BattleWindow/Controls/BossBtn", 600), game.host.Screen());
             Assert.Equal("0%", game.Label("BattleWindow/Top/Exp"));
+            role.attrs.FindAll(a => a.attrId == (byte)AttrEnum.ATTR_ATT_MIN || a.attrId == (byte)AttrEnum.ATTR_ATT_MAX).ForEach(a => a.attrVal = 20);
             Assert.True(game.host.Tap("BattleWindow/Controls/BossBtn"));
             // During the fight the boss button is gone.
             for (int i = 0; i < 100 && game.host.Find("BattleWindow/Controls/BossBtn") != null; i++)
                 game.host.Frames(1);
             Assert.Null(game.host.Find("BattleWindow/Controls/BossBtn"));
+            for (int i = 0; i < 150 && !game.host.Screen().Contains("is Weakened"); i++)
+                game.host.Frames(10);
+            Assert.Contains("Forest Wolf[-] with Cleave for 24 damage.", game.host.Screen());
+            Assert.True(game.host.Tap("BattleWindow/RightTeam"));
+            Assert.True(game.WaitForText("ActorBuffInfo/Grid/BuffItem/Name", "Weakened"), game.host.Screen());
+            Assert.Equal("Avatar_Wolf", game.host.Find("ActorBuffInfo/Roles/Role1/Avatar").GetComponent<UISprite>().spriteName);
+            Assert.True(game.host.Tap("ActorBuffInfo/CloseBtn"));
+            Assert.True(game.host.Tap("BattleWindow/LeftTeam"));
+            Assert.True(game.host.WaitFor("ActorBuffInfo/NoneBuff"), game.host.Screen());
+            Assert.Equal(PlayerData.GetPlayerIconByCareer(role.career, role.sex), game.host.Find("ActorBuffInfo/Roles/Role1/Avatar").GetComponent<UISprite>().spriteName);
+            Assert.True(game.host.Tap("ActorBuffInfo/CloseBtn"));
             for (int i = 0; i < 150 && !game.host.Screen().Contains("Victory!"); i++)
                 game.host.Frames(10);
             string screen = game.host.Screen();
