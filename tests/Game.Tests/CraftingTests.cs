@@ -82,7 +82,8 @@ public class CraftingTests
         }
     }
 
-    /// <summary>The battle screen's settings tab switches auto-sell of uncommon pieces on; the server keeps it for the next login.</summary>
+    /// <summary>The battle screen's settings tab switches auto-sell of uncommon pieces on; the server keeps it for the next login. With
+    /// every quality switched on, the won map fight's piece is sold for its price: the battle log shows the gold, the bag stays empty.</summary>
     [Fact]
     public void The_auto_sell_switches_are_kept_by_the_server()
     {
@@ -108,6 +109,18 @@ public class CraftingTests
             Assert.True(game.host.WaitFor(panel + "Green"), game.host.Screen());
             Assert.True(game.host.Find(panel + "Green").GetComponent<UIToggle>().value);
             Assert.False(game.host.Find(panel + "White").GetComponent<UIToggle>().value);
+
+            foreach (string quality in new[] { "White", "Blue", "Purple" })
+                Assert.True(game.host.Tap(panel + quality));
+            Assert.True(Until(game, () => role.autoSell.white + role.autoSell.blue + role.autoSell.purple == 3));
+            Assert.True(game.host.WaitFor("BattleWindow/Controls/BossBtn", 600), game.host.Screen());
+            role.attrs.FindAll(a => a.attrId == (byte)AttrEnum.ATTR_ATT_MIN || a.attrId == (byte)AttrEnum.ATTR_ATT_MAX).ForEach(a => a.attrVal = 20);
+            Assert.True(game.host.Tap("BattleWindow/Controls/BossBtn") && game.host.Tap("BattleWindow/Tabs/LogTab"));
+            for (int i = 0; i < 150 && !game.host.Screen().Contains("Victory!"); i++)
+                game.host.Frames(10);
+            Assert.Contains("Victory! Rewards: Goldx" + role.gold + "Experiencex10", game.host.Screen());
+            Assert.Empty(role.equips);
+            Assert.Equal(role.gold, Singleton<GameData>.Instance.playerData.iGold);
             Assert.Empty(game.host.Exceptions);
         }
     }

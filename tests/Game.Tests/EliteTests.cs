@@ -3,7 +3,7 @@ using Xunit;
 public class EliteTests
 {
     /// <summary>The map tab's elite list: the first elite stage plays its story once, then is won (its gold and crystals paid,
-    /// the next stage opened); the next one (the Ogre King) is lost, its fighter shown without buffs during the fight; with the day's challenges gone a bought one is refused
+    /// the next stage opened); the next one (the Ogre King) is lost by a weak hero, its fighter shown without buffs as the fight starts; with the day's challenges gone a bought one is refused
     /// without diamonds; the story seen comes back on entering again.</summary>
     [Fact]
     public void An_elite_stage_is_won_after_its_story_the_next_is_lost_and_a_bought_challenge_needs_diamonds()
@@ -14,6 +14,7 @@ public class EliteTests
             GameServer.Role role = game.World.Find("elite");
             role.maxMapId = 2;
             role.eliteTimes = 2;
+            role.attrs.FindAll(a => a.attrId == (byte)AttrEnum.ATTR_ATT_MIN || a.attrId == (byte)AttrEnum.ATTR_ATT_MAX).ForEach(a => a.attrVal = 5);
             Assert.True(game.host.Tap("MainWindow/Common/BattleBtn"));
             Assert.True(game.host.Tap("BattleWindow/Tabs/MapTab"));
             Assert.True(game.host.Tap("BattleWindow/MapPanel/EliteToggle"));

@@ -8,7 +8,7 @@ public class SkillTests
     private const string Detail = "SkillWindow/UpgradePanel/Detail/";
 
     /// <summary>Cleave's level 1 to 2 costs 100 skill EXP: refused without it, paid once the role has 150; the map fight casts it at
-    /// level 2; then the boss order is emptied in the choose panel, and after a restart the boss slot is empty while the attack slot keeps Cleave.</summary>
+    /// level 2 (140%); then the boss order is emptied in the choose panel, and after a restart the boss slot is empty while the attack slot keeps Cleave.</summary>
     [Fact]
     public void An_upgrade_costs_skill_exp_and_each_mode_keeps_its_own_order()
     {
@@ -38,18 +38,20 @@ public class SkillTests
             Assert.True(game.host.Tap(Detail + "Normal/UpgradeBtn"));
             Assert.True(game.host.WaitFor(Detail + "MaxLv"), game.host.Screen());
             Assert.Equal("Lv.2", game.Label("SkillWindow/UpgradePanel/Grid/Template(Clone)/Lv"));
+            Assert.Contains("140%", game.Label("SkillWindow/UpgradePanel/Grid/Template(Clone)/Des"));
             Assert.Equal(2, role.skills[0].skillLv);
             Assert.Equal(50, role.skillExp);
             Assert.Equal(50, Singleton<GameData>.Instance.playerData.SkillExp);
 
-            // The map fight casts the boss order's Cleave, at level 2 for twice the attack roll (10 to 15 at level 1).
+            // The map fight casts the boss order's Cleave, at level 2 for the 140% of the attack roll that its row shows.
+            role.attrs.FindAll(a => a.attrId == (byte)AttrEnum.ATTR_ATT_MIN || a.attrId == (byte)AttrEnum.ATTR_ATT_MAX).ForEach(a => a.attrVal = 10);
             Assert.True(game.host.Tap("MainWindow/Common/BattleBtn"));
             Assert.True(game.host.WaitFor("BattleWindow/Controls/BossBtn", 600) && game.host.Tap("BattleWindow/Controls/BossBtn"), game.host.Screen());
             Match cleave = null;
             for (int i = 0; i < 150 && !(cleave = Regex.Match(game.host.Screen(), @"Forest Wolf\[-\] with Cleave for (\d+)")).Success; i++)
                 game.host.Frames(10);
             Assert.True(cleave.Success, game.host.Screen());
-            Assert.InRange(int.Parse(cleave.Groups[1].Value), 20, 30);
+            Assert.Equal("14", cleave.Groups[1].Value);
             Assert.True(game.host.Tap("MainWindow/Common/SkillBtn"));
             Assert.True(game.host.WaitFor("SkillWindow/ErsetzenBtn"), game.host.Screen());
 
