@@ -1,6 +1,6 @@
-// Stand-in for the game's server: smelting bag equipment into melt value and strengthening stones, and making
-// equipment for melt value: the normal make's offer (refreshed free a few times a day, then for diamonds), the
-// special make's list of rare pieces, and the soul make's dark-green piece (a few a day, sealed: Seal.cs).
+// Stand-in for the game's server: smelting bag equipment into melt value and strengthening stones (and a sealed piece
+// into seal stones), and making equipment for melt value: the normal make's offer (refreshed free a few times a day,
+// then for diamonds), the special make's list of rare pieces, and the soul make's dark-green piece (a few a day, sealed: Seal.cs).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -86,19 +86,23 @@ namespace GameServer
             });
         }
 
-        /// <summary>A piece gives a tenth of its price in melt value and a strengthening stone for each quality step.</summary>
+        /// <summary>A piece gives a tenth of its price in melt value and a strengthening stone for each quality step; a sealed piece
+        /// also gives seal stones, the counts that the client's smelt confirmation shows: 10 for a dark-green piece, 15 once unsealed,
+        /// 2 and 3 for the others.</summary>
         private static void Melt(Session s, World world, List<int> guids)
         {
             Role r = s.role;
             List<INFO_EQUIP> pieces = guids.Distinct().Select(g => r.equips.Find(e => e.itemGuid == g)).ToList();
             if (pieces.Count == 0 || pieces.Any(e => e == null || e.roleId != 0)) { s.Error(NoEquip); return; }
             if (pieces.Any(e => e.locked != 0)) { s.Error(Locked); return; }
-            int melt = 0, stones = 0;
+            int melt = 0, stones = 0, seals = 0;
             foreach (INFO_EQUIP e in pieces)
             {
                 R2CfgItem cfg = R2ConfigBase<int, R2CfgItem>.dataMap[e.itemId];
                 melt += cfg.price / 10;
                 stones += cfg.quality;
+                if (e.isseal == 1)
+                    seals += cfg.quality == (int)ItemQualityType.ItemQualityType_darkgreen ? (e.sealAttrs.Count > 0 ? 15 : 10) : (e.sealAttrs.Count > 0 ? 3 : 2);
                 r.equips.Remove(e);
             }
             r.melt += melt;
@@ -106,6 +110,8 @@ namespace GameServer
             reply.resultItem.Add(new INFO_ITEM { itemId = (short)Currency.MELT, stack = melt });
             if (stones > 0)
                 reply.updateItems.Add(Bag.Add(world, r, Stone, stones));
+            if (seals > 0)
+                reply.updateItems.Add(Bag.Add(world, r, Seal.Stone, seals));
             s.Send(reply);
         }
 
