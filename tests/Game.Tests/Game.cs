@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using OBRANOR.Config;
@@ -114,6 +115,26 @@ public sealed class Game : IDisposable
             host.Frames(1);
         }
         return false;
+    }
+
+    /// <summary>From the town, buys the world shop's good itemId times over, each once the one before is in the bag, and goes back.</summary>
+    public void Buy(short itemId, int times)
+    {
+        const string wrap = "EXShopWindow/Animation/Offset/Panel/NormalScrollView/Wrap";
+        string name = LanguageRead.TextById(R2ConfigBase<int, R2CfgItem>.dataMap[itemId].lanNameID);
+        Assert.True(host.Tap("MainTownWindow/Buildings/Shop") && host.WaitFor(wrap + "/GroupPrefab(Clone)"), host.Screen());
+        UnityEngine.GameObject buy = host.Find(wrap).GetComponentsInChildren<EXShopItem>()
+            .Single(g => g.transform.Find("ItemTitle/Text").GetComponent<UILabel>().text == name).transform.Find("BUY_Button").gameObject;
+        int had = Singleton<GameData>.Instance.consumeItemBagListData.findItemNumByItemID(itemId);
+        for (int i = 1; i <= times; i++)
+        {
+            Assert.True(UICamera.Tap(buy));
+            for (int f = 0; f < 300 && Singleton<GameData>.Instance.consumeItemBagListData.findItemNumByItemID(itemId) < had + i; f++)
+                host.Frames(1);
+            Assert.Equal(had + i, Singleton<GameData>.Instance.consumeItemBagListData.findItemNumByItemID(itemId));
+        }
+        Assert.True(host.Tap("EXShopWindow/Animation/Offset/Panel/BACK_Button"));
+        host.Frames(2);
     }
 
     public string Label(string path)

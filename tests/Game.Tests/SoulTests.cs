@@ -5,16 +5,18 @@ public class SoulTests
 {
     const string Hero = "EquipWindow/MiddleWidget/EquipIconContainer/", Horcrux = "SoulHorcruxWindow/", Up = "SoulActiveUpWindow/";
 
-    /// <summary>Logs the role in again, so that what the test gave it arrives as on entering, and opens the hero screen.</summary>
-    static void EnterHero(Game game, string account)
+    /// <summary>Logs the role in again, so that what the test gave it arrives as on entering, buys soul crystals in the world shop
+    /// (1000 gold each), and opens the hero screen.</summary>
+    static void EnterHero(Game game, string account, int crystals)
     {
         game.Restart();
         Assert.True(game.LogIn(account) && game.host.WaitFor("MainTownWindow/Head/Name"), game.host.Screen());
+        game.Buy(10085, crystals);
         Assert.True(game.host.Tap("MainWindow/Common/EquipBtn"));
         Assert.True(game.host.WaitFor(Hero + "SoulsBtn"), game.host.Screen());
     }
 
-    /// <summary>12 crystals pay for activation (2) and two upgrades (3, 4); the next (5) is refused. Smelting for free
+    /// <summary>12 crystals bought in the world shop pay for activation (2) and two upgrades (3, 4); the next (5) is refused. Smelting for free
     /// returns 70% of the 9 crystals a third star holds, rounded up, and locks the soul again.</summary>
     [Fact]
     public void Crystals_and_gold_raise_a_soul_star_by_star_and_smelting_returns_part_of_them()
@@ -24,9 +26,8 @@ public class SoulTests
             Assert.True(game.EnterTown("souler"), game.host.Screen());
             GameServer.Role role = game.World.Find("souler");
             role.equips.Add(new LanveTo.INFO_EQUIP { itemGuid = game.World.NewGuid(), itemId = 20001, roleId = role.id });
-            role.items.Add(new LanveTo.INFO_ITEM { itemGuid = game.World.NewGuid(), itemId = 10085, stack = 12 });
-            role.gold = 100000;
-            EnterHero(game, "souler");
+            role.gold = 112000;
+            EnterHero(game, "souler", 12);
             Assert.True(game.host.Tap(Hero + "SoulsBtn"));
             Assert.True(game.WaitForText(Horcrux + "Crystals/Num", "x12"), game.host.Screen());
             Assert.True(game.host.Tap(Horcrux + "Souls/MainHand"));
@@ -48,7 +49,7 @@ public class SoulTests
             Assert.True(game.host.Tap(Up + "Upgrade/UpgradeSoulBtn"));
             Assert.Contains(TipsManager.Instance.shown, t => t.msg.Contains("Not enough Soul Crystal."));
             Assert.Equal(3, role.souls[1].lv);
-            Assert.Equal(100000 - 90000, role.gold);
+            Assert.Equal(10000, role.gold);
 
             Assert.True(game.host.Tap(Up + "CloseBtn"));
             Assert.True(game.WaitForText(Horcrux + "Souls/MainHand/Star/Num", "x3"), game.host.Screen());
@@ -76,10 +77,9 @@ public class SoulTests
             Assert.True(game.EnterTown("breaker"), game.host.Screen());
             GameServer.Role role = game.World.Find("breaker");
             role.souls[3] = new LanveTo.INFO_SOUL { bodyId = 3, lv = 5, reallyLv = 5, needBreak = 1 };
-            role.items.Add(new LanveTo.INFO_ITEM { itemGuid = game.World.NewGuid(), itemId = 10085, stack = 8 });
-            role.gold = 80000;
+            role.gold = 88000;
             role.prestige = 3000;
-            EnterHero(game, "breaker");
+            EnterHero(game, "breaker", 8);
             Assert.True(game.host.Tap(Hero + "SoulsBtn"));
             Assert.True(game.WaitForText(Horcrux + "Souls/Chest/Star/Num", "x5"), game.host.Screen());
             Assert.True(game.host.Tap(Horcrux + "Souls/Chest"));
