@@ -249,15 +249,25 @@ public class CraftingTests
     }
 
     /// <summary>A bag piece's transform window strengthens it for a stone and 60 gold; the next level's 9 stones are short and refused;
-    /// the first socket opens for 1000 gold and the second with a drill; a ruby goes into the first socket and comes off again.</summary>
+    /// the first socket opens for 1000 gold and the second with a drill composed of three shards from the world shop; a ruby bought
+    /// there goes into the first socket and comes off again.</summary>
     [Fact]
     public void Strengthening_opening_sockets_and_putting_a_gem_on_and_off()
     {
         using (var game = new Game())
         {
-            var role = Enter(game, "strengthener", new[] { new[] { 21003, 0 } }, new[] { new[] { 10001, 5 }, new[] { 21101, 3 }, new[] { 10013, 1 } }, r => r.gold = 2000);
+            var role = Enter(game, "strengthener", new[] { new[] { 21003, 0 } }, new[] { new[] { 10001, 5 } }, r => { r.gold = 4100; r.melt = 10; });
             INFO_EQUIP shield = role.equips.Single();
-            Assert.True(game.host.Tap("MainWindow/Common/PackBtn"));
+            game.Buy(21101, 3);
+            game.Buy(21201, 3);
+            const string items = "PackWindow/ItemContain/ItemWidget/ScrollView/Grid";
+            Assert.True(game.host.Tap("MainWindow/Common/PackBtn") && game.host.WaitFor("PackWindow/Tabs/ItemTab") && game.host.Tap("PackWindow/Tabs/ItemTab"));
+            Assert.True(Until(game, () => game.host.Find(items) != null && Cell(game, items, "PackConsumeItem(Clone)", "Icon_DrillShard") != null), game.host.Screen());
+            Assert.True(game.host.Tap(Cell(game, items, "PackConsumeItem(Clone)", "Icon_DrillShard")));
+            Assert.True(game.host.WaitFor("GoodsDetailWindow/Type3/Type3Hecheng") && game.host.Tap("GoodsDetailWindow/Type3/Type3Hecheng"));
+            Assert.True(game.host.WaitFor("ComposeWindow/ComBtn") && game.host.Tap("ComposeWindow/ComBtn"));
+            Assert.True(game.WaitForText("ComposeWindow/Tar/Count", "1"), game.host.Screen());
+            Assert.True(game.host.Tap("ComposeWindow/CloseBtn") && game.host.Tap("PackWindow/Tabs/EquipTab"));
             const string grid = "PackWindow/EquipContain/EquipWidget/ScrollView/Grid";
             Assert.True(Until(game, () => game.host.Find(grid) != null && Cell(game, grid, "PackEquipItem(Clone)", "Icon_Shield") != null), game.host.Screen());
             game.host.Frames(1);
@@ -306,14 +316,17 @@ public class CraftingTests
         }
     }
 
-    /// <summary>A ruby's upgrade fails once (luck 10 of 20) and then makes a Ruby II of two rubies; the Ruby II breaks down into two
-    /// rubies; six drill shards compose two drills for 20 crystals, and composing two more with one shard left is refused.</summary>
+    /// <summary>Three rubies and seven drill shards bought in the world shop: a ruby's upgrade fails once (luck 10 of 20) and then
+    /// makes a Ruby II of two rubies; the Ruby II breaks down into two rubies; six drill shards compose two drills for 20 crystals,
+    /// and composing two more with one shard left is refused.</summary>
     [Fact]
     public void Upgrading_and_breaking_down_gems_and_composing_items()
     {
         using (var game = new Game())
         {
-            var role = Enter(game, "gemcutter", new int[0][], new[] { new[] { 21101, 3 }, new[] { 21201, 7 } }, r => { r.gold = 2000; r.melt = 50; });
+            var role = Enter(game, "gemcutter", new int[0][], null, r => { r.gold = 4900; r.melt = 50; });
+            game.Buy(21101, 3);
+            game.Buy(21201, 7);
             const string grid = "PackWindow/ItemContain/ItemWidget/ScrollView/Grid";
             System.Func<string, string> cell = icon => Cell(game, grid, "PackConsumeItem(Clone)", icon);
             Assert.True(game.host.Tap("MainWindow/Common/PackBtn"));
