@@ -451,20 +451,41 @@ public class CraftingTests
         return null;
     }
 
-    /// <summary>A sealed soul blade unseals for 20 seal stones into three seal attributes; its seal rolls again for 5 stones each,
+    /// <summary>The soul make's sealed blade, one a day, smelted from its detail gives back 10 seal stones (the confirmation shows
+    /// them); the fourth day's blade unseals for 20 of the 30 into three seal attributes; its seal rolls again for 5 stones each,
     /// twice; a third roll without stones is refused.</summary>
     [Fact]
     public void Unsealing_a_piece_and_rolling_its_seal_again_for_seal_stones()
     {
         using (var game = new Game())
         {
-            var role = Enter(game, "unsealer", new[] { new[] { 21006, 0 } }, new[] { new[] { 10200, 30 } }, r => r.equips[0].isseal = 1);
-            INFO_EQUIP blade = role.equips.Single();
+            var role = Enter(game, "unsealer", new int[0][], null, r => r.melt = 200);
             const string grid = "PackWindow/EquipContain/EquipWidget/ScrollView/Grid";
             Assert.True(game.host.Tap("MainWindow/Common/PackBtn"));
-            Assert.True(Until(game, () => game.host.Find(grid) != null && Cell(game, grid, "PackEquipItem(Clone)", "Icon_SoulBlade") != null), game.host.Screen());
-            game.host.Frames(1);
-            Assert.True(game.host.Tap(Cell(game, grid, "PackEquipItem(Clone)", "Icon_SoulBlade")));
+            for (int day = 1; day <= 4; day++)
+            {
+                Assert.True(game.host.WaitFor("PackWindow/SmeltBtn") && game.host.Tap("PackWindow/SmeltBtn"));
+                Assert.True(game.host.WaitFor("SmeltWindow/BgContain/BgKuang/Top/Tab4") && game.host.Tap("SmeltWindow/BgContain/BgKuang/Top/Tab4"));
+                Assert.True(game.WaitForText("SmeltWindow/Contain4/Bottom/SurplusNum", "Makes left today: 1"), game.host.Screen());
+                Assert.True(game.host.Tap("SmeltWindow/Contain4/Bottom/Contain4MakeBtn"));
+                Assert.True(game.WaitForText("SmeltWindow/Contain4/Bottom/SurplusNum", "Makes left today: 0"), game.host.Screen());
+                Assert.True(game.host.Tap("SmeltWindow/CloseBtn"));
+                Assert.True(Until(game, () => game.host.Find(grid) != null && Cell(game, grid, "PackEquipItem(Clone)", "Icon_SoulBlade") != null), game.host.Screen());
+                game.host.Frames(1);
+                Assert.True(game.host.Tap(Cell(game, grid, "PackEquipItem(Clone)", "Icon_SoulBlade")));
+                if (day == 4)
+                    break;
+                Assert.True(game.host.WaitFor("EquipDetailWindow/BgFrame/BottomFrame/SmeltBtn") && game.host.Tap("EquipDetailWindow/BgFrame/BottomFrame/SmeltBtn"));
+                Assert.True(game.WaitForText("ConfirmBox/ItemIcon/IconTips", "x10"), game.host.Screen());
+                Assert.Equal("Sealed equipment is among them. Smelting it gives back these seal stones. Smelt it?", game.Label("ConfirmBox/Content2"));
+                Assert.True(game.host.Tap("ConfirmBox/Type_OK_Cancel/Confirm"));
+                Assert.True(game.WaitForText("ConfirmBox/Content", "Suit equipment is among them. Smelt it anyway?"), game.host.Screen());
+                Assert.True(game.host.Tap("ConfirmBox/Type_OK_Cancel/Confirm"));
+                Assert.True(Until(game, () => Singleton<GameData>.Instance.consumeItemBagListData.findItemNumByItemID(10200) == 10 * day), game.host.Screen());
+                Assert.Empty(role.equips);
+                role.day = role.day.AddDays(-1);
+            }
+            INFO_EQUIP blade = role.equips.Single();
             Assert.True(Until(game, () => DetailRow(game, "UnSealBtn") != null), game.host.Screen());
             Assert.True(game.host.Find("EquipDetailWindow/BgFrame/TopFrame/Icon/SealFrame") != null);
             Assert.Equal("[00ff00]30/20", game.Label(DetailRow(game, "UnSealBtn") + "UnSealCost/Label"));
