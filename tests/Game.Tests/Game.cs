@@ -122,9 +122,13 @@ public sealed class Game : IDisposable
     {
         const string wrap = "EXShopWindow/Animation/Offset/Panel/NormalScrollView/Wrap";
         string name = LanguageRead.TextById(R2ConfigBase<int, R2CfgItem>.dataMap[itemId].lanNameID);
-        Assert.True(host.Tap("MainTownWindow/Buildings/Shop") && host.WaitFor(wrap + "/GroupPrefab(Clone)"), host.Screen());
-        UnityEngine.GameObject buy = host.Find(wrap).GetComponentsInChildren<EXShopItem>()
-            .Single(g => g.transform.Find("ItemTitle/Text").GetComponent<UILabel>().text == name).transform.Find("BUY_Button").gameObject;
+        Func<EXShopItem> good = () => host.Find(wrap)?.GetComponentsInChildren<EXShopItem>()
+            .SingleOrDefault(g => g.transform.Find("ItemTitle/Text").GetComponent<UILabel>().text == name);
+        Assert.True(host.Tap("MainTownWindow/Buildings/Shop"));
+        for (int f = 0; f < 300 && good() == null; f++)
+            host.Frames(1);
+        Assert.True(good() != null, host.Screen());
+        UnityEngine.GameObject buy = good().transform.Find("BUY_Button").gameObject;
         int had = Singleton<GameData>.Instance.consumeItemBagListData.findItemNumByItemID(itemId);
         for (int i = 1; i <= times; i++)
         {
