@@ -264,15 +264,25 @@ public class CraftingTests
     }
 
     /// <summary>A bag piece's transform window strengthens it for a stone and 60 gold; the next level's 9 stones are short and refused;
-    /// the first socket opens for 1000 gold and the second with a drill; a ruby goes into the first socket and comes off again.</summary>
+    /// the first socket opens for 1000 gold and the second with a drill composed of three shards from the world shop; a ruby bought
+    /// there goes into the first socket and comes off again.</summary>
     [Fact]
     public void Strengthening_opening_sockets_and_putting_a_gem_on_and_off()
     {
         using (var game = new Game())
         {
-            var role = Enter(game, "strengthener", new[] { new[] { 21003, 0 } }, new[] { new[] { 10001, 5 }, new[] { 21101, 3 }, new[] { 10013, 1 } }, r => r.gold = 2000);
+            var role = Enter(game, "strengthener", new[] { new[] { 21003, 0 } }, new[] { new[] { 10001, 5 } }, r => { r.gold = 4100; r.melt = 10; });
             INFO_EQUIP shield = role.equips.Single();
-            Assert.True(game.host.Tap("MainWindow/Common/PackBtn"));
+            game.Buy(21101, 3);
+            game.Buy(21201, 3);
+            const string items = "PackWindow/ItemContain/ItemWidget/ScrollView/Grid";
+            Assert.True(game.host.Tap("MainWindow/Common/PackBtn") && game.host.WaitFor("PackWindow/Tabs/ItemTab") && game.host.Tap("PackWindow/Tabs/ItemTab"));
+            Assert.True(Until(game, () => game.host.Find(items) != null && Cell(game, items, "PackConsumeItem(Clone)", "Icon_DrillShard") != null), game.host.Screen());
+            Assert.True(game.host.Tap(Cell(game, items, "PackConsumeItem(Clone)", "Icon_DrillShard")));
+            Assert.True(game.host.WaitFor("GoodsDetailWindow/Type3/Type3Hecheng") && game.host.Tap("GoodsDetailWindow/Type3/Type3Hecheng"));
+            Assert.True(game.host.WaitFor("ComposeWindow/ComBtn") && game.host.Tap("ComposeWindow/ComBtn"));
+            Assert.True(game.WaitForText("ComposeWindow/Tar/Count", "1"), game.host.Screen());
+            Assert.True(game.host.Tap("ComposeWindow/CloseBtn") && game.host.Tap("PackWindow/Tabs/EquipTab"));
             const string grid = "PackWindow/EquipContain/EquipWidget/ScrollView/Grid";
             Assert.True(Until(game, () => game.host.Find(grid) != null && Cell(game, grid, "PackEquipItem(Clone)", "Icon_Shield") != null), game.host.Screen());
             game.host.Frames(1);
@@ -321,14 +331,17 @@ public class CraftingTests
         }
     }
 
-    /// <summary>A ruby's upgrade fails once (luck 10 of 20) and then makes a Ruby II of two rubies; the Ruby II breaks down into two
-    /// rubies; six drill shards compose two drills for 20 crystals, and composing two more with one shard left is refused.</summary>
+    /// <summary>Three rubies and seven drill shards bought in the world shop: a ruby's upgrade fails once (luck 10 of 20) and then
+    /// makes a Ruby II of two rubies; the Ruby II breaks down into two rubies; six drill shards compose two drills for 20 crystals,
+    /// and composing two more with one shard left is refused.</summary>
     [Fact]
     public void Upgrading_and_breaking_down_gems_and_composing_items()
     {
         using (var game = new Game())
         {
-            var role = Enter(game, "gemcutter", new int[0][], new[] { new[] { 21101, 3 }, new[] { 21201, 7 } }, r => { r.gold = 2000; r.melt = 50; });
+            var role = Enter(game, "gemcutter", new int[0][], null, r => { r.gold = 4900; r.melt = 50; });
+            game.Buy(21101, 3);
+            game.Buy(21201, 7);
             const string grid = "PackWindow/ItemContain/ItemWidget/ScrollView/Grid";
             System.Func<string, string> cell = icon => Cell(game, grid, "PackConsumeItem(Clone)", icon);
             Assert.True(game.host.Tap("MainWindow/Common/PackBtn"));
@@ -455,20 +468,41 @@ public class CraftingTests
         return null;
     }
 
-    /// <summary>A sealed soul blade unseals for 20 seal stones into three seal attributes; its seal rolls again for 5 stones each,
+    /// <summary>The soul make's sealed blade, one a day, smelted from its detail gives back 10 seal stones (the confirmation shows
+    /// them); the fourth day's blade unseals for 20 of the 30 into three seal attributes; its seal rolls again for 5 stones each,
     /// twice; a third roll without stones is refused.</summary>
     [Fact]
     public void Unsealing_a_piece_and_rolling_its_seal_again_for_seal_stones()
     {
         using (var game = new Game())
         {
-            var role = Enter(game, "unsealer", new[] { new[] { 21006, 0 } }, new[] { new[] { 10200, 30 } }, r => r.equips[0].isseal = 1);
-            INFO_EQUIP blade = role.equips.Single();
+            var role = Enter(game, "unsealer", new int[0][], null, r => r.melt = 200);
             const string grid = "PackWindow/EquipContain/EquipWidget/ScrollView/Grid";
             Assert.True(game.host.Tap("MainWindow/Common/PackBtn"));
-            Assert.True(Until(game, () => game.host.Find(grid) != null && Cell(game, grid, "PackEquipItem(Clone)", "Icon_SoulBlade") != null), game.host.Screen());
-            game.host.Frames(1);
-            Assert.True(game.host.Tap(Cell(game, grid, "PackEquipItem(Clone)", "Icon_SoulBlade")));
+            for (int day = 1; day <= 4; day++)
+            {
+                Assert.True(game.host.WaitFor("PackWindow/SmeltBtn") && game.host.Tap("PackWindow/SmeltBtn"));
+                Assert.True(game.host.WaitFor("SmeltWindow/BgContain/BgKuang/Top/Tab4") && game.host.Tap("SmeltWindow/BgContain/BgKuang/Top/Tab4"));
+                Assert.True(game.WaitForText("SmeltWindow/Contain4/Bottom/SurplusNum", "Makes left today: 1"), game.host.Screen());
+                Assert.True(game.host.Tap("SmeltWindow/Contain4/Bottom/Contain4MakeBtn"));
+                Assert.True(game.WaitForText("SmeltWindow/Contain4/Bottom/SurplusNum", "Makes left today: 0"), game.host.Screen());
+                Assert.True(game.host.Tap("SmeltWindow/CloseBtn"));
+                Assert.True(Until(game, () => game.host.Find(grid) != null && Cell(game, grid, "PackEquipItem(Clone)", "Icon_SoulBlade") != null), game.host.Screen());
+                game.host.Frames(1);
+                Assert.True(game.host.Tap(Cell(game, grid, "PackEquipItem(Clone)", "Icon_SoulBlade")));
+                if (day == 4)
+                    break;
+                Assert.True(game.host.WaitFor("EquipDetailWindow/BgFrame/BottomFrame/SmeltBtn") && game.host.Tap("EquipDetailWindow/BgFrame/BottomFrame/SmeltBtn"));
+                Assert.True(game.WaitForText("ConfirmBox/ItemIcon/IconTips", "x10"), game.host.Screen());
+                Assert.Equal("Sealed equipment is among them. Smelting it gives back these seal stones. Smelt it?", game.Label("ConfirmBox/Content2"));
+                Assert.True(game.host.Tap("ConfirmBox/Type_OK_Cancel/Confirm"));
+                Assert.True(game.WaitForText("ConfirmBox/Content", "Suit equipment is among them. Smelt it anyway?"), game.host.Screen());
+                Assert.True(game.host.Tap("ConfirmBox/Type_OK_Cancel/Confirm"));
+                Assert.True(Until(game, () => Singleton<GameData>.Instance.consumeItemBagListData.findItemNumByItemID(10200) == 10 * day), game.host.Screen());
+                Assert.Empty(role.equips);
+                role.day = role.day.AddDays(-1);
+            }
+            INFO_EQUIP blade = role.equips.Single();
             Assert.True(Until(game, () => DetailRow(game, "UnSealBtn") != null), game.host.Screen());
             Assert.True(game.host.Find("EquipDetailWindow/BgFrame/TopFrame/Icon/SealFrame") != null);
             Assert.Equal("[00ff00]30/20", game.Label(DetailRow(game, "UnSealBtn") + "UnSealCost/Label"));
