@@ -49,7 +49,17 @@ namespace GameServer
         public static void Register(Server server)
         {
             World world = server.world;
-            Server.Handler info = server.Registered(ProtoID.C2W_LIMIT_ACTIVITY), reward = server.Registered(ProtoID.C2W_LIMIT_ACTIVITY_REWARD);
+            Server.Handler info = server.Registered(ProtoID.C2W_LIMIT_ACTIVITY), reward = server.Registered(ProtoID.C2W_LIMIT_ACTIVITY_REWARD),
+                list = server.Registered(ProtoID.C2W_ACTIVITY);
+            // The activity list makes the client drop every activity's details (DeleteExpireActivity) until it has asked
+            // for them again: the details it asks for (a detail type) follow the list at once, so a running one never
+            // looks ended in between.
+            server.On(ProtoID.C2W_ACTIVITY, (s, bytes) =>
+            {
+                list(s, bytes);
+                foreach (short id in Goals.Keys.Where(k => R2ConfigBase<int, R2CfgActivity>.dataMap.Get(k).detailTypeId != 0))
+                    s.Send(Info(s.role, id));
+            });
             server.On(ProtoID.C2W_LIMIT_ACTIVITY, (s, bytes) =>
             {
                 int at = bytes.Position;
@@ -113,11 +123,10 @@ namespace GameServer
             return items.Select(i => new INFO_ACTIVITY_ITEM { itemID = short.Parse(i.Split(',')[0]), num = num(i) }).ToList();
         }
 
-        /// <summary>The activity as the role sees it, running from a day ago for a week as the activity list says; an
+        /// <summary>The activity as the role sees it, running as the activity list says; an
         /// exchange activity lists the items the role holds of those its goals take.</summary>
         private static W2C_LIMIT_ACTIVITY Info(Role r, short id)
         {
-            int now = World.Now();
             List<INFO_ACTIVITY_SUB_TASK> goals = Goals[id].Select(g => new INFO_ACTIVITY_SUB_TASK
             {
                 subTaskId = g.id, subTaskVal = g.val, subTaskState = State(r, id, g),
@@ -125,7 +134,7 @@ namespace GameServer
             }).ToList();
             return new W2C_LIMIT_ACTIVITY
             {
-                id = id, beginTime = now - 86400, endTime = now + 7 * 86400, deadline = 7 * 86400, val = Progress(r, id),
+                id = id, beginTime = Play.ActivityBegin, endTime = Play.ActivityEnd, deadline = Play.ActivityEnd - World.Now(), val = Progress(r, id),
                 state = (byte)(goals.All(g => g.subTaskState == Claimed) ? CommEnum.ENUM_ATYTASK.ATYTASK_COMPLETED
                     : goals.Any(g => g.subTaskState == Reachable) ? CommEnum.ENUM_ATYTASK.ATYTASK_REWARD : CommEnum.ENUM_ATYTASK.ATYTASK_GOING),
                 taskItem = Items(Goals[id].SelectMany(g => g.takes).Select(t => t.Split(',')[0]).Distinct(), i => Held(r, i)),

@@ -136,7 +136,7 @@ namespace GameServer
                 : R2ConfigBase<int, R2CfgArenaReward>.dataMap.Values.FirstOrDefault(w => place >= w.rank[0] && place <= w.rank[1]);
             if (row == null)
                 return;
-            var mail = new INFO_MAIL_SYSTEM { mailId = world.NewGuid(), isMultiLan = 1, title = "mail_arena_title", content = "mail_arena_content#" + place, time = World.Now() };
+            var mail = new INFO_MAIL_SYSTEM { mailId = world.NewGuid(), isMultiLan = 1, title = "mail_arena_title", content = "mail_arena_content#" + place, time = World.Now() + Mail.Keeps };
             foreach (var pay in new[] { (Awards.Diamond, row.diamond), (Awards.Honor, row.honor), (Awards.Prestige, row.prestige) })
                 if (pay.Item2 > 0)
                     mail.attachments.Add(new INFO_MAIL_ATTACHMENTS { itemId = pay.Item1, itemCnt = pay.Item2 });

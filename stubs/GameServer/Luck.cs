@@ -109,11 +109,10 @@ namespace GameServer
             });
         }
 
-        /// <summary>The times the activity list gives every activity (Play's C2W_ACTIVITY): from a day ago for a week.</summary>
+        /// <summary>The times the activity list gives every activity (Play's C2W_ACTIVITY); deadline is the seconds left.</summary>
         private static W2C_LIMIT_ACTIVITY Running(R2CfgActivity row)
         {
-            int now = World.Now();
-            return new W2C_LIMIT_ACTIVITY { id = (short)row.activityId, state = 1, beginTime = now - 86400, endTime = now + 7 * 86400, deadline = 7 * 86400 };
+            return new W2C_LIMIT_ACTIVITY { id = (short)row.activityId, state = 1, beginTime = Play.ActivityBegin, endTime = Play.ActivityEnd, deadline = Play.ActivityEnd - World.Now() };
         }
 
         private static bool IsLuck(R2CfgActivity row)

@@ -11,6 +11,9 @@ namespace GameServer
         /// <summary>Mails a list page holds; the code a send to a name no role has gets (text "err1501").</summary>
         private const int Page = 10;
         public const short NoSuchRole = 1501;
+        /// <summary>The seconds a system mail keeps from when it is sent (the stand-in's own number: no table gives it);
+        /// a system mail's time holds when it expires.</summary>
+        public const int Keeps = 7 * 86400;
 
         public static void Register(Server server)
         {
@@ -19,7 +22,7 @@ namespace GameServer
             {
                 C2W_MAIL_REQUEST msg = Codec.Read<C2W_MAIL_REQUEST>(bytes);
                 if (msg.type == 1)
-                    s.Send(new W2C_MAIL_SYSTEM_LIST { isNew = msg.refresh, mailList = PageOf(s.role.systemMail, m => m.mailId, msg) });
+                    s.Send(new W2C_MAIL_SYSTEM_LIST { isNew = msg.refresh, mailList = Left(PageOf(s.role.systemMail, m => m.mailId, msg)) });
                 else
                 {
                     s.Send(new W2C_MAIL_PERSONAL_MAIL_SUM { sum = (short)s.role.personalMail.Count });
@@ -88,6 +91,17 @@ namespace GameServer
             {
                 nType = 1, sysCnt = (short)r.systemMail.Count(m => m.status == 0), personalCnt = (short)r.personalMail.Count(m => m.status == 0)
             };
+        }
+
+        /// <summary>System mails as the client reads them (SystemMailItem.GetDay): each one's time is the seconds it has left.</summary>
+        public static List<INFO_MAIL_SYSTEM> Left(List<INFO_MAIL_SYSTEM> mails)
+        {
+            int now = World.Now();
+            return mails.Select(m => new INFO_MAIL_SYSTEM
+            {
+                mailId = m.mailId, mailType = m.mailType, isMultiLan = m.isMultiLan, title = m.title, content = m.content,
+                attachments = m.attachments, time = m.time - now, status = m.status
+            }).ToList();
         }
 
         /// <summary>Lists are newest first: refresh 1 gives the mail newer than curLimId, 0 the page older than it (0: the newest page).</summary>

@@ -14,6 +14,10 @@ namespace GameServer
         private const byte Gold = 1, Diamond = 2;
         private const short GoldItem = 1;
         private const int GoldPrice = 10;
+        /// <summary>Every activity runs from the UTC midnight before the day the server started for eight days (the
+        /// stand-in's own times: no table gives them), so its days and "today" turn with the UTC day.</summary>
+        public static readonly int ActivityBegin = (int)new DateTimeOffset(DateTime.UtcNow.Date.AddDays(-1)).ToUnixTimeSeconds(),
+            ActivityEnd = ActivityBegin + 8 * 86400;
 
         public static void Register(Server server)
         {
@@ -48,12 +52,11 @@ namespace GameServer
             });
             server.On(ProtoID.C2W_ACTIVITY, (s, bytes) =>
             {
-                int now = World.Now();
                 s.Send(new W2C_ACTIVITY
                 {
                     activies = R2ConfigBase<int, R2CfgActivity>.dataMap.Values.OrderBy(a => a.activityId).Select(a => new INFO_ACTIVITY
                     {
-                        activityId = (byte)a.activityId, activityType = (byte)a.typeId, beginTime = now - 86400, endTime = now + 7 * 86400
+                        activityId = (byte)a.activityId, activityType = (byte)a.typeId, beginTime = ActivityBegin, endTime = ActivityEnd
                     }).ToList()
                 });
             });

@@ -69,7 +69,7 @@ namespace GameServer
             s.Send(new W2C_MERCENARY_LIST { mercenaries = r.mercenaries });
             Mercenaries.Enter(s);
             s.Send(new W2C_BUFF_INFO());
-            s.Send(new W2C_MAIL_SYSTEM_LIST { isNew = (byte)(r.systemMail.Exists(m => m.status == 0) ? 1 : 0), mailList = r.systemMail });
+            s.Send(new W2C_MAIL_SYSTEM_LIST { isNew = (byte)(r.systemMail.Exists(m => m.status == 0) ? 1 : 0), mailList = Mail.Left(r.systemMail) });
             s.Send(new W2C_MAIL_PERSONAL_MAIL_SUM { sum = (short)r.personalMail.Count });
             s.Send(new W2C_MAIL_PERSONAL_LIST { isNew = (byte)(r.personalMail.Exists(m => m.status == 0) ? 1 : 0), mailList = r.personalMail });
             s.Send(Mail.NewMail(r));

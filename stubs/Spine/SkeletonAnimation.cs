@@ -1,5 +1,5 @@
 // Stand-in for spine-unity's SkeletonAnimation: plays AnimationName on track 0 of its AnimationState over
-// frames. The state lives as long as the component, so handlers added before or after Reset both stay.
+// frames. Reset starts a new AnimationState, as the runtime's does, so handlers added to the old state before it are dropped.
 using Spine;
 using Spine.Unity;
 using AnimationState = Spine.AnimationState;
@@ -36,16 +36,12 @@ public class SkeletonAnimation : SkeletonRenderer
         }
     }
 
-    /// <summary>Sets the skeleton up again and starts AnimationName from the beginning. Without a data
+    /// <summary>Sets the skeleton up again on a new state and starts AnimationName from the beginning. Without a data
     /// asset the animations still run by name on a blank skeleton.</summary>
     public override void Reset()
     {
         base.Reset();
-        SkeletonData data = valid ? skeletonDataAsset.GetSkeletonData(false) : new SkeletonData();
-        if (state == null)
-            state = new AnimationState(data);
-        state.Data = data;
-        state.ClearTracks();
+        state = new AnimationState(valid ? skeletonDataAsset.GetSkeletonData(false) : new SkeletonData());
         if (!string.IsNullOrEmpty(_animationName))
             state.SetAnimation(0, _animationName, loop);
     }

@@ -6,7 +6,8 @@ public class BattleTests
     /// <summary>The boss button shows once the map's stay is over; the server plays the fight against the map's
     /// monsters round by round and a win pays the map's gold and experience, skill EXP (its experience times
     /// BossSkillExpr), a medal (medalRate 100) and a piece of the chapter's equipment, which the bag shows and the
-    /// hero puts on; the skill EXP pays Cleave's next level.</summary>
+    /// hero puts on; the skill EXP pays Cleave's next level; the next map's boss button is there after its stay ran out
+    /// on another screen.</summary>
     [Fact]
     public void A_won_map_fight_is_logged_and_pays_the_maps_gold_experience_skill_exp_medals_and_equipment()
     {
@@ -53,6 +54,12 @@ public class BattleTests
             Assert.True(game.host.Tap("SkillWindow/UpgradePanel/Detail/Normal/UpgradeBtn"));
             Assert.True(game.WaitForText("SkillWindow/UpgradePanel/Grid/Template(Clone)/Lv", "Lv.2"), game.host.Screen());
             Assert.Equal(0, role.skillExp);
+
+            // The next map's stay runs out on the skill screen: back on the battle screen the boss button is there.
+            for (int i = 0; i < 600 && !Singleton<GameData>.Instance.mapdata.BossTimer.isDispose(); i++)
+                game.host.Frames(1);
+            Assert.True(game.host.Tap("MainWindow/Common/BattleBtn"));
+            Assert.True(game.host.WaitFor("BattleWindow/Controls/BossBtn", 30), game.host.Screen());
             Assert.Empty(game.host.Exceptions);
         }
     }

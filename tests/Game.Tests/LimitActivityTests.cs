@@ -38,6 +38,18 @@ public class LimitActivityTests
             // The OP window lists the OP activities whose details came in after the activity list: it opens once they did.
             for (int i = 0; i < 300 && Singleton<GameData>.Instance.opActivityData.GetServerOpActivity(LanveTo.ActivityType.OPActivtity) == null; i++)
                 game.host.Frames(1);
+            // Opening the activities asks for their list again, which drops every activity's details until they come
+            // again: a tap on the level race's row right after the list came finds its tab (a miss was about one in seven).
+            for (int i = 0; i < 10; i++)
+            {
+                ActivityData listed = Singleton<ActivityLogic>.Instance.activityDataList[0];
+                Assert.True(game.host.Tap("MainTownWindow/Buttons/Activity"));
+                for (int f = 0; f < 300 && Singleton<ActivityLogic>.Instance.activityDataList[0] == listed; f++)
+                    game.host.Frames(1);
+                Assert.True(game.host.Tap("ActivityWindow/Bottom/ScrollView/Grid/ActivityBottomItem(Clone)/Bg"));
+                Assert.True(game.host.WaitFor("OPActivityWindow1/ScrollView1/Grid/Tab0", 30), game.host.Screen());
+                Assert.True(game.host.Tap("OPActivityWindow1/CloseBtn") && game.host.Tap("ActivityWindow/CloseBtn"));
+            }
             TapIcon(game, "Icon_ConsumerTimes");
             Assert.True(game.WaitForText(Goal + "2/ProgressLab", "1/5"), game.host.Screen());
             Assert.Equal("Level race", game.Label("OPActivityWindow1/Tips/NameLab"));

@@ -91,7 +91,8 @@ public class MailTests
     }
 
     /// <summary>At the day's change the arena's first place is paid by system mail (R2CfgArenaReward row 1: 100 diamonds,
-    /// 500 honour, 50 prestige); the mail shows its attachments, and taking them adds the diamonds and honour.</summary>
+    /// 500 honour, 50 prestige); the mail shows the days it has left and its attachments, and taking them adds the
+    /// diamonds and honour.</summary>
     [Fact]
     public void The_arena_place_reward_comes_by_system_mail_and_taking_it_pays_the_diamonds_and_honour()
     {
@@ -109,6 +110,8 @@ public class MailTests
             Assert.True(game.host.Tap("MailWindow/Tabs/SystemTab"));
             Assert.True(game.host.WaitFor(Item + "/GetBtn"), game.host.Screen());
             Assert.Equal("Arena reward", game.Label(Item + "/Name"));
+            // A system mail keeps a week from when it came.
+            Assert.Matches("^[67] days left$", game.Label(Item + "/CountDown"));
             Assert.NotNull(game.host.Find(Item + "/Normal"));
             Assert.True(game.host.Tap(Item));
             Assert.True(game.host.WaitFor(Detail + "GetBtn"), game.host.Screen());

@@ -23,6 +23,13 @@ public class ShopKindsTests
         return null;
     }
 
+    /// <summary>True when label reads text(t) for t the seconds left to the activities' end or the UTC day's end, give or
+    /// take five (the lucky nine shop counts down by game time).</summary>
+    private static bool Shows(string label, Func<int, string> text, int left)
+    {
+        return Enumerable.Range(left - 5, 11).Any(t => label == text(t));
+    }
+
     private static bool Tipped(Game game, string text)
     {
         for (int i = 0; i < 300 && !TipsManager.Instance.shown.Any(t => t.msg.Contains(text)); i++)
@@ -273,7 +280,8 @@ public class ShopKindsTests
             Assert.True(icon != null && game.host.Tap(icon), game.host.Screen());
             Assert.True(game.WaitForText(good + "1/ItemTitle/Text", "Festival Lantern"), game.host.Screen());
             Assert.Null(game.host.Find("MainTownWindow"));
-            Assert.Matches("^Ends in (7d 0h 0m 0s|6d 23h 59m ..?s)$", game.Label(shop + "LeftTime"));
+            Assert.True(Shows(game.Label(shop + "LeftTime"), t => "Ends in " + TimeManager.Instance.FormatTimeSpan3(TimeSpan.FromSeconds(t)),
+                GameServer.Play.ActivityEnd - GameServer.World.Now()), game.Label(shop + "LeftTime"));
             Assert.Equal("30", game.Label(good + "1/Price/Text"));
             Assert.Equal("Bought 0/3", game.Label(good + "1/BuyTimesText"));
             Assert.Equal("Golden Key", game.Label(good + "2/ItemTitle/Text"));
@@ -338,7 +346,8 @@ public class ShopKindsTests
 
     /// <summary>The lucky nine shop's first box is free and pays its prize; the second (10 diamonds) is refused
     /// without diamonds, then opened with them; a refresh (20) deals nine closed boxes. The 30 diamonds spent are
-    /// lucky points: the ranking lists the role with them; the preview shows the nine prizes.</summary>
+    /// lucky points: the ranking lists the role with them; the preview shows the nine prizes. The countdowns run to the
+    /// activity's end and the UTC day's.</summary>
     [Fact]
     public void The_lucky_nine_shop_opens_boxes_for_rising_prices_and_ranks_the_diamonds_spent()
     {
@@ -380,6 +389,11 @@ public class ShopKindsTests
             Assert.True(game.host.WaitFor(box + "0/BoxSprite"), game.host.Screen());
             Assert.True(game.host.WaitFor(shop + "Free1"), game.host.Screen());
             Assert.Equal(70 + (second.itemId == 2 ? second.num : 0), role.diamond);
+            // The opened boxes' effects loop again without their end handler (nothing throws), and the countdown runs to
+            // the activity's one end.
+            game.host.Frames(60);
+            Assert.True(Shows(game.Label(shop + "endTime"), t => TimeManager.Instance.FormatTimeSpan(TimeSpan.FromSeconds(t), false),
+                GameServer.Play.ActivityEnd - GameServer.World.Now()), game.Label(shop + "endTime"));
 
             Assert.True(game.host.Tap(shop + "Preview_Button"));
             Assert.True(game.WaitForText("LuckyNineShopPreview/RewardItem0/NumValue", "x500"), game.host.Screen());
@@ -391,6 +405,8 @@ public class ShopKindsTests
             Assert.Equal("Lucky points: 30", game.Label("LuckyNineShopRank/AccuPoint"));
             Assert.True(game.host.Tap("LuckyNineShopRank/TabWidget/DayRankTab"));
             Assert.True(game.WaitForText("LuckyNineShopRank/DayLabel/DayUseNum", "30"), game.host.Screen());
+            Assert.True(Shows(game.Label("LuckyNineShopRank/DayLabel/DayTime"), t => "Today ends in " + TimeManager.Instance.FormatTimeSpan3(TimeSpan.FromSeconds(t)),
+                86400 - GameServer.World.Now() % 86400), game.Label("LuckyNineShopRank/DayLabel/DayTime"));
             Assert.Equal("Needs 100 points today", game.Label("LuckyNineShopRank/ScrollView/Grid/0/name"));
             Assert.Equal("30", game.Label("LuckyNineShopRank/ScrollView/Grid/2/DiamondNum"));
             Assert.Empty(game.host.Exceptions);
