@@ -45,7 +45,7 @@ namespace GameServer
                 s.Send(new W2C_ROLE_INFO_RET
                 {
                     accId = r.id, name = r.name, career = r.career, hero = r.career, sex = r.sex, lv = r.lv, viplv = r.viplv,
-                    guildName = "", btScore = r.BtScore, sign = r.sign, attrs = r.attrs, equips = r.equips.FindAll(e => e.roleId != 0)
+                    guildName = "", btScore = r.BtScore, sign = r.sign, attrs = r.attrs, equips = r.equips.FindAll(e => e.roleId != 0), regenerateLv = r.regenerateLv
                 });
             });
             server.On(ProtoID.C2W_GUIDE_REQ_PROGRESS, (s, bytes) =>
@@ -68,8 +68,8 @@ namespace GameServer
             s.Send(new W2C_ITEM_BAG { items = r.items });
             s.Send(new W2C_MERCENARY_LIST { mercenaries = r.mercenaries });
             Mercenaries.Enter(s);
-            s.Send(new W2C_BUFF_INFO());
-            s.Send(new W2C_MAIL_SYSTEM_LIST { isNew = (byte)(r.systemMail.Exists(m => m.status == 0) ? 1 : 0), mailList = r.systemMail });
+            s.Send(Shop.Buffs(r));
+            s.Send(new W2C_MAIL_SYSTEM_LIST { isNew = (byte)(r.systemMail.Exists(m => m.status == 0) ? 1 : 0), mailList = Mail.Left(r.systemMail) });
             s.Send(new W2C_MAIL_PERSONAL_MAIL_SUM { sum = (short)r.personalMail.Count });
             s.Send(new W2C_MAIL_PERSONAL_LIST { isNew = (byte)(r.personalMail.Exists(m => m.status == 0) ? 1 : 0), mailList = r.personalMail });
             s.Send(Mail.NewMail(r));

@@ -5,8 +5,7 @@ using Xunit;
 
 public class SuitTests
 {
-    const string Win = "SuitComposeWindow/", Rows = Win + "SuitPanel/Scroll/Grid/", Grab = "SuitGrabWindow/",
-        Shop = "EXShopWindow/Animation/Offset/Panel/NormalScrollView/Wrap/";
+    const string Win = "SuitComposeWindow/", Rows = Win + "SuitPanel/Scroll/Grid/", Grab = "SuitGrabWindow/";
 
     /// <summary>Makes the roles (warriors) of the accounts over bare connections and gives each its gold.</summary>
     static void Create(Game game, params (string account, string name, int gold)[] roles)
@@ -19,30 +18,9 @@ public class SuitTests
         }
     }
 
-    /// <summary>Logs account in and buys each good's count in the world shop (the town's Shop building), one tap a piece, then goes back to the town.</summary>
-    static void Buy(Game game, string account, params (short itemId, int count)[] goods)
+    static void LogIn(Game game, string account)
     {
         Assert.True(game.LogIn(account) && game.host.WaitFor("MainTownWindow/Head/Name"), game.host.Screen());
-        Assert.True(game.host.Tap("MainTownWindow/Buildings/Shop"));
-        Assert.True(game.host.WaitFor(Shop + "GroupPrefab(Clone)/Grid/ItemPrefab(Clone)/BUY_Button"), game.host.Screen());
-        foreach (var (itemId, count) in goods)
-        {
-            UnityEngine.GameObject buy = game.host.Find(Shop.TrimEnd('/')).GetComponentsInChildren<EXShopItem>().Select(i => i.transform)
-                .First(t => t.Find("ItemTitle/Text").GetComponent<UILabel>().text == LanguageRead.TextById("item_" + itemId)).Find("BUY_Button").gameObject;
-            for (int i = 1; i <= count; i++)
-            {
-                Assert.True(UICamera.Tap(buy));
-                for (int f = 0; f < 300 && InBag(itemId) < i; f++)
-                    game.host.Frames(1);
-            }
-            Assert.Equal(count, InBag(itemId));
-        }
-        Assert.True(game.host.Tap("EXShopWindow/Animation/Offset/Panel/BACK_Button"));
-    }
-
-    static int InBag(short itemId)
-    {
-        return Singleton<GameData>.Instance.consumeItemBagListData.findItemNumByItemID(itemId);
     }
 
     static int Count(GameServer.Role role, short itemId)
@@ -59,9 +37,12 @@ public class SuitTests
         {
             Create(game, ("suitkeeper", "Keeper", 1000), ("suitor", "Suitor", 2500));
             GameServer.Role keeper = game.World.FindByName("Keeper"), me = game.World.FindByName("Suitor");
-            Buy(game, "suitkeeper", (24002, 2));
+            LogIn(game, "suitkeeper");
+            game.Buy(24002, 2);
             game.Restart();
-            Buy(game, "suitor", (24001, 3), (24002, 2));
+            LogIn(game, "suitor");
+            game.Buy(24001, 3);
+            game.Buy(24002, 2);
             Assert.Equal(0, me.gold);
 
             Assert.True(game.host.Tap("MainTownWindow/Buildings/DieArena") && game.host.Tap("PVPEntrance/suit"));
@@ -111,9 +92,11 @@ public class SuitTests
             Create(game, ("suitkeeper", "Keeper", 1000), ("suitor", "Suitor", 500));
             GameServer.Role keeper = game.World.FindByName("Keeper"), me = game.World.FindByName("Suitor");
             me.suitGrabs = 0;
-            Buy(game, "suitkeeper", (24002, 2));
+            LogIn(game, "suitkeeper");
+            game.Buy(24002, 2);
             game.Restart();
-            Buy(game, "suitor", (24002, 1));
+            LogIn(game, "suitor");
+            game.Buy(24002, 1);
             Assert.True(game.host.Tap("MainTownWindow/Buildings/DieArena") && game.host.Tap("PVPEntrance/suit"));
             Assert.True(game.host.WaitFor(Rows + "item2/GrabBtn") && game.host.Tap(Rows + "item2/GrabBtn"));
             Assert.True(game.WaitForText(Grab + "Times/Count", "Grabs left: 0"), game.host.Screen());
