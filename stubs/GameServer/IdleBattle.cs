@@ -1,5 +1,6 @@
-// Stand-in for the game's server: the map fight (C2W_BOSS_FIGHT), played out here hit by hit from the role's and the map's monsters' attributes (the hero casts its boss order's skills
-// in turn) and sent as W2C_BATTLE_HEAD, W2C_BATTLE_ROUND each round, W2C_BATTLE_TAIL and W2C_COMMON_BOSS_WIN; a win pays the map's experience, gold, skill experience, medals and a
+// Stand-in for the game's server: the map fight (C2W_BOSS_FIGHT), played out here hit by hit from the attributes of the role, its current team's fighting
+// mercenaries and the map's monsters (the hero casts its boss order's skills in turn, a mercenary its slot's order; each hits the nearest living foe by place,
+// and a fallen mercenary is replaced by the team's next fighting one) and sent as W2C_BATTLE_HEAD, W2C_BATTLE_ROUND each round, W2C_BATTLE_TAIL and W2C_COMMON_BOSS_WIN; a win pays the map's experience, gold, skill experience, medals and a
 // piece of its chapter's equipment (Won), and passes the map (the next one opens and becomes current).
 using System;
 using System.Collections.Generic;
@@ -11,7 +12,7 @@ namespace GameServer
 {
     public static class IdleBattle
     {
-        private const byte Common = 1, DamageHp = 4, ResGold = 1, ResExp = 7;
+        private const byte Common = 1, DamageHp = 4, MercReplace = 22, ResGold = 1, ResExp = 7;
         private const int MaxRounds = 30;
 
         private class Fighter
@@ -65,6 +66,17 @@ namespace GameServer
                 skills = Casts(r),
             };
             var fighters = new List<Fighter> { hero };
+            // The team's fighting slots in the order the client places them (SceneMgr.UpdateMercenary): the first two at places 3
+            // and 5, the rest waiting in bakObjArray.
+            List<Fighter> team = r.slots.Where(x => x.queIdx == r.curQue && x.mercenaryId != 0 && x.status == (byte)ENUM_MERCENARY_FIGHT.MERCENARY_FIGHT_STATE_INFIGHT)
+                .OrderBy(x => x.seq).Select((x, i) => new Fighter
+                {
+                    info = new INFO_ENTITY { oType = 3, objId = x.mercenaryId, side = 1, pos = (byte)(2 * i + 3), career = x.career, lv = r.lv, hp = Attr(x.attrs, AttrEnum.ATTR_MAXHP) },
+                    attMin = Attr(x.attrs, AttrEnum.ATTR_ATT_MIN), attMax = Attr(x.attrs, AttrEnum.ATTR_ATT_MAX),
+                    skills = Casts(x.skillSeq.Select(k => new INFO_SKILL_ITEM { skillId = k, skillLv = SkillLv(x.mercenaryId, k) })),
+                }).ToList();
+            fighters.AddRange(team.Take(2));
+            List<Fighter> waiting = team.Skip(2).ToList();
             for (int i = 0; i < map.monsters.Count && i < 3; i++)
             {
                 R2CfgMonster m = R2ConfigBase<int, R2CfgMonster>.dataMap[map.monsters[i]];
@@ -78,22 +90,32 @@ namespace GameServer
             }
             foreach (Fighter f in fighters)
                 f.hp = f.info.hp;
-            s.Send(new W2C_BATTLE_HEAD { btype = btype, mapId = (short)map.mapId, objArray = fighters.Select(f => f.info).ToList() });
+            foreach (Fighter f in waiting)
+                f.hp = f.info.hp;
+            s.Send(new W2C_BATTLE_HEAD { btype = btype, mapId = (short)map.mapId, objArray = fighters.Select(f => f.info).ToList(), bakObjArray = waiting.Select(f => f.info).ToList() });
 
             Random rnd = new Random();
             Func<byte, bool> alive = side => fighters.Any(f => f.info.side == side && f.hp > 0);
             for (short round = 1; round <= MaxRounds && alive(1) && alive(2); round++)
             {
                 var msg = new W2C_BATTLE_ROUND { round = round };
-                foreach (Fighter f in fighters)
+                foreach (Fighter f in fighters.ToArray())
                 {
-                    Fighter target = fighters.FirstOrDefault(t => t.info.side != f.info.side && t.hp > 0);
+                    Fighter target = fighters.Where(t => t.info.side != f.info.side && t.hp > 0).OrderBy(t => Math.Abs(t.info.pos - f.info.pos)).FirstOrDefault();
                     if (f.hp <= 0 || target == null)
                         continue;
                     INFO_SKILL_ITEM cast = f.skills.Count == 0 ? new INFO_SKILL_ITEM { skillLv = 1 } : f.skills[f.next++ % f.skills.Count];
                     int damage = Math.Min(target.hp, Math.Max(1, rnd.Next(f.attMin, f.attMax + 1) * cast.skillLv));
                     target.hp -= damage;
                     var hit = new INFO_TARGET_HIT { pos = target.info.pos, effects = { new INFO_EFFECT { etype = DamageHp, val = damage } } };
+                    if (target.hp == 0 && target.info.oType == 3 && waiting.Count > 0)
+                    {
+                        // The next waiting mercenary (by its place in bakObjArray) takes the fallen one's place.
+                        hit.effects.Add(new INFO_EFFECT { etype = MercReplace, val = waiting[0].info.pos });
+                        waiting[0].info.pos = target.info.pos;
+                        fighters[fighters.IndexOf(target)] = waiting[0];
+                        waiting.RemoveAt(0);
+                    }
                     msg.actions.Add(new INFO_ACTION
                     {
                         pos = f.info.pos, preCalc = new INFO_TARGET_HIT(),
@@ -103,7 +125,7 @@ namespace GameServer
                 s.Send(msg);
             }
 
-            return hero.hp > 0 && !alive(2);
+            return !alive(2);
         }
 
         private static void Fight(World world, Session s, R2CfgMap map)
@@ -131,9 +153,19 @@ namespace GameServer
         /// level row (skillId * 100 + level) exist. A skill hits for the attack roll times its level.</summary>
         private static List<INFO_SKILL_ITEM> Casts(Role r)
         {
-            return r.skillSeq.Select(id => r.skills.Find(k => k.skillId == id))
-                .Where(k => k != null && R2ConfigBase<int, R2CfgSkill>.dataMap.ContainsKey(k.skillId)
+            return Casts(r.skillSeq.Select(id => r.skills.Find(k => k.skillId == id)));
+        }
+
+        private static List<INFO_SKILL_ITEM> Casts(IEnumerable<INFO_SKILL_ITEM> order)
+        {
+            return order.Where(k => k != null && R2ConfigBase<int, R2CfgSkill>.dataMap.ContainsKey(k.skillId)
                     && R2ConfigBase<int, R2CfgSkillLevel>.dataMap.ContainsKey(k.skillId * 100 + k.skillLv)).ToList();
+        }
+
+        /// <summary>A mercenary's level of a skill: its R2CfgMercenary skills row ("skillId,level").</summary>
+        private static short SkillLv(int mercId, short skillId)
+        {
+            return short.Parse(R2ConfigBase<int, R2CfgMercenary>.dataMap[mercId].skills.Select(k => k.Split(',')).First(k => short.Parse(k[0]) == skillId)[1]);
         }
 
         /// <summary>What a won map fight pays: the map's gold and experience; skill experience, the map's experience times the

@@ -2,10 +2,11 @@
 // A mercenary is composed from its pieces (R2CfgComposeMer), gains stars for medals and pieces (R2CfgMercenaryUpgrade)
 // and strengthen levels for gold and Strength Scrolls (R2CfgMerStrenthen, up to 10 levels a star); an Oblivion Scroll
 // resets the levels and returns the scrolls. Each team (queue, from 1) has one slot a career; a slot's attributes are its
-// mercenary's R2CfgMercenary attrs times the star factor (1 + 0.1 a star) plus its strengthen levels' showAttrs; its
-// skill order holds the skills its stars have unlocked, and it wears equipment of its own (the equipment's roleId is the
-// slot's, (queIdx - 1) * 100 + career). Slots in seq 1 and 2 fight, seq 3 waits; a role buys up to nine teams and picks
-// the one the battle uses. A medal rush (a few a day) pays the current team's medal values.
+// mercenary's R2CfgMercenary attrs times the star factor (1 + 0.1 a star) plus its strengthen levels' showAttrs and its
+// equipment's, then what those give (World.Converted); its skill order holds the skills its stars have unlocked, and it
+// wears equipment of its own (the equipment's roleId is the slot's, (queIdx - 1) * 100 + career). The fighting slots
+// (status 1) in seq order: the first two fight beside the hero, the next waits to replace one (IdleBattle.cs); a role
+// buys up to nine teams and picks the one the battle uses. A medal rush (a few a day) pays the current team's medal values.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -384,6 +385,8 @@ namespace GameServer
                 foreach (INFO_ATTR a in e.rdmAttrs)
                     AddAttr(slot, a.attrId, a.attrVal);
             }
+            foreach (SingleAtt a in World.Converted(slot.attrs, slot.career))
+                AddAttr(slot, (int)a.Key, (int)a.Value);
             List<short> unlocked = Unlocked(own);
             slot.skillSeq = slot.skillSeq.Where(unlocked.Contains).Concat(unlocked.Where(k => !slot.skillSeq.Contains(k))).ToList();
             slot.btScore = slot.attrs.Sum(a => a.attrVal);

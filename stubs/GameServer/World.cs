@@ -166,7 +166,7 @@ namespace GameServer
         }
 
         /// <summary>The base attributes of a career at a level: the main stat of the career grows faster; worn pieces add their main
-        /// attributes at their strengthening rate, their base attributes and their gems' attributes.</summary>
+        /// attributes at their strengthening rate, their base attributes and their gems' attributes; then what those give (Converted).</summary>
         public static void UpdateAttrs(Role role)
         {
             int lv = role.lv;
@@ -179,8 +179,6 @@ namespace GameServer
                 new INFO_ATTR { attrId = (byte)AttrEnum.ATTR_ATT_MIN, attrVal = 8 + lv * 2 },
                 new INFO_ATTR { attrId = (byte)AttrEnum.ATTR_ATT_MAX, attrVal = 12 + lv * 3 },
             };
-            // Intelligence gives as much magic resistance (AttrData.AttConvert).
-            role.attrs.Add(new INFO_ATTR { attrId = (byte)AttrEnum.ATTR_MR, attrVal = role.attrs[2].attrVal });
             foreach (INFO_EQUIP e in role.equips.Where(e => e.roleId == role.id))
             {
                 R2CfgItem item = R2ConfigBase<int, R2CfgItem>.dataMap[e.itemId];
@@ -192,6 +190,14 @@ namespace GameServer
                 foreach (short gem in e.gem.Where(g => g != 0))
                     AddAttr(role, R2ConfigBase<int, R2CfgItem>.dataMap[gem].mainAttrID1, R2ConfigBase<int, R2CfgItem>.dataMap[gem].mainAttrVal1);
             }
+            foreach (SingleAtt a in Converted(role.attrs, role.career))
+                AddAttr(role, (int)a.Key, (int)a.Value);
+        }
+
+        /// <summary>What the whole strength, agility, intelligence and stamina give a career besides (the client's AttrData.AttConvert).</summary>
+        public static List<SingleAtt> Converted(List<INFO_ATTR> attrs, int career)
+        {
+            return attrs.SelectMany(a => AttrData.AttConvert(career, new SingleAtt { Key = (AttrEnum)a.attrId, Value = a.attrVal }).Skip(1)).ToList();
         }
 
         /// <summary>Adds a worn piece's attribute value to the role's.</summary>

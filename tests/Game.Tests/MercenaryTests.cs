@@ -210,7 +210,7 @@ public class MercenaryTests
             Assert.True(game.host.Tap(Container + "MercWearButton"));
             Assert.True(Until(game, () => game.host.Find(Container + "Grid/MainHand").transform.Find("Icon").gameObject.activeSelf), game.host.Screen());
             Assert.Equal(1, role.equips.Single().roleId);
-            Assert.Equal(88, warrior.btScore);
+            Assert.Equal(511, warrior.btScore);
 
             Assert.True(game.host.Tap("EquipWindow/TopWidget/MercenaryIcon2"));
             Choose(game, Container + "ReplaceButton", 0);
@@ -218,7 +218,7 @@ public class MercenaryTests
 
             Assert.True(game.host.Tap("EquipWindow/TopWidget/MercenaryArrayButton"));
             Assert.True(game.host.WaitFor(Team + "/Active/EditorBtn"), game.host.Screen());
-            Assert.Equal("131", game.Label(Team + "/Score"));
+            Assert.Equal("773", game.Label(Team + "/Score"));
             Assert.True(game.host.Tap(Team + "/Active/EditorBtn"));
             Assert.True(UICamera.Drag(game.host.Find(Team + "/Slots/Slot1"), new UnityEngine.Vector2(150, 0), game.host.Find(Team + "/Slots/Slot2")));
             Assert.True(game.host.Tap("MercenaryArrayWindow/ConfirmButton"));

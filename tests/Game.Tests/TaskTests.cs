@@ -20,7 +20,7 @@ public class TaskTests
             Assert.True(game.host.WaitFor("TaskWindow/S2/ScrollView/Grid/0/GetRewardBtn"), game.host.Screen());
             Assert.Equal("Role level: 1/1", game.Label("TaskWindow/S2/ScrollView/Grid/0/DetailLab"));
             // An unfinished task has no claim button.
-            Assert.Equal("Battle score: 176/1000", game.Label("TaskWindow/S2/ScrollView/Grid/1/DetailLab"));
+            Assert.Equal("Battle score: 234/1000", game.Label("TaskWindow/S2/ScrollView/Grid/1/DetailLab"));
             Assert.Null(game.host.Find("TaskWindow/S2/ScrollView/Grid/1/GetRewardBtn"));
 
             Assert.True(game.host.Tap("TaskWindow/S2/ScrollView/Grid/0/GetRewardBtn"));
