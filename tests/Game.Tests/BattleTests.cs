@@ -56,4 +56,44 @@ public class BattleTests
             Assert.Empty(game.host.Exceptions);
         }
     }
+
+    /// <summary>The current team's fighting slots fight beside the hero in the places the client gives them (by seq), with the
+    /// max HP of their attributes; the third waits and takes the place of the first to fall (map 3002's three Ogre Kings outlast
+    /// the first).</summary>
+    [Fact]
+    public void The_team_fights_beside_the_hero_and_the_waiting_mercenary_replaces_a_fallen_one()
+    {
+        using (var game = new Game())
+        {
+            Assert.True(game.EnterTown("captain"));
+            GameServer.Role role = game.World.Find("captain");
+            foreach (short id in new short[] { 3001, 1002, 2001 })
+            {
+                role.mercenaries.Add(new LanveTo.INFO_MERCENARY { mercenaryId = id, curStar = 1 });
+                LanveTo.INFO_MERCENARY_SLOT slot = role.slots.Single(x => x.queIdx == 1 && x.career == id / 1000);
+                slot.mercenaryId = id;
+                slot.seq = (byte)(id == 3001 ? 1 : id == 1002 ? 2 : 3);
+                GameServer.Mercenaries.Update(role, slot);
+            }
+            role.maxMapId = 3001;
+            role.curMapId = 3002;
+            game.Restart();
+            Assert.True(game.LogIn("captain") && game.host.WaitFor("MainTownWindow/Head/Name"), game.host.Screen());
+            Assert.True(game.host.Tap("MainWindow/Common/BattleBtn"));
+            Assert.True(game.host.WaitFor("BattleWindow/Controls/BossBtn", 600), game.host.Screen());
+            Assert.True(game.host.Tap("BattleWindow/Controls/BossBtn"));
+            SceneMgr scene = BattleLogic.Instance.SceneMgr;
+            for (int i = 0; i < 100 && (scene.BackObjList == null || scene.BackObjList.Count == 0); i++)
+                game.host.Frames(1);
+            Assert.Equal(2001, scene.BackObjList.Single().objId);
+            Assert.Equal("Apprentice", scene.TeamList[2].Name);
+            Assert.Equal(110, scene.TeamList[2].MaxHp);
+            Assert.Equal("Knight", scene.TeamList[3].Name);
+            Assert.Equal(220, scene.TeamList[3].MaxHp);
+            for (int i = 0; i < 300 && scene.TeamList[2].Name != "Archer"; i++)
+                game.host.Frames(10);
+            Assert.Contains(Singleton<GameData>.Instance.chatData.ContentList, m => m.MessageText.Contains("Archer[-] joins the fight."));
+            Assert.Empty(game.host.Exceptions);
+        }
+    }
 }

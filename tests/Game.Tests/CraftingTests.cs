@@ -423,6 +423,12 @@ public class CraftingTests
             Assert.Equal("Strength", game.Label("AttrDetailWindow/ScrollView/Table/AttrDetailItem(Clone)[1]/Text1Label"));
             Assert.Equal((heroStr - 10 + rolled).ToString(), game.Label("AttrDetailWindow/ScrollView/Table/AttrDetailItem(Clone)[1]/Value1Label"));
             Assert.Equal(role.BtScore.ToString(), game.Label("AttrDetailWindow/Head/GradeValue"));
+            // The combat rows hold what the lines say strength and agility give.
+            Assert.EndsWith(" +" + (heroStr - 10 + rolled) + " physical defence)", game.Label("AttrDetailWindow/ScrollView/Table/AttrDetailItem(Clone)[2]/Text2Label"));
+            Assert.Equal((heroStr - 10 + rolled).ToString(), game.Label("AttrDetailWindow/ScrollView/Table/AttrDetailItem(Clone)[18]/Value1Label"));
+            string agi = game.Label("AttrDetailWindow/ScrollView/Table/AttrDetailItem(Clone)[3]/Value1Label");
+            Assert.Equal("(+" + agi + " critical)", game.Label("AttrDetailWindow/ScrollView/Table/AttrDetailItem(Clone)[4]/Text2Label"));
+            Assert.Equal(agi, game.Label("AttrDetailWindow/ScrollView/Table/AttrDetailItem(Clone)[26]/Value1Label"));
             Assert.Empty(game.host.Exceptions);
         }
     }

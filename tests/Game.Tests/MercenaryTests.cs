@@ -211,6 +211,12 @@ public class MercenaryTests
             Assert.True(Until(game, () => game.host.Find(Container + "Grid/MainHand").transform.Find("Icon").gameObject.activeSelf), game.host.Screen());
             Assert.Equal(1, role.equips.Single().roleId);
             Assert.Equal(511, warrior.btScore);
+            // The Knight's attribute window: its stamina (24) gives ten times as much max HP.
+            Assert.True(game.host.Tap("EquipWindow/BottomWidget/AttrContainer/MoreAttributeBtn"));
+            Assert.True(game.host.WaitFor("AttrDetailWindow/ScrollView/Table/AttrDetailItem(Clone)[10]"), game.host.Screen());
+            Assert.Equal("Max HP", game.Label("AttrDetailWindow/ScrollView/Table/AttrDetailItem(Clone)[10]/Text1Label"));
+            Assert.Equal("240", game.Label("AttrDetailWindow/ScrollView/Table/AttrDetailItem(Clone)[10]/Value1Label"));
+            Assert.True(game.host.Tap("AttrDetailWindow/CloseBtn"));
 
             Assert.True(game.host.Tap("EquipWindow/TopWidget/MercenaryIcon2"));
             Choose(game, Container + "ReplaceButton", 0);
