@@ -218,7 +218,13 @@ public class MercenaryTests
             Assert.True(Until(game, () => game.host.Find(Container + "Grid/MainHand").transform.Find("Icon").gameObject.activeSelf), game.host.Screen());
             Assert.True(Until(game, () => TipsManager.Instance.shown.Any(t => t.msg.Contains("Raise its stars first"))), game.host.Screen());
             Assert.Equal(new[] { 1, 0 }, role.equips.Select(e => e.roleId));
-            Assert.Equal(88, warrior.btScore);
+            Assert.Equal(511, warrior.btScore);
+            // The Knight's attribute window: its stamina (24) gives ten times as much max HP.
+            Assert.True(game.host.Tap("EquipWindow/BottomWidget/AttrContainer/MoreAttributeBtn"));
+            Assert.True(game.host.WaitFor("AttrDetailWindow/ScrollView/Table/AttrDetailItem(Clone)[10]"), game.host.Screen());
+            Assert.Equal("Max HP", game.Label("AttrDetailWindow/ScrollView/Table/AttrDetailItem(Clone)[10]/Text1Label"));
+            Assert.Equal("240", game.Label("AttrDetailWindow/ScrollView/Table/AttrDetailItem(Clone)[10]/Value1Label"));
+            Assert.True(game.host.Tap("AttrDetailWindow/CloseBtn"));
 
             Assert.True(game.host.Tap("EquipWindow/TopWidget/MercenaryIcon2"));
             Choose(game, Container + "ReplaceButton", 0);
@@ -226,7 +232,7 @@ public class MercenaryTests
 
             Assert.True(game.host.Tap("EquipWindow/TopWidget/MercenaryArrayButton"));
             Assert.True(game.host.WaitFor(Team + "/Active/EditorBtn"), game.host.Screen());
-            Assert.Equal("131", game.Label(Team + "/Score"));
+            Assert.Equal("773", game.Label(Team + "/Score"));
             Assert.True(game.host.Tap(Team + "/Active/EditorBtn"));
             Assert.True(UICamera.Drag(game.host.Find(Team + "/Slots/Slot1"), new UnityEngine.Vector2(150, 0), game.host.Find(Team + "/Slots/Slot2")));
             Assert.True(game.host.Tap("MercenaryArrayWindow/ConfirmButton"));
