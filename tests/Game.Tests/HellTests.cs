@@ -22,8 +22,11 @@ public class HellTests
             for (int i = 0; i < 300 && Singleton<GameData>.Instance.hellData.curHellInfo == null; i++)
                 game.host.Frames(1);
             Assert.True(game.host.Tap("MainTownWindow/Buildings/PVEEntrance"));
+            // The hub opens over the town, and a tap beside its buttons closes it.
+            Assert.True(shows("PVEEntrance/HellButton/Progress", "Floor 1") && game.host.Tap("PVEEntrance/Bg"), game.host.Screen());
+            Assert.Null(game.host.Find("PVEEntrance"));
+            Assert.True(game.host.Tap("MainTownWindow/Buildings/PVEEntrance"));
             Assert.True(shows("PVEEntrance/HellButton/Progress", "Floor 1"), game.host.Screen());
-            Assert.NotNull(game.host.Find("MainTownWindow/Head"));
             Assert.True(game.host.Tap("PVEEntrance/HellButton"));
             Assert.True(shows("HellWindow/Floor", "Floor 1"), game.host.Screen());
             Assert.Equal("Imp Gatekeeper", game.Label("HellWindow/Boss/Name"));
