@@ -67,6 +67,8 @@ public class SuitTests
             Assert.Equal(me.name, keeper.suitRecords[0].name);
             Assert.Equal(4, me.suitGrabs);
             Assert.True(game.host.Tap("EliteSuccess/Panel/CloseBtn"));
+            // The grab was a fight on the battle screen; closing its result opens the suits anew, the armour ready to compose.
+            Assert.True(game.WaitForText(Rows + "item1/Name", "Titan Armour"), game.host.Screen());
             // Back in the town, the suits show the armour ready to compose.
             Assert.True(game.host.Tap(Win + "BackBtn") && game.host.WaitFor("PVPEntrance/suit") && game.host.Tap("PVPEntrance/suit"));
             Assert.True(game.host.WaitFor(Rows + "item1/ComBtn"), game.host.Screen());
