@@ -66,7 +66,7 @@ public class TipsManager : Singleton<TipsManager>
     GameObject Show(TipsData data, float seconds, string icon)
     {
         shown.Add(data);
-        Debug.Log("Tips: " + data.msg);
+        Debug.Log("Tips: " + (string.IsNullOrEmpty(icon) ? data.msg : ("<" + icon + "> " + data.msg).TrimEnd()));
         GameObject root = Singleton<UIManager>.Instance.UIScaleRoot;
         if (root == null)
             return null;
