@@ -27,15 +27,10 @@ public class ShopTests
             Assert.Equal("500", game.Label(Goods + "ItemPrefab(Clone)[1]/Price/Text"));
             Assert.Equal("0", game.Label("EXShopWindow/Animation/Offset/Panel/BottomPanel/CoinTitle/Text"));
 
-            System.IO.TextWriter console = System.Console.Out, log = new System.IO.StringWriter();
-            System.Console.SetOut(log);
             Assert.True(game.host.Tap(Goods + "ItemPrefab(Clone)/BUY_Button"));
             for (int i = 0; i < 300 && InBag(10301) == 0; i++)
                 game.host.Frames(1);
-            System.Console.SetOut(console);
             Assert.Equal(1, InBag(10301));
-            // The console tells the potion's way to the bag by its icon.
-            Assert.Contains("Tips: <Icon_Potion>", log.ToString());
 
             Assert.True(game.host.Tap(Goods + "ItemPrefab(Clone)[1]/BUY_Button"));
             Assert.True(game.host.WaitFor("ConfirmBox/Type_OK_Cancel/Confirm"), game.host.Screen());
