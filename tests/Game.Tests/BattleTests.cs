@@ -36,7 +36,7 @@ public class BattleTests
             Assert.True(game.host.WaitFor("ActorBuffInfo/NoneBuff"), game.host.Screen());
             Assert.Equal(PlayerData.GetPlayerIconByCareer(role.career, role.sex), game.host.Find("ActorBuffInfo/Roles/Role1/Avatar").GetComponent<UISprite>().spriteName);
             Assert.True(game.host.Tap("ActorBuffInfo/CloseBtn"));
-            for (int i = 0; i < 150 && !game.host.Screen().Contains("Victory!"); i++)
+            for (int i = 0; i < 150 && !game.host.Screen().Contains("You reach Old Road."); i++)
                 game.host.Frames(10);
             string screen = game.host.Screen();
             Assert.Contains("Forest Wolf[-] with Cleave for", screen);
@@ -80,7 +80,7 @@ public class BattleTests
 
     /// <summary>The current team's fighting slots fight beside the hero in the places the client gives them (by seq), with the
     /// max HP of their attributes; the third waits and takes the place of the first to fall (map 3002's three Ogre Kings outlast
-    /// the first).</summary>
+    /// the first); the log shows its newest line.</summary>
     [Fact]
     public void The_team_fights_beside_the_hero_and_the_waiting_mercenary_replaces_a_fallen_one()
     {
@@ -114,6 +114,8 @@ public class BattleTests
             for (int i = 0; i < 300 && scene.TeamList[2].Name != "Archer"; i++)
                 game.host.Frames(10);
             Assert.Contains(Singleton<GameData>.Instance.chatData.ContentList, m => m.MessageText.Contains("Archer[-] joins the fight."));
+            // The log shows its newest line however long the fight.
+            Assert.Contains(Singleton<GameData>.Instance.chatData.ContentList.Last().MessageText, game.host.Screen());
             Assert.Empty(game.host.Exceptions);
         }
     }
