@@ -48,6 +48,7 @@ public class ShopTests
                 Assert.True(game.host.WaitFor(Packs + "BUY_Button"), game.host.Screen());
                 Assert.Equal("Daily Supply Pack", game.Label(Packs + "ItemTitle/Text"));
                 Assert.Null(game.host.Find(Packs + "SoldOutHint"));
+                Assert.Equal("Limit 1 every 24 hours (0/1 bought)", game.Label(Packs + "RestrictHint/Label"));
                 Assert.True(game.host.Tap(Packs + "BUY_Button"));
                 Assert.True(game.host.WaitFor(Packs + "SoldOutHint"), game.host.Screen());
                 Assert.Equal(day, InBag(10142));
@@ -63,6 +64,7 @@ public class ShopTests
             Assert.True(game.host.Tap("EXShopWindow/Animation/Offset/Panel/TopPanel/TAB/Buff"));
             Assert.True(game.host.WaitFor(Boosts + "BUY_Button"), game.host.Screen());
             Assert.Equal("Experience Boost", game.Label(Boosts + "ItemTitle/Text"));
+            Assert.Equal("Lasts: 1 d", game.Label(Boosts + "TimeHint/Label"));
             Assert.True(game.host.Tap(Boosts + "BUY_Button"));
             for (int i = 0; i < 300 && Singleton<GameData>.Instance.playerData.buffInfo.expBuff == 0; i++)
                 game.host.Frames(1);
