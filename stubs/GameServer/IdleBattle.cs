@@ -59,6 +59,12 @@ namespace GameServer
             return a == null ? 0 : a.attrVal;
         }
 
+        /// <summary>The role's hero as a fighter of the battle head, on side (and at place) side.</summary>
+        public static INFO_ENTITY Hero(Role r, byte side)
+        {
+            return new INFO_ENTITY { oType = 1, objId = r.id, side = side, pos = side, career = r.career, sex = r.sex, name = r.name, lv = r.lv, hp = Attr(r.attrs, AttrEnum.ATTR_MAXHP) };
+        }
+
         /// <summary>Plays the role against the map's monsters, hit by hit from their attributes, and sends the battle head
         /// (of battle type btype) and each round; true when the role wins.</summary>
         public static bool Play(Session s, R2CfgMap map, byte btype)
@@ -66,7 +72,7 @@ namespace GameServer
             Role r = s.role;
             var hero = new Fighter
             {
-                info = new INFO_ENTITY { oType = 1, objId = r.id, side = 1, pos = 1, career = r.career, sex = r.sex, name = r.name, lv = r.lv, hp = Attr(r.attrs, AttrEnum.ATTR_MAXHP) },
+                info = Hero(r, 1),
                 attMin = Attr(r.attrs, AttrEnum.ATTR_ATT_MIN), attMax = Attr(r.attrs, AttrEnum.ATTR_ATT_MAX),
                 skills = Casts(r),
             };

@@ -100,12 +100,6 @@ namespace GameServer
                 s.Send(new W2C_ITEM_BAG_DELETE { delArray = { item.itemGuid } });
         }
 
-        private static INFO_ENTITY Hero(Role r, byte side)
-        {
-            return new INFO_ENTITY { oType = 1, objId = r.id, side = side, pos = side, career = r.career, sex = r.sex, name = r.name, lv = r.lv,
-                hp = r.attrs.Where(a => a.attrId == (byte)AttrEnum.ATTR_MAXHP).Sum(a => a.attrVal) };
-        }
-
         private static void SendInfo(Session s)
         {
             DateTime now = DateTime.UtcNow;
@@ -147,7 +141,7 @@ namespace GameServer
             me.suitGrabs--;
             bool win = me.BtScore >= victim.BtScore;
             // The grab is a fight on the battle screen (BTLTYPE_PVP_SUIT) of the two heroes, decided by the scores alone (no rounds).
-            s.Send(new W2C_BATTLE_HEAD { btype = (byte)CommEnum.ENUM_BTLTYPE.BTLTYPE_PVP_SUIT, objArray = { Hero(me, 1), Hero(victim, 2) } });
+            s.Send(new W2C_BATTLE_HEAD { btype = (byte)CommEnum.ENUM_BTLTYPE.BTLTYPE_PVP_SUIT, objArray = { IdleBattle.Hero(me, 1), IdleBattle.Hero(victim, 2) } });
             s.Send(new W2C_BATTLE_TAIL { isWin = (byte)(win ? 1 : 0) });
             if (win)
             {

@@ -55,12 +55,6 @@ namespace Spine
                 End(this, trackIndex);
         }
 
-        /// <summary>Forgets every track without telling anyone (a skeleton set up again).</summary>
-        public void ClearTracks()
-        {
-            tracks.Clear();
-        }
-
         public void Update(float delta)
         {
             for (int i = 0; i < tracks.Count; i++)
