@@ -11,7 +11,7 @@ public class BagTests
         return done();
     }
 
-    /// <summary>A potion used from its detail window pays its R2CfgGift row; one expansion costs 100 diamonds, the next one lacks them.</summary>
+    /// <summary>A potion's detail closes back to the bag; used from its detail window it pays its R2CfgGift row; one expansion costs 100 diamonds, the next one lacks them.</summary>
     [Fact]
     public void The_bag_uses_a_potion_and_expands_for_diamonds()
     {
@@ -32,6 +32,9 @@ public class BagTests
             Assert.True(game.host.Tap(Cell));
             Assert.True(game.host.WaitFor("GoodsDetailWindow/Type5/Type5Use"), game.host.Screen());
             Assert.Equal("Small Potion", game.Label("GoodsDetailWindow/Center1/NameNum"));
+            Assert.True(game.host.Tap("GoodsDetailWindow/CloseBtn"));
+            Assert.True(Until(game, () => game.host.Find("GoodsDetailWindow") == null) && game.host.Tap(Cell), game.host.Screen());
+            Assert.True(game.host.WaitFor("GoodsDetailWindow/Type5/Type5Use"), game.host.Screen());
             Assert.True(game.host.Tap("GoodsDetailWindow/Type5/Type5Use"));
             Assert.True(game.host.WaitFor("GoodsGetWindow/Type2/Contain/Scroll View/Gird/RewardItemPrefab(Clone)"), game.host.Screen());
             Assert.True(Until(game, () => game.host.Find("GoodsDetailWindow") == null), game.host.Screen());

@@ -21,10 +21,13 @@ public class BattleTests
             Assert.Equal("0%", game.Label("BattleWindow/Top/Exp"));
             role.attrs.FindAll(a => a.attrId == (byte)AttrEnum.ATTR_ATT_MIN || a.attrId == (byte)AttrEnum.ATTR_ATT_MAX).ForEach(a => a.attrVal = 20);
             Assert.True(game.host.Tap("BattleWindow/Controls/BossBtn"));
-            // During the fight the boss button is gone.
+            // During the fight the boss button is gone and a map can't be chosen.
             for (int i = 0; i < 100 && game.host.Find("BattleWindow/Controls/BossBtn") != null; i++)
                 game.host.Frames(1);
             Assert.Null(game.host.Find("BattleWindow/Controls/BossBtn"));
+            Assert.True(game.host.Tap("BattleWindow/Tabs/MapTab") && game.host.Tap("BattleWindow/MapPanel/Maps/Map[0]"));
+            Assert.Contains(TipsManager.Instance.shown, t => t.msg.Contains("You can't change maps during a fight."));
+            Assert.True(game.host.Tap("BattleWindow/Tabs/LogTab"));
             for (int i = 0; i < 150 && !game.host.Screen().Contains("is Weakened"); i++)
                 game.host.Frames(10);
             Assert.Contains("Forest Wolf[-] with Cleave for 24 damage.", game.host.Screen());

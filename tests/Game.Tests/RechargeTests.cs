@@ -3,12 +3,16 @@ using Xunit;
 
 public class RechargeTests
 {
+    /// <summary>The VIP window opens over the town and over the store, and closes back to them.</summary>
     [Fact]
     public void The_store_lists_the_products_a_buy_stays_unpaid_and_VIP_stays_at_level_0()
     {
         using (var game = new Game())
         {
             Assert.True(game.EnterTown("payer"), game.host.Screen());
+            Assert.True(game.host.WaitFor("MainTownWindow/VIPBtn") && game.host.Tap("MainTownWindow/VIPBtn") && game.host.WaitFor("VIPWindow/CloseBtn"), game.host.Screen());
+            Assert.True(game.host.Tap("VIPWindow/CloseBtn"));
+            Assert.True(game.host.WaitFor("MainTownWindow/Head") && game.host.Find("VIPWindow") == null, game.host.Screen());
             Assert.True(game.host.WaitFor("MainTownWindow/Activitys/btn_0"), game.host.Screen());
             Assert.True(game.host.Tap("MainTownWindow/Activitys/btn_0"));
             Assert.True(game.host.WaitFor("FirstRechargeWindow/Rewards/RewardItem2"), game.host.Screen());
@@ -43,6 +47,8 @@ public class RechargeTests
             Assert.True(game.host.Tap("VIPWindow/RightBtn"));
             Assert.Equal("1", game.Label("VIPWindow/Page/Lv"));
             Assert.Equal("Extra gold buys a day: 1\nExtra gold from battles: 5%\nElite stages bought a day: 4\nRushes bought a day: 4", game.Label("VIPWindow/Page/Rights"));
+            Assert.True(game.host.Tap("VIPWindow/CloseBtn") && game.host.Tap("RechargeWindow/CloseBtn"), game.host.Screen());
+            Assert.True(game.host.WaitFor("MainTownWindow/Head") && game.host.Find("RechargeWindow") == null, game.host.Screen());
             Assert.Empty(game.host.Exceptions);
         }
     }
