@@ -88,7 +88,7 @@ namespace GameServer
 
         /// <summary>A piece gives a tenth of its price in melt value and a strengthening stone for each quality step; a sealed piece
         /// also gives seal stones, the counts that the client's smelt confirmation shows: 10 for a dark-green piece, 15 once unsealed,
-        /// 2 and 3 for the others.</summary>
+        /// 2 and 3 for the others. The bag gets the new stacks; the reply's results list what the smelt gave.</summary>
         private static void Melt(Session s, World world, List<int> guids)
         {
             Role r = s.role;
@@ -108,10 +108,11 @@ namespace GameServer
             r.melt += melt;
             W2C_MELT_RESULT reply = new W2C_MELT_RESULT { meltVal = r.melt, delArray = pieces.Select(e => e.itemGuid).ToList() };
             reply.resultItem.Add(new INFO_ITEM { itemId = (short)Currency.MELT, stack = melt });
-            if (stones > 0)
-                reply.updateItems.Add(Bag.Add(world, r, Stone, stones));
-            if (seals > 0)
-                reply.updateItems.Add(Bag.Add(world, r, Seal.Stone, seals));
+            foreach ((short id, int count) in new[] { (Stone, stones), (Seal.Stone, seals) }.Where(g => g.Item2 > 0))
+            {
+                Bag.Give(world, s, id, count);
+                reply.resultItem.Add(new INFO_ITEM { itemId = id, stack = count });
+            }
             s.Send(reply);
         }
 

@@ -475,8 +475,8 @@ public class CraftingTests
     }
 
     /// <summary>The soul make's sealed blade, one a day, smelted from its detail gives back 10 seal stones (the confirmation shows
-    /// them); the fourth day's blade unseals for 20 of the 30 into three seal attributes; its seal rolls again for 5 stones each,
-    /// twice; a third roll without stones is refused.</summary>
+    /// them; the result shows the 6 stones and 10 seal stones each smelt gave, onto those held); the fourth day's blade unseals for
+    /// 20 of the 30 into three seal attributes; its seal rolls again for 5 stones each, twice; a third roll without stones is refused.</summary>
     [Fact]
     public void Unsealing_a_piece_and_rolling_its_seal_again_for_seal_stones()
     {
@@ -505,6 +505,9 @@ public class CraftingTests
                 Assert.True(game.WaitForText("ConfirmBox/Content", "Suit equipment is among them. Smelt it anyway?"), game.host.Screen());
                 Assert.True(game.host.Tap("ConfirmBox/Type_OK_Cancel/Confirm"));
                 Assert.True(Until(game, () => Singleton<GameData>.Instance.consumeItemBagListData.findItemNumByItemID(10200) == 10 * day), game.host.Screen());
+                Assert.True(Until(game, () => game.host.Find("GoodsGetWindow/Type1/Contain/Scroll View/Gird")?.GetComponentsInChildren<UILabel>()
+                    .Select(l => l.text).SequenceEqual(new[] { "x6", "x10" }) == true), game.host.Screen());
+                Assert.True(game.host.Tap("GoodsGetWindow/CloseBtn"));
                 Assert.Empty(role.equips);
                 role.day = role.day.AddDays(-1);
             }
