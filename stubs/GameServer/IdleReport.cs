@@ -1,7 +1,7 @@
 // Stand-in for the game's server: what the idle battle earns while the player is away. On entering after time away
 // (W2C_IDLE_OFFLINE, itype 1) the current map's idle battle has gone on at its own rate (a fight each avgTime seconds,
 // each paying the map's gold and experience, as C2W_EXPGOLDRATE reports), for up to a day. A rush (C2W_IDLE_RUSH, then
-// W2C_IDLE_OFFLINE itype 2) is two hours of the idle battle on the furthest passed map at once, for one of the day's
+// W2C_IDLE_OFFLINE itype 2) is two hours of the idle battle on the current map at once, for one of the day's
 // three free rushes or, when none is left, for the R2CfgCounter price of the day's next buy in diamonds, as many buys
 // a day as the role's VIP level gives (VIPFUNC_MAX_RUSH); W2C_RUSH_POINT_INFO tells the client what is left.
 using System;
@@ -49,8 +49,8 @@ namespace GameServer
             server.On(ProtoID.C2W_IDLE_RUSH, (s, bytes) =>
             {
                 Role r = s.role;
-                R2CfgMap passed = R2ConfigBase<int, R2CfgMap>.dataMap.Get(r.maxMapId);
-                if (passed == null || passed.avgTime <= 0)
+                R2CfgMap map = R2ConfigBase<int, R2CfgMap>.dataMap.Get(r.curMapId);
+                if (r.maxMapId == 0 || map == null || map.avgTime <= 0)
                 {
                     s.Send(new W2C_SERVER_ERROR { etype = 1, errcode = NoMapPassed });
                     return;
@@ -82,7 +82,7 @@ namespace GameServer
                     s.Send(new W2C_DIAMOND_UPDATE { op = ProtoID.C2W_IDLE_RUSH, val = -price.diamondRush, balance = r.diamond });
                 }
                 s.Send(RushInfo(r));
-                s.Send(Earn(s, r.maxMapId, RushTime, Rush));
+                s.Send(Earn(s, r.curMapId, RushTime, Rush));
             });
         }
 

@@ -29,8 +29,9 @@ public class IdleReportTests
         }
     }
 
-    /// <summary>A rush fights two hours of the furthest passed map's idle battle at once (map 1: 360 fights of 10 gold):
-    /// the day's free rush first, then one bought for its R2CfgCounter price; the next buy is refused without diamonds.</summary>
+    /// <summary>A rush fights two hours of the current map's idle battle at once (past map 1, on map 2: 360 fights of 12
+    /// gold) and its report names that map: the day's free rush first, then one bought for its R2CfgCounter price; the
+    /// next buy is refused without diamonds.</summary>
     [Fact]
     public void A_free_rush_and_a_bought_one_report_two_hours_of_gold_and_the_next_is_refused_without_diamonds()
     {
@@ -47,6 +48,9 @@ public class IdleReportTests
             Assert.True(game.host.Tap("BattleWindow/MapPanel/Maps/Map"));
             for (int i = 0; i < 100 && Singleton<GameData>.Instance.mapdata.LatestMapID != 1; i++)
                 game.host.Frames(1);
+            Assert.True(game.host.Tap("BattleWindow/MapPanel/Maps/Map[1]"));
+            for (int i = 0; i < 100 && Singleton<GameData>.Instance.mapdata.CurMapID != 2; i++)
+                game.host.Frames(1);
             foreach (string price in new[] { "x1", "x20" })
             {
                 Assert.True(game.host.Tap("BattleWindow/Controls/RushBtn"));
@@ -54,12 +58,13 @@ public class IdleReportTests
                 Assert.Equal(price, game.Label("ConfirmBox/Icon/IconTips"));
                 Assert.True(game.host.Tap("ConfirmBox/Type_OK_Cancel/Confirm"));
                 Assert.True(game.host.WaitFor("ReportWindow/Gold/Num", 600), game.host.Screen());
-                Assert.Equal("+3600", game.Label("ReportWindow/Gold/Num"));
+                Assert.Equal("+4320", game.Label("ReportWindow/Gold/Num"));
+                Assert.Equal("Old Road", game.Label("ReportWindow/Map"));
                 Assert.Equal("2 h", game.Label("ReportWindow/Time/Num"));
                 Assert.True(game.host.Tap("ReportWindow/CloseBtn"));
                 game.host.Frames(5);
             }
-            Assert.Equal(7200, role.gold);
+            Assert.Equal(8640, role.gold);
             Assert.Equal(0, role.diamond);
             Assert.True(game.host.Tap("BattleWindow/Controls/RushBtn"));
             Assert.True(game.host.WaitFor("ConfirmBox/Type_OK_Cancel/Confirm"), game.host.Screen());
@@ -69,7 +74,7 @@ public class IdleReportTests
             Assert.Contains(TipsManager.Instance.shown, t => t.msg.Contains("Not enough diamonds."));
             Assert.Null(game.host.Find("ReportWindow"));
             Assert.Equal(1, role.rushBuy);
-            Assert.Equal(7200, role.gold);
+            Assert.Equal(8640, role.gold);
             Assert.Empty(game.host.Exceptions);
         }
     }
