@@ -63,7 +63,7 @@ namespace GameServer
             return roles.Take(Len).Select(r => new INFO_RANK_ITEM
             {
                 pid = r.id, rid = (byte)k, career = r.career, hero = r.career, name = r.name, sex = r.sex, gName = "",
-                lv = r.lv, mainVal = value(r), sign = r.sign
+                lv = r.lv, mainVal = value(r), sign = r.sign, regenerateLv = r.regenerateLv
             }).ToList();
         }
     }

@@ -11,6 +11,7 @@ public class RankingTests
         using (TcpClient other = game.LogInElsewhere("rankrival"))
         {
             CreateRole(other, "Rival", 3);
+            game.World.FindByName("Rival").regenerateLv = 1;
             Assert.True(game.LogIn("ranker") && game.host.WaitFor("LoginWindow/CreatRolePanel/CreateBtn"));
             Assert.True(game.host.Tap("LoginWindow/CreatRolePanel/Roles/Warrior/Click"));
             Assert.True(game.host.Tap("LoginWindow/CreatRolePanel/CreateBtn") && game.host.WaitFor("MainTownWindow/Head/Name"));
@@ -25,6 +26,8 @@ public class RankingTests
             Assert.Equal("Level ranking", game.Label("RankingListPanel/Title"));
             Assert.Equal("Rival", game.Label("RankingListPanel/Scroll/Grid/Template(Clone)[0]/Name"));
             Assert.Equal(me, game.Label("RankingListPanel/Scroll/Grid/Template(Clone)[1]/Name"));
+            Assert.Equal("Reborn_BG1", game.host.Find("RankingListPanel/Scroll/Grid/Template(Clone)[0]/Head/Regenerate/BGSprite").GetComponent<UISprite>().spriteName);
+            Assert.Null(game.host.Find("RankingListPanel/Scroll/Grid/Template(Clone)[1]/Head/Regenerate"));
             Assert.Equal("My rank: 2", game.Label("RankingListPanel/MyRank"));
 
             Assert.True(game.host.Tap("RankingListPanel/CloseBtn"));
