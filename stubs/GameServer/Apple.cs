@@ -42,12 +42,16 @@ namespace GameServer
                 {
                     r.diamond -= price;
                     s.Send(new W2C_DIAMOND_UPDATE { op = ProtoID.C2W_PAY_APPLE, val = -price, balance = r.diamond });
-                    R2CfgRoleExp level;
-                    if (R2ConfigBase<int, R2CfgRoleExp>.dataMap.TryGetValue(r.lv, out level))
-                        Pack.AddExp(r, s, (int)level.lvexp);
                     r.appleType = GoldApple;
                     r.appleExpire = World.Now() + EffectSeconds;
                     s.Send(new W2C_PAY_APPLE_EFFECT_INFO { appleType = r.appleType, expireTime = r.appleExpire });
+                    R2CfgRoleExp level;
+                    if (R2ConfigBase<int, R2CfgRoleExp>.dataMap.TryGetValue(r.lv, out level))
+                    {
+                        // The world level after the new level goes out before a level shop that it opens rebuilds the town's icons.
+                        Pack.AddExp(r, s, (int)level.lvexp, () => SendInfo(world, s));
+                        return;
+                    }
                 }
                 SendInfo(world, s);
             });

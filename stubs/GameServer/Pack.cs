@@ -56,8 +56,9 @@ namespace GameServer
             return true;
         }
 
-        /// <summary>Adds experience; the level rises while the R2CfgRoleExp row of the level asks no more and a next row exists (a new level may open a time shop).</summary>
-        public static void AddExp(Role r, Session s, int count)
+        /// <summary>Adds experience; the level rises while the R2CfgRoleExp row of the level asks no more and a next row exists (a new level may open a time shop,
+        /// sent after what beforeShops sends).</summary>
+        public static void AddExp(Role r, Session s, int count, System.Action beforeShops = null)
         {
             short before = r.lv;
             r.expr += count;
@@ -70,6 +71,7 @@ namespace GameServer
                 World.UpdateAttrs(r);
             }
             s.Send(new W2C_EXPR_UPDATE { val = count, lv = r.lv, expr = r.expr });
+            beforeShops?.Invoke();
             if (r.lv != before)
                 Shops.TierUp(s);
         }

@@ -59,7 +59,7 @@ namespace GameServer
         }
 
         /// <summary>What the server sends unasked when the role enters: attributes, team, mail, buffs,
-        /// newbie tasks, check-in, souls, the wing and feather asks, after the account and before the end of the first data.</summary>
+        /// newbie tasks, check-in, souls, the wing and feather asks, the suit grabs and the running apple, after the account and before the end of the first data.</summary>
         public static void Enter(Session s, World world)
         {
             Role r = s.role;
@@ -77,6 +77,8 @@ namespace GameServer
             s.Send(Soul.List(r));
             Wings.Enter(s);
             s.Send(r.autoSell);
+            Suit.SendInfo(s);
+            s.Send(new W2C_PAY_APPLE_EFFECT_INFO { appleType = r.appleType, expireTime = r.appleExpire });
             NewbieTasks.Send(s);
         }
     }

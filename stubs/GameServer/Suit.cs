@@ -100,7 +100,8 @@ namespace GameServer
                 s.Send(new W2C_ITEM_BAG_DELETE { delArray = { item.itemGuid } });
         }
 
-        private static void SendInfo(Session s)
+        /// <summary>The day's grabs, sent on entering too (the profile's grab reads them before the grab window asks).</summary>
+        public static void SendInfo(Session s)
         {
             DateTime now = DateTime.UtcNow;
             s.Send(new W2C_SUITSHARD_ROB_INFO

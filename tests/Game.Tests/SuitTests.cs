@@ -28,24 +28,32 @@ public class SuitTests
         return role.items.Where(i => i.itemId == itemId).Sum(i => i.stack);
     }
 
-    /// <summary>Fragments bought in the world shop: three helm fragments make the Titan Helm; the third armour fragment is grabbed from
-    /// another role that bought two (equal scores: the grabber wins).</summary>
+    /// <summary>Fragments bought in the world shop: three helm fragments make the Titan Helm; the other two armour fragments are grabbed from
+    /// another role that bought two (equal scores: the grabber wins), the first from its profile, a new session's grab asking nothing.</summary>
     [Fact]
     public void Fragments_compose_a_suit_piece_and_a_missing_fragment_is_grabbed_from_another_role()
     {
         using (var game = new Game())
         {
-            Create(game, ("suitkeeper", "Keeper", 1000), ("suitor", "Suitor", 2500));
+            Create(game, ("suitkeeper", "Keeper", 1000), ("suitor", "Suitor", 2000));
             GameServer.Role keeper = game.World.FindByName("Keeper"), me = game.World.FindByName("Suitor");
             LogIn(game, "suitkeeper");
             game.Buy(24002, 2);
             game.Restart();
             LogIn(game, "suitor");
             game.Buy(24001, 3);
-            game.Buy(24002, 2);
+            game.Buy(24002, 1);
             Assert.Equal(0, me.gold);
 
-            Assert.True(game.host.Tap("MainTownWindow/Buildings/DieArena") && game.host.Tap("PVPEntrance/suit"));
+            // The keeper leads the ranking: its profile's Suit tab grabs a fragment at once; once its fight ends, the result opens the suits.
+            Assert.True(game.host.Tap("MainTownWindow/Buttons/Rank") && game.host.WaitFor("RankingWindow/List/Grid/Template(Clone)/Icon"));
+            Assert.True(game.host.Tap("RankingWindow/List/Grid/Template(Clone)/Icon") && game.host.Tap("FriendEquipWindow/Tabs/Suit"));
+            Assert.True(game.host.WaitFor("FriendEquipWindow/Windos/Suit/Suit/Group/Grid/Fragment/RobBtn"), game.host.Screen());
+            Assert.True(game.host.Tap("FriendEquipWindow/Windos/Suit/Suit/Group/Grid/Fragment/RobBtn"));
+            Assert.True(game.WaitForText("EliteSuccess/Panel/Center/Items/Item/Count", "x1"), game.host.Screen());
+            for (int i = 0; i < 300 && BattleLogic.Instance.CurrentStatus == BattleStateStatus.Fight; i++)
+                game.host.Frames(1);
+            Assert.True(game.host.Tap("EliteSuccess/Panel/CloseBtn") && game.host.WaitFor(Win + "Tabs/Warrior") && game.host.Tap(Win + "Tabs/Warrior"));
             Assert.True(game.host.WaitFor(Rows + "item1/ComBtn"), game.host.Screen());
             Assert.Equal("Titan Helm", game.Label(Rows + "item1/Name"));
             Assert.Equal("Titan Armour", game.Label(Rows + "item2/Name"));
@@ -59,13 +67,13 @@ public class SuitTests
 
             Assert.True(game.host.Tap(Rows + "item2/GrabBtn"));
             Assert.True(game.WaitForText(Grab + "Scroll/Grid/Target/Name", "Keeper"), game.host.Screen());
-            Assert.True(game.WaitForText(Grab + "Times/Count", "Grabs left: 5"), game.host.Screen());
+            Assert.True(game.WaitForText(Grab + "Times/Count", "Grabs left: 4"), game.host.Screen());
             Assert.True(game.host.Tap(Grab + "Scroll/Grid/Target/GrabBtn"));
             Assert.True(game.WaitForText("EliteSuccess/Panel/Center/Items/Item/Count", "x1"), game.host.Screen());
             Assert.Equal(3, Count(me, 24002));
-            Assert.Equal(1, Count(keeper, 24002));
+            Assert.Equal(0, Count(keeper, 24002));
             Assert.Equal(me.name, keeper.suitRecords[0].name);
-            Assert.Equal(4, me.suitGrabs);
+            Assert.Equal(3, me.suitGrabs);
             Assert.True(game.host.Tap("EliteSuccess/Panel/CloseBtn"));
             // The grab was a fight on the battle screen; closing its result opens the suits anew, the armour ready to compose.
             Assert.True(game.WaitForText(Rows + "item1/Name", "Titan Armour"), game.host.Screen());
