@@ -190,9 +190,10 @@ public class MercenaryTests
         Assert.True(game.host.Tap("MercenarySelectWindow/ConfirmButton"));
     }
 
-    /// <summary>On the hero screen the Knight goes into the warrior slot and wears the better sword of the bag (not the helm,
+    /// <summary>On the hero screen the Knight goes into the warrior slot and wears the better sword of the bag (not the helm or belt,
     /// locked below 4 stars), the
-    /// Archer into the ranger slot; in the team window a drag swaps their places, and the Archer fights first.</summary>
+    /// Archer into the ranger slot; in the team window a drag swaps their places, and the Archer fights first. Raised to 4
+    /// stars from its slot, the Knight wears the helm and the belt.</summary>
     [Fact]
     public void Mercenaries_fill_the_team_slots_wear_equipment_and_swap_places()
     {
@@ -204,6 +205,8 @@ public class MercenaryTests
                     r.mercenaries.Add(new INFO_MERCENARY { mercenaryId = id, curStar = (byte)(id == 1002 ? 2 : 1) });
                 r.equips.Add(new INFO_EQUIP { itemGuid = game.World.NewGuid(), itemId = 20001 });
                 r.equips.Add(new INFO_EQUIP { itemGuid = game.World.NewGuid(), itemId = 21002 });
+                r.equips.Add(new INFO_EQUIP { itemGuid = game.World.NewGuid(), itemId = 21007 });
+                r.items.Add(new INFO_ITEM { itemGuid = game.World.NewGuid(), itemId = 10087, stack = 30 });
             });
             Assert.True(game.host.Tap("MainWindow/Common/EquipBtn"));
             Assert.True(game.host.WaitFor("EquipWindow/TopWidget/MercenaryIcon1"), game.host.Screen());
@@ -217,7 +220,7 @@ public class MercenaryTests
             Assert.True(game.host.Tap(Container + "MercWearButton"));
             Assert.True(Until(game, () => game.host.Find(Container + "Grid/MainHand").transform.Find("Icon").gameObject.activeSelf), game.host.Screen());
             Assert.True(Until(game, () => TipsManager.Instance.shown.Any(t => t.msg.Contains("Raise its stars first"))), game.host.Screen());
-            Assert.Equal(new[] { 1, 0 }, role.equips.Select(e => e.roleId));
+            Assert.Equal(new[] { 1, 0, 0 }, role.equips.Select(e => e.roleId));
             Assert.Equal(511, warrior.btScore);
             // The Knight's attribute window: its stamina (24) gives ten times as much max HP.
             Assert.True(game.host.Tap("EquipWindow/BottomWidget/AttrContainer/MoreAttributeBtn"));
@@ -239,6 +242,22 @@ public class MercenaryTests
             Assert.True(Until(game, () => role.slots.Single(x => x.queIdx == 1 && x.career == 2).seq == 1), game.host.Screen());
             Assert.Equal(2, warrior.seq);
             Assert.True(Until(game, () => MercenaryData.CurQueueSlot.SlotList[1].seq == CommEnum.ENUM_MERCENARY.MERCENARY_STATE_FIGHTING_1));
+
+            // Stars 3, 4 and 5 cost 12, 18 and 24 medals.
+            Assert.True(game.host.Tap("EquipWindow/TopWidget/MercenaryIcon1"));
+            Assert.True(game.host.Tap(Container + "UpStarBtn"));
+            Assert.True(game.host.WaitFor("MercStarup/Cost/EnsureBtn"), game.host.Screen());
+            Assert.True(game.host.Tap("MercStarup/Cost/EnsureBtn"));
+            Assert.True(game.WaitForText("MercStarup/Cost/Materials/Grid/Item/Count", "18/18"), game.host.Screen());
+            Assert.True(game.host.Tap("MercStarup/Cost/EnsureBtn"));
+            Assert.True(game.WaitForText("MercStarup/Cost/Materials/Grid/Item/Count", "0/24"), game.host.Screen());
+            Assert.True(game.host.Find("MercStarup/Attrs/Stars/Cur/S4").activeSelf);
+            Assert.Equal(4, role.mercenaries.Single(m => m.mercenaryId == 1002).curStar);
+            Assert.True(game.host.Tap("MercStarup/CloseBtn"));
+            Assert.True(game.host.Tap(Container + "MercWearButton"));
+            Assert.True(Until(game, () => game.host.Find(Container + "Grid/Belt").transform.Find("Icon").gameObject.activeSelf), game.host.Screen());
+            Assert.True(game.host.Find(Container + "Grid/Helm").transform.Find("Icon").gameObject.activeSelf);
+            Assert.Equal(new[] { 1, 1, 1 }, role.equips.Select(e => e.roleId));
             Assert.Empty(game.host.Exceptions);
         }
     }
