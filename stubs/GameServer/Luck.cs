@@ -214,7 +214,7 @@ namespace GameServer
 
         private static INFO_RANK_ITEM Rank(Role r, int list, int points)
         {
-            return new INFO_RANK_ITEM { pid = r.id, rid = (byte)list, career = r.career, hero = r.career, name = r.name, sex = r.sex, gName = "", lv = r.lv, mainVal = points, sign = r.sign };
+            return new INFO_RANK_ITEM { pid = r.id, rid = (byte)list, career = r.career, hero = r.career, name = r.name, sex = r.sex, gName = "", lv = r.lv, mainVal = points, sign = r.sign, regenerateLv = r.regenerateLv };
         }
 
         /// <summary>The role's nine boxes, dealt anew when it has none: each hides one R2CfgAtyShop prize, in random order.</summary>
