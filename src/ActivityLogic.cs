@@ -216,7 +216,7 @@ public class ActivityLogic : Singleton<ActivityLogic>
 		//神秘礼物特殊处理
 		if (recv.param == 44) {
 			if (recv.awardItem.Count > 1) {
-				Singleton<EventManager>.Instance.TriggerEvent(EventManager.EventType.GetLimitActivityReward,recv.awardItem[0],recv.awardItem[1],recv.awardItem[2],recv.awardItem[3],recv.awardItem[4]);
+				Singleton<EventManager>.Instance.TriggerEvent(EventManager.EventType.GetLimitActivityReward,recv.awardItem[0],recv.awardItem[1],recv.awardItem.ElementAtOrDefault(2),recv.awardItem.ElementAtOrDefault(3),recv.awardItem.ElementAtOrDefault(4));
 			} else {
 				INFO_ACTIVITY_ITEM itemData = recv.awardItem [0];
 				Singleton<EventManager>.Instance.TriggerEvent(EventManager.EventType.GetLimitActivityReward,itemData);
