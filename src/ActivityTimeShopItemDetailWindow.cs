@@ -290,8 +290,9 @@ public class ActivityTimeShopItemDetailWindow : WindowBase
 
     private void UpdateContent(OBRANOR.Config.R2CfgGift giftCfg)
     {
-        // Assumes giftID and num have equal length and giftCfg is non-null; entries are appended
-        // to the grid and existing children are not cleared.
+        // Assumes giftID and num have equal length and giftCfg is non-null; existing children are
+        // cleared before entries are appended to the grid.
+        contentGrid.transform.ClearChild();
         for (int i = 0; i < giftCfg.giftID.Count; i++)
         {
             int giftId = giftCfg.giftID[i];
@@ -330,6 +331,7 @@ public class ActivityTimeShopItemDetailWindow : WindowBase
     {
         Dictionary<int, List<OBRANOR.Config.R2CfgShopLv>> dic =
             new Dictionary<int, List<OBRANOR.Config.R2CfgShopLv>>();
+        spContentTable.transform.ClearChild();
 
         foreach (var item in OBRANOR.Config.R2ConfigBase<int, OBRANOR.Config.R2CfgShopLv>.dataList)
         {
@@ -382,6 +384,7 @@ public class ActivityTimeShopItemDetailWindow : WindowBase
 
     private void UpdateMonthCardCotent(OBRANOR.Config.R2CfgGift giftCfg)
     {
+        spContentTable.transform.ClearChild();
         {
             var cgo = UnityEngine.Object.Instantiate(
                 spContentPrefab, Vector3.zero, Quaternion.identity) as GameObject;
