@@ -56,14 +56,17 @@ public class ActivityTopItem : MonoBehaviour
             return;
         }
 
-        // A type id of 0 makes the entry unclickable. Any other value is used directly as a window
-        // id.
+        // A type id of 0 makes the entry unclickable. Otherwise the activity id is passed to the
+        // assigned callback.
         if (m_ActivityData.iTypeId != 0)
         {
             // An award state of 2 shows the detail text as a tip instead of opening the window.
             if (m_ActivityData.iAward != 2)
             {
-                Singleton<UIManager>.Instance.OpenUIWindow((UIManager.WindowID)(m_ActivityData.iTypeId));
+                if (callback != null)
+                {
+                    callback(m_ActivityData.iActivityId);
+                }
             }
             else
             {
