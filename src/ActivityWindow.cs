@@ -87,11 +87,14 @@ public class ActivityWindow : WindowBase {
             return;
         }
         defaultImg.SetActive(false);
-        // Only refreshes existing children and expects no more children than entries, or
-        // dataList[i] goes out of range.
+        // Only refreshes existing children; children beyond the entries are hidden.
         int childCount = topWrapContent.transform.childCount;
         for (int i = 0; i < childCount; ++i) {
             GameObject child = topWrapContent.transform.GetChild(i).gameObject;
+            if (i >= dataList.Count) {
+                child.SetActive(false);
+                continue;
+            }
             ActivityTopItem item = child.GetComponent<ActivityTopItem>();
             item.gameObject.SetActive(true);
             item.UpdateData(dataList[i]);
@@ -109,6 +112,10 @@ public class ActivityWindow : WindowBase {
         // Existing children are reused first; only the missing ones are created below.
         for (int i = 0; i < childCount; ++i) {
             GameObject child = topWrapContent.transform.GetChild(i).gameObject;
+            if (i >= dataList.Count) {
+                child.SetActive(false);
+                continue;
+            }
             ActivityTopItem item = child.GetComponent<ActivityTopItem>();
             item.gameObject.SetActive(true);
             item.ShowUI(dataList[i]);
@@ -221,6 +228,7 @@ public class ActivityWindow : WindowBase {
             return;
         }
         int childCount = bottomGrid.transform.childCount;
+        int shown = 0;
         for (int i = 0; i < dataList.Count; ++i) {
             ActivityData data = dataList[i];
             // Only entries with iPositionType 2 are listed here.
@@ -228,9 +236,9 @@ public class ActivityWindow : WindowBase {
                 continue;
             }
             ActivityBottomItem item = null;
-            // The child slot follows the data index i, not the count of entries shown.
-            if (i < childCount) {
-                GameObject child = bottomGrid.transform.GetChild(i).gameObject;
+            // The child slot follows the count of entries shown, not the data index i.
+            if (shown < childCount) {
+                GameObject child = bottomGrid.transform.GetChild(shown++).gameObject;
                 item = child.GetComponent<ActivityBottomItem>();
             } else {
                 item = bottomItemPrefab.InstantiateToPoint(bottomGrid.transform).GetComponent<ActivityBottomItem>();
