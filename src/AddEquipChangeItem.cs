@@ -31,9 +31,9 @@ public class AddEquipChangeItem : MonoBehaviour
 		{
 			list.Add(current);
 		}
-		// Descending by score, then level, then quality, then uid. The comparer never returns 0,
-		// even for the same item.
-		list.Sort((EquipBagData obj1, EquipBagData obj2) => (obj1.iScore <= obj2.iScore) ? ((obj1.iScore != obj2.iScore) ? 1 : ((obj1.iLv <= obj2.iLv) ? ((obj1.iLv != obj2.iLv) ? 1 : ((obj1.iQuality <= obj2.iQuality) ? ((obj1.iQuality != obj2.iQuality) ? 1 : ((obj1.iUId > obj2.iUId) ? -1 : 1)) : -1)) : -1)) : -1);
+		// Descending by score, then level, then quality, then uid. The comparer returns 0 only
+		// when all four are equal.
+		list.Sort((EquipBagData obj1, EquipBagData obj2) => (obj1.iScore <= obj2.iScore) ? ((obj1.iScore != obj2.iScore) ? 1 : ((obj1.iLv <= obj2.iLv) ? ((obj1.iLv != obj2.iLv) ? 1 : ((obj1.iQuality <= obj2.iQuality) ? ((obj1.iQuality != obj2.iQuality) ? 1 : ((obj1.iUId > obj2.iUId) ? -1 : ((obj1.iUId != obj2.iUId) ? 1 : 0))) : -1)) : -1)) : -1);
 		this.equipKeyList.Clear();
 		for (int i = 0; i < list.Count; i++)
 		{
