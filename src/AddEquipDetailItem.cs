@@ -44,6 +44,7 @@ public class AddEquipDetailItem : MonoBehaviour
 
     public void ShowUI()
     {
+        fromChat = false;
         if (Singleton<GameData>.Instance.equipSign == 1)
         {
             int itemGuid = Singleton<GameData>.Instance.itemGuid;
