@@ -36,13 +36,13 @@ public class AddMakeEquipItem : MonoBehaviour
                 GameObject gameObject = this.tabObject.transform.GetChild(i).gameObject;
                 if (i < itemIDList.Count)
                 {
+                    gameObject.SetActive(true);
                     MakeEquipItem component = gameObject.GetComponent<MakeEquipItem>();
                     component.ShowUI(itemIDList[i]);
                 }
                 else
                 {
-                    // Extra cells are hidden, but reused ones are shown without being activated
-                    // again, so a hidden cell stays hidden when the list grows.
+                    // Extra cells are hidden; reused ones are activated again when the list grows.
                     gameObject.SetActive(false);
                 }
             }
