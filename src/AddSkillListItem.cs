@@ -14,7 +14,7 @@ public class AddSkillListItem : MonoBehaviour
         UIPanel panel = GetComponent<UIPanel>();
         float panelHeight = panel.GetViewSize().y;
         // Places the grid at 38% of the panel's view height.
-        gridObject.transform.position = new Vector3(0, panelHeight * 0.38f, 0);
+        gridObject.transform.localPosition = new Vector3(0, panelHeight * 0.38f, 0);
         TabAddItems();
     }
 
@@ -47,6 +47,7 @@ public class AddSkillListItem : MonoBehaviour
                 go.transform.parent = gridObject.transform;
                 go.transform.localScale = new Vector3( 1, 1, 1 );
             }
+            gridObject.Reposition();
 
 
         } );
