@@ -55,9 +55,9 @@ public class AnnouncementWindow : WindowBase {
     public void ShowAnnouncement(string content)
     {
         UIGameObject.SetActive(true);
-        JsonData jd = JsonMapper.ToObject(content.Trim());
         try
         {
+            JsonData jd = JsonMapper.ToObject(content.Trim());
             string starttime = (string)jd["start"];
             string endtime = (string)jd["finish"];
 
@@ -88,6 +88,7 @@ public class AnnouncementWindow : WindowBase {
             if (TimeKit.CompareTimeWithNow(starttime) || !TimeKit.CompareTimeWithNow(endtime))
                 //判断时间是否在显示区间
             {
+                PlayerPrefs.SetString("AnnouncementWindowStarTime", starttimestring);
                 return;
             }
             string content1 = string.Empty;
