@@ -38,6 +38,8 @@ public class AtlasManager : MonoBehaviour
     public Dictionary<string, UIAtlas> atlasDic = new Dictionary<string, UIAtlas>();
     List<UIAtlas> initAtlas = new List<UIAtlas>();
     public int iPrefab = 0;
+    private const int initAtlasTotal = 30;
+    private int initLoadedNum = 0;
     /// <summary>
     /// Found once with FindObjectOfType and then cached. This stays null while no AtlasManager is
     /// in the scene, and the search runs again on the next access.
@@ -99,7 +101,7 @@ public class AtlasManager : MonoBehaviour
         AssetCacheMgr.Instance.LoadResource<UnityEngine.GameObject>("Textures/Login/Login.prefab", AddAtlasDic);
         AssetCacheMgr.Instance.LoadResource<UnityEngine.GameObject>("Textures/Login/Login_Grey.prefab", AddAtlasDic);
 
-        allAtlasLoaded = true;
+        allAtlasLoaded = initLoadedNum >= initAtlasTotal;
     }
 
     /// <summary>
@@ -223,14 +225,14 @@ public class AtlasManager : MonoBehaviour
        
         if (Directory.Exists(path))
         {
-            int prefabNum = 110;
+            int prefabNum = folder.GetFiles().Count(f => IsPrefabBundle(f.Name));
 
             Debug.Log("---------------!!! prefabNum:" + prefabNum+  "!!!!!  -----------------------");
             foreach (FileInfo file in folder.GetFiles())
             {
                 // These are case-sensitive substring tests, so a file is skipped if any listed
                 // window name appears anywhere in its name.
-                if (file.Name.EndsWith(".unity3d") && !file.Name.Contains(".manifest") && !file.Name.Contains("maintownwindow") && !file.Name.Contains("mainwindow") && !file.Name.Contains("dialogmaskwindow") && !file.Name.Contains("reportwindow") && !file.Name.Contains("newguidetaskwindow") && !file.Name.Contains("battleLogic")&& !file.Name.Contains("activitywindow") && !file.Name.Contains("checkinWindow") && !file.Name.Contains("timesaleswindow") && !file.Name.Contains("bindaccountbox"))
+                if (IsPrefabBundle(file.Name))
                 {
                     string path2 = file.FullName;
                     path2 = path2.Replace("\\", "/");
@@ -248,11 +250,11 @@ public class AtlasManager : MonoBehaviour
                         Debug.Log("---------------!!! initPre:" + prefabNum + "!!!!!  -----------------------");
                         string str = iPrefab.ToString() + "/" + prefabNum;
                         // Progress is reported before the increment, so the first callback shows
-                        // 0/110 and the 55th shows 54/110 (about 0.49).
+                        // 0/prefabNum.
                         loadingWin.ShowPreFebProgress((float)iPrefab / (float)prefabNum, str);
                         iPrefab++;
-                        // Completion needs exactly 110 callbacks.
-                        if (iPrefab == 110)
+                        // Completion needs one callback per qualifying bundle.
+                        if (iPrefab == prefabNum)
                         {
                             allAtlasLoaded = true;
                             Debug.Log("---------------!!! allAtlasLoaded:" + prefabNum + "!!!!!  -----------------------");
@@ -266,6 +268,11 @@ public class AtlasManager : MonoBehaviour
             }
         }
 
+    }
+
+    private static bool IsPrefabBundle(string name)
+    {
+        return name.EndsWith(".unity3d") && !name.Contains(".manifest") && !name.Contains("maintownwindow") && !name.Contains("mainwindow") && !name.Contains("dialogmaskwindow") && !name.Contains("reportwindow") && !name.Contains("newguidetaskwindow") && !name.Contains("battleLogic")&& !name.Contains("activitywindow") && !name.Contains("checkinWindow") && !name.Contains("timesaleswindow") && !name.Contains("bindaccountbox");
     }
 
     public void InitScenes()
@@ -322,6 +329,11 @@ public class AtlasManager : MonoBehaviour
         // The key is the object name up to its first dot, so "PackIcon_Grey.prefab" becomes
         // "PackIcon_Grey". A name without a dot is used whole.
         string name = atlas.name.Split('.')[0];
+        initLoadedNum++;
+        if (initLoadedNum == initAtlasTotal)
+        {
+            allAtlasLoaded = true;
+        }
         // When a name repeats, the first atlas loaded keeps the key and later ones are ignored.
         if (!atlasDic.ContainsKey(name))
         {
