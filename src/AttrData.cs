@@ -254,9 +254,9 @@ public class AttrData
         System.Text.StringBuilder sb = new System.Text.StringBuilder();
         sb.Append("(");
         List<SingleAtt> NewAtt = AttConvert(careerID, new SingleAtt { Key = AttrEnum.ATTR_STA, Value = value });
-        sb.Append(LanguageRead.TextById("Basic_227", NewAtt[0].Value));
+        sb.Append(LanguageRead.TextById("Basic_227", NewAtt[1].Value));
         sb.Append(",");
-        sb.Append(LanguageRead.TextById("Basic_228", NewAtt[1].Value));
+        sb.Append(LanguageRead.TextById("Basic_228", NewAtt[2].Value));
         sb.Append(")");
         return sb.ToString();
     }
