@@ -7,6 +7,7 @@ public class BaseFuncEnable : MonoBehaviour
     public UISprite[] SpriteList = null;
     //Label
     private CustomLabel[] LabelList = null;
+    private Color[] LabelColors = null;
     //button
     public UIWidgetContainer button;
     public int funcID;
@@ -17,6 +18,11 @@ public class BaseFuncEnable : MonoBehaviour
     {
         SpriteList = GetComponentsInChildren<UISprite>(true);
         LabelList = GetComponentsInChildren<CustomLabel>(true);
+        LabelColors = new Color[LabelList.Length];
+        for (int i = 0; i < LabelList.Length; i++)
+        {
+            LabelColors[i] = LabelList[i].color;
+        }
         // Without a config entry for funcID, nothing is registered and the widget is never greyed.
         r2CfgFuncEnable = R2CfgFuncEnable.dataMap.Get(funcID);
         if (r2CfgFuncEnable != null)
@@ -30,8 +36,8 @@ public class BaseFuncEnable : MonoBehaviour
     {
         if (button != null)
         {
-            // Greying only goes one way. Unlocking clears FuncLocked but does not re-enable the
-            // button or restore sprite and label colours.
+            // Unlocking clears FuncLocked, re-enables the button and restores sprite and label
+            // colours.
             if (!GameLogic.CheckFuncEnable(funcID))
             {
                 button.enabled = false;
@@ -47,6 +53,18 @@ public class BaseFuncEnable : MonoBehaviour
             }
             else
             {
+                if (FuncLocked)
+                {
+                    button.enabled = true;
+                    for (int i = 0; i < SpriteList.Length; i++)
+                    {
+                        Assets.Scripts.R2Core.U3DUtils.ChangeSpriteGrey(SpriteList[i], false);
+                    }
+                    for (int i = 0; i < LabelList.Length; i++)
+                    {
+                        LabelList[i].color = LabelColors[i];
+                    }
+                }
                 FuncLocked = false;
             }
         }
