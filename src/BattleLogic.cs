@@ -540,9 +540,9 @@ public class BattleLogic : MonoBehaviour
 			{
 				Singleton<GameData>.Instance.mapdata.CurMapID = m_lastMapData.CurMapID;
 				Singleton<GameData>.Instance.mapdata.LatestMapID = m_lastMapData.LatestMapID;
-				// The stored TimeStamp is an absolute deadline, so this turns it back into time
-				// remaining. For example, maxStay 60 received at 1000 gives 1060, and replaying at
-				// 1020 leaves 40.
+				// The stored TimeStamp is when the stay began, so this turns it back into the time
+				// stayed. For example, maxStay 60 received at 1000 gives 940, and replaying at
+				// 1020 gives 80.
 				Singleton<GameData>.Instance.mapdata.SetMaxStay(TimeKit.currentTimestamp() - m_lastMapData.TimeStamp);
 				m_lastMapData = null;
 				m_sceneMgr.UpdateMapData();
@@ -590,7 +590,7 @@ public class BattleLogic : MonoBehaviour
 				}
 				m_lastMapData.CurMapID = msg.curMapId;
 				m_lastMapData.LatestMapID = msg.maxMapId;
-				m_lastMapData.TimeStamp = msg.maxStay + TimeKit.currentTimestamp();
+				m_lastMapData.TimeStamp = TimeKit.currentTimestamp() - msg.maxStay;
 				DoWhenBattleEnds(() =>
 				{
 					DoChangeMap(null);
