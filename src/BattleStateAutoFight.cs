@@ -48,6 +48,12 @@ public class BattleStateAutoFight : IBattleState
     public void StateExit()
     {
         m_sceneMgr.KillEnermys();
+        if (m_curState != null)
+        {
+            m_curState.StateExit();
+            m_curState = null;
+        }
+        m_stateQueue.Clear();
     }
 
     public void StateExcute()
