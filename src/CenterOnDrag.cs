@@ -79,7 +79,7 @@ public class CenterOnDrag : MonoBehaviour
 
     void OnFinished()
     {
-        if (enabled)
+        if (enabled && closest != null)
         {
 
             // Moving left goes to the next item and moving right to the previous one; no movement
