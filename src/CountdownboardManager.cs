@@ -17,6 +17,11 @@ using Assets.Scripts.R2Core;
     public void ClearAllCounter()
     {
         U3DUtils.RemoveAllChild(_Instance.transform);
+        foreach (GameObject board in _countDownList.Values)
+        {
+            if (board != null)
+                GameObject.Destroy(board);
+        }
         // With the names dropped, later calls build new boards.
         _countDownList.Clear();
     }
