@@ -141,11 +141,11 @@ public class CustomWrapPanel : MonoBehaviour
 
     public void Jumplast()
     {
-        // When the content is shorter than the clipped height it cannot be aligned to the bottom,
+        // When the content is shorter than the clipped length it cannot be aligned to the end,
         // so only a normal wrap runs.
-        float distanceToTravel = mPanel.finalClipRegion.w;
+        float distanceToTravel = mHorizontal ? mPanel.finalClipRegion.z : mPanel.finalClipRegion.w;
         mScroll.InvalidateBounds();
-        float availableDistance = mScroll.bounds.size.y;
+        float availableDistance = mHorizontal ? mScroll.bounds.size.x : mScroll.bounds.size.y;
 
         if (availableDistance < distanceToTravel)
         {
@@ -156,16 +156,19 @@ public class CustomWrapPanel : MonoBehaviour
         for (int i = 0; i < mChildren.Count; i++)
         {
             // Fills from the tail backwards so the last entry shows maxIndex and sits at the
-            // bottom edge of the panel.
+            // bottom or right edge of the panel.
             mchild.Value.UpdateItem(maxIndex - i);
             //如果是第一个则直接设置偏移量
             if (i == 0)
             {
                 Vector3[] v = mPanel.localCorners;
-                Vector3 cen = Vector3.Lerp(v[0], v[3], 0.5f);
-                // Shifts by the entry's pivot fraction so its bottom edge, not its pivot, meets
-                // the panel's bottom.
-                cen.y = cen.y + mchild.Value.itemsize * GetpivotValue(mchild.Value.pivot);
+                Vector3 cen = mHorizontal ? Vector3.Lerp(v[2], v[3], 0.5f) : Vector3.Lerp(v[0], v[3], 0.5f);
+                // Shifts by the entry's pivot fraction so its trailing edge, not its pivot, meets
+                // the panel's trailing edge.
+                if (mHorizontal)
+                    cen.x = cen.x - mchild.Value.itemsize * GetpivotValue(mchild.Value.pivot);
+                else
+                    cen.y = cen.y + mchild.Value.itemsize * GetpivotValue(mchild.Value.pivot);
                 mchild.Value.mtransform.localPosition = cen;
             }
             else
@@ -176,9 +179,9 @@ public class CustomWrapPanel : MonoBehaviour
         }
         if (mChildren == null || mChildren.Count == 0 || mChildrenCatch == null)
             Debug.Log("sdddddd");
-        // Spare pooled entries are then added above the first until index 0 is reached or the pool
+        // Spare pooled entries are then added above the first until minIndex is reached or the pool
         // is empty.
-        while (mChildren.First.Value.realindex > 0 && mChildrenCatch.Count > 0)
+        while (mChildren.First.Value.realindex > minIndex && mChildrenCatch.Count > 0)
         {
             CustomWrapPanelItemBase mmchild = mChildrenCatch.Dequeue();
             mmchild.gameObject.SetActive(true);
@@ -269,9 +272,9 @@ public class CustomWrapPanel : MonoBehaviour
                 }
                 else
                 {
-                    // With no active entry the first one always shows index 0, not minIndex or
+                    // With no active entry the first one always shows minIndex, not
                     // mdefultInitIndex.
-                    mmchild.GetComponent<CustomWrapPanelItemBase>().UpdateItem(0);
+                    mmchild.GetComponent<CustomWrapPanelItemBase>().UpdateItem(minIndex);
                     mmchild.localPosition = Vector3.zero;
                     mChildren.AddFirst(mmchild.GetComponent<CustomWrapPanelItemBase>());
                 }
