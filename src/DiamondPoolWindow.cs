@@ -90,6 +90,7 @@ public class DiamondPoolWindow : WindowBase
                         m_iSendMsgType = 5;
                         m_bSendMsgSign = false;
                         BeginTurn();
+                        m_bRunningSign = true;
                     }
                     else
                     {
