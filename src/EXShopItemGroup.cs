@@ -25,6 +25,8 @@ public class EXShopItemGroup : MonoBehaviour
 		{
 			GameObject item = Object.Instantiate(itemPrefab, Vector3.zero, Quaternion.identity) as GameObject;
 			item.transform.SetParent(shopGrid.transform);
+			item.transform.localScale = Vector3.one;
+			item.transform.localPosition = Vector3.zero;
 			item.SetActive(true);
 
 			EXShopItem exShopItem = item.GetComponent<EXShopItem>();
