@@ -190,6 +190,7 @@ public class EliteFail : WindowBase
     /// </summary>
     private void SetBase()
     {
+        list.Clear();
         Equip.SetActive(GameLogic.CheckFuncEnable(4001, true));
         if (Equip.activeSelf)
         {
@@ -216,6 +217,10 @@ public class EliteFail : WindowBase
             list.Add(Rush);
         }
         int len = list.Count;
+        if (len == 0)
+        {
+            return;
+        }
         int mvec = (1 - len)*R;
         list[0].transform.localPosition = new Vector3(mvec, 0);
         for (int i = 1; i < len; i++)
