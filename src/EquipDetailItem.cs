@@ -196,7 +196,7 @@ public class EquipDetailItem : MonoBehaviour {
 		// GetComponentsInChildren includes the grid's own Transform at index 0, so it is skipped;
 		// the stars are children 1..n, and the first num of them are shown. num 0 or less hides
 		// every star, and num above the child count shows all.
-		Transform[] trans = m_oStarGrid.GetComponentsInChildren<Transform>();
+		Transform[] trans = m_oStarGrid.GetComponentsInChildren<Transform>(true);
 		for (int i = 0;i < trans.Length;i++){
 			if(0 == i)
 				continue;
