@@ -225,8 +225,12 @@ public class EquipWindow : WindowBase
             }
 
             MercenarySlotInfo slotInfo = MercenaryData.CurQueueSlot.SlotList[(int)m_eRoleType - 1];
-            // Unlike the other mercenary actions, an empty slot is not checked here and
-            // Ownmercnary.MercInfo would throw.
+            // As with the other mercenary actions, an empty slot only shows a tip.
+            if (slotInfo.Ownmercnary == null)
+            {
+                TipsManager.Instance.ShowTips(LanguageRead.TextById("Merce_40021"));
+                return;
+            }
             MercenaryInfo mermInfo = slotInfo.Ownmercnary.MercInfo;
 
             Singleton<UIManager>.Instance.openDialogWindow<MercSkillWindow>((MercSkillWindow c) =>
@@ -260,8 +264,8 @@ public class EquipWindow : WindowBase
             TipsManager.Instance.ShowTips(LanguageRead.TextById("error1005"), R2Color.R2Color_Green);
             for (int i = 0; i < equip.Count; i++)
             {
-                // Every chosen equipment id is sent with the main-hand part type, one request per
-                // item.
+                // Every chosen equipment id is sent with op 1, wear (the main-hand part type has the
+                // same value); the server finds its slot. One request per item.
                 Singleton<EquipLogic>.Instance.SendMercenarySlotEquip(mercenaryInfo.roldId, (int)ItemBodyPartType.ItemBodyPartType_mainHand, equip[i]);            
             }
         }
