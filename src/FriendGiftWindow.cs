@@ -85,10 +85,11 @@ public class FriendGiftWindow : MonoBehaviour
     {
         // Blocks a second coroutine from being started by repeated clicks until this one ends.
         isreplying = true;
+        List<FriendInfo> sent = new List<FriendInfo>();
 
         while(true)
         {
-            List<FriendInfo> finfos = FriendLogicData.Data.FeatherFriendList.FindAll(e => e.type == FriendInfoType.FRIEND_GIFT_ASK);
+            List<FriendInfo> finfos = FriendLogicData.Data.FeatherFriendList.FindAll(e => e.type == FriendInfoType.FRIEND_GIFT_ASK && !sent.Exists(s => s.gift.frdId == e.gift.frdId));
             if(finfos.Count == 0)
             {
                 TipsManager.Instance.ShowTips(LanguageRead.TextById("friend029"), R2Color.R2_Red);
@@ -97,6 +98,7 @@ public class FriendGiftWindow : MonoBehaviour
             FriendInfo finfo = finfos[0];
 
             Singleton<WingLogic>.Instance.SendReplyFeather(finfo.gift.frdId);
+            sent.Add(finfo);
 
             // The wait spaces the requests; the loop then stops once WingData says no more replies
             // are allowed.
@@ -126,10 +128,11 @@ public class FriendGiftWindow : MonoBehaviour
     IEnumerator CollectAll()
     {
         iscollecting = true;
+        List<FriendInfo> sent = new List<FriendInfo>();
 
         while (true)
         {
-            List<FriendInfo> finfos = FriendLogicData.Data.FeatherFriendList.FindAll(e => e.type == FriendInfoType.FRIEND_GIFT_GET);
+            List<FriendInfo> finfos = FriendLogicData.Data.FeatherFriendList.FindAll(e => e.type == FriendInfoType.FRIEND_GIFT_GET && !sent.Exists(s => s.gift.frdId == e.gift.frdId));
             if(finfos.Count == 0)
             {
                 TipsManager.Instance.ShowTips(LanguageRead.TextById("friend029"), R2Color.R2_Red);
@@ -138,6 +141,7 @@ public class FriendGiftWindow : MonoBehaviour
             FriendInfo finfo = finfos[0];
 
             Singleton<WingLogic>.Instance.SendReceiveFeather(finfo.gift.frdId, finfo.gift.itemId);
+            sent.Add(finfo);
 
             yield return new  WaitForSeconds(0.5f);
             
