@@ -188,7 +188,10 @@ public class FruitMachineWindow:WindowBase
                 }
                 else
                 {
-                    _bPause = true;
+                    if (!_bPause)
+                    {
+                        break;
+                    }
                     Singleton<MsgBoxMgr>.Instance.ShowConfirmBox2(LanguageRead.TextById("Turntable1015"), LanguageRead.TextById("Turntable1009"), null);
                 }
                 break;
