@@ -53,7 +53,7 @@ public class GemUpWindow : WindowBase
             case "UpBtn":
                 // Ignore presses while the gauge animates, so only one compose request goes out
                 // per refresh.
-                if (m_bUping)
+                if (m_bUping || m_consumeItemBagData == null)
                 {
                     return;
                 }
