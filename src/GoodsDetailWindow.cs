@@ -281,7 +281,7 @@ public class GoodsDetailWindow : WindowBase
         {
             m_consumeItemBagData = Singleton<GameData>.Instance.consumeItemBagListData.m_consumeItemBagListData[Singleton<GameData>.Instance.itemGuid];
         }
-        else if(m_stotegePos == GoodsStoregePos.Reward)
+        else if(m_stotegePos == GoodsStoregePos.Reward && Singleton<GameData>.Instance.itemGuid != 0)
         {
             m_consumeItemBagData = Singleton<GameData>.Instance.rechageData.mFirstRechageRewardItemDic[Singleton<GameData>.Instance.itemGuid];
         }
@@ -311,8 +311,14 @@ public class GoodsDetailWindow : WindowBase
             var chestCfg = OBRANOR.Config.R2ConfigBase<int, OBRANOR.Config.R2CfgChest>.dataMap.Get(m_consumeItemBagData.iItemID);
             if (chestCfg != null)
             {
-                // Adds one preview item per configured entry. Earlier children are not removed, so
-                // each refresh adds another set to the grid.
+                // Adds one preview item per configured entry. Earlier children are removed first, so
+                // each refresh shows a single set in the grid.
+                for (int c = chestRewardGrid.transform.childCount - 1; c >= 0; c--)
+                {
+                    var oldChild = chestRewardGrid.transform.GetChild(c);
+                    oldChild.SetParent(null);
+                    Destroy(oldChild.gameObject);
+                }
                 for (int i = 0; i < chestCfg.showItems.Count; i++)
                 {
 
@@ -496,7 +502,7 @@ public class GoodsDetailWindow : WindowBase
         {
             m_consumeItemBagData = Singleton<GameData>.Instance.consumeItemBagListData.m_consumeItemBagListData[Singleton<GameData>.Instance.itemGuid];
         }
-        else if (m_stotegePos == GoodsStoregePos.Reward)
+        else if (m_stotegePos == GoodsStoregePos.Reward && Singleton<GameData>.Instance.itemGuid != 0)
         {
             m_consumeItemBagData = Singleton<GameData>.Instance.rechageData.mFirstRechageRewardItemDic[Singleton<GameData>.Instance.itemGuid];
         }
