@@ -166,8 +166,11 @@ namespace Guilds
 
     public void OnDelete()
     {
-      // The onChange handler added in OnInit is not removed here; clearing the toggle reference
-      // afterwards makes a later change event throw.
+      // The onChange handler added in OnInit is removed before the toggle reference is cleared.
+      if (this.m_wToggleWidget != null)
+      {
+        EventDelegate.Remove(this.m_wToggleWidget.onChange, this.OnToggleChange);
+      }
       this.callback = null;
       this.m_wToggleWidget = null;
       this.m_eFlag = 0;
