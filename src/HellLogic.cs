@@ -114,7 +114,7 @@ public class HellLogic : Singleton<HellLogic>
             return false;
         }
 
-        var isMaxFloor = Singleton<GameData>.Instance.hellData.isInHellMaxFloor;
+        var isMaxFloor = Singleton<GameData>.Instance.hellData.curHellInfo != null && Singleton<GameData>.Instance.hellData.isInHellMaxFloor;
         if (isMaxFloor)
         {
             TipsManager.Instance.ShowTips(LanguageRead.TextById("err1601"), R2Color.Red);
