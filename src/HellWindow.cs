@@ -45,6 +45,8 @@ public class HellWindow : WindowBase
 
     public List<RewardItem> extraRewardItemList = new List<RewardItem>();
 
+    private List<INFO_SKILL_ITEM> shownBossSkillList = new List<INFO_SKILL_ITEM>();
+
     public override void OnStart()
     {
         base.OnStart();
@@ -222,6 +224,7 @@ public class HellWindow : WindowBase
             // Each row's button opens the detail dialog for its skill.
             UIEventListener.Get(item.skillButton.gameObject).onClick = OnHellBossSkillItemClick;
             bossSkillItemList.Add(item);
+            shownBossSkillList.Add(skillInfo);
         }
         gridSkill.Reposition();
 
@@ -250,12 +253,11 @@ public class HellWindow : WindowBase
 
     private void OnHellBossSkillItemClick(GameObject go)
     {
-        // The row position is used to index curHellBossSkills; this holds only when no type-0
-        // skill came before the clicked one.
+        // The row position is used to index the list of skills that were given rows.
         int index = bossSkillItemList.FindIndex( e => e.gameObject == go );
         if ( index != -1 )
         {
-            INFO_SKILL_ITEM _skill = Singleton<GameData>.Instance.hellData.curHellBossSkills[index];
+            INFO_SKILL_ITEM _skill = shownBossSkillList[index];
             if ( _skill != null )
             {
                 SkillInfo_detail skill = new SkillInfo_detail();
