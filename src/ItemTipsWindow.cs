@@ -26,6 +26,7 @@ public class ItemTipsWindow : WindowBase
 
     private UISprite tipsSprite;
     private Transform tipsTF;
+    private Vector3 tipsAnchor;
     /// <summary>
     /// This is called from doDestroy after the base teardown, so owners learn when the tip has
     /// closed.
@@ -81,11 +82,13 @@ public class ItemTipsWindow : WindowBase
         GameObjectTools.ClearChild(tipsTF.transform);
         // The tip opens at the current pointer position, not at a given screen position.
         tipsTF.position = UICamera.currentCamera.ScreenToWorldPoint(Input.mousePosition);
+        tipsAnchor = tipsTF.localPosition;
         GameObject Label1 = transform.FindChild("Label1").gameObject;
 
         // Label1 is the template and is hidden. Only the clone under Tips is shown.
         Transform label1Clone = GameObject.Instantiate(Label1).transform;
         Label1.SetActive(false);
+        label1Clone.gameObject.SetActive(true);
 
         label1Clone.parent = tipsTF;
         label1Clone.localScale = Vector3.one;
@@ -118,6 +121,7 @@ public class ItemTipsWindow : WindowBase
         // This makes room for the item row under the text, then clamps again before placing the
         // row so the row follows the clamped label.
         tipsSprite.height += 60;
+        tipsTF.localPosition = tipsAnchor;
         CheckInsideScreen();
         tipsItem.transform.position = tipsLabel1.transform.position;
         // The row sits one label height below the text label's position.
@@ -234,6 +238,7 @@ public class ItemTipsWindow : WindowBase
             // Position is set after sizing because CheckInsideScreen needs the final width and
             // height.
             tipsTF.position = UICamera.currentCamera.ScreenToWorldPoint(screenPos);
+            tipsAnchor = tipsTF.localPosition;
             CheckInsideScreen();
         }
         else if (type == ItemType.ItemType_goods)
@@ -267,6 +272,7 @@ public class ItemTipsWindow : WindowBase
             tipsSprite.height = (int)(-currentY - startY);
 
             tipsTF.position = UICamera.currentCamera.ScreenToWorldPoint(screenPos);
+            tipsAnchor = tipsTF.localPosition;
             CheckInsideScreen();
         }
     }
