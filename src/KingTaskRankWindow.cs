@@ -57,10 +57,17 @@ public class KingTaskRankWindow : WindowBase
         // Tiers are sorted by threshold ascending so each range starts one above the previous one.
         curAtyInfo.subList.Sort((x,y)=>{return x.subTaskVal.CompareTo(y.subTaskVal);});
 
+        for (int c = rewardGrid.transform.childCount - 1; c >= 0; c--)
+        {
+            Transform child = rewardGrid.transform.GetChild(c);
+            child.parent = null;
+            GameObject.Destroy(child.gameObject);
+        }
+
         for (int i = 0; i < curAtyInfo.subList.Count; i++)
         {
             LanveTo.INFO_ACTIVITY_SUB_TASK info = curAtyInfo.subList[i];
-            // New tier items are added on every update without clearing the grid.
+            // New tier items are added on every update after the grid is cleared.
             GameObject item = GameObject.Instantiate(rankRewardItemPrefab);
             RankRewardItem rewardItem = item.AddComponent<RankRewardItem>();
             string showNum = info.subTaskVal.ToString();
