@@ -219,6 +219,14 @@ public class LuckyNineShopRank : WindowBase
 	{
 		if (this._nowToggleType == 2)
 		{
+			if (this._curActivityInfo == null)
+			{
+				this._curActivityInfo = Singleton<GameData>.Instance.opActivityData.GetOPActivityInfoById(this._id);
+				if (this._curActivityInfo == null)
+				{
+					return;
+				}
+			}
 			U3DUtils.SetActive(this._Root, "AccuPoint", false);
 			U3DUtils.SetActive(this._Root, "DayLabel", false);
 			this._Grid.transform.localPosition = new Vector3(0f, 292f, 0f);
