@@ -83,7 +83,7 @@ public class MailWrapPanel : MonoBehaviour
             mChildrenCatch.Enqueue(temp);
         }
         mChildren.Clear();
-        int count1 = FirstNode == null ? 0 : FirstNode.List.Count;
+        int count1 = (FirstNode == null || FirstNode.List == null) ? 0 : FirstNode.List.Count;
         int count2 = 0;
         if (count1 < mChildrenCatch.Count)
         {
@@ -172,11 +172,11 @@ public class MailWrapPanel : MonoBehaviour
     {
         iswraping = true;
         bool isfinish = true;
-        if (mChildren.Count < (FirstNode == null ? 0 : FirstNode.List.Count))
+        if (mChildren.Count < ((FirstNode == null || FirstNode.List == null) ? 0 : FirstNode.List.Count))
         {
             float extents = 0;
             extents = getExtents();
-            // Half the summed row sizes: a row whose y lies more than this from the panel centre
+            // Half the summed row sizes: a row lying more than this from the panel centre
             // is treated as off screen. Rows of 100 units x 6 give 600, so the limit is ±300.
             extents *= 0.5f;
             Vector3[] wc = mPanel.worldCorners;
@@ -198,7 +198,7 @@ public class MailWrapPanel : MonoBehaviour
                 // end of the list.
                 LinkedListNode<MailWrapItemBase> temp = next.Next;
                 Transform t = next.Value.mtransform;
-                float relative = t.localPosition.y - center.y;
+                float relative = mHorizontal ? center.x - t.localPosition.x : t.localPosition.y - center.y;
                 // A row far below the centre is moved above the first row to show the previous
                 // mail.
                 if (relative < -extents)
@@ -398,7 +398,7 @@ public class MailWrapPanel : MonoBehaviour
     }
 
     /// <summary>
-    /// Places cur directly before (isfront) or after targ along y, using both pivots. Vertical,
+    /// Places cur directly before (isfront) or after targ along the scroll axis, using both pivots. Vertical,
     /// both top-pivoted, targ at y=0 with size 100: after gives y = 0 - (100*1 + cur.itemsize*0) =
     /// -100.
     /// </summary>
@@ -411,7 +411,7 @@ public class MailWrapPanel : MonoBehaviour
             float cur_value = GetpivotValue(cur.pivot);
             if (mHorizontal)
             {
-                pos.y -= (targ.itemsize * targ_value + cur.itemsize * cur_value);
+                pos.x -= (targ.itemsize * targ_value + cur.itemsize * cur_value);
             }
             else
             {
@@ -424,7 +424,7 @@ public class MailWrapPanel : MonoBehaviour
             float cur_value = 1.0f - GetpivotValue(cur.pivot);
             if (mHorizontal)
             {
-                pos.y += (targ.itemsize * targ_value + cur.itemsize * cur_value);
+                pos.x += (targ.itemsize * targ_value + cur.itemsize * cur_value);
             }
             else
             {
