@@ -126,7 +126,7 @@ public class MainTownWindow : WindowBase
 
     private void OnDisable()
     {
-        Singleton<EventManager>.Instance.UnRegisterEvent(EventManager.EventType.UpdateActivity, UpdatePlayerInfoUIHandel);
+        Singleton<EventManager>.Instance.UnRegisterEvent(EventManager.EventType.UpdatePlayerBaseData, UpdatePlayerInfoUIHandel);
         Singleton<EventManager>.Instance.UnRegisterEvent(EventManager.EventType.UpdateCurLanguageType, UpdateCurLanguageType);
     }
     
