@@ -196,7 +196,7 @@ public class MercenaryArrayNode : MonoBehaviour
 
     void OnEditorBtnClick()
     {
-        if (!IsEditing)
+        if (!IsEditing && queueMember != null)
         {
             UpdateUi_edite();
             table.Reposition();
