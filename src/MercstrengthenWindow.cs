@@ -137,6 +137,10 @@ public class MercstrengthenWindow : WindowBase
             // the pooled slots after the normal ones and both coin amounts add up.
             CreatMatItem(cfg.resCost, ref length, ref coin);
             CreatMatItem(cfg.resCostRec, ref length, ref coin);
+            for (int i = length; i < CurMateriaItemList.Count; i++)
+            {
+                CurMateriaItemList[i].gameObject.SetActive(false);
+            }
             coinLabel.text = Utils.NumConvert(coin);
             MatGrid.Reposition();
         }
@@ -189,6 +193,7 @@ public class MercstrengthenWindow : WindowBase
                 MaterialItem item = GameObjectTools.InstantiateToPoint(MatPrefab, MatGrid.transform).GetComponent<MaterialItem>();
                 CurMateriaItemList.Add(item);
             }
+            CurMateriaItemList[length].gameObject.SetActive(true);
             CurMateriaItemList[length].Show(int.Parse(items[0]), int.Parse(items[1]));
             length++;
         }
@@ -202,6 +207,7 @@ public class MercstrengthenWindow : WindowBase
     IEnumerator CreatAttrItem()
     {
         int length = 0;
+        int row = 0;
         while (length < 50)
         {
             for (int i = 0; i < 3; i++)
@@ -210,12 +216,13 @@ public class MercstrengthenWindow : WindowBase
                 if (data != null)
                 {
 
-                    if (length >= attrGoupItemList.Count)
+                    if (row >= attrGoupItemList.Count)
                     {
                         MercStrenthAttrGroupItem item = GameObjectTools.InstantiateToPoint(Prefab, grid.transform).GetComponent<MercStrenthAttrGroupItem>();
                         attrGoupItemList.Add(item);
                     }
-                    attrGoupItemList[length].Show(data, m_OwnMerc);
+                    attrGoupItemList[row].Show(data, m_OwnMerc);
+                    row++;
 
                     grid.Reposition();
 
