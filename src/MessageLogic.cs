@@ -190,7 +190,7 @@ public class MessageLogic : Singleton<MessageLogic>
                 }
                 // mainType and childType are matched by index. This assumes every parameter had
                 // both a "[type]" and a "<value>".
-                for (int i = 0; i < childType.Count; i++)
+                for (int i = 0; i < childType.Count && i < mainType.Count; i++)
                 {
                     if (mainType[i] != null)
                     {
