@@ -23,7 +23,7 @@ public class NewGuideTaskWindow : WindowBase
         GameObject widget = transform.Find("NewGuideTaskBtn").gameObject;
         _transform = widget.transform;
         // Restored from taskData.guideBtnPos, which UpdatePos writes.
-        _transform.position = Singleton<GameData>.Instance.taskData.guideBtnPos;
+        _transform.localPosition = Singleton<GameData>.Instance.taskData.guideBtnPos;
 
         UpdateReward();
     }
