@@ -473,8 +473,8 @@ namespace OBRANOR.Config
         protected R2ConfigBase(){}
 
 		/// <summary>
-		/// Built lazily from dataMap on first read and cached; Clear resets only the map, so after
-		/// Clear this list keeps the old rows until it is set to null elsewhere.
+		/// Built lazily from dataMap on first read and cached; Clear resets it together with the
+		/// map, so the next read rebuilds it from the reloaded rows.
 		/// </summary>
 		private static List<T> m_dataList;
 
@@ -620,7 +620,7 @@ namespace OBRANOR.Config
 		/// The next dataMap read reloads the asset.
 		/// </summary>
 		public  static void Clear()
-		{ m_dataMap = null; }
+		{ m_dataMap = null; m_dataList = null; }
 
 	}
 
