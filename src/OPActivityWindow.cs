@@ -32,7 +32,7 @@ public class OPActivityWindow : WindowBase
     private UIToggle[] _toggles = new UIToggle[20];
     private UITable _table;
     /// <summary>
-    /// Counts toggle change callbacks; OnChangeToggle ignores them until it exceeds listIds.Count,
+    /// Counts toggle change callbacks; OnChangeToggle ignores them until it exceeds tabsList.Count,
     /// so the changes fired while tabs are first set up send no request.
     /// </summary>
     private int num = 0;
@@ -95,7 +95,7 @@ public class OPActivityWindow : WindowBase
 
     /// <summary>
     /// Tab i and toggle slot i both follow listIds order only while every id has info; a skipped id
-    /// leaves its toggle slot null, and ResetToggle and OnChangeToggle would read it.
+    /// leaves its toggle slot null, and ResetToggle would read it.
     /// </summary>
     void InitTabs()
     {
@@ -130,7 +130,7 @@ public class OPActivityWindow : WindowBase
                 _toggles[i] = tab.GetComponent<UIToggle>();
                 // The first tab is selected and its data requested at the end; the rows are drawn
                 // later when the update event arrives.
-                if (i == 0)
+                if (tabsList.Count == 1)
                 {
                     _curActivityId = id;
                     _toggles[i].value = true;
@@ -146,8 +146,8 @@ public class OPActivityWindow : WindowBase
 
         _Grid.Reposition();
 
-        // listIds[0] is requested even if its info was null and no tab was made for it.
-        Singleton<ActivityLogic>.Instance.SendLimitActivity(listIds[0]);
+        // The selected tab's id is requested; listIds[0] only when no tab was made.
+        Singleton<ActivityLogic>.Instance.SendLimitActivity(tabsList.Count > 0 ? _curActivityId : listIds[0]);
     }
 
     public void ResetToggle()
@@ -178,14 +178,14 @@ public class OPActivityWindow : WindowBase
         for (int i = 0; i < listIds.Count; i++)
         {
             var p = _toggles[i];
-            if (p.value)
+            if (p != null && p.value)
             {
                 toggleName = UIToggle.current.gameObject.name;
                 _index = i;
                 break;
             }
         }
-        if (num <= listIds.Count)
+        if (num <= tabsList.Count)
         {
             return;
         }
@@ -401,11 +401,11 @@ public class OPActivityWindow : WindowBase
                     {
                         LanveTo.INFO_ACTIVITY_SUB_TASK subTaskInfo = _curActivityInfo.subList[i];
                         // A tier with helpers but a null reward list passes this check and then
-                        // throws on reward.Count.
+                        // uses the narrow prefab.
                         if ((subTaskInfo.reward != null && subTaskInfo.reward.Count > 0) || subTaskInfo.mercenary != 0)
                         {
                             // Tiers with four or more items use the wide prefab.
-                            if (subTaskInfo.reward.Count >= 4)
+                            if (subTaskInfo.reward != null && subTaskInfo.reward.Count >= 4)
                             {
                                 CreateRewardItem(detailtype, true,i, subTaskInfo);
                             }
@@ -422,7 +422,7 @@ public class OPActivityWindow : WindowBase
                         LanveTo.INFO_ACTIVITY_SUB_TASK subTaskInfo = _curActivityInfo.subList[i];
                         if ((subTaskInfo.reward != null && subTaskInfo.reward.Count > 0) || subTaskInfo.mercenary != 0)
                         {
-                            if (subTaskInfo.reward.Count >= 4)
+                            if (subTaskInfo.reward != null && subTaskInfo.reward.Count >= 4)
                             {
                                 CreateRewardItem(detailtype, true,i, subTaskInfo);
                             }
@@ -442,7 +442,7 @@ public class OPActivityWindow : WindowBase
                         if ((subTaskInfo.reward != null && subTaskInfo.reward.Count > 0) || subTaskInfo.mercenary != 0)
                         {
 
-                            if (subTaskInfo.reward.Count >= 4)
+                            if (subTaskInfo.reward != null && subTaskInfo.reward.Count >= 4)
                             {
                                 CreateRewardItem(detailtype, true,i, subTaskInfo);
                             }
@@ -461,7 +461,7 @@ public class OPActivityWindow : WindowBase
                         if ((subTaskInfo.reward != null && subTaskInfo.reward.Count > 0) || subTaskInfo.mercenary != 0)
                         {
 
-                            if (subTaskInfo.reward.Count >= 4)
+                            if (subTaskInfo.reward != null && subTaskInfo.reward.Count >= 4)
                             {
                                 CreateRewardItem(detailtype, true,i, subTaskInfo);
                             }
@@ -480,7 +480,7 @@ public class OPActivityWindow : WindowBase
                         if ((subTaskInfo.reward != null && subTaskInfo.reward.Count > 0) || subTaskInfo.mercenary != 0)
                         {
 
-                            if (subTaskInfo.reward.Count >= 4)
+                            if (subTaskInfo.reward != null && subTaskInfo.reward.Count >= 4)
                             {
                                 CreateRewardItem(detailtype, true,i, subTaskInfo);
                             }
@@ -499,7 +499,7 @@ public class OPActivityWindow : WindowBase
                         if ((subTaskInfo.reward != null && subTaskInfo.reward.Count > 0) || subTaskInfo.mercenary != 0)
                         {
 
-                            if (subTaskInfo.reward.Count >= 4)
+                            if (subTaskInfo.reward != null && subTaskInfo.reward.Count >= 4)
                             {
                                 CreateRewardItem(detailtype, true, i, subTaskInfo);
                             }
@@ -518,7 +518,7 @@ public class OPActivityWindow : WindowBase
                         if ((subTaskInfo.reward != null && subTaskInfo.reward.Count > 0) || subTaskInfo.mercenary != 0)
                         {
 
-                            if (subTaskInfo.reward.Count >= 4)
+                            if (subTaskInfo.reward != null && subTaskInfo.reward.Count >= 4)
                             {
                                 CreateRewardItem(detailtype, true, i, subTaskInfo);
                             }
@@ -537,7 +537,7 @@ public class OPActivityWindow : WindowBase
                         if ((subTaskInfo.reward != null && subTaskInfo.reward.Count > 0) || subTaskInfo.mercenary != 0)
                         {
                          
-                            if (subTaskInfo.reward.Count >= 4)
+                            if (subTaskInfo.reward != null && subTaskInfo.reward.Count >= 4)
                             {
                                 CreateRewardItem(detailtype,true, i, subTaskInfo);
                             }
