@@ -154,7 +154,7 @@ public class OPActivityWindow1 : WindowBase
             tabsList.Add(tab);
 
             _toggles[i] = tab.GetComponent<UIToggle>();
-            if (i == 0)
+            if (tabsList.Count == 1)
             {
                 _curActivityId = activityID;
                 _toggles[i].value = true;
@@ -169,7 +169,7 @@ public class OPActivityWindow1 : WindowBase
         if (TempIndex != -999)
             StartCoroutine(DelaySetTab(TempIndex));
 
-        Singleton<ActivityLogic>.Instance.SendLimitActivity(listIds[0]);
+        Singleton<ActivityLogic>.Instance.SendLimitActivity(tabsList.Count > 0 ? _curActivityId : listIds[0]);
     }
 
     public void goToSetTab()
@@ -250,7 +250,7 @@ public class OPActivityWindow1 : WindowBase
         for (int i = 0; i < listIds.Count; ++i)
         {
             UIToggle toggle = _toggles[i];
-            if (toggle.value)
+            if (toggle != null && toggle.value)
             {
                 toggleName = UIToggle.current.gameObject.name;
                 toggleIndex = i;
@@ -258,7 +258,7 @@ public class OPActivityWindow1 : WindowBase
             }
         }
 
-        if (num <= listIds.Count)
+        if (num <= tabsList.Count)
             return;
 
         if (!string.IsNullOrEmpty(toggleName))
