@@ -108,19 +108,25 @@ public class RankingListPanel : WindowBase
         }
         else
         {
-            // A refresh with more than 50 entries indexes past RankingItemList; rows beyond the
-            // new count keep showing old data.
-            for (int i = 0; i < Singleton<GameData>.Instance.rangkingData.RankingDic[mType].list.Count; i++)
+            // A refresh shows at most the 50 created rows; rows beyond the new count are hidden.
+            for (int i = 0; i < RankingItemList.Count; i++)
             {
+                if (i >= Singleton<GameData>.Instance.rangkingData.RankingDic[mType].list.Count)
+                {
+                    RankingItemList[i].gameObject.SetActive(false);
+                    continue;
+                }
 
                 if (Singleton<GameData>.Instance.rangkingData.RankingDic[mType].list[i].pid == Singleton<GameData>.Instance.playerData.iAccId)
                 {
                     myRank = (i + 1).ToString();
                 }
 
+                RankingItemList[i].gameObject.SetActive(true);
                 RankingItemList[i].Show(mType, i, Singleton<GameData>.Instance.rangkingData.RankingDic[mType].list[i]);
 
             }
+            grid.Reposition();
         }
 
         // An empty myRank means the player was not found among the shown entries.
