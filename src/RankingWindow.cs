@@ -41,8 +41,13 @@ public class RankingWindow : WindowBase
 
     void UpdateList()
     {
-        // Each event creates new rows without clearing earlier ones, so a repeated type 8 event
-        // adds duplicates.
+        // Each event removes earlier rows and creates new ones from the current type 8 data.
+        for (int j = 0; j < RankingItemList.Count; j++)
+        {
+            RankingItemList[j].transform.parent = null;
+            Destroy(RankingItemList[j].gameObject);
+        }
+        RankingItemList.Clear();
         for (int i = 0; i < Singleton<GameData>.Instance.rangkingData.RankingDic[8].list.Count; i++)
         {
             RankingItem_M item = GameObjectTools.InstantiateToPoint(prefab, grid.transform).GetComponent<RankingItem_M>();
