@@ -215,8 +215,16 @@ public class RegenerateWindow : WindowBase
     private void OnRegenerateTaskUpdate(params object[] par)
     {
         int count = Singleton<GameData>.Instance.playerData.regenerateTaskInfo.task.Count;
-        // Each update builds a new item for every task and never clears items from an earlier
-        // update.
+        for (int c = taskItemGrid.transform.childCount - 1; c >= 0; --c)
+        {
+            Transform child = taskItemGrid.transform.GetChild(c);
+            if (child.gameObject == taskItemPrefab)
+                continue;
+            child.SetParent(null);
+            UnityEngine.Object.Destroy(child.gameObject);
+        }
+        // Each update removes the items of an earlier update and builds a new item for every
+        // task.
         for (int i = 0; i < count; ++i)
         {
             GameObject prefab = UnityEngine.Object.Instantiate(taskItemPrefab, Vector3.zero, Quaternion.identity) as GameObject;
