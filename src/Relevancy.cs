@@ -19,9 +19,12 @@ public class Relevancy : MonoBehaviour
     {
         if (merc.mercBase.companion == null || merc.mercBase.companion.Count == 0)
         {
-            // With no companions only the first button is hidden; extra buttons from an earlier
-            // fighter keep their state.
-            ButtonPrefab.gameObject.SetActive(false);
+            // With no companions every button is hidden, including extra buttons from an earlier
+            // fighter.
+            for (int i = 0; i < List.Count; ++i)
+            {
+                List[i].gameObject.SetActive(false);
+            }
             return;
         }
 
@@ -44,7 +47,10 @@ public class Relevancy : MonoBehaviour
             }
         }
 
-
+        for (int i = merc.mercBase.companion.Count; i < List.Count; ++i)
+        {
+            List[i].gameObject.SetActive(false);
+        }
     }
 
     private void ResetPosition()
