@@ -135,6 +135,7 @@ public class ShopWindow : WindowBase
     {
         // Old children are destroyed first, so calling Init again does not stack duplicate slots.
         Utils.DestoryChilds(_GridObj);
+        _itemObjs.Clear();
 
         if (ItemNode != null)
         {
