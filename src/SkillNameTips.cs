@@ -40,7 +40,7 @@ public class SkillNameTips : MonoBehaviour
 
     void OnShowUpdate(float newValue)
     {
-        transform.localPosition = new Vector3(finalPos.x, Mathf.Lerp(startPos.y, finalPos.y, newValue), finalPos.y);
+        transform.localPosition = new Vector3(finalPos.x, Mathf.Lerp(startPos.y, finalPos.y, newValue), finalPos.z);
         // Fades the panel from fully opaque to half alpha as the value goes from 0 to 1.
         panel.alpha = Mathf.Lerp(1, 0.5f, newValue);
     }
