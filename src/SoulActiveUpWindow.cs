@@ -804,12 +804,22 @@ public class SoulActiveUpWindow : WindowBase
             }
             m_OActiveSuccessLabel2_3.text = tempStr1;
 
-            // The row 2 labels and the third row 1 label all take the first attribute's value. Row
+            // The row 2 labels take the first attribute's value, and the third row 1 label takes
+            // the second attribute's value. Row
             // 1 names the second attribute with a current value of +0.
             m_OActiveSuccessLabel2_2.text = tempStr1;
             m_OActiveSuccessLabel1_1.text = AttrData.GetAttName((AttrEnum)cfgAddSoulTemp1.mainAttrID2);
             m_OActiveSuccessLabel1_2.text = "+" + 0;
-            m_OActiveSuccessLabel1_3.text = tempStr1;
+            string tempStr2 = string.Empty;
+            if ((AttrEnum)cfgAddSoulTemp1.mainAttrID2 == AttrEnum.ATTR_ARM_PEN || (AttrEnum)cfgAddSoulTemp1.mainAttrID2 == AttrEnum.ATTR_PR_PEN || (AttrEnum)cfgAddSoulTemp1.mainAttrID2 == AttrEnum.ATTR_MR_PEN)
+            {
+                tempStr2 = "+" + cfgAddSoulTemp1.mainAttrFixedVal2;
+            }
+            else
+            {
+                tempStr2 = "+" + (cfgAddSoulTemp1.mainAttrFixedVal2 * 100) + "%";
+            }
+            m_OActiveSuccessLabel1_3.text = tempStr2;
         }
     }
 
