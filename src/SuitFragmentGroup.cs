@@ -31,12 +31,13 @@ public class SuitFragmentGroup : MonoBehaviour
                 var go = GameObjectTools.InstantiateToPoint(Prefab, grid.transform).GetComponent<SuitFragment>();
                 list.Add(go);
             }
+            list[i].gameObject.SetActive(true);
             list[i].Show(warriorSuitFList[i]);
         }
 
         for (int i = warriorSuitFList.Count; i < list.Count; i++)
         {
-            list[i - 1].gameObject.SetActive(false);
+            list[i].gameObject.SetActive(false);
         }
 
         grid.Reposition();
