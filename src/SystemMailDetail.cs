@@ -101,7 +101,7 @@ public class SystemMailDetail : MonoBehaviour
         }
         else
         {
-            MailTitle.text = mail.title;
+            MailTitle.text = mail.isMultiLan == 3 ? LanguageRead.TextById(mail.title) : mail.title;
             Content.text = mail.content;
         }
         ShowAtt(mail);
