@@ -120,6 +120,7 @@ public class SystemMailListPanel : MonoBehaviour
             var data = Singleton<GameData>.Instance.mailData.SysMailList.Last.Value as INFO_MAIL_SYSTEM;
             // The next page is requested starting after the id of the last loaded mail.
             Singleton<MailLogic>.Instance.ReqSysMailList_Last(data.mailId);
+            isreqesting = true;
         }
     }
 }
