@@ -16,6 +16,7 @@ class TaskItem : MonoBehaviour
     public TaskType _taskType;
     UIManager.WindowID windowId;
     private List<int> itemIdlist = new List<int>();
+    private List<int> growthRewardIdList = new List<int>();
     public GameObject itemObj;
     private UIGrid _Grid;
 
@@ -133,6 +134,7 @@ class TaskItem : MonoBehaviour
         // Rewards from an earlier refresh are cleared before new ones are made, so refreshing the
         // row does not pile up items in the grid.
         U3DUtils.RemoveAllChild(_Root, "RewardItems");
+        growthRewardIdList.Clear();
         List<string> rewards = taskItemData.reward;
         // Only the first reward entry is shown; an empty reward list throws on rewards[0].
         for (int i = 0; i < 1; i++)
@@ -142,6 +144,7 @@ class TaskItem : MonoBehaviour
             if (rewList.Count > 0)
             {
                 int itemid = (int)rewList[0];
+                growthRewardIdList.Add(itemid);
                 // Each entry is expected as "itemId,stack"; a single number passes the count check
                 // and then throws on the missing second value.
                 int stack = (int)rewList[1];
@@ -224,9 +227,9 @@ class TaskItem : MonoBehaviour
                 break;
             case "GetRewardBtn":
                 List<int> taskList = new List<int>();
-                // The pack check is given the task id, not reward item ids as in the beginner task
-                // claim.
-                taskList.Add(this._id);
+                // The pack check is given the reward item ids shown in the row, as in the beginner
+                // task claim.
+                taskList.AddRange(growthRewardIdList);
                 if (false == Singleton<GameData>.Instance.CheckPackFull(taskList))
                 {
                     Singleton<TaskLogic>.Instance.SendGetGrowthTaskReward((short)_id);
