@@ -61,7 +61,7 @@ public class TimeShopWindow : ShopWindow
                 {
                     _Root.ChangeLabelTex( "Tips", LanguageRead.TextById( "shops1003", Utils.SecondToTime( vet ) ) );
                 }
-                else if ( Singleton<GameData>.Instance.shopData.lvMaxLV )
+                else if ( Singleton<GameData>.Instance.shopData.vipMaxLV )
                 {
                     _Root.ChangeLabelTex( "DataTips", LanguageRead.TextById( "shops1008" ) );
                 }
