@@ -201,6 +201,12 @@ public class UIManager : Singleton<UIManager>
                 Singleton<UIManager>.Instance.openDialogWindow<SearchWindow>();
                 break;
             case WindowID.ChatWindow:
+                var openBattleWindow = getWindow<BattleWindow>();
+                if (openBattleWindow != null)
+                {
+                    openBattleWindow.SetDefultTab(BattleTabType.chat);
+                    break;
+                }
                 openWindow<BattleWindow>((BattleWindow c) =>
                 {
                     c.SetDefultTab(BattleTabType.chat);
@@ -504,7 +510,7 @@ public class UIManager : Singleton<UIManager>
         {
             InintGuideWindow();
         }
-        else
+        if (guideWindow != null)
         {
             if (guideWindow.activeInHierarchy != bActive)
             {
