@@ -652,6 +652,7 @@ public class WingMainWindow : WindowBase
                 // NGUI colour tags: red when the owned count is below the need, green otherwise.
                 yumaoStr = "[dd0000]" + itemNum + "[ffffff]/" + needNum;
                 m_repairSign = false;
+                m_upgradeSign = false;
             }
             else
             {
