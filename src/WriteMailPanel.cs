@@ -81,6 +81,7 @@ public class WriteMailPanel : MonoBehaviour {
     public void Show() 
     {
         gameObject.SetActive(true);
+        Content.value = string.Empty;
         UpdateWriteInfo();
     }
 
@@ -120,8 +121,6 @@ public class WriteMailPanel : MonoBehaviour {
             NameLable.color = new Color32(255, 255, 255, 255);
             NameLable.effectStyle = UILabel.Effect.Outline8;
         }
-        // Every refresh of the recipient also clears the typed text.
-        Content.value = string.Empty;
         
     }
 }
