@@ -301,7 +301,7 @@ public class XActor : MonoBehaviour
 		R2CfgBuff cfgBuff = OBRANOR.Config.R2ConfigBase<int, R2CfgBuff>.dataMap.Get (buffId);
 		if(m_buffDic.ContainsKey(buffId))
 		{
-			m_buffDic[buffId] = new buffdata(){round = round,buffId =buffId};
+			m_buffDic[buffId].round = round;
 		}
 		else
 		{
