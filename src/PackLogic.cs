@@ -1110,9 +1110,8 @@ public class PackLogic : Singleton<PackLogic>
 
 		// Sort order is score descending, then level, then quality, then iUId, all descending.
 		// Example: two items with score 500 and 300 give the 500 one first. If score 500 ties,
-		// level 40 goes before level 35. The comparer never returns 0, including when an item is
-		// compared with itself, so the tie-break on iUId has to stay last to keep the order stable
-		// between calls.
+		// level 40 goes before level 35. The comparer returns 0 only for the same iUId, so the
+		// tie-break on iUId has to stay last to keep the order stable between calls.
 		equipList.Sort ( delegate(EquipBagData obj1, EquipBagData obj2) {
 			int returnValue;
 			if(obj1.iScore > obj2.iScore){
@@ -1127,7 +1126,7 @@ public class PackLogic : Singleton<PackLogic>
 						if(obj1.iUId > obj2.iUId){
 							returnValue = -1;
 						} else {
-							returnValue = 1;
+							returnValue = (obj1.iUId != obj2.iUId) ? 1 : 0;
 						}
 					} else {
 						returnValue = 1;
