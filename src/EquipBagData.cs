@@ -747,7 +747,7 @@ public class EquipBagListData
 							{
 								sign = -1;
 							}
-							else
+							else if (obj1.iUId < obj2.iUId)
 							{
 								sign = 1;
 							}
@@ -844,7 +844,7 @@ public class EquipBagListData
 							{
 								sign = -1;
 							}
-							else
+							else if (obj1.iUId < obj2.iUId)
 							{
 								sign = 1;
 							}
