@@ -55,16 +55,19 @@ public class EXShopWindow : WindowBase
 			var itemPrefab = groupPrefab;
 			GameObject item1 = Object.Instantiate(itemPrefab, Vector3.zero, Quaternion.identity) as GameObject;
 			item1.transform.SetParent(normalWrap.transform);
+			item1.transform.localScale = Vector3.one;
 			item1.transform.localPosition = Vector3.zero;
 			normalGroups.Add(item1.GetComponent<EXShopItemGroup>());
 
 			GameObject item2 = Object.Instantiate(itemPrefab, Vector3.zero, Quaternion.identity) as GameObject;
 			item2.transform.SetParent(buffWrap.transform);
+			item2.transform.localScale = Vector3.one;
 			item2.transform.localPosition = Vector3.zero;
 			buffGroups.Add(item2.GetComponent<EXShopItemGroup>());
 
 			GameObject item3 = Object.Instantiate(itemPrefab, Vector3.zero, Quaternion.identity) as GameObject;
 			item3.transform.SetParent(packWrap.transform);
+			item3.transform.localScale = Vector3.one;
 			item3.transform.localPosition = Vector3.zero;
 			packGroups.Add(item3.GetComponent<EXShopItemGroup>());
 		}
