@@ -211,6 +211,9 @@ public class MercenaryTests
             Assert.True(game.host.Tap("MainWindow/Common/EquipBtn"));
             Assert.True(game.host.WaitFor("EquipWindow/TopWidget/MercenaryIcon1"), game.host.Screen());
             Assert.True(game.host.Tap("EquipWindow/TopWidget/MercenaryIcon1"));
+            // The skill bar of the still empty slot only tells so.
+            Assert.True(game.host.Tap("EquipWindow/BottomWidget/SkillContainer/SkillContainerBtn"));
+            Assert.Contains(TipsManager.Instance.shown, t => t.msg.Contains("No mercenary in this slot."));
             Choose(game, Container + "ReplaceButton", 1);
             Assert.True(game.WaitForText(Container + "Name", "Knight"), game.host.Screen());
             Assert.Equal("Avatar_Knight", game.host.Find("EquipWindow/TopWidget/MercenaryIcon1/Icon").GetComponent<UISprite>().spriteName);
