@@ -151,6 +151,18 @@ public class LuckTests
             Transform log = game.host.Find(pool + "LogScroll/Log").transform;
             Assert.Contains(Enumerable.Range(0, log.childCount).Select(log.GetChild).Where(t => t.gameObject.activeSelf),
                 t => t.Find("Info").GetComponent<UILabel>().text.Contains(role.name));
+
+            // Five draws for 90, then Again on their results: the back button waits for that spin too.
+            role.diamond = 180;
+            game.Restart();
+            Assert.True(game.LogIn("poolDrawer") && game.host.WaitFor("MainTownWindow/Head/Name"), game.host.Screen());
+            Assert.True(game.host.Tap(Icon(game, "Diamond pool")));
+            Assert.True(game.WaitForText(pool + "Pool/Num", "[i]" + string.Format("{0:n0}", game.World.diamondPool) + "[/i]"), game.host.Screen());
+            Assert.True(game.host.Tap(pool + "DrawFive"));
+            Assert.True(game.host.WaitFor(pool + "Rewards/AgainBtn", 3000) && game.host.Tap(pool + "Rewards/AgainBtn"), game.host.Screen());
+            Assert.True(game.host.Tap(pool + "BackBtn"));
+            Assert.True(game.host.WaitFor(pool + "Rewards/AgainBtn", 3000), game.host.Screen());
+            Assert.Equal(12, game.World.poolLog.Count);
             Assert.Empty(game.host.Exceptions);
         }
     }
