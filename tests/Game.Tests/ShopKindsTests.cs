@@ -404,7 +404,11 @@ public class ShopKindsTests
             Assert.True(game.WaitForText("LuckyNineShopPreview/RewardItem0/NumValue", "x500"), game.host.Screen());
             Assert.Equal("x100", game.Label("LuckyNineShopPreview/RewardItem8/NumValue"));
             Assert.True(game.host.Tap("LuckyNineShopPreview/CloseBtn"));
-            Assert.True(game.host.Tap(shop + "Rank_Button"));
+            // The prizes tab, tapped before the ranking's reply (the server held), lists the places' prizes.
+            lock (game.World)
+                Assert.True(game.host.Tap(shop + "Rank_Button") && game.host.Tap("LuckyNineShopRank/TabWidget/RewardTab"));
+            Assert.True(game.WaitForText("LuckyNineShopRank/ScrollView/Grid/2/RankValue", "50~"), game.host.Screen());
+            Assert.True(game.host.Tap("LuckyNineShopRank/TabWidget/RankTab"));
             Assert.True(game.WaitForText("LuckyNineShopRank/ScrollView/Grid/0/Point", "30"), game.host.Screen());
             Assert.Equal(game.Label("MainTownWindow/Head/Name"), game.Label("LuckyNineShopRank/ScrollView/Grid/0/name"));
             Assert.Equal("Lucky points: 30", game.Label("LuckyNineShopRank/AccuPoint"));
