@@ -45,11 +45,15 @@ public class KingTaskTests
             Assert.Null(game.host.Find("KingTaskWindow/GetAwardBtn"));
             Assert.Equal(0, role.diamond);
 
-            // The ranking orders the roles by their points, beside the activity's reward tiers.
-            Assert.True(game.host.Tap("KingTaskWindow/RankBtn"));
+            // The ranking orders the roles by their points, beside the activity's reward tiers; opened, closed and opened
+            // again before the server answers, it gets both replies and still shows each tier once.
+            lock (game.World)
+                Assert.True(game.host.Tap("KingTaskWindow/RankBtn") && game.host.Tap("KingTaskRankWindow/CloseBtn") && game.host.Tap("KingTaskWindow/RankBtn"));
             Assert.True(game.WaitForText("KingTaskRankWindow/MyPoint", "My points: 30"), game.host.Screen());
             Assert.True(game.WaitForText("KingTaskRankWindow/RankScroll/Wrap/RankItem(Clone)/Point", "x30"), game.host.Screen());
             Assert.Equal("50~", game.Label("KingTaskRankWindow/Rewards/Grid/2/RankValue"));
+            game.host.Frames(30);
+            Assert.Null(game.host.Find("KingTaskRankWindow/Rewards/Grid/0[1]"));
             Assert.Empty(game.host.Exceptions);
         }
     }
