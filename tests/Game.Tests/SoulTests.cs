@@ -95,6 +95,7 @@ public class SoulTests
             Assert.Equal("[00dd1f]3000[ffffff]/2500", game.Label("ConfirmBox/Icon/IconTips"));
             Assert.True(game.host.Tap("ConfirmBox/Type_OK_Cancel/Confirm"));
             Assert.True(game.host.WaitFor(Up + "ActiveSuccess/ZiBg2"), game.host.Screen());
+            Assert.Equal("+25", game.Label(Up + "ActiveSuccess/ZiBg1/Next"));
             Assert.Equal(500, role.prestige);
             Assert.Equal("+25", game.Label(Up + "Upgrade/Attr2/Now"));
             Assert.True(game.host.Tap(Up + "Upgrade/UpgradeSoulBtn"));
