@@ -60,6 +60,7 @@ public class MailTests
 
             // The unread mail shows the mail button's red mark.
             game.Restart();
+            game.World.Find("mailann").friends.Add(game.World.Find("mailbob").id);
             Assert.True(game.LogIn("mailann") && game.host.WaitFor("MainTownWindow/Buttons/Bulletln/Tips"), game.host.Screen());
             Assert.True(game.host.Tap("MainTownWindow/Buttons/Bulletln"));
             Assert.True(game.host.WaitFor("MailWindow/PersonalPanel/Count"), game.host.Screen());
@@ -73,6 +74,11 @@ public class MailTests
             Assert.Equal("Meet me at the arena.", game.Label("MailWindow/PersonalDetail/Content"));
             Assert.True(game.host.Tap("MailWindow/PersonalDetail/ReBtn"));
             Assert.Equal("Bob", game.Label("MailWindow/WritePanel/Recipient"));
+            // Text typed before a recipient is picked stays.
+            Assert.True(game.host.Type("MailWindow/WritePanel/Input", "See you there."));
+            Assert.True(game.host.Tap("MailWindow/WritePanel/ChoseFriend"));
+            Assert.True(game.host.Tap("MailWindow/WritePanel/FriendPanel/Grid/FriendItem"), game.host.Screen());
+            Assert.Equal("See you there.", game.host.Find("MailWindow/WritePanel/Input").GetComponent<UIInput>().value);
 
             game.Restart();
             OpenMail(game, "mailann");
