@@ -39,12 +39,13 @@ public class LimitActivityTests
             for (int i = 0; i < 300 && Singleton<GameData>.Instance.opActivityData.GetServerOpActivity(LanveTo.ActivityType.OPActivtity) == null; i++)
                 game.host.Frames(1);
             // Opening the activities asks for their list again, which drops every activity's details until they come
-            // again: a tap on the level race's row right after the list came finds its tab (a miss was about one in seven).
+            // again: a tap on the level race's row once the list and the details that follow it came finds its tab.
             for (int i = 0; i < 10; i++)
             {
                 ActivityData listed = Singleton<ActivityLogic>.Instance.activityDataList[0];
                 Assert.True(game.host.Tap("MainTownWindow/Buttons/Activity"));
-                for (int f = 0; f < 300 && Singleton<ActivityLogic>.Instance.activityDataList[0] == listed; f++)
+                for (int f = 0; f < 300 && (Singleton<ActivityLogic>.Instance.activityDataList[0] == listed
+                    || Singleton<GameData>.Instance.opActivityData.GetServerOpActivity(LanveTo.ActivityType.OPActivtity) == null); f++)
                     game.host.Frames(1);
                 Assert.True(game.host.Tap("ActivityWindow/Bottom/ScrollView/Grid/ActivityBottomItem(Clone)/Bg"));
                 Assert.True(game.host.WaitFor("OPActivityWindow1/ScrollView1/Grid/Tab0", 30), game.host.Screen());
