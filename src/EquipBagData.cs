@@ -332,20 +332,20 @@ public class EquipBagData : PackData, IComparable
 			LanveTo.INFO_ATTR attr = source.sealAttrs[i];
 			//计算sealAtrrRate
 			OBRANOR.Config.R2CfgSealRate sealAttrRateInfo = OBRANOR.Config.R2ConfigBase<Int32, OBRANOR.Config.R2CfgSealRate>.dataMap [attr.attrId];
-			int flag = 0;
+			int rangeTier = 0;
 			if(attr.attrVal>=sealAttrRateInfo.range1[0] && attr.attrVal<=sealAttrRateInfo.range1[1])
 			{
-				flag = 1;
+				rangeTier = 1;
 			}
 			else if(attr.attrVal>=sealAttrRateInfo.range2[0] && attr.attrVal<=sealAttrRateInfo.range2[1])
 			{
-				flag = 2;
+				rangeTier = 2;
 			}
 			else if(attr.attrVal>=sealAttrRateInfo.range3[0] && attr.attrVal<=sealAttrRateInfo.range3[1])
 			{
-				flag = 3;
+				rangeTier = 3;
 			}
-			sealRate += flag*0.02f;
+			sealRate += rangeTier*0.02f;
 		}
 
 		//计算注灵
