@@ -355,7 +355,7 @@ public class EquipBagData : PackData, IComparable
 		// main score of 500 adds 100.
 		int strengthValue = 0;
 		if (iStrenLv > 0) {
-			strengthValue = (int)(((float)strenInfo.strenRate[this.iQuality - 1]-1)*(int)attrValue2);
+			strengthValue = (int)((strenInfo.strenRate[this.iQuality - 1]-1)*attrValue2);
 		} else if (iStrenLv == 0) {
 			strengthValue = 0;
 		}
