@@ -76,15 +76,15 @@ public class MessageLogic : Singleton<MessageLogic>
 				{
 					'^'
 				});
-                string[] array = content.Split(new char[]
+                string[] langEntries = content.Split(new char[]
 				{
 					'^'
 				});
                 int i = 0;
-                while (i < array.Length)
+                while (i < langEntries.Length)
                 {
-                    string iniType = array[i].Substring(0, 2);
-                    string dialog = array[i].Remove(0, 3);
+                    string iniType = langEntries[i].Substring(0, 2);
+                    string dialog = langEntries[i].Remove(0, 3);
                     if (string.Equals(iniType, LanguageRead.lanType()))
                     {
                         content = dialog;
@@ -113,11 +113,11 @@ public class MessageLogic : Singleton<MessageLogic>
             }
             else
             {
-                int num = parmArray.Length;
+                int paramCount = parmArray.Length;
                 // The first pass wraps each parameter in "<...>" so its type tag stays in the
                 // text, for example "[itemid]<1001>". Only 1 to 5 parameters are handled. With
                 // more, msgContent stays empty.
-                switch (num)
+                switch (paramCount)
                 {
                     case 1:
                         msgContent = string.Format(content, this.SpliceString(parmArray[0]));
@@ -158,34 +158,34 @@ public class MessageLogic : Singleton<MessageLogic>
                 // be formatted again.
                 for (int i = 0; i < parmArray.Length; i++)
                 {
-                    int a = -1;
-                    a = content.IndexOf('[');
-                    int b = -1;
-                    b = content.IndexOf(']');
-                    if (a != -1 && b != -1)
+                    int typeStart = -1;
+                    typeStart = content.IndexOf('[');
+                    int typeEnd = -1;
+                    typeEnd = content.IndexOf(']');
+                    if (typeStart != -1 && typeEnd != -1)
                     {
-                        string typeStr2 = content.Substring(a + 1, b - a - 1);
+                        string typeStr2 = content.Substring(typeStart + 1, typeEnd - typeStart - 1);
                         typeStr2 = typeStr2.ToLower();
                         mainType.Add(typeStr2);
-                        string s2 = content.Remove(a, b - a + 1);
+                        string s2 = content.Remove(typeStart, typeEnd - typeStart + 1);
                         content = s2;
                     }
-                    int num2 = -1;
-                    num2 = content.IndexOf('<');
-                    int num3 = -1;
-                    num3 = content.IndexOf('>');
-                    if (num2 != -1 && num3 != -1)
+                    int valueStart = -1;
+                    valueStart = content.IndexOf('<');
+                    int valueEnd = -1;
+                    valueEnd = content.IndexOf('>');
+                    if (valueStart != -1 && valueEnd != -1)
                     {
-                        string typeStr3 = content.Substring(num2 + 1, num3 - num2 - 1);
+                        string typeStr3 = content.Substring(valueStart + 1, valueEnd - valueStart - 1);
                         typeStr3 = typeStr3.ToLower();
                         childType.Add(typeStr3);
-                        string s3 = content.Remove(num2, num3 - num2 + 1);
+                        string s3 = content.Remove(valueStart, valueEnd - valueStart + 1);
                         content = s3;
                     }
-                    if (num2 != -1)
+                    if (valueStart != -1)
                     {
                         string insertStr = string.Format("{0}{1}{2}", "{", i, "}");
-                        content = content.Insert(num2, insertStr);
+                        content = content.Insert(valueStart, insertStr);
                     }
                 }
                 // mainType and childType are matched by index. This assumes every parameter had
@@ -237,7 +237,7 @@ public class MessageLogic : Singleton<MessageLogic>
                 }
                 // The second format fills the "{i}" markers with the resolved, coloured names. A
                 // type with no mapping keeps the raw parameter text.
-                switch (num)
+                switch (paramCount)
                 {
                     case 1:
                         msgContent = string.Format(content, parmArray[0]);
