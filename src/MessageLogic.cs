@@ -167,8 +167,7 @@ public class MessageLogic : Singleton<MessageLogic>
                         string typeStr2 = content.Substring(typeStart + 1, typeEnd - typeStart - 1);
                         typeStr2 = typeStr2.ToLower();
                         mainType.Add(typeStr2);
-                        string s2 = content.Remove(typeStart, typeEnd - typeStart + 1);
-                        content = s2;
+                        content = content.Remove(typeStart, typeEnd - typeStart + 1);
                     }
                     int valueStart = -1;
                     valueStart = content.IndexOf('<');
@@ -179,8 +178,7 @@ public class MessageLogic : Singleton<MessageLogic>
                         string typeStr3 = content.Substring(valueStart + 1, valueEnd - valueStart - 1);
                         typeStr3 = typeStr3.ToLower();
                         childType.Add(typeStr3);
-                        string s3 = content.Remove(valueStart, valueEnd - valueStart + 1);
-                        content = s3;
+                        content = content.Remove(valueStart, valueEnd - valueStart + 1);
                     }
                     if (valueStart != -1)
                     {
