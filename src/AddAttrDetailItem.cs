@@ -37,32 +37,32 @@ public class AddAttrDetailItem : MonoBehaviour
 			// add an empty row.
 			for (int i = 0; i < 44; i++)
 			{
-				GameObject gameObject = Singleton<AssetCacheMgr>.Instance.GetInstance<GameObject>("Prefabs/AttrDetailItem.prefab");
+				GameObject row = Singleton<AssetCacheMgr>.Instance.GetInstance<GameObject>("Prefabs/AttrDetailItem.prefab");
 				// Every part starts hidden and empty, so each case only switches on what its row
 				// shows. Rows that never set Text2Label keep it empty, which gives them the
 				// smallest height.
-				gameObject.GetComponent<AttrDetailItem>().setTitleBg(false);
-				gameObject.GetComponent<AttrDetailItem>().setTitleLabel(false, string.Empty);
-				gameObject.GetComponent<AttrDetailItem>().setImg(false, string.Empty);
-				gameObject.GetComponent<AttrDetailItem>().setText1Label(false, string.Empty);
-				gameObject.GetComponent<AttrDetailItem>().setValue1Label(false, string.Empty);
-				gameObject.GetComponent<AttrDetailItem>().setText2Label(false, string.Empty);
+				row.GetComponent<AttrDetailItem>().setTitleBg(false);
+				row.GetComponent<AttrDetailItem>().setTitleLabel(false, string.Empty);
+				row.GetComponent<AttrDetailItem>().setImg(false, string.Empty);
+				row.GetComponent<AttrDetailItem>().setText1Label(false, string.Empty);
+				row.GetComponent<AttrDetailItem>().setValue1Label(false, string.Empty);
+				row.GetComponent<AttrDetailItem>().setText2Label(false, string.Empty);
 				switch (i)
 				{
 				// Heading row: title background and title text only.
 				case 0:
-					gameObject.GetComponent<AttrDetailItem>().setTitleBg(true);
-					gameObject.GetComponent<AttrDetailItem>().setTitleLabel(true, LanguageRead.TextById("Basic_221"));
+					row.GetComponent<AttrDetailItem>().setTitleBg(true);
+					row.GetComponent<AttrDetailItem>().setTitleLabel(true, LanguageRead.TextById("Basic_221"));
 					break;
 				case 1:
 				{
-					gameObject.GetComponent<AttrDetailItem>().setImg(true, "B_ShuXing2");
-					gameObject.GetComponent<AttrDetailItem>().setText1Label(true, LanguageRead.TextById("Basic_1"));
+					row.GetComponent<AttrDetailItem>().setImg(true, "B_ShuXing2");
+					row.GetComponent<AttrDetailItem>().setText1Label(true, LanguageRead.TextById("Basic_1"));
 					int attrVal = (int)type.GetMethod("GetAttrValById").Invoke(data, new object[1]
 					{
 						(byte)1
 					});
-					gameObject.GetComponent<AttrDetailItem>().setValue1Label(true, attrVal.ToString());
+					row.GetComponent<AttrDetailItem>().setValue1Label(true, attrVal.ToString());
 					break;
 				}
 				case 2:
@@ -71,29 +71,29 @@ public class AddAttrDetailItem : MonoBehaviour
 					{
 						(byte)1
 					});
-					string text = LanguageRead.TextById("Basic_223");
+					string attackNote = LanguageRead.TextById("Basic_223");
 					// Basic_223 takes the value and twice the value, so 15 gives {0}=15 and
 					// {1}=30.
-					text = string.Format(text, attrVal, attrVal * 2);
-					string text2 = LanguageRead.TextById("Basic_224");
-					text2 = string.Format(text2, attrVal);
+					attackNote = string.Format(attackNote, attrVal, attrVal * 2);
+					string bonusNote = LanguageRead.TextById("Basic_224");
+					bonusNote = string.Format(bonusNote, attrVal);
 					string desc = string.Empty;
 					// The longer note with both texts shows when iRoleID is 1, or when iCareer is
 					// 1 and iRoleID is above 10. Otherwise only the Basic_224 part shows. Cases 4
 					// and 6 repeat this test with 2 and 3.
-					desc = ((Singleton<GameData>.Instance.playerData.iCareer != 1 || Singleton<GameData>.Instance.iRoleID <= 10) && Singleton<GameData>.Instance.iRoleID != 1 ? ("(" + text2 + ")") : ("(" + text + ", " + text2 + ")"));
-					gameObject.GetComponent<AttrDetailItem>().setText2Label(true, desc);
+					desc = ((Singleton<GameData>.Instance.playerData.iCareer != 1 || Singleton<GameData>.Instance.iRoleID <= 10) && Singleton<GameData>.Instance.iRoleID != 1 ? ("(" + bonusNote + ")") : ("(" + attackNote + ", " + bonusNote + ")"));
+					row.GetComponent<AttrDetailItem>().setText2Label(true, desc);
 					break;
 				}
 				case 3:
 				{
-					gameObject.GetComponent<AttrDetailItem>().setImg(true, "B_ShuXing2");
-					gameObject.GetComponent<AttrDetailItem>().setText1Label(true, LanguageRead.TextById("Basic_2"));
+					row.GetComponent<AttrDetailItem>().setImg(true, "B_ShuXing2");
+					row.GetComponent<AttrDetailItem>().setText1Label(true, LanguageRead.TextById("Basic_2"));
 					int attrVal = (int)type.GetMethod("GetAttrValById").Invoke(data, new object[1]
 					{
 						(byte)2
 					});
-					gameObject.GetComponent<AttrDetailItem>().setValue1Label(true, attrVal.ToString());
+					row.GetComponent<AttrDetailItem>().setValue1Label(true, attrVal.ToString());
 					break;
 				}
 				case 4:
@@ -102,24 +102,24 @@ public class AddAttrDetailItem : MonoBehaviour
 					{
 						(byte)2
 					});
-					string text = LanguageRead.TextById("Basic_223");
-					text = string.Format(text, attrVal, attrVal * 2);
-					string text2 = LanguageRead.TextById("Basic_225");
-					text2 = string.Format(text2, attrVal);
+					string attackNote = LanguageRead.TextById("Basic_223");
+					attackNote = string.Format(attackNote, attrVal, attrVal * 2);
+					string bonusNote = LanguageRead.TextById("Basic_225");
+					bonusNote = string.Format(bonusNote, attrVal);
 					string desc = string.Empty;
-					desc = ((Singleton<GameData>.Instance.playerData.iCareer != 2 || Singleton<GameData>.Instance.iRoleID <= 10) && Singleton<GameData>.Instance.iRoleID != 2 ? ("(" + text2 + ")") : ("(" + text + ", " + text2 + ")"));
-					gameObject.GetComponent<AttrDetailItem>().setText2Label(true, desc);
+					desc = ((Singleton<GameData>.Instance.playerData.iCareer != 2 || Singleton<GameData>.Instance.iRoleID <= 10) && Singleton<GameData>.Instance.iRoleID != 2 ? ("(" + bonusNote + ")") : ("(" + attackNote + ", " + bonusNote + ")"));
+					row.GetComponent<AttrDetailItem>().setText2Label(true, desc);
 					break;
 				}
 				case 5:
 				{
-					gameObject.GetComponent<AttrDetailItem>().setImg(true, "B_ShuXing2");
-					gameObject.GetComponent<AttrDetailItem>().setText1Label(true, LanguageRead.TextById("Basic_3"));
+					row.GetComponent<AttrDetailItem>().setImg(true, "B_ShuXing2");
+					row.GetComponent<AttrDetailItem>().setText1Label(true, LanguageRead.TextById("Basic_3"));
 					int attrVal = (int)type.GetMethod("GetAttrValById").Invoke(data, new object[1]
 					{
 						(byte)3
 					});
-					gameObject.GetComponent<AttrDetailItem>().setValue1Label(true, attrVal.ToString());
+					row.GetComponent<AttrDetailItem>().setValue1Label(true, attrVal.ToString());
 					break;
 				}
 				case 6:
@@ -128,24 +128,24 @@ public class AddAttrDetailItem : MonoBehaviour
 					{
 						(byte)3
 					});
-					string text = LanguageRead.TextById("Basic_223");
-					text = string.Format(text, attrVal, attrVal * 2);
-					string text2 = LanguageRead.TextById("Basic_226");
-					text2 = string.Format(text2, attrVal);
+					string attackNote = LanguageRead.TextById("Basic_223");
+					attackNote = string.Format(attackNote, attrVal, attrVal * 2);
+					string bonusNote = LanguageRead.TextById("Basic_226");
+					bonusNote = string.Format(bonusNote, attrVal);
 					string desc = string.Empty;
-					desc = ((Singleton<GameData>.Instance.playerData.iCareer != 3 || Singleton<GameData>.Instance.iRoleID <= 10) && Singleton<GameData>.Instance.iRoleID != 3 ? ("(" + text2 + ")") : ("(" + text + ", " + text2 + ")"));
-					gameObject.GetComponent<AttrDetailItem>().setText2Label(true, desc);
+					desc = ((Singleton<GameData>.Instance.playerData.iCareer != 3 || Singleton<GameData>.Instance.iRoleID <= 10) && Singleton<GameData>.Instance.iRoleID != 3 ? ("(" + bonusNote + ")") : ("(" + attackNote + ", " + bonusNote + ")"));
+					row.GetComponent<AttrDetailItem>().setText2Label(true, desc);
 					break;
 				}
 				case 7:
 				{
-					gameObject.GetComponent<AttrDetailItem>().setImg(true, "B_ShuXing2");
-					gameObject.GetComponent<AttrDetailItem>().setText1Label(true, LanguageRead.TextById("Basic_4"));
+					row.GetComponent<AttrDetailItem>().setImg(true, "B_ShuXing2");
+					row.GetComponent<AttrDetailItem>().setText1Label(true, LanguageRead.TextById("Basic_4"));
 					int attrVal = (int)type.GetMethod("GetAttrValById").Invoke(data, new object[1]
 					{
 						(byte)4
 					});
-					gameObject.GetComponent<AttrDetailItem>().setValue1Label(true, attrVal.ToString());
+					row.GetComponent<AttrDetailItem>().setValue1Label(true, attrVal.ToString());
 					break;
 				}
 				case 8:
@@ -156,39 +156,39 @@ public class AddAttrDetailItem : MonoBehaviour
 					});
 					// Basic_227 gets ten times the value, so 7 is shown as 70, while Basic_228
 					// gets the raw value.
-					string text = LanguageRead.TextById("Basic_227");
-					text = string.Format(text, attrVal * 10);
-					string text2 = LanguageRead.TextById("Basic_228");
-					text2 = string.Format(text2, attrVal);
-					string desc = "(" + text + ", " + text2 + ")";
-					gameObject.GetComponent<AttrDetailItem>().setText2Label(true, desc);
+					string hpNote = LanguageRead.TextById("Basic_227");
+					hpNote = string.Format(hpNote, attrVal * 10);
+					string bonusNote = LanguageRead.TextById("Basic_228");
+					bonusNote = string.Format(bonusNote, attrVal);
+					string desc = "(" + hpNote + ", " + bonusNote + ")";
+					row.GetComponent<AttrDetailItem>().setText2Label(true, desc);
 					break;
 				}
 				// Second heading. Rows after it use the B_ShuXing1 icon instead of B_ShuXing2.
 				case 9:
-					gameObject.GetComponent<AttrDetailItem>().setTitleBg(true);
-					gameObject.GetComponent<AttrDetailItem>().setTitleLabel(true, LanguageRead.TextById("Basic_222"));
+					row.GetComponent<AttrDetailItem>().setTitleBg(true);
+					row.GetComponent<AttrDetailItem>().setTitleLabel(true, LanguageRead.TextById("Basic_222"));
 					break;
 				case 10:
 				{
-					gameObject.GetComponent<AttrDetailItem>().setImg(true, "B_ShuXing1");
-					gameObject.GetComponent<AttrDetailItem>().setText1Label(true, LanguageRead.TextById("Basic_12"));
+					row.GetComponent<AttrDetailItem>().setImg(true, "B_ShuXing1");
+					row.GetComponent<AttrDetailItem>().setText1Label(true, LanguageRead.TextById("Basic_12"));
 					int attrVal = (int)type.GetMethod("GetAttrValById").Invoke(data, new object[1]
 					{
 						(byte)12
 					});
-					gameObject.GetComponent<AttrDetailItem>().setValue1Label(true, attrVal.ToString());
+					row.GetComponent<AttrDetailItem>().setValue1Label(true, attrVal.ToString());
 					break;
 				}
 				case 11:
 				{
-					gameObject.GetComponent<AttrDetailItem>().setImg(true, "B_ShuXing1");
-					gameObject.GetComponent<AttrDetailItem>().setText1Label(true, LanguageRead.TextById("Basic_13"));
+					row.GetComponent<AttrDetailItem>().setImg(true, "B_ShuXing1");
+					row.GetComponent<AttrDetailItem>().setText1Label(true, LanguageRead.TextById("Basic_13"));
 					int attrVal = (int)type.GetMethod("GetAttrValById").Invoke(data, new object[1]
 					{
 						(byte)13
 					});
-					gameObject.GetComponent<AttrDetailItem>().setValue1Label(true, attrVal.ToString());
+					row.GetComponent<AttrDetailItem>().setValue1Label(true, attrVal.ToString());
 					break;
 				}
 				case 12:
@@ -200,29 +200,29 @@ public class AddAttrDetailItem : MonoBehaviour
 					string text = LanguageRead.TextById("Basic_229");
 					text = string.Format(text, attrVal);
 					string desc = "(" + text + ")";
-					gameObject.GetComponent<AttrDetailItem>().setText2Label(true, desc);
+					row.GetComponent<AttrDetailItem>().setText2Label(true, desc);
 					break;
 				}
 				case 13:
 				{
-					gameObject.GetComponent<AttrDetailItem>().setImg(true, "B_ShuXing1");
-					gameObject.GetComponent<AttrDetailItem>().setText1Label(true, LanguageRead.TextById("Basic_15"));
+					row.GetComponent<AttrDetailItem>().setImg(true, "B_ShuXing1");
+					row.GetComponent<AttrDetailItem>().setText1Label(true, LanguageRead.TextById("Basic_15"));
 					int attrVal = (int)type.GetMethod("GetAttrValById").Invoke(data, new object[1]
 					{
 						(byte)15
 					});
-					gameObject.GetComponent<AttrDetailItem>().setValue1Label(true, attrVal.ToString());
+					row.GetComponent<AttrDetailItem>().setValue1Label(true, attrVal.ToString());
 					break;
 				}
 				case 14:
 				{
-					gameObject.GetComponent<AttrDetailItem>().setImg(true, "B_ShuXing1");
-					gameObject.GetComponent<AttrDetailItem>().setText1Label(true, LanguageRead.TextById("Basic_16"));
+					row.GetComponent<AttrDetailItem>().setImg(true, "B_ShuXing1");
+					row.GetComponent<AttrDetailItem>().setText1Label(true, LanguageRead.TextById("Basic_16"));
 					int attrVal = (int)type.GetMethod("GetAttrValById").Invoke(data, new object[1]
 					{
 						(byte)16
 					});
-					gameObject.GetComponent<AttrDetailItem>().setValue1Label(true, attrVal.ToString());
+					row.GetComponent<AttrDetailItem>().setValue1Label(true, attrVal.ToString());
 					break;
 				}
 				case 15:
@@ -234,37 +234,37 @@ public class AddAttrDetailItem : MonoBehaviour
 					string text = LanguageRead.TextById("Basic_230");
 					text = string.Format(text, attrVal);
 					string desc = "(" + text + ")";
-					gameObject.GetComponent<AttrDetailItem>().setText2Label(true, desc);
+					row.GetComponent<AttrDetailItem>().setText2Label(true, desc);
 					break;
 				}
 				case 16:
 				{
-					gameObject.GetComponent<AttrDetailItem>().setImg(true, "B_ShuXing1");
-					gameObject.GetComponent<AttrDetailItem>().setText1Label(true, LanguageRead.TextById("Basic_17"));
+					row.GetComponent<AttrDetailItem>().setImg(true, "B_ShuXing1");
+					row.GetComponent<AttrDetailItem>().setText1Label(true, LanguageRead.TextById("Basic_17"));
 					int attrVal = (int)type.GetMethod("GetAttrValById").Invoke(data, new object[1]
 					{
 						(byte)17
 					});
-					gameObject.GetComponent<AttrDetailItem>().setValue1Label(true, attrVal.ToString());
+					row.GetComponent<AttrDetailItem>().setValue1Label(true, attrVal.ToString());
 					break;
 				}
 				case 17:
 				{
-					gameObject.GetComponent<AttrDetailItem>().setImg(true, "B_ShuXing1");
-					gameObject.GetComponent<AttrDetailItem>().setText1Label(true, LanguageRead.TextById("Basic_18"));
+					row.GetComponent<AttrDetailItem>().setImg(true, "B_ShuXing1");
+					row.GetComponent<AttrDetailItem>().setText1Label(true, LanguageRead.TextById("Basic_18"));
 					int attrVal = (int)type.GetMethod("GetAttrValById").Invoke(data, new object[1]
 					{
 						(byte)18
 					});
-					gameObject.GetComponent<AttrDetailItem>().setValue1Label(true, attrVal.ToString());
+					row.GetComponent<AttrDetailItem>().setValue1Label(true, attrVal.ToString());
 					break;
 				}
 				case 18:
 				{
-					gameObject.GetComponent<AttrDetailItem>().setImg(true, "B_ShuXing1");
-					gameObject.GetComponent<AttrDetailItem>().setText1Label(true, LanguageRead.TextById("Basic_19"));
+					row.GetComponent<AttrDetailItem>().setImg(true, "B_ShuXing1");
+					row.GetComponent<AttrDetailItem>().setText1Label(true, LanguageRead.TextById("Basic_19"));
 					int attrVal = (int)type.GetMethod("GetAttrValById").Invoke(data, new object[1] { (byte)19 });
-					gameObject.GetComponent<AttrDetailItem>().setValue1Label(true, attrVal.ToString());
+					row.GetComponent<AttrDetailItem>().setValue1Label(true, attrVal.ToString());
 					break;
 				}
 				case 19:
@@ -283,18 +283,18 @@ public class AddAttrDetailItem : MonoBehaviour
 					// 12. The level is passed too so the note can name it.
 					text = string.Format(text, level, (int)Math.Round(ratio * 100f, MidpointRounding.AwayFromZero));
 					string desc = "(" + text + ")";
-					gameObject.GetComponent<AttrDetailItem>().setText2Label(true, desc);
+					row.GetComponent<AttrDetailItem>().setText2Label(true, desc);
 					break;
 				}
 				case 20:
 				{
-					gameObject.GetComponent<AttrDetailItem>().setImg(true, "B_ShuXing1");
-					gameObject.GetComponent<AttrDetailItem>().setText1Label(true, LanguageRead.TextById("Basic_20"));
+					row.GetComponent<AttrDetailItem>().setImg(true, "B_ShuXing1");
+					row.GetComponent<AttrDetailItem>().setText1Label(true, LanguageRead.TextById("Basic_20"));
 					int attrVal = (int)type.GetMethod("GetAttrValById").Invoke(data, new object[1]
 					{
 						(byte)20
 					});
-					gameObject.GetComponent<AttrDetailItem>().setValue1Label(true, attrVal.ToString());
+					row.GetComponent<AttrDetailItem>().setValue1Label(true, attrVal.ToString());
 					break;
 				}
 				case 21:
@@ -307,40 +307,40 @@ public class AddAttrDetailItem : MonoBehaviour
 					string text = LanguageRead.TextById("Basic_232");
 					text = string.Format(text, level, (int)Math.Round(ratio * 100f, MidpointRounding.AwayFromZero));
 					string desc = "(" + text + ")";
-					gameObject.GetComponent<AttrDetailItem>().setText2Label(true, desc);
+					row.GetComponent<AttrDetailItem>().setText2Label(true, desc);
 					break;
 				}
 				case 22:
 				{
-					gameObject.GetComponent<AttrDetailItem>().setImg(true, "B_ShuXing1");
-					gameObject.GetComponent<AttrDetailItem>().setText1Label(true, LanguageRead.TextById("Basic_21"));
+					row.GetComponent<AttrDetailItem>().setImg(true, "B_ShuXing1");
+					row.GetComponent<AttrDetailItem>().setText1Label(true, LanguageRead.TextById("Basic_21"));
 					int attrVal = (int)type.GetMethod("GetAttrValById").Invoke(data, new object[1]
 					{
 						(byte)21
 					});
-					gameObject.GetComponent<AttrDetailItem>().setValue1Label(true, attrVal.ToString());
+					row.GetComponent<AttrDetailItem>().setValue1Label(true, attrVal.ToString());
 					break;
 				}
 				case 23:
 				{
-					gameObject.GetComponent<AttrDetailItem>().setImg(true, "B_ShuXing1");
-					gameObject.GetComponent<AttrDetailItem>().setText1Label(true, LanguageRead.TextById("Basic_22"));
+					row.GetComponent<AttrDetailItem>().setImg(true, "B_ShuXing1");
+					row.GetComponent<AttrDetailItem>().setText1Label(true, LanguageRead.TextById("Basic_22"));
 					int attrVal = (int)type.GetMethod("GetAttrValById").Invoke(data, new object[1]
 					{
 						(byte)22
 					});
-					gameObject.GetComponent<AttrDetailItem>().setValue1Label(true, attrVal.ToString());
+					row.GetComponent<AttrDetailItem>().setValue1Label(true, attrVal.ToString());
 					break;
 				}
 				case 24:
 				{
-					gameObject.GetComponent<AttrDetailItem>().setImg(true, "B_ShuXing1");
-					gameObject.GetComponent<AttrDetailItem>().setText1Label(true, LanguageRead.TextById("Basic_23"));
+					row.GetComponent<AttrDetailItem>().setImg(true, "B_ShuXing1");
+					row.GetComponent<AttrDetailItem>().setText1Label(true, LanguageRead.TextById("Basic_23"));
 					int attrVal = (int)type.GetMethod("GetAttrValById").Invoke(data, new object[1]
 					{
 						(byte)23
 					});
-					gameObject.GetComponent<AttrDetailItem>().setValue1Label(true, attrVal.ToString());
+					row.GetComponent<AttrDetailItem>().setValue1Label(true, attrVal.ToString());
 					break;
 				}
 				case 25:
@@ -356,18 +356,18 @@ public class AddAttrDetailItem : MonoBehaviour
 					string text = LanguageRead.TextById("Basic_233");
 					text = string.Format(text, level, (int)Math.Round(ratio * 100f, MidpointRounding.AwayFromZero));
 					string desc = "(" + text + ")";
-					gameObject.GetComponent<AttrDetailItem>().setText2Label(true, desc);
+					row.GetComponent<AttrDetailItem>().setText2Label(true, desc);
 					break;
 				}
 				case 26:
 				{
-					gameObject.GetComponent<AttrDetailItem>().setImg(true, "B_ShuXing1");
-					gameObject.GetComponent<AttrDetailItem>().setText1Label(true, LanguageRead.TextById("Basic_24"));
+					row.GetComponent<AttrDetailItem>().setImg(true, "B_ShuXing1");
+					row.GetComponent<AttrDetailItem>().setText1Label(true, LanguageRead.TextById("Basic_24"));
 					int attrVal = (int)type.GetMethod("GetAttrValById").Invoke(data, new object[1]
 					{
 						(byte)24
 					});
-					gameObject.GetComponent<AttrDetailItem>().setValue1Label(true, attrVal.ToString());
+					row.GetComponent<AttrDetailItem>().setValue1Label(true, attrVal.ToString());
 					break;
 				}
 				case 27:
@@ -380,18 +380,18 @@ public class AddAttrDetailItem : MonoBehaviour
 					string text = LanguageRead.TextById("Basic_234");
 					text = string.Format(text, level, (int)Math.Round(ratio * 100f, MidpointRounding.AwayFromZero));
 					string desc = "(" + text + ")";
-					gameObject.GetComponent<AttrDetailItem>().setText2Label(true, desc);
+					row.GetComponent<AttrDetailItem>().setText2Label(true, desc);
 					break;
 				}
 				case 28:
 				{
-					gameObject.GetComponent<AttrDetailItem>().setImg(true, "B_ShuXing1");
-					gameObject.GetComponent<AttrDetailItem>().setText1Label(true, LanguageRead.TextById("Basic_25"));
+					row.GetComponent<AttrDetailItem>().setImg(true, "B_ShuXing1");
+					row.GetComponent<AttrDetailItem>().setText1Label(true, LanguageRead.TextById("Basic_25"));
 					int attrVal = (int)type.GetMethod("GetAttrValById").Invoke(data, new object[1]
 					{
 						(byte)25
 					});
-					gameObject.GetComponent<AttrDetailItem>().setValue1Label(true, attrVal.ToString());
+					row.GetComponent<AttrDetailItem>().setValue1Label(true, attrVal.ToString());
 					break;
 				}
 				case 29:
@@ -406,20 +406,20 @@ public class AddAttrDetailItem : MonoBehaviour
 					string text = LanguageRead.TextById("Basic_235");
 					text = string.Format(text, level, (int)Math.Round(ratio * 100f, MidpointRounding.AwayFromZero));
 					string desc = "(" + text + ")";
-					gameObject.GetComponent<AttrDetailItem>().setText2Label(true, desc);
+					row.GetComponent<AttrDetailItem>().setText2Label(true, desc);
 					break;
 				}
 				case 30:
 				{
-					gameObject.GetComponent<AttrDetailItem>().setImg(true, "B_ShuXing1");
-					gameObject.GetComponent<AttrDetailItem>().setText1Label(true, LanguageRead.TextById("Basic_26"));
+					row.GetComponent<AttrDetailItem>().setImg(true, "B_ShuXing1");
+					row.GetComponent<AttrDetailItem>().setText1Label(true, LanguageRead.TextById("Basic_26"));
 					int attrVal = (int)type.GetMethod("GetAttrValById").Invoke(data, new object[1]
 					{
 						(byte)26
 					});
 					// This value and the Basic_41, 42, 46 and 47 rows are shown as percentages as
 					// they are. Their notes pass the raw value with no conversion.
-					gameObject.GetComponent<AttrDetailItem>().setValue1Label(true, attrVal.ToString() + "%");
+					row.GetComponent<AttrDetailItem>().setValue1Label(true, attrVal.ToString() + "%");
 					break;
 				}
 				case 31:
@@ -431,18 +431,18 @@ public class AddAttrDetailItem : MonoBehaviour
 					string text = LanguageRead.TextById("Basic_236");
 					text = string.Format(text, attrVal);
 					string desc = "(" + text + ")";
-					gameObject.GetComponent<AttrDetailItem>().setText2Label(true, desc);
+					row.GetComponent<AttrDetailItem>().setText2Label(true, desc);
 					break;
 				}
 				case 32:
 				{
-					gameObject.GetComponent<AttrDetailItem>().setImg(true, "B_ShuXing1");
-					gameObject.GetComponent<AttrDetailItem>().setText1Label(true, LanguageRead.TextById("Basic_41"));
+					row.GetComponent<AttrDetailItem>().setImg(true, "B_ShuXing1");
+					row.GetComponent<AttrDetailItem>().setText1Label(true, LanguageRead.TextById("Basic_41"));
 					int attrVal = (int)type.GetMethod("GetAttrValById").Invoke(data, new object[1]
 					{
 						(byte)41
 					});
-					gameObject.GetComponent<AttrDetailItem>().setValue1Label(true, attrVal.ToString() + "%");
+					row.GetComponent<AttrDetailItem>().setValue1Label(true, attrVal.ToString() + "%");
 					break;
 				}
 				case 33:
@@ -454,18 +454,18 @@ public class AddAttrDetailItem : MonoBehaviour
 					string text = LanguageRead.TextById("Basic_237");
 					text = string.Format(text, attrVal);
 					string desc = "(" + text + ")";
-					gameObject.GetComponent<AttrDetailItem>().setText2Label(true, desc);
+					row.GetComponent<AttrDetailItem>().setText2Label(true, desc);
 					break;
 				}
 				case 34:
 				{
-					gameObject.GetComponent<AttrDetailItem>().setImg(true, "B_ShuXing1");
-					gameObject.GetComponent<AttrDetailItem>().setText1Label(true, LanguageRead.TextById("Basic_42"));
+					row.GetComponent<AttrDetailItem>().setImg(true, "B_ShuXing1");
+					row.GetComponent<AttrDetailItem>().setText1Label(true, LanguageRead.TextById("Basic_42"));
 					int attrVal = (int)type.GetMethod("GetAttrValById").Invoke(data, new object[1]
 					{
 						(byte)42
 					});
-					gameObject.GetComponent<AttrDetailItem>().setValue1Label(true, attrVal.ToString() + "%");
+					row.GetComponent<AttrDetailItem>().setValue1Label(true, attrVal.ToString() + "%");
 					break;
 				}
 				case 35:
@@ -477,18 +477,18 @@ public class AddAttrDetailItem : MonoBehaviour
 					string text = LanguageRead.TextById("Basic_238");
 					text = string.Format(text, attrVal);
 					string desc = "(" + text + ")";
-					gameObject.GetComponent<AttrDetailItem>().setText2Label(true, desc);
+					row.GetComponent<AttrDetailItem>().setText2Label(true, desc);
 					break;
 				}
 				case 36:
 				{
-					gameObject.GetComponent<AttrDetailItem>().setImg(true, "B_ShuXing1");
-					gameObject.GetComponent<AttrDetailItem>().setText1Label(true, LanguageRead.TextById("Basic_43"));
+					row.GetComponent<AttrDetailItem>().setImg(true, "B_ShuXing1");
+					row.GetComponent<AttrDetailItem>().setText1Label(true, LanguageRead.TextById("Basic_43"));
 					int attrVal = (int)type.GetMethod("GetAttrValById").Invoke(data, new object[1]
 					{
 						(byte)43
 					});
-					gameObject.GetComponent<AttrDetailItem>().setValue1Label(true, attrVal.ToString());
+					row.GetComponent<AttrDetailItem>().setValue1Label(true, attrVal.ToString());
 					break;
 				}
 				case 37:
@@ -503,18 +503,18 @@ public class AddAttrDetailItem : MonoBehaviour
 					string text = LanguageRead.TextById("Basic_239");
 					text = string.Format(text, percent);
 					string desc = "(" + text + ")";
-					gameObject.GetComponent<AttrDetailItem>().setText2Label(true, desc);
+					row.GetComponent<AttrDetailItem>().setText2Label(true, desc);
 					break;
 				}
 				case 38:
 				{
-					gameObject.GetComponent<AttrDetailItem>().setImg(true, "B_ShuXing1");
-					gameObject.GetComponent<AttrDetailItem>().setText1Label(true, LanguageRead.TextById("Basic_44"));
+					row.GetComponent<AttrDetailItem>().setImg(true, "B_ShuXing1");
+					row.GetComponent<AttrDetailItem>().setText1Label(true, LanguageRead.TextById("Basic_44"));
 					int attrVal = (int)type.GetMethod("GetAttrValById").Invoke(data, new object[1]
 					{
 						(byte)44
 					});
-					gameObject.GetComponent<AttrDetailItem>().setValue1Label(true, attrVal.ToString());
+					row.GetComponent<AttrDetailItem>().setValue1Label(true, attrVal.ToString());
 					break;
 				}
 				case 39:
@@ -527,18 +527,18 @@ public class AddAttrDetailItem : MonoBehaviour
 					string text = LanguageRead.TextById("Basic_240");
 					text = string.Format(text, percent);
 					string desc = "(" + text + ")";
-					gameObject.GetComponent<AttrDetailItem>().setText2Label(true, desc);
+					row.GetComponent<AttrDetailItem>().setText2Label(true, desc);
 					break;
 				}
 				case 40:
 				{
-					gameObject.GetComponent<AttrDetailItem>().setImg(true, "B_ShuXing1");
-					gameObject.GetComponent<AttrDetailItem>().setText1Label(true, LanguageRead.TextById("Basic_45"));
+					row.GetComponent<AttrDetailItem>().setImg(true, "B_ShuXing1");
+					row.GetComponent<AttrDetailItem>().setText1Label(true, LanguageRead.TextById("Basic_45"));
 					int attrVal = (int)type.GetMethod("GetAttrValById").Invoke(data, new object[1]
 					{
 						(byte)45
 					});
-					gameObject.GetComponent<AttrDetailItem>().setValue1Label(true, attrVal.ToString());
+					row.GetComponent<AttrDetailItem>().setValue1Label(true, attrVal.ToString());
 					break;
 				}
 				case 41:
@@ -551,40 +551,40 @@ public class AddAttrDetailItem : MonoBehaviour
 					string text = LanguageRead.TextById("Basic_241");
 					text = string.Format(text, percent);
 					string desc = "(" + text + ")";
-					gameObject.GetComponent<AttrDetailItem>().setText2Label(true, desc);
+					row.GetComponent<AttrDetailItem>().setText2Label(true, desc);
 					break;
 				}
 				case 42:
 				{
-					gameObject.GetComponent<AttrDetailItem>().setImg(true, "B_ShuXing1");
-					gameObject.GetComponent<AttrDetailItem>().setText1Label(true, LanguageRead.TextById("Basic_46"));
+					row.GetComponent<AttrDetailItem>().setImg(true, "B_ShuXing1");
+					row.GetComponent<AttrDetailItem>().setText1Label(true, LanguageRead.TextById("Basic_46"));
 					int attrVal = (int)type.GetMethod("GetAttrValById").Invoke(data, new object[1]
 					{
 						(byte)46
 					});
-					gameObject.GetComponent<AttrDetailItem>().setValue1Label(true, attrVal.ToString() + "%");
+					row.GetComponent<AttrDetailItem>().setValue1Label(true, attrVal.ToString() + "%");
 					break;
 				}
 				case 43:
 				{
-					gameObject.GetComponent<AttrDetailItem>().setImg(true, "B_ShuXing1");
-					gameObject.GetComponent<AttrDetailItem>().setText1Label(true, LanguageRead.TextById("Basic_47"));
+					row.GetComponent<AttrDetailItem>().setImg(true, "B_ShuXing1");
+					row.GetComponent<AttrDetailItem>().setText1Label(true, LanguageRead.TextById("Basic_47"));
 					int attrVal = (int)type.GetMethod("GetAttrValById").Invoke(data, new object[1]
 					{
 						(byte)47
 					});
-					gameObject.GetComponent<AttrDetailItem>().setValue1Label(true, attrVal.ToString() + "%");
+					row.GetComponent<AttrDetailItem>().setValue1Label(true, attrVal.ToString() + "%");
 					break;
 				}
 				}
 				// Row height follows the laid-out note label, plus 16 for padding. It must be read
 				// after setText2Label, or it measures the reset empty text.
-				int labelHeight = (int)gameObject.transform.FindChild("Text2Label").GetComponent<UILabel>().localSize.y;
-				gameObject.GetComponent<UIWidget>().height = labelHeight + 16;
+				int labelHeight = (int)row.transform.FindChild("Text2Label").GetComponent<UILabel>().localSize.y;
+				row.GetComponent<UIWidget>().height = labelHeight + 16;
 				// Parenting to the table keeps the prefab's local scale, so scale is reset to 1
 				// after the reparent.
-				gameObject.transform.parent = tableObject.transform;
-				gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
+				row.transform.parent = tableObject.transform;
+				row.transform.localScale = new Vector3(1f, 1f, 1f);
 			}
 			// Reposition only after all 44 rows exist, so the table lays them out in one pass.
 			// Resetting the scroll view then puts the view back at its start for the new content
