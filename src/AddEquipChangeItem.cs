@@ -94,17 +94,17 @@ public class AddEquipChangeItem : MonoBehaviour
 			// during this loop.
 			for (int i = 0; i < this.tabObject.transform.childCount; i++)
 			{
-				GameObject gameObject = this.tabObject.transform.GetChild(i).gameObject;
-				UnityEngine.Object.Destroy(gameObject);
+				GameObject child = this.tabObject.transform.GetChild(i).gameObject;
+				UnityEngine.Object.Destroy(child);
 			}
 			for (int i = 0; i < count; i++)
 			{
-				GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(thePrefabObject);
-				gameObject.transform.parent = this.tabObject.transform;
+				GameObject item = (GameObject)UnityEngine.Object.Instantiate(thePrefabObject);
+				item.transform.parent = this.tabObject.transform;
 				// The name follows the list position, so items keep their best-first order.
-				gameObject.name = "item_" + i;
-				gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
-				EquipChooseItem component = gameObject.GetComponent<EquipChooseItem>();
+				item.name = "item_" + i;
+				item.transform.localScale = new Vector3(1f, 1f, 1f);
+				EquipChooseItem component = item.GetComponent<EquipChooseItem>();
 				component.iEquipId = this.equipKeyList[i];
 				component.type = EquipChooseItemType.EquipChooseItemType_equipChange;
 			}
