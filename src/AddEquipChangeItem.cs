@@ -99,7 +99,7 @@ public class AddEquipChangeItem : MonoBehaviour
 			}
 			for (int i = 0; i < count; i++)
 			{
-				GameObject item = (GameObject)UnityEngine.Object.Instantiate(thePrefabObject);
+				GameObject item = UnityEngine.Object.Instantiate(thePrefabObject);
 				item.transform.parent = this.tabObject.transform;
 				// The name follows the list position, so items keep their best-first order.
 				item.name = "item_" + i;
