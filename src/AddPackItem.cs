@@ -65,15 +65,15 @@ public class AddPackItem : MonoBehaviour
             {
                 return;
             }
-            int num = this.equipBagKeyList.Count;
+            int itemCount = this.equipBagKeyList.Count;
             // The grid size comes from the bag capacity, not the item count; cells already present
             // beyond capacity are kept and shown empty.
             this.m_iSum = Singleton<GameData>.Instance.capcity;
             for (int i = 0; i < this.tab1Object.transform.childCount; i++)
             {
-                GameObject gameObject = this.tab1Object.transform.GetChild(i).gameObject;
-                PackEquipItem component = gameObject.GetComponent<PackEquipItem>();
-                if (i < num)
+                GameObject cell = this.tab1Object.transform.GetChild(i).gameObject;
+                PackEquipItem component = cell.GetComponent<PackEquipItem>();
+                if (i < itemCount)
                 {
                     component.bPackSign = true;
                     component.iPackUId = this.equipBagKeyList[i];
@@ -89,11 +89,11 @@ public class AddPackItem : MonoBehaviour
             // capacity.
             for (int j = this.tab1Object.transform.childCount; j < this.m_iSum; j++)
             {
-                GameObject gameObject2 = (GameObject)UnityEngine.Object.Instantiate(thePrefabObject);
-                gameObject2.transform.parent = this.tab1Object.transform;
-                gameObject2.transform.localScale = new Vector3(1f, 1f, 1f);
-                PackEquipItem component2 = gameObject2.GetComponent<PackEquipItem>();
-                if (j < num)
+                GameObject newCell = (GameObject)UnityEngine.Object.Instantiate(thePrefabObject);
+                newCell.transform.parent = this.tab1Object.transform;
+                newCell.transform.localScale = new Vector3(1f, 1f, 1f);
+                PackEquipItem component2 = newCell.GetComponent<PackEquipItem>();
+                if (j < itemCount)
                 {
                     component2.bPackSign = true;
                     component2.iPackUId = this.equipBagKeyList[j];
