@@ -65,10 +65,10 @@ public class AddConsumeItem : MonoBehaviour
             {
                 return;
             }
-            int num = this.consumeItemBagKeyList.Count;
+            int itemCount = this.consumeItemBagKeyList.Count;
             // Always one row of five beyond the item count: 12 items give 15 cells, 15 give 20;
             // fewer than 35 items give the minimum of 40.
-            this.m_iSum = num / 5 + 1;
+            this.m_iSum = itemCount / 5 + 1;
             this.m_iSum *= 5;
             if (this.m_iSum < 40)
             {
@@ -77,9 +77,9 @@ public class AddConsumeItem : MonoBehaviour
             // Existing cells are reused first; cells past the item count are shown empty.
             for (int i = 0; i < this.tab2Object.transform.childCount; i++)
             {
-                GameObject gameObject = this.tab2Object.transform.GetChild(i).gameObject;
-                PackConsumeItem component = gameObject.GetComponent<PackConsumeItem>();
-                if (i < num)
+                GameObject cell = this.tab2Object.transform.GetChild(i).gameObject;
+                PackConsumeItem component = cell.GetComponent<PackConsumeItem>();
+                if (i < itemCount)
                 {
                     component.bPackSign = true;
                     component.iPackUId = this.consumeItemBagKeyList[i];
@@ -93,11 +93,11 @@ public class AddConsumeItem : MonoBehaviour
             }
             for (int j = this.tab2Object.transform.childCount; j < this.m_iSum; j++)
             {
-                GameObject gameObject2 = (GameObject)UnityEngine.Object.Instantiate(thePrefabObject);
-                gameObject2.transform.parent = this.tab2Object.transform;
-                gameObject2.transform.localScale = new Vector3(1f, 1f, 1f);
-                PackConsumeItem component2 = gameObject2.GetComponent<PackConsumeItem>();
-                if (j < num)
+                GameObject newCell = (GameObject)UnityEngine.Object.Instantiate(thePrefabObject);
+                newCell.transform.parent = this.tab2Object.transform;
+                newCell.transform.localScale = new Vector3(1f, 1f, 1f);
+                PackConsumeItem component2 = newCell.GetComponent<PackConsumeItem>();
+                if (j < itemCount)
                 {
                     component2.bPackSign = true;
                     component2.iPackUId = this.consumeItemBagKeyList[j];
