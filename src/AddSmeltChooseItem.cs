@@ -45,18 +45,18 @@ public class AddSmeltChooseItem : MonoBehaviour
             int count = this.smeltChooseKeyList.Count;
             for (int i = 0; i < this.tabObject.transform.childCount; i++)
             {
-                GameObject gameObject = this.tabObject.transform.GetChild(i).gameObject;
+                GameObject cell = this.tabObject.transform.GetChild(i).gameObject;
                 // Destroy takes effect at frame end, so the old children are still counted when
                 // the grid is repositioned below.
-                UnityEngine.Object.Destroy(gameObject);
+                UnityEngine.Object.Destroy(cell);
             }
             // Built in reverse, so the last chosen key becomes the first child.
             for (int j = count - 1; j >= 0; j--)
             {
-                GameObject gameObject2 = (GameObject)UnityEngine.Object.Instantiate(thePrefabObject);
-                gameObject2.transform.parent = this.tabObject.transform;
-                gameObject2.transform.localScale = new Vector3(1f, 1f, 1f);
-                EquipChooseItem component = gameObject2.GetComponent<EquipChooseItem>();
+                GameObject newCell = (GameObject)UnityEngine.Object.Instantiate(thePrefabObject);
+                newCell.transform.parent = this.tabObject.transform;
+                newCell.transform.localScale = new Vector3(1f, 1f, 1f);
+                EquipChooseItem component = newCell.GetComponent<EquipChooseItem>();
                 component.iEquipId = this.smeltChooseKeyList[j];
                 component.type = EquipChooseItemType.EquipChooseItemType_smeltChoose;
             }
@@ -72,8 +72,8 @@ public class AddSmeltChooseItem : MonoBehaviour
     {
         for (int i = 0; i < this.tabObject.transform.childCount; i++)
         {
-            GameObject gameObject = this.tabObject.transform.GetChild(i).gameObject;
-            EquipChooseItem component = gameObject.GetComponent<EquipChooseItem>();
+            GameObject cell = this.tabObject.transform.GetChild(i).gameObject;
+            EquipChooseItem component = cell.GetComponent<EquipChooseItem>();
             component.ChooseToggleUpdate();
         }
     }
