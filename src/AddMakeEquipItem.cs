@@ -33,25 +33,25 @@ public class AddMakeEquipItem : MonoBehaviour
         {
             for (int i = 0; i < this.tabObject.transform.childCount; i++)
             {
-                GameObject gameObject = this.tabObject.transform.GetChild(i).gameObject;
+                GameObject cell = this.tabObject.transform.GetChild(i).gameObject;
                 if (i < itemIDList.Count)
                 {
-                    gameObject.SetActive(true);
-                    MakeEquipItem component = gameObject.GetComponent<MakeEquipItem>();
+                    cell.SetActive(true);
+                    MakeEquipItem component = cell.GetComponent<MakeEquipItem>();
                     component.ShowUI(itemIDList[i]);
                 }
                 else
                 {
                     // Extra cells are hidden; reused ones are activated again when the list grows.
-                    gameObject.SetActive(false);
+                    cell.SetActive(false);
                 }
             }
             for (int j = this.tabObject.transform.childCount; j < itemIDList.Count; j++)
             {
-                GameObject gameObject2 = (GameObject)UnityEngine.Object.Instantiate(thePrefabObject);
-                gameObject2.transform.parent = this.tabObject.transform;
-                gameObject2.transform.localScale = new Vector3(1f, 1f, 1f);
-                MakeEquipItem component2 = gameObject2.GetComponent<MakeEquipItem>();
+                GameObject newCell = (GameObject)UnityEngine.Object.Instantiate(thePrefabObject);
+                newCell.transform.parent = this.tabObject.transform;
+                newCell.transform.localScale = new Vector3(1f, 1f, 1f);
+                MakeEquipItem component2 = newCell.GetComponent<MakeEquipItem>();
                 component2.ShowUI(itemIDList[j]);
             }
             this.tabObject.GetComponent<UIGrid>().Reposition();
