@@ -89,7 +89,7 @@ public class AddPackItem : MonoBehaviour
             // capacity.
             for (int j = this.tab1Object.transform.childCount; j < this.m_iSum; j++)
             {
-                GameObject newCell = (GameObject)UnityEngine.Object.Instantiate(thePrefabObject);
+                GameObject newCell = UnityEngine.Object.Instantiate(thePrefabObject);
                 newCell.transform.parent = this.tab1Object.transform;
                 newCell.transform.localScale = new Vector3(1f, 1f, 1f);
                 PackEquipItem component2 = newCell.GetComponent<PackEquipItem>();
