@@ -93,7 +93,7 @@ public class AddConsumeItem : MonoBehaviour
             }
             for (int j = this.tab2Object.transform.childCount; j < this.m_iSum; j++)
             {
-                GameObject newCell = (GameObject)UnityEngine.Object.Instantiate(thePrefabObject);
+                GameObject newCell = UnityEngine.Object.Instantiate(thePrefabObject);
                 newCell.transform.parent = this.tab2Object.transform;
                 newCell.transform.localScale = new Vector3(1f, 1f, 1f);
                 PackConsumeItem component2 = newCell.GetComponent<PackConsumeItem>();
