@@ -53,7 +53,7 @@ public class AddSmeltChooseItem : MonoBehaviour
             // Built in reverse, so the last chosen key becomes the first child.
             for (int j = count - 1; j >= 0; j--)
             {
-                GameObject newCell = (GameObject)UnityEngine.Object.Instantiate(thePrefabObject);
+                GameObject newCell = UnityEngine.Object.Instantiate(thePrefabObject);
                 newCell.transform.parent = this.tabObject.transform;
                 newCell.transform.localScale = new Vector3(1f, 1f, 1f);
                 EquipChooseItem component = newCell.GetComponent<EquipChooseItem>();
