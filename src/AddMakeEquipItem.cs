@@ -48,7 +48,7 @@ public class AddMakeEquipItem : MonoBehaviour
             }
             for (int j = this.tabObject.transform.childCount; j < itemIDList.Count; j++)
             {
-                GameObject newCell = (GameObject)UnityEngine.Object.Instantiate(thePrefabObject);
+                GameObject newCell = UnityEngine.Object.Instantiate(thePrefabObject);
                 newCell.transform.parent = this.tabObject.transform;
                 newCell.transform.localScale = new Vector3(1f, 1f, 1f);
                 MakeEquipItem component2 = newCell.GetComponent<MakeEquipItem>();
