@@ -53,13 +53,13 @@ public class LuckyNineShop : WindowBase
 		// Nine slots are expected; a missing "Panel/NineShopItemN" child throws here.
 		for (int i = 0; i < 9; i++)
 		{
-			GameObject gameObject = this._Root.Find("Panel/NineShopItem" + i).gameObject;
-			UIEventListener.Get(gameObject).onClick = new UIEventListener.VoidDelegate(this.OnBuyItem);
-			if (!this.itemsList.Contains(gameObject))
+			GameObject slot = this._Root.Find("Panel/NineShopItem" + i).gameObject;
+			UIEventListener.Get(slot).onClick = new UIEventListener.VoidDelegate(this.OnBuyItem);
+			if (!this.itemsList.Contains(slot))
 			{
-				this.itemsList.Add(gameObject);
+				this.itemsList.Add(slot);
 			}
-			ShopIconItem component = gameObject.transform.Find("ShopIconItem").GetComponent<ShopIconItem>();
+			ShopIconItem component = slot.transform.Find("ShopIconItem").GetComponent<ShopIconItem>();
 			if (component != null && !this.shopIconList.Contains(component))
 			{
 				this.shopIconList.Add(component);
@@ -80,8 +80,8 @@ public class LuckyNineShop : WindowBase
 	private void OnLimitActivityUpdate(params object[] par)
 	{
 		// par[0] must be a boxed short; a boxed int would make this cast throw.
-		short num = (short)par[0];
-		if (num != this._curActivityId)
+		short activityId = (short)par[0];
+		if (activityId != this._curActivityId)
 		{
 			return;
 		}
@@ -96,12 +96,12 @@ public class LuckyNineShop : WindowBase
 	{
 		for (int i = 0; i < 9; i++)
 		{
-			GameObject gameObject = this._Root.Find("Effect/Effect" + i).gameObject;
-			U3DUtils.SetActive(gameObject.transform, true);
-			SkeletonAnimation component = gameObject.GetComponent<SkeletonAnimation>();
-			component.AnimationName = "1";
-			component.loop = true;
-			component.Reset();
+			GameObject effect = this._Root.Find("Effect/Effect" + i).gameObject;
+			U3DUtils.SetActive(effect.transform, true);
+			SkeletonAnimation skeleton = effect.GetComponent<SkeletonAnimation>();
+			skeleton.AnimationName = "1";
+			skeleton.loop = true;
+			skeleton.Reset();
 		}
 	}
 
@@ -114,15 +114,15 @@ public class LuckyNineShop : WindowBase
 		}
 		// Splitting "NineShopItem3" on 'm' gives "NineShopIte" and "3", so the slot index is taken
 		// from the object name.
-		string[] array = obj.name.Split(new char[]
+		string[] nameParts = obj.name.Split(new char[]
 		{
 			'm'
 		});
-		if (array.Length > 1)
+		if (nameParts.Length > 1)
 		{
-			int num = int.Parse(array[1]);
+			int slotIndex = int.Parse(nameParts[1]);
 			// The server counts slots from 1, so slot 3 is sent as 4.
-			Singleton<ShopLogic>.Instance.SendBuyItem(num + 1, ShopType.ActivityShop);
+			Singleton<ShopLogic>.Instance.SendBuyItem(slotIndex + 1, ShopType.ActivityShop);
 			base.StartCoroutine(this.ResetLockingBuy());
 		}
 	}
@@ -140,21 +140,21 @@ public class LuckyNineShop : WindowBase
 	/// </summary>
 	public void UpdateGetReward(int index, int num, int isDouble)
 	{
-		GameObject gameObject = this._Root.Find("Effect/Effect" + (index - 1)).gameObject;
-		U3DUtils.SetActive(gameObject.transform, true);
-		SkeletonAnimation component = gameObject.GetComponent<SkeletonAnimation>();
+		GameObject effect = this._Root.Find("Effect/Effect" + (index - 1)).gameObject;
+		U3DUtils.SetActive(effect.transform, true);
+		SkeletonAnimation skeleton = effect.GetComponent<SkeletonAnimation>();
 		if (isDouble == 1)
 		{
-			component.AnimationName = "3";
+			skeleton.AnimationName = "3";
 		}
 		else
 		{
-			component.AnimationName = "2";
+			skeleton.AnimationName = "2";
 		}
-		component.loop = false;
+		skeleton.loop = false;
 		// A handler is added on every reward, so several may be attached to the same state.
-		component.state.Complete += new AnimationState.CompleteDelegate(this.EndEffect);
-		component.Reset();
+		skeleton.state.Complete += new AnimationState.CompleteDelegate(this.EndEffect);
+		skeleton.Reset();
 		// While this holds a slot index, UpdateRewardItems leaves the grid alone so the reveal is
 		// not overwritten.
 		this._curIndex = index - 1;
@@ -164,9 +164,9 @@ public class LuckyNineShop : WindowBase
 
 	private void UpdateReward()
 	{
-		GameObject gameObject = this._Root.Find("Panel/NineShopItem" + this._curIndex).gameObject;
-		U3DUtils.SetActive(gameObject.transform, "BoxSprite", false);
-		U3DUtils.SetActive(gameObject.transform, "ShopIconItem", true);
+		GameObject slot = this._Root.Find("Panel/NineShopItem" + this._curIndex).gameObject;
+		U3DUtils.SetActive(slot.transform, "BoxSprite", false);
+		U3DUtils.SetActive(slot.transform, "ShopIconItem", true);
 		List<INFO_SHOP_ITEM> itemsByType = Singleton<GameData>.Instance.shopData.GetItemsByType(ShopType.ActivityShop);
 		INFO_SHOP_ITEM info_SHOP_ITEM = itemsByType[this._curIndex];
 		ShopIconItem shopIconItem = this.shopIconList[this._curIndex];
@@ -177,8 +177,8 @@ public class LuckyNineShop : WindowBase
 	{
 		// Uses _curIndex at the moment the animation ends, so a second reward before then
 		// retargets it.
-		GameObject gameObject = this._Root.Find("Effect/Effect" + this._curIndex).gameObject;
-		U3DUtils.SetActive(gameObject.transform, false);
+		GameObject effect = this._Root.Find("Effect/Effect" + this._curIndex).gameObject;
+		U3DUtils.SetActive(effect.transform, false);
 	}
 
 	public override void buttonEventBase(GameObject go)
@@ -275,15 +275,15 @@ public class LuckyNineShop : WindowBase
 		List<INFO_SHOP_ITEM> itemsByType = Singleton<GameData>.Instance.shopData.GetItemsByType(ShopType.ActivityShop);
 		// Expects at least nine activity shop items; an empty list throws here.
 		INFO_SHOP_ITEM info_SHOP_ITEM = itemsByType[0];
-		int num = 0;
-		num = info_SHOP_ITEM.money;
-		if (num > 0)
+		int price = 0;
+		price = info_SHOP_ITEM.money;
+		if (price > 0)
 		{
 			U3DUtils.SetActive(this._Root, "Gem1", true);
 			U3DUtils.SetActive(this._Root, "curPrice", true);
 			U3DUtils.SetActive(this._Root, "Free1", false);
 			U3DUtils.SetActive(this._Root, "curPriceValue", true);
-			U3DUtils.ChangeLabelTex(this._Root, "curPriceValue", num.ToString());
+			U3DUtils.ChangeLabelTex(this._Root, "curPriceValue", price.ToString());
 		}
 		else
 		{
@@ -331,37 +331,37 @@ public class LuckyNineShop : WindowBase
 			return;
 		}
 		List<INFO_SHOP_ITEM> itemsByType2 = Singleton<GameData>.Instance.shopData.GetItemsByType(ShopType.ActivityShop);
-		for (short num2 = 0; num2 < 9; num2 += 1)
+		for (short i = 0; i < 9; i += 1)
 		{
-			INFO_SHOP_ITEM info_SHOP_ITEM2 = itemsByType2[(int)num2];
-			GameObject gameObject = this.itemsList[(int)num2];
+			INFO_SHOP_ITEM info_SHOP_ITEM2 = itemsByType2[(int)i];
+			GameObject slot = this.itemsList[(int)i];
 			// buyTimes 0 means the box is already opened, so its item is shown and its effect
 			// hidden.
 			if (info_SHOP_ITEM2.buyTimes == 0)
 			{
-				U3DUtils.SetActive(gameObject.transform, "BoxSprite", false);
-				U3DUtils.SetActive(gameObject.transform, "ShopIconItem", true);
-				GameObject gameObject2 = this._Root.Find("Effect/Effect" + num2).gameObject;
-				U3DUtils.SetActive(gameObject2.transform, false);
+				U3DUtils.SetActive(slot.transform, "BoxSprite", false);
+				U3DUtils.SetActive(slot.transform, "ShopIconItem", true);
+				GameObject effect = this._Root.Find("Effect/Effect" + i).gameObject;
+				U3DUtils.SetActive(effect.transform, false);
 			}
 			else
 			{
-				U3DUtils.SetActive(gameObject.transform, "BoxSprite", true);
-				U3DUtils.SetActive(gameObject.transform, "ShopIconItem", false);
-				GameObject gameObject3 = this._Root.Find("Effect/Effect" + num2).gameObject;
-				U3DUtils.SetActive(gameObject3.transform, true);
-				MeshRenderer component = gameObject3.GetComponent<MeshRenderer>();
-				GameObject gameObject4 = this._Root.Find("Effect").gameObject;
-				UIPanel component2 = gameObject4.GetComponent<UIPanel>();
+				U3DUtils.SetActive(slot.transform, "BoxSprite", true);
+				U3DUtils.SetActive(slot.transform, "ShopIconItem", false);
+				GameObject effect = this._Root.Find("Effect/Effect" + i).gameObject;
+				U3DUtils.SetActive(effect.transform, true);
+				MeshRenderer meshRenderer = effect.GetComponent<MeshRenderer>();
+				GameObject effectRoot = this._Root.Find("Effect").gameObject;
+				UIPanel effectPanel = effectRoot.GetComponent<UIPanel>();
 				// Puts the Spine mesh on the sorting order of the NGUI effect panel so it draws in
 				// that layer.
-				component.sortingOrder = component2.sortingOrder;
-				SkeletonAnimation component3 = gameObject3.GetComponent<SkeletonAnimation>();
-				component3.AnimationName = "1";
-				component3.loop = true;
-				component3.Reset();
+				meshRenderer.sortingOrder = effectPanel.sortingOrder;
+				SkeletonAnimation skeleton = effect.GetComponent<SkeletonAnimation>();
+				skeleton.AnimationName = "1";
+				skeleton.loop = true;
+				skeleton.Reset();
 			}
-			ShopIconItem shopIconItem = this.shopIconList[(int)num2];
+			ShopIconItem shopIconItem = this.shopIconList[(int)i];
 			shopIconItem.UpdateInfo(info_SHOP_ITEM2, (short)info_SHOP_ITEM2.num, ShopType.ActivityShop, true);
 		}
 	}
