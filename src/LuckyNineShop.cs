@@ -275,8 +275,7 @@ public class LuckyNineShop : WindowBase
 		List<INFO_SHOP_ITEM> itemsByType = Singleton<GameData>.Instance.shopData.GetItemsByType(ShopType.ActivityShop);
 		// Expects at least nine activity shop items; an empty list throws here.
 		INFO_SHOP_ITEM info_SHOP_ITEM = itemsByType[0];
-		int price = 0;
-		price = info_SHOP_ITEM.money;
+		int price = info_SHOP_ITEM.money;
 		if (price > 0)
 		{
 			U3DUtils.SetActive(this._Root, "Gem1", true);
