@@ -332,8 +332,8 @@ public class LuckyNineShop : WindowBase
 		List<INFO_SHOP_ITEM> itemsByType2 = Singleton<GameData>.Instance.shopData.GetItemsByType(ShopType.ActivityShop);
 		for (short i = 0; i < 9; i += 1)
 		{
-			INFO_SHOP_ITEM info_SHOP_ITEM2 = itemsByType2[(int)i];
-			GameObject slot = this.itemsList[(int)i];
+			INFO_SHOP_ITEM info_SHOP_ITEM2 = itemsByType2[i];
+			GameObject slot = this.itemsList[i];
 			// buyTimes 0 means the box is already opened, so its item is shown and its effect
 			// hidden.
 			if (info_SHOP_ITEM2.buyTimes == 0)
@@ -360,7 +360,7 @@ public class LuckyNineShop : WindowBase
 				skeleton.loop = true;
 				skeleton.Reset();
 			}
-			ShopIconItem shopIconItem = this.shopIconList[(int)i];
+			ShopIconItem shopIconItem = this.shopIconList[i];
 			shopIconItem.UpdateInfo(info_SHOP_ITEM2, (short)info_SHOP_ITEM2.num, ShopType.ActivityShop, true);
 		}
 	}
