@@ -36,15 +36,15 @@ public class LuckyNineShopRank : WindowBase
 	/// </summary>
 	private int _nowToggleType = 1;
 
-	private int num;
+	private int toggleChangeCount;
 
 	private void Awake()
 	{
 		this._Root = base.transform;
 		Singleton<EventManager>.Instance.RegisterEvent(EventManager.EventType.UpdateRanking, new EventManager.Event.EventDelegate(this.OnReciveRankingList));
-		Transform transform = this._Root.Find("TabWidget");
+		Transform tabWidget = this._Root.Find("TabWidget");
 		this._Grid = this._Root.Find("ScrollView/Grid").GetComponent<UIGrid>();
-		this._toggles = transform.GetComponentsInChildren<UIToggle>();
+		this._toggles = tabWidget.GetComponentsInChildren<UIToggle>();
 		for (int i = 0; i < this._toggles.Count<UIToggle>(); i++)
 		{
 			UIToggle uIToggle = this._toggles[i];
@@ -85,7 +85,7 @@ public class LuckyNineShopRank : WindowBase
 
 	private void OnChangeToggle()
 	{
-		string a = string.Empty;
+		string tabName = string.Empty;
 		for (int i = 0; i < this._toggles.Count<UIToggle>(); i++)
 		{
 			UIToggle uIToggle = this._toggles[i];
@@ -93,24 +93,24 @@ public class LuckyNineShopRank : WindowBase
 			{
 				// Reads the name of the toggle that raised the event, not necessarily the one
 				// found active.
-				a = UIToggle.current.gameObject.name;
+				tabName = UIToggle.current.gameObject.name;
 				break;
 			}
 		}
 		// The first two onChange calls come from the toggles setting up and are skipped, so no
 		// request is sent twice.
-		this.num++;
-		if (this.num <= 2)
+		this.toggleChangeCount++;
+		if (this.toggleChangeCount <= 2)
 		{
 			return;
 		}
-		if (a != null)
+		if (tabName != null)
 		{
-			if (!(a == "RankTab"))
+			if (!(tabName == "RankTab"))
 			{
-				if (!(a == "RewardTab"))
+				if (!(tabName == "RewardTab"))
 				{
-					if (a == "DayRankTab")
+					if (tabName == "DayRankTab")
 					{
 						this._nowToggleType = 3;
 						Singleton<RankingLogic>.Instance.ReqRankingList(11);
@@ -153,12 +153,12 @@ public class LuckyNineShopRank : WindowBase
 	private void OnReciveRankingList(params object[] par)
 	{
 		// par[0] must be a boxed int list type: 9 or 11.
-		int num = (int)par[0];
-		if (num == 9)
+		int listType = (int)par[0];
+		if (listType == 9)
 		{
 			this.UpdateList();
 		}
-		else if (num == 11)
+		else if (listType == 11)
 		{
 			this.UpDayRankList();
 		}
@@ -184,31 +184,31 @@ public class LuckyNineShopRank : WindowBase
 			for (int i = 0; i < Singleton<GameData>.Instance.rangkingData.RankingDic[9].list.Count; i++)
 			{
 				INFO_RANK_ITEM info_RANK_ITEM = Singleton<GameData>.Instance.rangkingData.RankingDic[9].list[i];
-				GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.rankItemPrefab);
-				gameObject.transform.parent = this._Grid.transform;
-				gameObject.transform.localScale = Vector3.one;
-				gameObject.name = i.ToString();
-				gameObject.SetActive(true);
-				U3DUtils.ChangeLabelTex(gameObject.transform, "name", info_RANK_ITEM.name);
+				GameObject row = UnityEngine.Object.Instantiate<GameObject>(this.rankItemPrefab);
+				row.transform.parent = this._Grid.transform;
+				row.transform.localScale = Vector3.one;
+				row.name = i.ToString();
+				row.SetActive(true);
+				U3DUtils.ChangeLabelTex(row.transform, "name", info_RANK_ITEM.name);
 				if (i == 0)
 				{
-					U3DUtils.ChangeSprite(gameObject.transform, "GoldCup", "GoldCup");
+					U3DUtils.ChangeSprite(row.transform, "GoldCup", "GoldCup");
 				}
 				else if (i == 1)
 				{
-					U3DUtils.ChangeSprite(gameObject.transform, "GoldCup", "SilverCup");
+					U3DUtils.ChangeSprite(row.transform, "GoldCup", "SilverCup");
 				}
 				else if (i == 2)
 				{
-					U3DUtils.ChangeSprite(gameObject.transform, "GoldCup", "BronzeTrophy");
+					U3DUtils.ChangeSprite(row.transform, "GoldCup", "BronzeTrophy");
 				}
 				else
 				{
-					U3DUtils.SetActive(gameObject.transform, "GoldCup", false);
-					U3DUtils.SetActive(gameObject.transform, "rank", true);
-					U3DUtils.ChangeLabelTex(gameObject.transform, "rank", (i + 1).ToString());
+					U3DUtils.SetActive(row.transform, "GoldCup", false);
+					U3DUtils.SetActive(row.transform, "rank", true);
+					U3DUtils.ChangeLabelTex(row.transform, "rank", (i + 1).ToString());
 				}
-				U3DUtils.ChangeLabelTex(gameObject.transform, "Point", info_RANK_ITEM.mainVal.ToString());
+				U3DUtils.ChangeLabelTex(row.transform, "Point", info_RANK_ITEM.mainVal.ToString());
 			}
 			this._Grid.cellHeight = 50f;
 			this._Grid.Reposition();
@@ -237,8 +237,8 @@ public class LuckyNineShopRank : WindowBase
 			for (int i = 0; i < this._curActivityInfo.subList.Count; i++)
 			{
 				INFO_ACTIVITY_SUB_TASK iNFO_ACTIVITY_SUB_TASK = this._curActivityInfo.subList[i];
-				GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.rewardItemPrefab);
-				RankRewardItem rankRewardItem = gameObject.AddComponent<RankRewardItem>();
+				GameObject row = UnityEngine.Object.Instantiate<GameObject>(this.rewardItemPrefab);
+				RankRewardItem rankRewardItem = row.AddComponent<RankRewardItem>();
 				string rank = iNFO_ACTIVITY_SUB_TASK.subTaskVal.ToString();
 				// The first row shows its bound alone and the last row is fixed to "50~".
 				if (i != 0 && i != this._curActivityInfo.subList.Count - 1)
@@ -250,10 +250,10 @@ public class LuckyNineShopRank : WindowBase
 				{
 					rank = "50~";
 				}
-				gameObject.transform.parent = this._Grid.transform;
-				gameObject.transform.localScale = Vector3.one;
-				gameObject.name = i.ToString();
-				gameObject.SetActive(true);
+				row.transform.parent = this._Grid.transform;
+				row.transform.localScale = Vector3.one;
+				row.name = i.ToString();
+				row.SetActive(true);
 				rankRewardItem.UpdateInfo(rank, iNFO_ACTIVITY_SUB_TASK, this.rewardIcon, i == 0);
 			}
 			this._Grid.cellHeight = 120f;
@@ -274,48 +274,48 @@ public class LuckyNineShopRank : WindowBase
 			for (int i = 0; i < Singleton<GameData>.Instance.rangkingData.RankingDic[11].list.Count; i++)
 			{
 				INFO_RANK_ITEM info_RANK_ITEM = Singleton<GameData>.Instance.rangkingData.RankingDic[11].list[i];
-				GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.dayRewardItemPrefab);
-				gameObject.transform.parent = this._Grid.transform;
-				gameObject.transform.localScale = Vector3.one;
-				gameObject.name = i.ToString();
-				gameObject.SetActive(true);
-				U3DUtils.ChangeLabelTex(gameObject.transform, "name", info_RANK_ITEM.name);
+				GameObject row = UnityEngine.Object.Instantiate<GameObject>(this.dayRewardItemPrefab);
+				row.transform.parent = this._Grid.transform;
+				row.transform.localScale = Vector3.one;
+				row.name = i.ToString();
+				row.SetActive(true);
+				U3DUtils.ChangeLabelTex(row.transform, "name", info_RANK_ITEM.name);
 				if (i == 0)
 				{
-					U3DUtils.ChangeSprite(gameObject.transform, "GoldCup", "GoldCup");
+					U3DUtils.ChangeSprite(row.transform, "GoldCup", "GoldCup");
 				}
 				else if (i == 1)
 				{
-					U3DUtils.ChangeSprite(gameObject.transform, "GoldCup", "SilverCup");
+					U3DUtils.ChangeSprite(row.transform, "GoldCup", "SilverCup");
 				}
 				else if (i == 2)
 				{
-					U3DUtils.ChangeSprite(gameObject.transform, "GoldCup", "BronzeTrophy");
+					U3DUtils.ChangeSprite(row.transform, "GoldCup", "BronzeTrophy");
 				}
 				else
 				{
-					U3DUtils.SetActive(gameObject.transform, "GoldCup", false);
-					U3DUtils.SetActive(gameObject.transform, "rank", true);
-					U3DUtils.ChangeLabelTex(gameObject.transform, "rank", (i + 1).ToString());
+					U3DUtils.SetActive(row.transform, "GoldCup", false);
+					U3DUtils.SetActive(row.transform, "rank", true);
+					U3DUtils.ChangeLabelTex(row.transform, "rank", (i + 1).ToString());
 				}
 				R2CfgLuckNine r2CfgLuckNine = R2ConfigBase<int, R2CfgLuckNine>.dataMap.Get(i + 1);
 				if (!string.IsNullOrEmpty(info_RANK_ITEM.name))
 				{
-					U3DUtils.ChangeLabelTex(gameObject.transform, "name", info_RANK_ITEM.name);
-					U3DUtils.SetActive(gameObject.transform, "Diamond", true);
-					U3DUtils.SetActive(gameObject.transform, "DiamondNum", true);
-					U3DUtils.ChangeLabelTex(gameObject.transform, "DiamondNum", info_RANK_ITEM.mainVal.ToString());
+					U3DUtils.ChangeLabelTex(row.transform, "name", info_RANK_ITEM.name);
+					U3DUtils.SetActive(row.transform, "Diamond", true);
+					U3DUtils.SetActive(row.transform, "DiamondNum", true);
+					U3DUtils.ChangeLabelTex(row.transform, "DiamondNum", info_RANK_ITEM.mainVal.ToString());
 				}
 				else
 				{
 					// An empty name marks an unfilled slot, which shows the minimum needed to
 					// qualify instead.
 					string text = string.Format(LanguageRead.TextById("coo_1_137", new object[0]), r2CfgLuckNine.minimums);
-					U3DUtils.ChangeLabelTex(gameObject.transform, "name", text);
-					U3DUtils.SetActive(gameObject.transform, "Diamond", false);
-					U3DUtils.SetActive(gameObject.transform, "DiamondNum", false);
+					U3DUtils.ChangeLabelTex(row.transform, "name", text);
+					U3DUtils.SetActive(row.transform, "Diamond", false);
+					U3DUtils.SetActive(row.transform, "DiamondNum", false);
 				}
-				string[] array = new string[]
+				string[] dayRewards = new string[]
 				{
 					r2CfgLuckNine.day1[0],
 					r2CfgLuckNine.day2[0],
@@ -327,12 +327,12 @@ public class LuckyNineShopRank : WindowBase
 				};
 				// sex is used as a day number 1..7 to pick the reward; each entry must read
 				// "itemId,count".
-				string[] array2 = array[(int)(info_RANK_ITEM.sex - 1)].Split(new char[]
+				string[] rewardParts = dayRewards[(int)(info_RANK_ITEM.sex - 1)].Split(new char[]
 				{
 					','
 				});
-				RewardItem component = gameObject.transform.FindChild("RewardItem").GetComponent<RewardItem>();
-				component.UpdateInfo(int.Parse(array2[0]), int.Parse(array2[1]), false, true, false);
+				RewardItem component = row.transform.FindChild("RewardItem").GetComponent<RewardItem>();
+				component.UpdateInfo(int.Parse(rewardParts[0]), int.Parse(rewardParts[1]), false, true, false);
 			}
 			this._Grid.cellHeight = 120f;
 			this._Grid.Reposition();
@@ -346,16 +346,16 @@ public class LuckyNineShopRank : WindowBase
 		{
 			return;
 		}
-		int num = this._curActivityInfo.datasource.endTime - Singleton<TimeManager>.Instance.GetServerTime_UTC();
-		if (num <= 0)
+		int secondsLeft = this._curActivityInfo.datasource.endTime - Singleton<TimeManager>.Instance.GetServerTime_UTC();
+		if (secondsLeft <= 0)
 		{
-			num = 0;
+			secondsLeft = 0;
 			// When the event has ended this dialog closes itself.
 			Singleton<UIManager>.Instance.removeWindowByName(base.gameObject.name, null);
 		}
 		// Only the time left in the current day is shown, for example 90000 seconds gives 3600.
-		num %= 86400;
-		TimeSpan t = TimeSpan.FromSeconds((double)num);
+		secondsLeft %= 86400;
+		TimeSpan t = TimeSpan.FromSeconds((double)secondsLeft);
 		string text = string.Format(LanguageRead.TextById("coo_1_139", new object[0]), Singleton<TimeManager>.Instance.FormatTimeSpan3(t));
 		U3DUtils.ChangeLabelTex(this._Root.FindChild("DayLabel").transform, "DayTime", text);
 	}
