@@ -59,7 +59,7 @@ public class LuckyNineShopRank : WindowBase
 	private void Start()
 	{
 		this._nowToggleType = 1;
-		Singleton<RankingLogic>.Instance.ReqRankingList(9);
+		Singleton<RankingLogic>.Instance.ReqRankingList((int)CommEnum.ENUM_RANK.RANK_ID_LUCKNINE);
 	}
 
 	public void Init(short id)
@@ -113,7 +113,7 @@ public class LuckyNineShopRank : WindowBase
 					if (tabName == "DayRankTab")
 					{
 						this._nowToggleType = 3;
-						Singleton<RankingLogic>.Instance.ReqRankingList(11);
+						Singleton<RankingLogic>.Instance.ReqRankingList((int)CommEnum.ENUM_RANK.RANK_ID_LUCKNINE_PER_DAY);
 					}
 				}
 				else
@@ -125,7 +125,7 @@ public class LuckyNineShopRank : WindowBase
 			else
 			{
 				this._nowToggleType = 1;
-				Singleton<RankingLogic>.Instance.ReqRankingList(9);
+				Singleton<RankingLogic>.Instance.ReqRankingList((int)CommEnum.ENUM_RANK.RANK_ID_LUCKNINE);
 			}
 		}
 		SpringPanel.Begin(this.rewardScrollView, new Vector3(0f, -88f, 0f), 8f);
@@ -154,11 +154,11 @@ public class LuckyNineShopRank : WindowBase
 	{
 		// par[0] must be a boxed int list type: 9 or 11.
 		int listType = (int)par[0];
-		if (listType == 9)
+		if (listType == (int)CommEnum.ENUM_RANK.RANK_ID_LUCKNINE)
 		{
 			this.UpdateList();
 		}
-		else if (listType == 11)
+		else if (listType == (int)CommEnum.ENUM_RANK.RANK_ID_LUCKNINE_PER_DAY)
 		{
 			this.UpDayRankList();
 		}
@@ -181,9 +181,9 @@ public class LuckyNineShopRank : WindowBase
 			U3DUtils.SetActive(this._Root, "DayLabel", false);
 			this._Grid.transform.localPosition = new Vector3(0f, 330f, 0f);
 			U3DUtils.RemoveAllChild(this._Grid.transform);
-			for (int i = 0; i < Singleton<GameData>.Instance.rangkingData.RankingDic[9].list.Count; i++)
+			for (int i = 0; i < Singleton<GameData>.Instance.rangkingData.RankingDic[(int)CommEnum.ENUM_RANK.RANK_ID_LUCKNINE].list.Count; i++)
 			{
-				INFO_RANK_ITEM info_RANK_ITEM = Singleton<GameData>.Instance.rangkingData.RankingDic[9].list[i];
+				INFO_RANK_ITEM info_RANK_ITEM = Singleton<GameData>.Instance.rangkingData.RankingDic[(int)CommEnum.ENUM_RANK.RANK_ID_LUCKNINE].list[i];
 				GameObject row = UnityEngine.Object.Instantiate<GameObject>(this.rankItemPrefab);
 				row.transform.parent = this._Grid.transform;
 				row.transform.localScale = Vector3.one;
@@ -268,12 +268,12 @@ public class LuckyNineShopRank : WindowBase
 			U3DUtils.SetActive(this._Root, "AccuPoint", false);
 			U3DUtils.SetActive(this._Root, "DayLabel", true);
 			// The first daily entry's lv is shown as the count; an empty list throws here.
-			U3DUtils.ChangeLabelTex(this._Root.FindChild("DayLabel").transform, "DayUseNum", Singleton<GameData>.Instance.rangkingData.RankingDic[11].list[0].lv.ToString());
+			U3DUtils.ChangeLabelTex(this._Root.FindChild("DayLabel").transform, "DayUseNum", Singleton<GameData>.Instance.rangkingData.RankingDic[(int)CommEnum.ENUM_RANK.RANK_ID_LUCKNINE_PER_DAY].list[0].lv.ToString());
 			this._Grid.transform.localPosition = new Vector3(0f, 292f, 0f);
 			U3DUtils.RemoveAllChild(this._Grid.transform);
-			for (int i = 0; i < Singleton<GameData>.Instance.rangkingData.RankingDic[11].list.Count; i++)
+			for (int i = 0; i < Singleton<GameData>.Instance.rangkingData.RankingDic[(int)CommEnum.ENUM_RANK.RANK_ID_LUCKNINE_PER_DAY].list.Count; i++)
 			{
-				INFO_RANK_ITEM info_RANK_ITEM = Singleton<GameData>.Instance.rangkingData.RankingDic[11].list[i];
+				INFO_RANK_ITEM info_RANK_ITEM = Singleton<GameData>.Instance.rangkingData.RankingDic[(int)CommEnum.ENUM_RANK.RANK_ID_LUCKNINE_PER_DAY].list[i];
 				GameObject row = UnityEngine.Object.Instantiate<GameObject>(this.dayRewardItemPrefab);
 				row.transform.parent = this._Grid.transform;
 				row.transform.localScale = Vector3.one;
