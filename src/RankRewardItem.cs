@@ -37,12 +37,12 @@ public class RankRewardItem : MonoBehaviour
 		for (int i = 0; i < reawardList.Count; i++)
 		{
 			INFO_ACTIVITY_ITEM iNFO_ACTIVITY_ITEM = reawardList[i];
-			GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(obj);
-			gameObject.transform.parent = this._RewardGrid.transform;
-			gameObject.transform.localScale = Vector3.one;
-			gameObject.name = "RewardItem" + i.ToString();
-			gameObject.SetActive(true);
-			RewardItem component = gameObject.GetComponent<RewardItem>();
+			GameObject item = UnityEngine.Object.Instantiate<GameObject>(obj);
+			item.transform.parent = this._RewardGrid.transform;
+			item.transform.localScale = Vector3.one;
+			item.name = "RewardItem" + i.ToString();
+			item.SetActive(true);
+			RewardItem component = item.GetComponent<RewardItem>();
 			// Ids are added to the list and never cleared, so it grows if a row is filled twice.
 			this.itemIdList.Add((int)iNFO_ACTIVITY_ITEM.itemID);
 			component.RewardSource = iNFO_ACTIVITY_ITEM;
@@ -57,12 +57,12 @@ public class RankRewardItem : MonoBehaviour
 		{
 			return;
 		}
-		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(obj);
-		gameObject.transform.parent = this._RewardGrid.transform;
-		gameObject.transform.localScale = Vector3.one;
-		gameObject.name = "RewardMercenary" + id.ToString();
-		gameObject.SetActive(true);
-		RewardItem component = gameObject.GetComponent<RewardItem>();
+		GameObject item = UnityEngine.Object.Instantiate<GameObject>(obj);
+		item.transform.parent = this._RewardGrid.transform;
+		item.transform.localScale = Vector3.one;
+		item.name = "RewardMercenary" + id.ToString();
+		item.SetActive(true);
+		RewardItem component = item.GetComponent<RewardItem>();
 		component.UpdateMercenaryInfo(id, 1);
 	}
 
