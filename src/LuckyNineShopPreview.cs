@@ -22,9 +22,9 @@ public class LuckyNineShopPreview : WindowBase
 		for (int i = 0; i < R2ConfigBase<int, R2CfgAtyShop>.dataMap.Count; i++)
 		{
 			R2CfgAtyShop r2CfgAtyShop = R2ConfigBase<int, R2CfgAtyShop>.dataMap.Get(i + 1);
-			GameObject gameObject = this._Root.Find("RewardItem" + i).gameObject;
-			this.listObj.Add(gameObject);
-			RewardItem component = gameObject.GetComponent<RewardItem>();
+			GameObject slot = this._Root.Find("RewardItem" + i).gameObject;
+			this.listObj.Add(slot);
+			RewardItem component = slot.GetComponent<RewardItem>();
 			this.rewardList.Add(component);
 			component.UpdateInfo(r2CfgAtyShop.itemId, r2CfgAtyShop.num, false, true, false);
 		}
