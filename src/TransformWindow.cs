@@ -234,19 +234,19 @@ public class TransformWindow : WindowBase
 			case "GoldBtn"://炫彩_金币
 				if (GameLogic.ShowFuncEnableTip(MSG_GUIDE.MSG_GUIDE_XUAN_CAI)) return;
 
-				bool flag1 = false;
+				bool goldStatChosen = false;
 				// A single-stat reroll needs at least one stat ticked, otherwise only a tip is
 				// shown.
 				for (int i = 0; i < m_attrChoose.Length; i++)
 				{
 					if (m_attrChoose[i] == 1)
 					{
-						flag1 = true;
+						goldStatChosen = true;
 						break;
 					}
 				}
 
-				if (flag1)
+				if (goldStatChosen)
 				{
 					UIManager.Instance.openDialogWindow<DeftNumsWindow>(GoldBtnCallback);
 				}
@@ -258,17 +258,17 @@ public class TransformWindow : WindowBase
 			case "DiamondBtn"://炫彩_钻石
 				if (GameLogic.ShowFuncEnableTip(MSG_GUIDE.MSG_GUIDE_XUAN_CAI)) return;
 
-				bool flag2 = false;
+				bool diamondStatChosen = false;
 				for (int i = 0; i < m_attrChoose.Length; i++)
 				{
 					if (m_attrChoose[i] == 1)
 					{
-						flag2 = true;
+						diamondStatChosen = true;
 						break;
 					}
 				}
 
-				if (flag2)
+				if (diamondStatChosen)
 				{
 					UIManager.Instance.openDialogWindow<DeftNumsWindow>(DiamondBtnCallback);
 				}
