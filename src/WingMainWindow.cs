@@ -137,17 +137,17 @@ public class WingMainWindow : WindowBase
                 break;
             case "Repair_Button":
                 {
-                    int num = 0;
+                    int refinedParts = 0;
                     WingData wd = GameData.Instance.wingData;
                     for (int i = 0; i < wd.refineSigns.Length; i++)
                     {
                         if (wd.refineSigns[i] == 1)
-                            num++;
+                            refinedParts++;
                     }
 
                     // The whole wing can level up only when every part's refine flag is 1. Level
                     // 30 is the top, so only a tip shows there.
-                    if (num == wd.refineSigns.Length)
+                    if (refinedParts == wd.refineSigns.Length)
                     {
                         if (wd.lv == 30)
                         {
@@ -348,11 +348,11 @@ public class WingMainWindow : WindowBase
             t2.Play();
         }
 
-        int num = 0;
+        int refinedParts = 0;
         for (int i = 0; i < wd.refineSigns.Length; i++)
         {
             if (wd.refineSigns[i] == 1)
-                num++;
+                refinedParts++;
         }
 
         UILabel btnLabel = repairBtn.transform.FindChild("Text").GetComponent<UILabel>();
@@ -361,7 +361,7 @@ public class WingMainWindow : WindowBase
         GameObject icon = repairBtn.transform.FindChild("Effect").gameObject;
         // The glow on the repair button shows only when every part is refined, meaning the whole
         // wing can level up.
-        if (num == wd.refineSigns.Length)
+        if (refinedParts == wd.refineSigns.Length)
         {
             icon.SetActive(true);
         }
@@ -372,7 +372,7 @@ public class WingMainWindow : WindowBase
 
         // With nothing selectable (nothing chosen while parts remain, or the chosen part already
         // refined) the feathers show with no requirement.
-        if ((index == 0 && num != wd.refineSigns.Length && wd.lv != 30) || (m_index > 0 && wd.refineSigns[m_index - 1] == 1))
+        if ((index == 0 && refinedParts != wd.refineSigns.Length && wd.lv != 30) || (m_index > 0 && wd.refineSigns[m_index - 1] == 1))
         {
             ShowYumao(null);
         }
@@ -380,7 +380,7 @@ public class WingMainWindow : WindowBase
         {
             ShowYumao(null);
         }
-        else if (index != 0 && num != wd.refineSigns.Length)
+        else if (index != 0 && refinedParts != wd.refineSigns.Length)
         {
             int wingId = index * 100 + wd.lv;
             R2CfgWingUpgrade cfg1 = R2ConfigBase<int, R2CfgWingUpgrade>.dataMap.Get(wingId);
@@ -466,7 +466,7 @@ public class WingMainWindow : WindowBase
             else
                 text.SetActive(true);
         }
-        else if (num == wd.refineSigns.Length && wd.lv != 30)
+        else if (refinedParts == wd.refineSigns.Length && wd.lv != 30)
         {
             // The whole-wing level uses the part-1 rows. At level 5 the cost comes from row 105
             // and the preview from 106.
