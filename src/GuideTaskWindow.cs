@@ -55,8 +55,8 @@ public class GuideTaskWindow : WindowBase
         base.doDestroy();
 
         // The shortcut is reopened only when at least one task of this type is left.
-        int num = Singleton<GameData>.Instance.taskData.GetNumByType(_curType);
-        if (num > 0)
+        int taskCount = Singleton<GameData>.Instance.taskData.GetNumByType(_curType);
+        if (taskCount > 0)
         {
             UIManager.Instance.openWindow<NewGuideTaskWindow>();
         }
@@ -75,26 +75,26 @@ public class GuideTaskWindow : WindowBase
         }
         // Item objects are pooled. Items beyond the task count are hidden and missing ones are
         // cloned; none are destroyed. A negative count leaves the list untouched.
-        int num = Singleton<GameData>.Instance.taskData.GetNumByType(_curType);
+        int taskCount = Singleton<GameData>.Instance.taskData.GetNumByType(_curType);
         int itemCount = 0;
         itemCount = _itemObjs.Count;
 
-        if (num < 0)
+        if (taskCount < 0)
         {
             return;
         }
-        else if (itemCount > num)
+        else if (itemCount > taskCount)
         {
-            for (int i = num; i < itemCount; i++)
+            for (int i = taskCount; i < itemCount; i++)
             {
                 GameObject obj = null;
                 obj = _itemObjs[i];
                 obj.SetActive(false);
             }
         }
-        else if (itemCount < num)
+        else if (itemCount < taskCount)
         {
-            for (int i = 0; i < num - itemCount; i++)
+            for (int i = 0; i < taskCount - itemCount; i++)
             {
                 GameObject clonedItemObj = (GameObject)UnityEngine.GameObject.Instantiate(TaskItem);
                 clonedItemObj.transform.parent = _Grid.transform;
@@ -106,7 +106,7 @@ public class GuideTaskWindow : WindowBase
         }
         List<INFO_NEWBIE_TASK> lis = Singleton<GameData>.Instance.taskData.guideTaskLis;
 
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < taskCount; i++)
         {
             GameObject obj = null;
             obj = _itemObjs[i];
