@@ -96,7 +96,7 @@ public class GuideTaskWindow : WindowBase
         {
             for (int i = 0; i < taskCount - itemCount; i++)
             {
-                GameObject clonedItemObj = (GameObject)UnityEngine.GameObject.Instantiate(TaskItem);
+                GameObject clonedItemObj = UnityEngine.GameObject.Instantiate(TaskItem);
                 clonedItemObj.transform.parent = _Grid.transform;
                 clonedItemObj.transform.localScale = Vector3.one;
                 clonedItemObj.name = i + "";
