@@ -32,7 +32,7 @@ public class TaskWindow : WindowBase
     private GameObject _GridObj2 = null;
     List<string> rewardList = new List<string>();
     List<string> vipList = new List<string>();
-    int num = 0;
+    int toggleChangeCount = 0;
 
     private UISlider activeProgress;
     private int curBoxIndex = 0;
@@ -86,14 +86,14 @@ public class TaskWindow : WindowBase
         for (int i = 0; i < _toggles.Count(); i++)
         {
             UIToggle toggle = _toggles[i];
-            // num counts toggle change events. OnChangeToggle ignores the first events and only
-            // acts once num is past 2.
+            // toggleChangeCount counts toggle change events. OnChangeToggle ignores the first events
+            // and only acts once toggleChangeCount is past 2.
             EventDelegate.Add(toggle.onChange, delegate ()
             {
                 OnChangeToggle();
-                // num is incremented after OnChangeToggle runs, so the handler sees the count from
-                // before this event.
-                num++;
+                // toggleChangeCount is incremented after OnChangeToggle runs, so the handler sees the
+                // count from before this event.
+                toggleChangeCount++;
             });
         }
         // The tab visibility above already read _curType, which starts as DailyTask, so this
@@ -128,22 +128,21 @@ public class TaskWindow : WindowBase
         switch (go.name)
         {
             // Sends one claim request for every liveness box that is done but not yet claimed.
-            // This local num hides the toggle counter field.
             case "GetRewardBtn":
                 List<INFO_LIVENESS_TASK> tasks = Singleton<GameData>.Instance.taskData.livenessTask;
-                int num = 0;
+                int claimCount = 0;
                 for (int i = 0; i < tasks.Count; i++)
                 {
                     short id = tasks[i].taskId;
                     if (tasks[i].done == 1 && tasks[i].reward!=1)
                     {
-                        num++;
+                        claimCount++;
                         Singleton<TaskLogic>.Instance.SendGetLivenessTaskReward(id);
                     }
                 }
 
                 // No box was claimable, so an error tip is shown instead of a request.
-                if (num == 0)
+                if (claimCount == 0)
                 {
                     TipsManager.Instance.ShowTips(LanguageRead.TextById("error1004"), R2Color.RED);
                 }
@@ -256,7 +255,7 @@ public class TaskWindow : WindowBase
        
         // The first events are skipped. NGUI can fire onChange while toggles set their starting
         // values, and this stops those from switching tabs or rebuilding the list.
-        if (num <= 2)
+        if (toggleChangeCount <= 2)
         {
             return;
         }
@@ -301,7 +300,7 @@ public class TaskWindow : WindowBase
             return;
         }
 
-        int num = Singleton<GameData>.Instance.taskData.GetNumByType(_curType);
+        int taskCount = Singleton<GameData>.Instance.taskData.GetNumByType(_curType);
         int childNum = 0;
         if (_curType == TaskType.DailyTask)
         {
@@ -314,14 +313,14 @@ public class TaskWindow : WindowBase
 
         // With zero tasks the method returns early, so items left from an earlier larger list stay
         // active.
-        if (num == 0)
+        if (taskCount == 0)
         {
             return;
         }
 
-        if (childNum > num)
+        if (childNum > taskCount)
         {
-            for (int i = num; i < childNum; i++)
+            for (int i = taskCount; i < childNum; i++)
             {
                 GameObject obj = null;
                 if (_curType == TaskType.DailyTask)
@@ -335,9 +334,9 @@ public class TaskWindow : WindowBase
                 obj.SetActive(false);
             }
         }
-        else if (childNum < num)
+        else if (childNum < taskCount)
         {
-            for (int i = 0; i < num - childNum; i++)
+            for (int i = 0; i < taskCount - childNum; i++)
             {
                 GameObject item = GameObject.Instantiate(TaskItem);
                 if (_curType == TaskType.DailyTask)
@@ -365,21 +364,21 @@ public class TaskWindow : WindowBase
         List<INFO_DAILY_TASK> dailyTasks = Singleton<GameData>.Instance.taskData.dailyTaskInfo;
         List<INFO_GROWTH_TASK> growTaskList = Singleton<GameData>.Instance.taskData.growthTaskInfo;
 
-        // Item i shows task i, so the task lists must have at least num entries in the same order
-        // that GetNumByType counts.
-        for (int i = 0; i < num; i++)
+        // Item i shows task i, so the task lists must have at least taskCount entries in the same
+        // order that GetNumByType counts.
+        for (int i = 0; i < taskCount; i++)
         {
-            GameObject gameObject = null;
+            GameObject itemObj = null;
             if (_curType == TaskType.DailyTask)
             {
-                gameObject = _itemObjs1[i];
+                itemObj = _itemObjs1[i];
             }
             else if (_curType == TaskType.GrowTask)
             {
-                gameObject = _itemObjs2[i];
+                itemObj = _itemObjs2[i];
             }
-            gameObject.SetActive(true);
-            TaskItem taskItem = gameObject.GetComponent<TaskItem>();
+            itemObj.SetActive(true);
+            TaskItem taskItem = itemObj.GetComponent<TaskItem>();
             
             if (_curType == TaskType.DailyTask)
             {
@@ -390,7 +389,7 @@ public class TaskWindow : WindowBase
                 // still takes up its slot.
                 if (taskCfg == null || taskCfg.enable != 1)
                 {
-                    gameObject.SetActive(false);
+                    itemObj.SetActive(false);
                     continue;
                 }
                 taskItem.UpdateDailyInfo(task);
