@@ -35,7 +35,7 @@ public class OPActivityWindow : WindowBase
     /// Counts toggle change callbacks; OnChangeToggle ignores them until it exceeds tabsList.Count,
     /// so the changes fired while tabs are first set up send no request.
     /// </summary>
-    private int num = 0;
+    private int toggleChangeCount = 0;
     private short _curActivityId;
     public override void OnAwake()
     {
@@ -139,7 +139,7 @@ public class OPActivityWindow : WindowBase
                 EventDelegate.Add(_toggles[i].onChange, () =>
                 {
                     OnChangeToggle();
-                    num++;
+                    toggleChangeCount++;
                 });
             }
         }
@@ -169,7 +169,8 @@ public class OPActivityWindow : WindowBase
 
     /// <summary>
     /// Finds the first toggle whose value is on, then requests that activity. Example with 3 tabs:
-    /// the setup callbacks bring num to 3 or less, so only a later click passes the check.
+    /// the setup callbacks bring toggleChangeCount to 3 or less, so only a later click passes the
+    /// check.
     /// </summary>
     void OnChangeToggle()
     {
@@ -185,7 +186,7 @@ public class OPActivityWindow : WindowBase
                 break;
             }
         }
-        if (num <= tabsList.Count)
+        if (toggleChangeCount <= tabsList.Count)
         {
             return;
         }
