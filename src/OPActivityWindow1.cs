@@ -22,7 +22,7 @@ public class OPActivityWindow1 : WindowBase
     List<GameObject> rewardList = new List<GameObject>();
     private List<short> listIds;
     private UIGrid _table;
-    private int num = 0;
+    private int toggleChangeCount = 0;
     private short _curActivityId;
 
     ActivityTips tips;
@@ -160,7 +160,7 @@ public class OPActivityWindow1 : WindowBase
                 _toggles[i].value = true;
             }
 
-            EventDelegate.Add(_toggles[i].onChange, () => { OnChangeToggle(); num++; });
+            EventDelegate.Add(_toggles[i].onChange, () => { OnChangeToggle(); toggleChangeCount++; });
         }
 
         _Grid.Reposition();
@@ -258,7 +258,7 @@ public class OPActivityWindow1 : WindowBase
             }
         }
 
-        if (num <= tabsList.Count)
+        if (toggleChangeCount <= tabsList.Count)
             return;
 
         if (!string.IsNullOrEmpty(toggleName))
