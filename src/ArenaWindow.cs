@@ -42,7 +42,7 @@ public class ArenaWindow : WindowBase
                 OnChangeToggle();
                 // Counts every onChange event. OnChangeToggle ignores its first four calls, which
                 // covers the events NGUI fires while the toggles set their starting state.
-                num++;
+                toggleChangeCount++;
             });
         }
 
@@ -83,7 +83,7 @@ public class ArenaWindow : WindowBase
         }
     }
 
-    private int num = 0;
+    private int toggleChangeCount = 0;
     private void OnChangeToggle()
     {
         string name = string.Empty;
@@ -100,9 +100,9 @@ public class ArenaWindow : WindowBase
             }
         }
 
-        // num is raised after this call returns, so the first four toggle events are dropped here,
-        // including the fourth (num == 3).
-        if (num <= 3)
+        // toggleChangeCount is raised after this call returns, so the first four toggle events are
+        // dropped here, including the fourth (toggleChangeCount == 3).
+        if (toggleChangeCount <= 3)
         {
             return;
         }
