@@ -32,8 +32,8 @@ public class MercLogic : Singleton<MercLogic>
     /// </summary>
     private void PackUpdateHandler(object[] par)
     {
-        bool flag = Singleton<GameData>.Instance.mercenaryData.CanComposeMercenary;
-        Singleton<EventManager>.Instance.TriggerEvent(EventManager.EventType.ShowFuncTips, new object[] { funcEnum.Mercenary, flag });
+        bool canCompose = Singleton<GameData>.Instance.mercenaryData.CanComposeMercenary;
+        Singleton<EventManager>.Instance.TriggerEvent(EventManager.EventType.ShowFuncTips, new object[] { funcEnum.Mercenary, canCompose });
     }
     private void OnGetBoost(ByteArray bytes)
     {
@@ -57,8 +57,8 @@ public class MercLogic : Singleton<MercLogic>
             Singleton<EventManager>.Instance.TriggerEvent(EventManager.EventType.ComposeMercSuccess, new object[0]);
         }
         Singleton<EventManager>.Instance.TriggerEvent(EventManager.EventType.UpdateMercStarUp, new object[0]);
-        bool flag = Singleton<GameData>.Instance.mercenaryData.CanComposeMercenary;
-        Singleton<EventManager>.Instance.TriggerEvent(EventManager.EventType.ShowFuncTips, new object[] { funcEnum.Mercenary, flag });
+        bool canCompose = Singleton<GameData>.Instance.mercenaryData.CanComposeMercenary;
+        Singleton<EventManager>.Instance.TriggerEvent(EventManager.EventType.ShowFuncTips, new object[] { funcEnum.Mercenary, canCompose });
     }
     /// <summary>
     /// The slot data is stored before any event fires, so listeners read the new slots.
