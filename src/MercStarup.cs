@@ -127,9 +127,9 @@ public class MercStarup : WindowBase
             for (int i = 0; i < rCfgMer.otherRes.Count; i++)
             {
                 string[] arr = rCfgMer.otherRes[i].Split(',');
-                int index = int.Parse(arr[0]);
-                int num = int.Parse(arr[1]);
-                ret = num <= Singleton<GameData>.Instance.consumeItemBagListData.findItemNumByItemID((short)index);
+                int itemId = int.Parse(arr[0]);
+                int needed = int.Parse(arr[1]);
+                ret = needed <= Singleton<GameData>.Instance.consumeItemBagListData.findItemNumByItemID((short)itemId);
                 if (ret == false)
                 {
                     break;
