@@ -98,8 +98,7 @@ public class MercStarup : WindowBase
         else
         {
             //检测直接
-            bool flag = checkMaterialCount();
-            if (flag)
+            if (checkMaterialCount())
             {
                 Singleton<MercLogic>.Instance.RequestStarUp(this.m_merc.mercBase.mercenaryID, 0);
             }
