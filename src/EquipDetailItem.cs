@@ -181,12 +181,12 @@ public class EquipDetailItem : MonoBehaviour {
 	/// </summary>
 	public void setUnSealCost(bool showSign,int cost,int own){
 		m_oUnSealCost.SetActive(showSign);
-		string num = own.ToString() + "/" + cost.ToString();
+		string costText = own.ToString() + "/" + cost.ToString();
 		if(own >= cost)
-			num = "[00ff00]" + num;
+			costText = "[00ff00]" + costText;
 		else
-			num = "[ff0000]" + num;
-		m_oUnSealLabel.GetComponent<UILabel>().text = num;
+			costText = "[ff0000]" + costText;
+		m_oUnSealLabel.GetComponent<UILabel>().text = costText;
 	}
 	
 	public void setStarNum(bool showSign,int num){
