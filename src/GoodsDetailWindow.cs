@@ -347,9 +347,9 @@ public class GoodsDetailWindow : WindowBase
 
         UILabel numLabel = transform.FindChild("PopFrame/IconBg/Num").GetComponent<UILabel>();
         numLabel.text = "x" + m_consumeItemBagData.iNum;
-        var num = m_consumeItemBagData.iNum > 10 ? 10 : m_consumeItemBagData.iNum;
+        var perUse = m_consumeItemBagData.iNum > 10 ? 10 : m_consumeItemBagData.iNum;
         UILabel multiNum = transform.FindChild("PopFrame/NumUse/Label").GetComponent<UILabel>();
-        multiNum.text = "x" + num;
+        multiNum.text = "x" + perUse;
     }
 
     /// <summary>
@@ -525,8 +525,8 @@ public class GoodsDetailWindow : WindowBase
         UISprite icon = transform.FindChild("Center2/IconBg/Icon").GetComponent<UISprite>();
         icon.spriteName = m_consumeItemBagData.strIcon;
 
-        UILabel num = transform.FindChild("Center2/IconBg/Num").GetComponent<UILabel>();
-        num.text = "x" + m_consumeItemBagData.iNum;
+        UILabel numLabel = transform.FindChild("Center2/IconBg/Num").GetComponent<UILabel>();
+        numLabel.text = "x" + m_consumeItemBagData.iNum;
 
         //reward
         UILabel rewardNum = transform.FindChild("Center2/Instruction").GetComponent<UILabel>();
@@ -569,8 +569,8 @@ public class GoodsDetailWindow : WindowBase
         UISprite icon = transform.FindChild("PopFrame/IconBg/Icon").GetComponent<UISprite>();
         icon.spriteName = m_consumeItemBagData.strIcon;
 
-        UILabel num = transform.FindChild("PopFrame/IconBg/Num").GetComponent<UILabel>();
-        num.text = "x" + m_consumeItemBagData.iNum;
+        UILabel numLabel = transform.FindChild("PopFrame/IconBg/Num").GetComponent<UILabel>();
+        numLabel.text = "x" + m_consumeItemBagData.iNum;
 
         // At most 10 per NumUse press, matching the NumUse handler.
         var count = m_consumeItemBagData.iNum > 10 ? 10 : m_consumeItemBagData.iNum;
