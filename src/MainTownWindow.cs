@@ -711,11 +711,11 @@ public class MainTownWindow : WindowBase
             EventDelegate.Add(uibtn.onClick, callback);
 
             float width = 90f;
-            int num = 4;
+            int topRowCount = 4;
             float space = 20;
             // The position is set only when ActivitysWidget was found in Awake. Without it the
             // button keeps its instantiated position, but the counter still advances.
-            if (activityNum < num)
+            if (activityNum < topRowCount)
             {
                 if (ActivitysWidget != null)
                 {
@@ -735,7 +735,7 @@ public class MainTownWindow : WindowBase
                     // From index 4 on, every button goes to the lower row at y = -20, restarting
                     // at x = 0. Index 5 sits at -110. This row keeps extending left with no limit,
                     // because only the top row is capped at four.
-                    float posx = -width*(activityNum-num) - space*(activityNum-num);
+                    float posx = -width*(activityNum-topRowCount) - space*(activityNum-topRowCount);
                     float posy = -space;
                     btn.transform.localPosition = new Vector3(posx, posy, 0);
 
