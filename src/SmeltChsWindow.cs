@@ -37,8 +37,8 @@ public class SmeltChsWindow : WindowBase
     }
     public void SetNum()
     {
-        int num = Singleton<GameData>.Instance.equipSmeltKeyListCopy.Count;
+        int chosenCount = Singleton<GameData>.Instance.equipSmeltKeyListCopy.Count;
         // Shown against a fixed limit of 6; for example four picks display as "4/6".
-        m_oNum.text = num + "/6";
+        m_oNum.text = chosenCount + "/6";
     }
 }
