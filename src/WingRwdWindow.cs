@@ -64,11 +64,11 @@ public class WingRwdWindow : WindowBase
 
     public void ShowUI()
     {
-        int num = GameData.Instance.wingData.featherDropList.Count;
+        int dropCount = GameData.Instance.wingData.featherDropList.Count;
         // Buttons past the drop count are hidden, and drops past the button count are not shown.
         for (int i = 0; i < itemBtns.Length; i++)
         {
-            if (i < num)
+            if (i < dropCount)
             {
                 itemBtns[i].SetActive(true);
                 INFO_FEATHER_DROP data = GameData.Instance.wingData.featherDropList[i];
