@@ -320,12 +320,12 @@ public class EliteSuccess : WindowBase
             shareFB.SetActive(false);
 
             // 赢取道具展示
-            int num = 1;
-            if (num > 0)
+            int rewardCount = 1;
+            if (rewardCount > 0)
             {
                 tips.gameObject.SetActive(false);
                 List<EliteSuccessItem> itemList = new List<EliteSuccessItem>();
-                for (int i = 0; i < num; i++)
+                for (int i = 0; i < rewardCount; i++)
                 {
                     if (data.itemId == 1)
                     {
