@@ -98,8 +98,7 @@ public class MercStarup : WindowBase
         else
         {
             //检测直接
-            bool flag = checkMaterialCount();
-            if (flag)
+            if (checkMaterialCount())
             {
                 Singleton<MercLogic>.Instance.RequestStarUp(this.m_merc.mercBase.mercenaryID, 0);
             }
@@ -127,9 +126,9 @@ public class MercStarup : WindowBase
             for (int i = 0; i < rCfgMer.otherRes.Count; i++)
             {
                 string[] arr = rCfgMer.otherRes[i].Split(',');
-                int index = int.Parse(arr[0]);
-                int num = int.Parse(arr[1]);
-                ret = num <= Singleton<GameData>.Instance.consumeItemBagListData.findItemNumByItemID((short)index);
+                int itemId = int.Parse(arr[0]);
+                int needed = int.Parse(arr[1]);
+                ret = needed <= Singleton<GameData>.Instance.consumeItemBagListData.findItemNumByItemID((short)itemId);
                 if (ret == false)
                 {
                     break;
