@@ -152,7 +152,7 @@ public class LuckyNineShop : WindowBase
 			skeleton.AnimationName = "2";
 		}
 		skeleton.loop = false;
-		// A handler is added on every reward, so several may be attached to the same state.
+		// A handler is added on every reward; Reset below starts a new state, which drops it.
 		skeleton.state.Complete += new AnimationState.CompleteDelegate(this.EndEffect);
 		skeleton.Reset();
 		// While this holds a slot index, UpdateRewardItems leaves the grid alone so the reveal is
