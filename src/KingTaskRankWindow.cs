@@ -25,7 +25,7 @@ public class KingTaskRankWindow : WindowBase
         Singleton<EventManager>.Instance.RegisterEvent(EventManager.EventType.UpdateRanking, OnReciveRankingList);
         Singleton<EventManager>.Instance.RegisterEvent(EventManager.EventType.LimitActivityUpdate, OnLimitActivityUpdate);
 		Singleton<ActivityLogic>.Instance.SendLimitActivity(45);
-		Singleton<RankingLogic>.Instance.ReqRankingList(10);
+		Singleton<RankingLogic>.Instance.ReqRankingList((int)CommEnum.ENUM_RANK.RANK_ID_TASK_KING);
     }
 
     public override void doDestroy()

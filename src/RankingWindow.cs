@@ -27,7 +27,7 @@ public class RankingWindow : WindowBase
 	public override void  OnStart()
 	{
         base.OnStart();
-        Singleton<RankingLogic>.Instance.ReqRankingList(8);
+        Singleton<RankingLogic>.Instance.ReqRankingList((int)CommEnum.ENUM_RANK.RANK_ID_TOTAL);
 	}
 
     private void OnReciveRankingList(params object[] par)
