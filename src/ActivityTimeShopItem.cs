@@ -99,7 +99,7 @@ public class ActivityTimeShopItem : MonoBehaviour
             // unchecked.
             if (Singleton<GameData>.Instance.playerData.iDiamond >= moneyCost)
             {
-                ShopLogic.SendBuyActivityTimeShopItem(shopIndex);
+                ShopLogic.SendBuyActivityTimeShopItem(ShopData.GetActivityTimeShopItemIndex(shopInfo));
             }
             else
             {
@@ -108,7 +108,7 @@ public class ActivityTimeShopItem : MonoBehaviour
         }
         else
         {
-            ShopLogic.SendBuyActivityTimeShopItem(shopIndex);
+            ShopLogic.SendBuyActivityTimeShopItem(ShopData.GetActivityTimeShopItemIndex(shopInfo));
         }
     }
 

@@ -270,7 +270,8 @@ public class ShopKindsTests
     }
 
     /// <summary>The limited shop (activity 47) sells its lantern (30 diamonds) from the list and its key (50) from the
-    /// detail window, each up to three times; the key is refused for the 20 diamonds left, and Back returns to the town.</summary>
+    /// detail window, each up to three times, also with a good it does not list ahead of them; the key is refused for the
+    /// 20 diamonds left, and Back returns to the town.</summary>
     [Fact]
     public void The_limited_shop_sells_its_goods_for_diamonds_up_to_their_limit()
     {
@@ -292,6 +293,12 @@ public class ShopKindsTests
             Assert.Equal("Golden Key", game.Label(good + "2/ItemTitle/Text"));
             Assert.Null(game.host.Find(good + "3"));
 
+            // A pack, which the window does not list, now stands ahead of the goods: each cell still buys its own good.
+            lock (game.World)
+                game.World.Find("limitedShopper").shopGoods[(byte)Assets.Scripts.Common.ShopType.LimiteShop].Insert(0,
+                    new LanveTo.INFO_SHOP_ITEM { itemId = 10142, num = 1, moneyType = 2, money = 5, buyTimes = 1, subType = (byte)ShopSubType.PACK });
+            Assert.True(game.host.Tap(shop + "BACK_Button") && game.host.WaitFor("MainTownWindow/Head/Name") && game.host.Tap(icon));
+            Assert.True(game.WaitForText(good + "1/ItemTitle/Text", "Festival Lantern"), game.host.Screen());
             Assert.True(game.host.Tap(good + "1/BUY_Button"));
             Assert.True(game.WaitForText(good + "1/BuyTimesText", "Bought 1/3"), game.host.Screen());
             Assert.Equal(70, Singleton<GameData>.Instance.playerData.iDiamond);
