@@ -202,6 +202,7 @@ public class GuildWarLogic : Singleton<GuildWarLogic>
     public static void SendReqTargetBattleRecord(short targetId)
     {
         C2W_GUILD_BATTLE_REQ_TARGET_BRECORD msg = new C2W_GUILD_BATTLE_REQ_TARGET_BRECORD();
+        msg.targetId = targetId;
         Network.Instance.GetMsgSender().Send<C2W_GUILD_BATTLE_REQ_TARGET_BRECORD>(msg);
     }
 
