@@ -108,8 +108,8 @@ public class MineWarfareLogic : Singleton<MineWarfareLogic>
 		if (msg.vType == 1)//如果是被劫掠，需要弹出提示
 		{
 			TipsManager.Instance.ShowTips(LanguageRead.TextById("PVP_1_13"), R2Color.kR);
-			Singleton<EventManager>.Instance.TriggerEvent(EventManager.EventType.UpdateRobbery);
 		}
+		Singleton<EventManager>.Instance.TriggerEvent(EventManager.EventType.UpdateRobbery);
 
         //劫掠结算或者第一次请求
         Singleton<GameData>.Instance.mineWarfareData.VictimInfo = msg;
