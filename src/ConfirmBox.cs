@@ -148,6 +148,7 @@ public class ConfirmBox : WindowBase
 			transform.Find("TipsBG/TipsLab").GetComponent<CustomLabel>().text = LanguageRead.TextById(message.showTipLanID);
 		}
 
+        Select.value = false;
         if (message.Type == ConfirmBoxType.OK)
         {
             Type_OK.SetActive(true);
@@ -155,9 +156,6 @@ public class ConfirmBox : WindowBase
         }
         else
         {
-            // The toggle is cleared only for OK_Cancel boxes, so an OK box keeps whatever value it
-            // had before.
-            Select.value = false;
             Type_OK.SetActive(false);
             Type_OK_Cancel.SetActive(true);
         }
