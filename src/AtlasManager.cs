@@ -431,7 +431,7 @@ public class AtlasManager : MonoBehaviour
                 else if (i.subType == 8)
                 {
                     atlas = FestivalItemIcon;
-                }else if (i.subType == 12)
+                }else if (i.subType == 12 || i.subType == 13 || i.subType == 14)
                 {
                     atlas = Pack;
                 }
